@@ -1,0 +1,26 @@
+using UnityEngine;
+using LitJson;
+
+public partial class SheetManager{
+	/// <summary>
+	/// Row shape for the FoeRush sheet; loading and lookup for it are not in this file.
+	/// </summary>
+	public class FoeRushRow
+	{
+			
+		public int conveyV;
+		public int foeID;
+		public int ID;
+		public int IntervalTime;
+		public FoeRushRow()
+		{
+
+		}
+
+	}
+	public partial class _FoeRush
+	{
+			
+		FoeRushRow[] _array;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; Start is empty.
+/// </summary>
+public class UI_CameraAdjustment : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}

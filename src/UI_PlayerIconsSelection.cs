@@ -1,0 +1,110 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class UI_PlayerIconsSelection : MonoBehaviour
+{
+	public UIButton m_cancelButton;
+	public UIButton m_changeButton;
+	public GameObject m_selectFrame;
+	public UILabel m_cost;
+	public UI_MarkButton[] m_iconButtons;
+	public UnityEngine.Events.UnityAction m_onChangeButtonClick;
+
+	/// <summary>
+	/// Stays -1 until Show finds a matching sprite or an icon is clicked.
+	/// </summary>
+	int mCurIcon = -1;
+
+	// Use this for initialization
+	void Awake ()
+	{
+		EventDelegate.Add(m_cancelButton.onClick, OnCancelClick);
+		EventDelegate.Add(m_changeButton.onClick, OnChangeClick);
+
+		for(int i = 0; i < m_iconButtons.Length; i++)
+		{
+			// The index passed back on click is the array position, which is what mCurIcon holds.
+			m_iconButtons[i].m_mark = i;
+			m_iconButtons[i].m_onClickIndex = OnIconButtonClick;
+		}
+
+		m_cost.text = SheetManager.Instance.FindByName("ChangeIconCost").value + "钻石";
+	}
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+
+		string useIcon = DataPool.Instance.PlayerIconName;
+
+		for(int i = 0; i < m_iconButtons.Length; i++)
+		{
+			if(m_iconButtons[i].m_icon.SpriteName == useIcon)
+			{
+				mCurIcon = i;
+			}
+		}
+
+		RefreshSelection();
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	void RefreshSelection()
+	{
+		m_selectFrame.transform.position = m_iconButtons[mCurIcon].transform.position;
+	}
+
+	void OnIconButtonClick(int index)
+	{
+		mCurIcon = index;
+		RefreshSelection();
+	}
+
+	void OnCancelClick()
+	{
+		if (UI_Manager.IsPanelActive (UI_Manager.PanelType.StorePanel)) {
+			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).m_onCancelEvent = null;
+			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).Hide ();
+		}
+
+		Hide ();
+	}
+
+	public void OnChangeClick()
+	{
+		int needMoney = SheetManager.Instance.FindByName("ChangeIconCost").value;
+		if(needMoney > DataPool.Instance.RMB)
+		{
+			// Short of currency, a Gold top-up for the shortfall is started and the icon stays
+			// unchanged; with a cost of 50 and 20 held, the tier is looked up for 30.
+			int shelfLevel = DataPool.Instance.GetNearestBilling((int)BillingType.Gold, needMoney - DataPool.Instance.RMB);
+			int cash = SheetManager.Instance.FindByType_Idx((int)BillingType.Gold, shelfLevel).price;
+			DataPool.Instance.RechargeBegin((int)BillingType.Gold, shelfLevel, cash, 0);
+			return;
+		}
+
+		if (UI_Manager.IsPanelActive (UI_Manager.PanelType.StorePanel)) {
+			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).m_onCancelEvent = null;
+		}
+
+		Hide();
+		DataPool.Instance.AddRMB(-needMoney, AnalyzeType.ChangeIcon);
+		// The icon is stored by sprite name, which Show matches against each button to restore the
+		// selection.
+		DataPool.Instance.PlayerIconName = m_iconButtons[mCurIcon].m_icon.SpriteName;
+		if(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel))
+		{
+			UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).RefreshPlayerIcon();
+		}
+
+		if(m_onChangeButtonClick != null)
+			m_onChangeButtonClick();
+
+		// Submitted last, after the new icon name is stored.
+		DataPool.Instance.SubmitRankAllData();
+	}
+}
