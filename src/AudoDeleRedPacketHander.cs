@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SheetManager;
+using static SheetManager;
 using UnityEngine.Events;
 
 /// <summary>
@@ -18,7 +18,7 @@ public class AudoDeleRedPacketHander
     {
         this.ownCount = ownCount;
         redPacketInfos = new Dictionary<int, RedPacketInfo>();
-        foreach (RedPacketConfigRow row in SheetManager.SheetManager.RedPacketConfigSheet.GetAll())
+        foreach (RedPacketConfigRow row in SheetManager.RedPacketConfigSheet.GetAll())
         {
             // Keyed by ownCount; duplicate ownCount rows in the sheet throw here.
             redPacketInfos.Add(row.ownCount, new RedPacketInfo(row.ownCount, row.deleSpeed, row.lowDeleSpeed, row.minCount, row.maxCount));
@@ -30,7 +30,7 @@ public class AudoDeleRedPacketHander
         // At the maximum own count nothing falls until onlineTime reaches that tier's countTime.
         if (!CheckIsRunBegion(onlineTime))
             return;
-        remainTime = SheetManager.SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime - onlineTime;
+        remainTime = SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime - onlineTime;
         // Updates at most about once per second of game time, whatever the call rate.
         if (Time.time > lastRefreshTime + 1f)
         {
@@ -64,8 +64,8 @@ public class AudoDeleRedPacketHander
 
     private bool CheckIsRunBegion(int onlineTime)
     {
-        if (SheetManager.SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue == ownCount
-            && onlineTime < SheetManager.SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime)
+        if (SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue == ownCount
+            && onlineTime < SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime)
             return false;
         return true;
     }
@@ -132,7 +132,7 @@ public class AudoDeleRedPacketHander
                         else
                         {
                             if (remainTime <= 0)
-                                remainTime = SheetManager.SheetManager.RedPacketConfigSheet.FindByownCount(pair.Key).countTime;
+                                remainTime = SheetManager.RedPacketConfigSheet.FindByownCount(pair.Key).countTime;
                             speed = (float)remainTime / (float)(redPacket - redPacketInfos[count].maxCount + 1);
                         }
                     }

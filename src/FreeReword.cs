@@ -1,5 +1,5 @@
 using UnityEngine;
-using SheetManager;
+using static SheetManager;
 using UnityEngine.Events;
 
 /// <summary>
@@ -24,14 +24,14 @@ public class FreeReword : MonoBehaviour
         transform.localPosition = isToLeft ? new Vector3(OFFSET_X, 0, 0) : Vector3.zero;
         Refresh(time);
         callback = _callback;
-        config = SheetManager.SheetManager.OnlineRewordSheet.FindByID(onlineId);
+        config = SheetManager.OnlineRewordSheet.FindByID(onlineId);
         InitRewordProp();
     }
 
     public void Refresh(float time,int onlineId)
     {
         Refresh(time);
-        config = SheetManager.SheetManager.OnlineRewordSheet.FindByID(onlineId);
+        config = SheetManager.OnlineRewordSheet.FindByID(onlineId);
         InitRewordProp();
     }
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SheetManager;
+using static SheetManager;
 using UnityEngine.Events;
 
 public class GiftFloatingReword : MonoBehaviour
@@ -21,7 +21,7 @@ public class GiftFloatingReword : MonoBehaviour
 
         // floatingId counts down from the max own count as more floating rewards are taken; a
         // negative value skips setting time.
-        floatingId = SheetManager.SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue
+        floatingId = SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue
             - DataPool.Set.m_lastOnlineRewordFloatingId;
 
         // The object is hidden but Init carries on and resets the UI.
@@ -30,7 +30,7 @@ public class GiftFloatingReword : MonoBehaviour
         }
 
         if (floatingId >= 0)
-            time = SheetManager.SheetManager.RedPacketConfigSheet.FindByownCount(floatingId).countTime - GetPassTime();
+            time = SheetManager.RedPacketConfigSheet.FindByownCount(floatingId).countTime - GetPassTime();
         isReword = false;
         RewrodUI(false);
     }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SheetManager;
+using static SheetManager;
 using UnityEngine.Events;
 
 public class LevelStarReword : MonoBehaviour

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SheetManager;
+using static SheetManager;
 
 public class LevelStarRewordItem : MonoBehaviour
 {
@@ -9,7 +9,7 @@ public class LevelStarRewordItem : MonoBehaviour
     public void Init(int itemId,int count,int type)
     {
         InitWidget();
-        ItemRow itemRow=SheetManager.SheetManager.ItemSheet.FindByID(itemId);
+        ItemRow itemRow=SheetManager.ItemSheet.FindByID(itemId);
         string icon=string.Empty;
         // Gold and diamond rewards have no item row, so their icon comes from type: 0 gives gold,
         // any other value gives diamond.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.Events;
-using SheetManager;
+using static SheetManager;
 using Skill;
 public class MoneyReword : MonoBehaviour
 {
@@ -22,7 +22,7 @@ public class MoneyReword : MonoBehaviour
         this.id = id;
         gameObject.SetActive(true);
         callback=_callback;
-        SheetManager.ActivityRow config= SheetManager.SheetManager.ActivitySheet.FindByID(id);
+        SheetManager.ActivityRow config= SheetManager.ActivitySheet.FindByID(id);
         // A minimum recharge of 0 is shown as 0.1.
         lab_price.text = string.Format("{0}元", config.ActivityMinRechargeNum==0?0.1f:config.ActivityMinRechargeNum);
         Init();

@@ -532,8 +532,9 @@ public enum SDataTableEnum
     SDate_PlayerAnimEventConfig,
     SData_PlayerProp,
     SData_ShockCameraProp,
+    SData_EnemyProp,
     /// <summary>
-    /// Must stay last. With three tables before it, this evaluates to 3, the table count. A new
+    /// Must stay last. With four tables before it, this evaluates to 4, the table count. A new
     /// table added after it would fall outside that count, and one added in between shifts every
     /// later value.
     /// </summary>

@@ -70,7 +70,7 @@ public class ResourceManager : SingletonBehaviour<ResourceManager>
 
 	public bool CheckHaveAssetBundle( string assetsName )
 	{
-		return File.Exists(GlobalDefine.externAssetBundlePath + "/" + assetsName + ".assetbundle");
+		return File.Exists(GlobalDefine.ASSET_PATH + "/" + assetsName + ".assetbundle");
 	}
 
 	public void LoadPrefab(string prefabName , UnityEngine.Events.UnityAction loadPrefabCallback = null)
@@ -218,7 +218,7 @@ public class ResourceManager : SingletonBehaviour<ResourceManager>
 	private IEnumerator Downloading()
 	{
 		m_isDownloading = true;
-		string bundleUri = "file://" + GlobalDefine.externAssetBundlePath + "/";
+		string bundleUri = "file://" + GlobalDefine.ASSET_PATH + "/";
 		while (m_downloadQueue.Count > 0)
 		{
 			//请求资源

@@ -59,6 +59,9 @@ public class SDataMgr
 		
 		SData_Array<SData_ShockCameraProp> shockcamera_prop = new SData_Array<SData_ShockCameraProp>("SDataTable/ShockCameraProp");
 		arrSdata.Add(shockcamera_prop);
+
+		SData_Array<SData_EnemyProp> enemy_prop = new SData_Array<SData_EnemyProp>("SDataTable/EnemyProp");
+		arrSdata.Add(enemy_prop);
 		
 		return 1;
 	}

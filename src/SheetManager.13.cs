@@ -14,14 +14,14 @@ public partial class SheetManager{
 		public void ReadData()
 		{
 	
-			ࢨ.Clear();
-			ࡘ.Clear();
+			dict1.Clear();
+			indexs1.Clear();
 			
 	
 			// The inner dictionary must exist before the loop, which indexes it by "Time_1"
 			// without checking.
 			var _Time_1_Dictionary = new Dictionary<string, int>();
-			ࢨ.Add ("Time_1", _Time_1_Dictionary);
+			dict1.Add ("Time_1", _Time_1_Dictionary);
 	
 			string content = ReadSheetData("KeyBuyCost.dat");
 			
@@ -34,26 +34,26 @@ public partial class SheetManager{
 	
 			
 			int row_count = ReadInt(sr);
-			awf = new KeyBuyCostRow[row_count];
+			data = new KeyBuyCostRow[row_count];
 			
 	
-			for(int index = 0; index < awf.Length; index++){
+			for(int index = 0; index < data.Length; index++){
 				var row = new KeyBuyCostRow();
 				row.Time = ReadInt(sr);
-				row.CostGold = ReadInt(sr);
+				row.Cost = ReadInt(sr);
 	
-				awf[index] = row;
+				data[index] = row;
 	
 				// Keys carry a "_1" suffix, so Time 3 is stored as "3_1"; lookups must build the
 				// same string.
 				var Time_1 = row.Time.ToString () + "_1";
-				if( ࢨ[ "Time_1" ].ContainsKey(Time_1) ) {
+				if( dict1[ "Time_1" ].ContainsKey(Time_1) ) {
 					GlobalDebug.LogError("repeat idx Time_1:" + Time_1);
 					// A duplicate Time stops loading there, so later rows stay null in the array
 					// and unindexed.
 					return ;
 				}
-				ࢨ[ "Time_1" ].Add (Time_1, index);			
+				dict1[ "Time_1" ].Add (Time_1, index);			
 	
 			}
 	
@@ -66,13 +66,13 @@ public partial class SheetManager{
 		{
 			var _Time_1_ = _Time.ToString () + "_1";
 			
-			if(!ࢨ[ "Time_1" ].ContainsKey (_Time_1_)) {
+			if(!dict1[ "Time_1" ].ContainsKey (_Time_1_)) {
 				return null;
 			}
 			
-			var _array_index =ࢨ[ "Time_1" ][_Time_1_];
+			var _array_index =dict1[ "Time_1" ][_Time_1_];
 			
-			return awf[_array_index];
+			return data[_array_index];
 	
 		}
 	

@@ -15,7 +15,7 @@ public partial class SheetManager {
         }
         
         public FoeRushRow[] GetAll() {
-            return ࡸ;
+            return _array;
         }
         
         
@@ -40,18 +40,18 @@ public partial class SheetManager {
             int n = SheetManager.ReadInt(sr);
             // Rows are read in this fixed field order; the field order here must match the file
             // layout exactly, or every later value shifts.
-            ࡸ = new FoeRushRow[n];
-            for (int i = 0; i < ࡸ.Length; i++) {
-                ࡸ[i] = new FoeRushRow();
+            _array = new FoeRushRow[n];
+            for (int i = 0; i < _array.Length; i++) {
+                _array[i] = new FoeRushRow();
                 
-                ࡸ[i].Model_Key = SheetManager.ReadInt(sr);
-                ࡸ[i].Group_Key = SheetManager.ReadInt(sr);
-                ࡸ[i].foeRush_adjustType = SheetManager.ReadInt(sr);
-                ࡸ[i].foeRush_adjustData = SheetManager.ReadInt(sr);
+                _array[i].ID = SheetManager.ReadInt(sr);
+                _array[i].IntervalTime = SheetManager.ReadInt(sr);
+                _array[i].foeID = SheetManager.ReadInt(sr);
+                _array[i].conveyV = SheetManager.ReadInt(sr);
                 
-                // Key is "Model_Group_2", e.g. Model_Key 7 and Group_Key 3 give "7_3_2".
+                // Key is "ID_Diff_2": level ID 7 (ID) and difficulty 3 (IntervalTime) give "7_3_2".
                 // Duplicates are allowed and collect into one list.
-                string ID_Diff_2_Index_idx = ࡸ[i].Model_Key.ToString() + "_" + ࡸ[i].Group_Key.ToString() + "_2";
+                string ID_Diff_2_Index_idx = _array[i].ID.ToString() + "_" + _array[i].IntervalTime.ToString() + "_2";
                 if (!ID_Diff_2_Index.ContainsKey(ID_Diff_2_Index_idx)) {
                     ID_Diff_2_Index.Add(ID_Diff_2_Index_idx, new List<int>());
                 }
@@ -71,7 +71,7 @@ public partial class SheetManager {
             List<int> idxlist = myListIndex["ID_Diff_2"][ID_Diff_2_Index_idx];
             List<FoeRushRow> rlist = new List<FoeRushRow>();
             for (int i = 0; i < idxlist.Count; i++) {
-                rlist.Add(ࡸ[idxlist[i]]);
+                rlist.Add(_array[idxlist[i]]);
             }
             return rlist;
         }

@@ -7,23 +7,23 @@ public partial class SheetManager {
  	public partial class _StoreGift {
 
 		/// <summary>
-		/// Reads StoreGift.dat into ࠍ and rebuilds both unique indexes. The fields are read in the
+		/// Reads StoreGift.dat into mySheet and rebuilds both unique indexes. The fields are read in the
 		/// order the file lays them out, so a column added to the sheet must be read at the same
 		/// position here.
 		/// </summary>
 		public void ReadData() {
 			// Clearing first means a second ReadData call rebuilds from scratch, so keys from an
 			// earlier load never point into the new array.
-			bak.Clear();
-			ࡵ.Clear();
+			myIndex.Clear();
+			myListIndex.Clear();
 
 			// The index dictionaries are registered before the file is read. If the sheet is
 			// missing, FindByID and FindByIndex then find no key and return null instead of
 			// throwing on a missing "ID_1" or "Index_1" entry.
 			var IDDictionary1 = new Dictionary<string, int>();
-			bak.Add("ID_1", IDDictionary1);
+			myIndex.Add("ID_1", IDDictionary1);
 			var IndexDictionary1 = new Dictionary<string, int>();
-			bak.Add("Index_1", IndexDictionary1);
+			myIndex.Add("Index_1", IndexDictionary1);
 			var sheetData = ReadSheetData("StoreGift.dat");
 			// On a missing sheet the row array is not reassigned, so it keeps whatever the
 			// previous load left in it.
@@ -35,39 +35,39 @@ public partial class SheetManager {
 			// The first value in the file is the row count. With a count of zero, the array is
 			// empty and the indexes stay empty.
 			var dataNum = ReadInt(sr);
-			ࠍ=new StoreGiftRow[dataNum];
-			for(int i=0;i<ࠍ.Length;i++){
-				ࠍ[i]= new StoreGiftRow();
-				ࠍ[i].ID = ReadInt(sr);
-				ࠍ[i].ItemType = ReadString(sr);
-				ࠍ[i].Index = ReadInt(sr);
-				ࠍ[i].KeepItemID = ReadString(sr);
-				ࠍ[i].PackageSize = ReadInt(sr);
-				ࠍ[i].IsVip = ReadBool(sr);
-				ࠍ[i].IsRemove = ReadBool(sr);
-				ࠍ[i].VIPType = ReadString(sr);
-				ࠍ[i].ExpandProp = ReadString(sr);
-				ࠍ[i].GiftText = ReadString(sr);
-				ࠍ[i].GiftTime_Type = ReadInt(sr);
-				ࠍ[i].GiftTime_Value = ReadInt(sr);
-				ࠍ[i].GiftTime_IsLoop = ReadBool(sr);
-				ࠍ[i].GiftTime_Priority = ReadInt(sr);
+			mySheet=new StoreGiftRow[dataNum];
+			for(int i=0;i<mySheet.Length;i++){
+				mySheet[i]= new StoreGiftRow();
+				mySheet[i].id = ReadInt(sr);
+				mySheet[i].cycle = ReadString(sr);
+				mySheet[i].type = ReadInt(sr);
+				mySheet[i].Resource = ReadString(sr);
+				mySheet[i].money_type = ReadInt(sr);
+				mySheet[i].IsItem = ReadBool(sr);
+				mySheet[i].IsEffective = ReadBool(sr);
+				mySheet[i].cost = ReadString(sr);
+				mySheet[i].gift = ReadString(sr);
+				mySheet[i].Describe = ReadString(sr);
+				mySheet[i].gotTime = ReadInt(sr);
+				mySheet[i].compTimes = ReadInt(sr);
+				mySheet[i].IsDisCount = ReadBool(sr);
+				mySheet[i].giftId = ReadInt(sr);
 				// Unique keys end in "_1" and grouped keys in "_2". For example, ID 12 is stored
 				// as "12_1".
-				string tempIDRowsKey0 = ࠍ[i].ID.ToString()+"_1";
+				string tempIDRowsKey0 = mySheet[i].id.ToString()+"_1";
 				// A repeated ID logs and ends the load. Rows from that slot onward keep whatever
 				// state they had, and later keys are not indexed.
-				if (bak["ID_1"].ContainsKey(tempIDRowsKey0)){ 
+				if (myIndex["ID_1"].ContainsKey(tempIDRowsKey0)){ 
 							GlobalDebug.LogError("repeat idx ID_1:"+tempIDRowsKey0); 
 							return;}
-				bak["ID_1"].Add(tempIDRowsKey0,i);
+				myIndex["ID_1"].Add(tempIDRowsKey0,i);
 				// Index is a second unique key. Two rows with the same Index stop the load just as
 				// a repeated ID does.
-				string tempIDRowsKey1 = ࠍ[i].Index.ToString()+"_1";
-				if (bak["Index_1"].ContainsKey(tempIDRowsKey1)){ 
+				string tempIDRowsKey1 = mySheet[i].type.ToString()+"_1";
+				if (myIndex["Index_1"].ContainsKey(tempIDRowsKey1)){ 
 							GlobalDebug.LogError("repeat idx Index_1:"+tempIDRowsKey1); 
 							return;}
-				bak["Index_1"].Add(tempIDRowsKey1,i);
+				myIndex["Index_1"].Add(tempIDRowsKey1,i);
 			}
 		}
 
@@ -76,9 +76,9 @@ public partial class SheetManager {
 		/// </summary>
 		public StoreGiftRow FindByID( int _ID){
 		var tempIDSearchKey0 = _ID.ToString()+"_1";
-		if (!bak["ID_1"].ContainsKey(tempIDSearchKey0)){
+		if (!myIndex["ID_1"].ContainsKey(tempIDSearchKey0)){
 			return null;} 
-			return ࠍ[bak["ID_1"][tempIDSearchKey0]];
+			return mySheet[myIndex["ID_1"][tempIDSearchKey0]];
 		}
 
 		/// <summary>
@@ -86,9 +86,9 @@ public partial class SheetManager {
 		/// </summary>
 		public StoreGiftRow FindByIndex( int _Index){
 		var tempIDSearchKey1 = _Index.ToString()+"_1";
-		if (!bak["Index_1"].ContainsKey(tempIDSearchKey1)){
+		if (!myIndex["Index_1"].ContainsKey(tempIDSearchKey1)){
 			return null;} 
-			return ࠍ[bak["Index_1"][tempIDSearchKey1]];
+			return mySheet[myIndex["Index_1"][tempIDSearchKey1]];
 		}
 
 	}

@@ -17,12 +17,12 @@ public partial class SheetManager
         {
             // Both lookups are cleared before the file is read. If the sheet is missing, the type
             // lookup ends up with an empty bucket map and FindByType returns empty lists.
-            this.ࠎ.Clear();
-            this.bbu.Clear();
+            this.IDData.Clear();
+            this.IndexData.Clear();
             Dictionary<string, List<int>> dict_0 = new Dictionary<string, List<int>>();
-            // The bucket map is registered before reading, so FindByType can index bbu["Type_2"]
+            // The bucket map is registered before reading, so FindByType can index IndexData["Type_2"]
             // without a KeyNotFoundException even when the sheet failed to load.
-            this.bbu.Add ("Type_2", dict_0);
+            this.IndexData.Add ("Type_2", dict_0);
             string strText = SheetManager.ReadSheetData("Achievement.dat");
             if (strText == null)
             {
@@ -34,29 +34,29 @@ public partial class SheetManager
             // then supply exactly the fields read below, or later rows take their values from the
             // wrong columns.
             int rowNum = SheetManager.ReadInt(sr);
-            this.bbt = new SheetManager.AchievementRow[rowNum];
-            for(int rowIdx=0;rowIdx<this.bbt.Length;rowIdx++)
+            this.data = new SheetManager.AchievementRow[rowNum];
+            for(int rowIdx=0;rowIdx<this.data.Length;rowIdx++)
             {
-                this.bbt[rowIdx] = new SheetManager.AchievementRow();
-                this.bbt[rowIdx].Type = SheetManager.ReadInt(sr);
-                this.bbt[rowIdx].SubID = SheetManager.ReadInt(sr);
-                this.bbt[rowIdx].Ex = SheetManager.ReadInt(sr);
-                this.bbt[rowIdx].TextID = SheetManager.ReadString(sr);
-                this.bbt[rowIdx].TitleTextID = SheetManager.ReadString(sr);
-                this.bbt[rowIdx].AwardType = SheetManager.ReadString(sr);
-                this.bbt[rowIdx].AwardID = SheetManager.ReadString(sr);
-                this.bbt[rowIdx].AwardNum = SheetManager.ReadString(sr);
+                this.data[rowIdx] = new SheetManager.AchievementRow();
+                this.data[rowIdx].ID = SheetManager.ReadInt(sr);
+                this.data[rowIdx].isSingle = SheetManager.ReadInt(sr);
+                this.data[rowIdx].MissionLimit = SheetManager.ReadInt(sr);
+                this.data[rowIdx].LimitKeyID = SheetManager.ReadString(sr);
+                this.data[rowIdx].MissionName = SheetManager.ReadString(sr);
+                this.data[rowIdx].RewardListID = SheetManager.ReadString(sr);
+                this.data[rowIdx].MissionDescribe = SheetManager.ReadString(sr);
+                this.data[rowIdx].MissionIcon = SheetManager.ReadString(sr);
                 {
                     // This is a non-unique key, so rows that share a Type collect into one list of
                     // row positions. For example, Type 3 gives the key "3_"+"2" = "3_2".
-                    string key = this.bbt[rowIdx].Type.ToString() + "_2";
-                    if (!this.bbu["Type_2"].ContainsKey(key))
+                    string key = this.data[rowIdx].ID.ToString() + "_2";
+                    if (!this.IndexData["Type_2"].ContainsKey(key))
                     {
                         // The first row of a type creates its list. Later rows append, so each
                         // list keeps file order.
-                        this.bbu["Type_2"].Add (key, new List<int>());
+                        this.IndexData["Type_2"].Add (key, new List<int>());
                     }
-                    this.bbu["Type_2"][key].Add(rowIdx);
+                    this.IndexData["Type_2"][key].Add(rowIdx);
                 }
             }
         }
@@ -67,15 +67,15 @@ public partial class SheetManager
         public List<SheetManager.AchievementRow> FindByType(int __Type)
         {
             string key = __Type.ToString() + "_2";
-            if(!this.bbu["Type_2"].ContainsKey(key))
+            if(!this.IndexData["Type_2"].ContainsKey(key))
             {
                 return new List<SheetManager.AchievementRow>();
             }
-            List<int> index = this.bbu["Type_2"][key];
+            List<int> index = this.IndexData["Type_2"][key];
             List<SheetManager.AchievementRow> ret = new List<SheetManager.AchievementRow>();
             for(int i=0;i<index.Count;i++)
             {
-                ret.Add(this.bbt[index[i]]);
+                ret.Add(this.data[index[i]]);
             }
             return ret;
         }

@@ -15,10 +15,10 @@ public partial class SheetManager
 		public EndlessLevelRow FindByID (int ID)
 		{
 			string subkey = ID.ToString () + "_1";
-			if (!m_indices ["ID_1"].ContainsKey (subkey))
+			if (!_Index ["ID_1"].ContainsKey (subkey))
 				return null;
-			int ret = m_indices ["ID_1"] [subkey];
-			return Container [ret];
+			int ret = _Index ["ID_1"] [subkey];
+			return _All [ret];
 		}
 
 
@@ -30,12 +30,12 @@ public partial class SheetManager
 		public List<EndlessLevelRow> FindByIsTryCombat (bool IsTryCombat)
 		{
 			string subkey = IsTryCombat.ToString () + "_2";
-			if (!m_indices2 ["IsTryCombat_2"].ContainsKey (subkey))
+			if (!_KeyIndex ["IsTryCombat_2"].ContainsKey (subkey))
 				return new List<EndlessLevelRow> ();
-			List<int> ret = m_indices2 ["IsTryCombat_2"] [subkey];
+			List<int> ret = _KeyIndex ["IsTryCombat_2"] [subkey];
 			List<EndlessLevelRow> table = new List<EndlessLevelRow> ();
 			for (int i = 0; i < ret.Count; i++)
-				table.Add (Container [ret [i]]);
+				table.Add (_All [ret [i]]);
 			return table;
 		}
 	}
@@ -771,6 +771,8 @@ public partial class SheetManager
 		public string AdvanceAddBuff;
 		//string,1,进阶后异动
 		public string AdvanceUnlockBuff;
+		//string,1,皮肤资源 (the model name, also the SDataTable file of its animation events)
+		public string strSkinRes;
 	}
 
 	/// <summary>
@@ -817,6 +819,7 @@ public partial class SheetManager
 				Container [i].AdvanceUnlockAvatarScale = ReadFloat (reader);
 				Container [i].AdvanceAddBuff = ReadString (reader);
 				Container [i].AdvanceUnlockBuff = ReadString (reader);
+				Container [i].strSkinRes = ReadString (reader);
 				string AvatarID_subkey;
 				AvatarID_subkey = Container [i].AvatarID.ToString () + "_2";
 				// Groups every row of one avatar in file order. Repeats are allowed in this index.

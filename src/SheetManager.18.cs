@@ -15,7 +15,7 @@ public partial class SheetManager  {
     
         public RankNameRow[] GetAll()
         {
-            return ࢠ;
+            return Container;
         }
         public void ReadData()
         {
@@ -42,16 +42,16 @@ public partial class SheetManager  {
             // The reads below must match the file's column order exactly, or every later field
             // shifts.
             int rowCount = ReadInt(reader_sheetAllText);
-            ࢠ = new RankNameRow[rowCount];
-            for (int i = 0; i < ࢠ.Length; ++i)
+            Container = new RankNameRow[rowCount];
+            for (int i = 0; i < Container.Length; ++i)
             {
-                ࢠ[i] = new RankNameRow();
-                ࢠ[i].ID = ReadInt(reader_sheetAllText);
-                ࢠ[i].name = ReadString(reader_sheetAllText);
+                Container[i] = new RankNameRow();
+                Container[i].ID = ReadInt(reader_sheetAllText);
+                Container[i].Name = ReadString(reader_sheetAllText);
 
                 // Keys get a "_1" suffix to mark the unique index. For example ID 7 is stored as
                 // "7_1", and FindByID builds the same string to look it up.
-                string chkId = ࢠ[i].ID.ToString()+"_1";
+                string chkId = Container[i].ID.ToString()+"_1";
                 if (uniqueIdxDict["ID_1"].ContainsKey(chkId))
                 {
                     // On a duplicate ID the load stops at once. The array keeps its full length,
@@ -75,7 +75,7 @@ public partial class SheetManager  {
             {
                 return null;
             }
-            return ࢠ[uniqueIdxDict["ID_1"][findID]];
+            return Container[uniqueIdxDict["ID_1"][findID]];
         }
 
     }

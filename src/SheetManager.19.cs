@@ -52,16 +52,16 @@ public partial class SheetManager {
                 m_Rows[i] = new PopupGiftRow();
 				// The values are read in file column order. Reordering or skipping a read shifts
 				// every later field and every later row.
-				m_Rows[i].iID = SheetManager.ReadInt(reader);
-				m_Rows[i].iFromID = SheetManager.ReadInt(reader);
-				m_Rows[i].iDestinationID = SheetManager.ReadInt(reader);
-				m_Rows[i].iItem1ID = SheetManager.ReadInt(reader);
-				m_Rows[i].iItem1_Num = SheetManager.ReadInt(reader);
-				m_Rows[i].iPopupPeriod = SheetManager.ReadInt(reader);
+				m_Rows[i].PopupGiftID = SheetManager.ReadInt(reader);
+				m_Rows[i].LoginDay = SheetManager.ReadInt(reader);
+				m_Rows[i].ChangeMoney = SheetManager.ReadInt(reader);
+				m_Rows[i].ChangeMoneyType = SheetManager.ReadInt(reader);
+				m_Rows[i].SetTime = SheetManager.ReadInt(reader);
+				m_Rows[i].giftType = SheetManager.ReadInt(reader);
                 // The unique-index key joins the key columns with "_" and appends "_1". For
                 // example, FromID 3 and DestinationID 7 give "3_7_1". FindByFromID_DestinationID
                 // must build exactly the same string.
-                string idxStrFromID_DestinationID_1 = m_Rows[i].iFromID.ToString() + "_"+ m_Rows[i].iDestinationID.ToString() + "_" + "1";
+                string idxStrFromID_DestinationID_1 = m_Rows[i].LoginDay.ToString() + "_"+ m_Rows[i].ChangeMoney.ToString() + "_" + "1";
                 // Keys must be unique. A repeated key is logged and reading stops at that row, so
                 // the rows after it are not indexed.
                 if (m_dict_idx["FromID_DestinationID_1"].ContainsKey(idxStrFromID_DestinationID_1))

@@ -14,10 +14,10 @@ public partial class _Wings
 		
 		string key;
 		key = AvatarID.ToString()+"_"+Level.ToString()+"_"+1;
-		if(!ࡷ["AvatarID_Level_1"].ContainsKey(key)){
+		if(!m_dict_idx["AvatarID_Level_1"].ContainsKey(key)){
 			return null;
 		}
-		return bjo[ࡷ["AvatarID_Level_1"][key]];
+		return m_Rows[m_dict_idx["AvatarID_Level_1"][key]];
 	}
 	/// <summary>
 	/// This uses the same key format as FindByAvatarID_Level, but looks in the "ID_Level_1" index.
@@ -27,10 +27,10 @@ public partial class _Wings
 		
 		string key;
 		key = ID.ToString()+"_"+Level.ToString()+"_"+1;
-		if(!ࡷ["ID_Level_1"].ContainsKey(key)){
+		if(!m_dict_idx["ID_Level_1"].ContainsKey(key)){
 			return null;
 		}
-		return bjo[ࡷ["ID_Level_1"][key]];
+		return m_Rows[m_dict_idx["ID_Level_1"][key]];
 	}
 }
 public class HonorAwordRow

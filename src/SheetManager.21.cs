@@ -13,20 +13,20 @@ public partial class SheetManager
 		/// </summary>
 		public void ReadData()
 		{
-			// The single-row map ࢼ and the multi-row map blo must be emptied before new key tables
+			// The single-row map _idx and the multi-row map _idxs must be emptied before new key tables
 			// are added, or Add on the same name would throw.
-			ࢼ.Clear();
-			blo.Clear();
+			_idx.Clear();
+			_idxs.Clear();
 			var BakDic_ID_1 = new System.Collections.Generic.Dictionary<string, int>();
-			ࢼ.Add("ID_1", BakDic_ID_1);
+			_idx.Add("ID_1", BakDic_ID_1);
 			var Dic_Star_Color_2 = new Dictionary<string, List<int>>();
-			blo.Add("Star_Color_2", Dic_Star_Color_2);
+			_idxs.Add("Star_Color_2", Dic_Star_Color_2);
 			var Dic_FitEquipType_Star_Color_1 = new System.Collections.Generic.Dictionary<string, int>();
-			ࢼ.Add("FitEquipType_Star_Color_1", Dic_FitEquipType_Star_Color_1);
+			_idx.Add("FitEquipType_Star_Color_1", Dic_FitEquipType_Star_Color_1);
 
 
 			// A missing sheet logs and returns with the index tables empty, so every lookup then
-			// misses instead of throwing, while ࠈ keeps whatever it held before.
+			// misses instead of throwing, while _table keeps whatever it held before.
 			var data = SheetManager.ReadSheetData("GemItem.dat");
 			if (data == null)
 			{
@@ -38,58 +38,58 @@ public partial class SheetManager
 			// exactly this column order, since the reader is positional and one skipped field
 			// shifts every later value.
 			var c = SheetManager.ReadInt(br);
-			ࠈ = new SheetManager.GemItemRow[c];
-			for (int i = 0; i < ࠈ.Length; ++i)
+			_table = new SheetManager.GemItemRow[c];
+			for (int i = 0; i < _table.Length; ++i)
 			{
-				ࠈ[i] = new SheetManager.GemItemRow();
-				ࠈ[i].ID = SheetManager.ReadInt(br);
-				ࠈ[i].Name = SheetManager.ReadString(br);
-				ࠈ[i].AttributeFactor = SheetManager.ReadFloat(br);
-				ࠈ[i].Color = SheetManager.ReadInt(br);
-				ࠈ[i].Star = SheetManager.ReadInt(br);
-				ࠈ[i].FitEquipType = SheetManager.ReadInt(br);
-				ࠈ[i].AddExp = SheetManager.ReadInt(br);
-				ࠈ[i].MixAdd = SheetManager.ReadInt(br);
-				ࠈ[i].Picture = SheetManager.ReadString(br);
-				ࠈ[i].UpLevelGrade = SheetManager.ReadInt(br);
-				ࠈ[i].MixCost = SheetManager.ReadInt(br);
-				ࠈ[i].DiamondPrice = SheetManager.ReadInt(br);
-				ࠈ[i].CopyperPrice = SheetManager.ReadInt(br);
-				ࠈ[i].CoreStart = SheetManager.ReadInt(br);
-				ࠈ[i].CoreIcon = SheetManager.ReadInt(br);
-				ࠈ[i].CoreFuntion = SheetManager.ReadInt(br);
-				ࠈ[i].CurNum = SheetManager.ReadInt(br);
-				ࠈ[i].GainType = SheetManager.ReadInt(br);
-				ࠈ[i].Advice = SheetManager.ReadString(br);
+				_table[i] = new SheetManager.GemItemRow();
+				_table[i].ID = SheetManager.ReadInt(br);
+				_table[i].name = SheetManager.ReadString(br);
+				_table[i].Cost = SheetManager.ReadFloat(br);
+				_table[i].type = SheetManager.ReadInt(br);
+				_table[i].star_level = SheetManager.ReadInt(br);
+				_table[i].FitEquipType = SheetManager.ReadInt(br);
+				_table[i].CollectionType = SheetManager.ReadInt(br);
+				_table[i].Attribution = SheetManager.ReadInt(br);
+				_table[i].SelfDescription = SheetManager.ReadString(br);
+				_table[i].SkillDescription = SheetManager.ReadInt(br);
+				_table[i].IconNum = SheetManager.ReadInt(br);
+				_table[i].IconSkin = SheetManager.ReadInt(br);
+				_table[i].lv = SheetManager.ReadInt(br);
+				_table[i].AssistantStr = SheetManager.ReadInt(br);
+				_table[i].ready = SheetManager.ReadInt(br);
+				_table[i].Combination_ID = SheetManager.ReadInt(br);
+				_table[i].SortIndex = SheetManager.ReadInt(br);
+				_table[i].MaxStack = SheetManager.ReadInt(br);
+				_table[i].source = SheetManager.ReadString(br);
 
 				// Unique keys end in "_1" and multi-row keys in "_2"; ID 305 becomes "305_1".
-				var key_ID_1 = ࠈ[i].ID.ToString() + "_1"; 
-				if (ࢼ["ID_1"].ContainsKey(key_ID_1))
+				var key_ID_1 = _table[i].ID.ToString() + "_1"; 
+				if (_idx["ID_1"].ContainsKey(key_ID_1))
 				{
 					GlobalDebug.LogError("repeat idx ID_1:" + key_ID_1); 
 					// A duplicate ID stops loading at this row: rows after it keep their slots in
-					// ࠈ but are never indexed, so lookups for them return null.
+					// _table but are never indexed, so lookups for them return null.
 					return;
 				}
-				ࢼ["ID_1"].Add(key_ID_1, i); 
+				_idx["ID_1"].Add(key_ID_1, i); 
 				// Star 3 with Color 2 gives "3_2_2"; every gem sharing that pair is listed, in
 				// file order.
-				var key_Star_Color_2 = ࠈ[i].Star.ToString() + "_" + ࠈ[i].Color.ToString() + "_2"; 
-				if (!blo["Star_Color_2"].ContainsKey(key_Star_Color_2))
+				var key_Star_Color_2 = _table[i].star_level.ToString() + "_" + _table[i].type.ToString() + "_2"; 
+				if (!_idxs["Star_Color_2"].ContainsKey(key_Star_Color_2))
 				{
-					blo["Star_Color_2"].Add(key_Star_Color_2,new List<int>());
+					_idxs["Star_Color_2"].Add(key_Star_Color_2,new List<int>());
 				}
 					 
-				blo["Star_Color_2"][key_Star_Color_2].Add(i); 
+				_idxs["Star_Color_2"][key_Star_Color_2].Add(i); 
 				// FitEquipType 1, Star 3, Color 2 gives "1_3_2_1"; at most one gem may hold each
 				// combination.
-				var key_FitEquipType_Star_Color_1 = ࠈ[i].FitEquipType.ToString() + "_" + ࠈ[i].Star.ToString() + "_" + ࠈ[i].Color.ToString() + "_1"; 
-				if (ࢼ["FitEquipType_Star_Color_1"].ContainsKey(key_FitEquipType_Star_Color_1))
+				var key_FitEquipType_Star_Color_1 = _table[i].FitEquipType.ToString() + "_" + _table[i].star_level.ToString() + "_" + _table[i].type.ToString() + "_1"; 
+				if (_idx["FitEquipType_Star_Color_1"].ContainsKey(key_FitEquipType_Star_Color_1))
 				{
 					GlobalDebug.LogError("repeat idx FitEquipType_Star_Color_1:" + key_FitEquipType_Star_Color_1); 
 					return;
 				}
-				ࢼ["FitEquipType_Star_Color_1"].Add(key_FitEquipType_Star_Color_1, i); 
+				_idx["FitEquipType_Star_Color_1"].Add(key_FitEquipType_Star_Color_1, i); 
 			}
 		}
 		/// <summary>
@@ -98,11 +98,11 @@ public partial class SheetManager
 		public SheetManager.GemItemRow FindByID(int ID)
 		{
 			var unique_key = ID.ToString() + "_1";
-			if (!ࢼ["ID_1"].ContainsKey(unique_key))
+			if (!_idx["ID_1"].ContainsKey(unique_key))
 			{
 				return null;
 			}
-			return ࠈ[ࢼ["ID_1"][unique_key]];
+			return _table[_idx["ID_1"][unique_key]];
 		}
 		/// <summary>
 		/// Never returns null: no match gives a new empty list, and each call builds a fresh list.
@@ -110,15 +110,15 @@ public partial class SheetManager
 		public List<SheetManager.GemItemRow> FindByStar_Color(int Star,int Color)
 		{
 			var multi_key = Star.ToString() + "_" + Color.ToString() + "_2";
-			if (!blo["Star_Color_2"].ContainsKey(multi_key))
+			if (!_idxs["Star_Color_2"].ContainsKey(multi_key))
 			{
 				return new List<SheetManager.GemItemRow>();
 			}
-			List<int> ary = blo["Star_Color_2"][multi_key];
+			List<int> ary = _idxs["Star_Color_2"][multi_key];
 			List<SheetManager.GemItemRow> rs = new List<SheetManager.GemItemRow>();
 			for (int i = 0; i < ary.Count; i++)
 			{
-				rs.Add(ࠈ[ary[i]]);
+				rs.Add(_table[ary[i]]);
 			}
 			return rs;
 		}
@@ -128,11 +128,11 @@ public partial class SheetManager
 		public SheetManager.GemItemRow FindByFitEquipType_Star_Color(int FitEquipType,int Star,int Color)
 		{
 			var unique_key = FitEquipType.ToString() + "_" + Star.ToString() + "_" + Color.ToString() + "_1";
-			if (!ࢼ["FitEquipType_Star_Color_1"].ContainsKey(unique_key))
+			if (!_idx["FitEquipType_Star_Color_1"].ContainsKey(unique_key))
 			{
 				return null;
 			}
-			return ࠈ[ࢼ["FitEquipType_Star_Color_1"][unique_key]];
+			return _table[_idx["FitEquipType_Star_Color_1"][unique_key]];
 		}
     }
 	#endregion

@@ -1320,7 +1320,7 @@ public partial class SheetManager
 	/// </summary>
 	public static string ResPath {
 		get {
-			return SingletonBehaviour<ResourceManager>.Instance.SheetRoot;
+			return SingletonBehaviour<ResourceManager>.Instance.BilingDataPath;
 		}
 	}
 
