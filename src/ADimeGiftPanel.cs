@@ -80,7 +80,7 @@ public class ADimeGiftPanel : MonoBehaviour
 
 
         SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.GiftView;
-        GiftPakegeViewModel.m_viewModel = GIFTPAKEGE.ONE;
+        GiftPakegeViewModel.RecordGiftPakegeType = GIFTPAKEGE.ONE;
         ADimeGiftPanel script = (Object.Instantiate(SingletonBehaviour<UI_Manager>.Instance.m_ADimeGiftPanlePerfab) as GameObject).GetComponent<ADimeGiftPanel>();
         UI_Manager.AddToBaseRoot(script.transform);
         script.icon.mainTexture = Resources.Load<Texture>("UI/Assets/NewPic/GiftPic5");

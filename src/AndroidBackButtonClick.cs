@@ -24,7 +24,7 @@ public class AndroidBackButtonClick : MonoBehaviour
                 return;
             }
 
-            if (PointOutScript.isPointing)
+            if (PointOutScript.m_bCanShowGiftBag)
             {
                 return;
             }

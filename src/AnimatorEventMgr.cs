@@ -13,6 +13,8 @@ public class AnimatorEventMgr
 	/// </summary>
 	Hashtable m_Hashtable = new Hashtable();
 	public string m_Name;
+	/// <summary>The death sound of the table (its type-13 row), an index into the sound pool.</summary>
+	public int m_Global_soundEffect_index;
 	public AnimatorEventState[]	m_EventState	= new AnimatorEventState[2];
 	public	int				m_CurrentStateID;
 	public	int				m_NextStateID;
@@ -231,17 +233,17 @@ public class AnimatorEventMgr
 								frame5 = -1.0f;
 								break;
 							}
-							m_OutEventValues[nEventNum].m_Entry = data0.m_Entry;
-							m_OutEventValues[nEventNum].m_EventType = data0.m_EventType;
-							m_OutEventValues[nEventNum].m_EventMoveSpeed = data0.m_EventMoveSpeed;
+							m_OutEventValues[nEventNum].m_id = data0.m_id;
+							m_OutEventValues[nEventNum].m_para0 = data0.m_para0;
+							m_OutEventValues[nEventNum].m_para1 = data0.m_para1;
 							
-							m_OutEventValues[nEventNum].m_HitDir = data0.m_HitDir;
-							m_OutEventValues[nEventNum].m_HitDirRandom = data0.m_HitDirRandom;
-							m_OutEventValues[nEventNum].m_HitHeight = data0.m_HitHeight;				
+							m_OutEventValues[nEventNum].m_para2 = data0.m_para2;
+							m_OutEventValues[nEventNum].m_cameraShockID = data0.m_cameraShockID;
+							m_OutEventValues[nEventNum].m_iParticleBindingFlag = data0.m_iParticleBindingFlag;				
 							
-							m_OutEventValues[nEventNum].m_ObjectType = data0.m_ObjectType;
-							m_OutEventValues[nEventNum].m_ObjectID = data0.m_ObjectID;
-							m_OutEventValues[nEventNum].m_ObjectNumMax = data0.m_ObjectNumMax;
+							m_OutEventValues[nEventNum].m_int = data0.m_int;
+							m_OutEventValues[nEventNum].m_iSoundID = data0.m_iSoundID;
+							m_OutEventValues[nEventNum].m_pUsedParticle = data0.m_pUsedParticle;
 							m_OutEventValues[nEventNum].m_ObjectShengcunTime = data0.m_ObjectShengcunTime;
 							m_OutEventValues[nEventNum].m_ObjectJianju = data0.m_ObjectJianju;
 							m_OutEventValues[nEventNum].m_ObjectBirthX = data0.m_ObjectBirthX;
@@ -324,17 +326,17 @@ public class AnimatorEventMgr
 								break;
 							}
 
-							m_OutEventValues[nEventNum].m_Entry = data0.m_Entry;
-							m_OutEventValues[nEventNum].m_EventType = data0.m_EventType;
-							m_OutEventValues[nEventNum].m_EventMoveSpeed = data0.m_EventMoveSpeed;
+							m_OutEventValues[nEventNum].m_id = data0.m_id;
+							m_OutEventValues[nEventNum].m_para0 = data0.m_para0;
+							m_OutEventValues[nEventNum].m_para1 = data0.m_para1;
 							
-							m_OutEventValues[nEventNum].m_HitDir = data0.m_HitDir;
-							m_OutEventValues[nEventNum].m_HitDirRandom = data0.m_HitDirRandom;
-							m_OutEventValues[nEventNum].m_HitHeight = data0.m_HitHeight;				
+							m_OutEventValues[nEventNum].m_para2 = data0.m_para2;
+							m_OutEventValues[nEventNum].m_cameraShockID = data0.m_cameraShockID;
+							m_OutEventValues[nEventNum].m_iParticleBindingFlag = data0.m_iParticleBindingFlag;				
 
-							m_OutEventValues[nEventNum].m_ObjectType = data0.m_ObjectType;
-							m_OutEventValues[nEventNum].m_ObjectID = data0.m_ObjectID;
-							m_OutEventValues[nEventNum].m_ObjectNumMax = data0.m_ObjectNumMax;
+							m_OutEventValues[nEventNum].m_int = data0.m_int;
+							m_OutEventValues[nEventNum].m_iSoundID = data0.m_iSoundID;
+							m_OutEventValues[nEventNum].m_pUsedParticle = data0.m_pUsedParticle;
 							m_OutEventValues[nEventNum].m_ObjectShengcunTime = data0.m_ObjectShengcunTime;
 							m_OutEventValues[nEventNum].m_ObjectJianju = data0.m_ObjectJianju;
 							m_OutEventValues[nEventNum].m_ObjectBirthX = data0.m_ObjectBirthX;

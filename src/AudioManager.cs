@@ -12,6 +12,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 	GameObject avatarVoiceObject;
 
 	public bool avatarVoiceMute;
+	public bool isBtnAudioEnable = true;
 		
 	Dictionary<int, AudioClip> clips = new Dictionary<int, AudioClip>();
 	Dictionary<int, AudioSource> sources = new Dictionary<int, AudioSource>();
@@ -19,9 +20,9 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 	List<int> discardEffectSourcesIndexs = new List<int>();
 
 	/// <summary>
-	/// Both switches start true, so everything is muted until a setter turns it off.
+	/// Music starts on; effects start muted until the welcome screen sets the switch from the saved settings.
 	/// </summary>
-	bool _musicMute = true;
+	bool _musicMute = false;
 	bool _effectMute = true;
 
 	void Start()
@@ -32,16 +33,16 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 	{
 		get
 		{ 
-			return instance._musicMute;
+			return Instance._musicMute;
 		}
 		set
 		{ 
-			if(instance._musicMute == value)
+			if(Instance._musicMute == value)
 				return;
-			instance._musicMute = value;
+			Instance._musicMute = value;
 			// Only music sources present now are updated; CreateAudioObject reads the flag for
 			// sources made later.
-			using (Dictionary<int,AudioSource>.Enumerator e = instance.sources.GetEnumerator()) 
+			using (Dictionary<int,AudioSource>.Enumerator e = Instance.sources.GetEnumerator()) 
 			{
 				while(e.MoveNext())
 				{
@@ -53,21 +54,46 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 	public static bool effectMute
 	{
 		get{ 
-			return instance._effectMute;
+			return Instance._effectMute;
 		}
 		set{ 
-			if(instance._effectMute == value)
+			if(Instance._effectMute == value)
 				return;
-			instance._effectMute = value;
+			Instance._effectMute = value;
 			// Pooled effect sources are muted too, including inactive ones waiting for reuse.
-			for(int i = 0; i < instance.effectSources.Count; i++)
+			for(int i = 0; i < Instance.effectSources.Count; i++)
 			{
-				if(null == instance.effectSources[i])
+				if(null == Instance.effectSources[i])
 					continue;
 
-				instance.effectSources[i].mute = value;
+				Instance.effectSources[i].mute = value;
 			}
 		}
+	}
+
+	/// <summary>
+	/// The voice switch the welcome screen sets with the effect switch; interface voices read it.
+	/// </summary>
+	bool _voiceMute;
+	public static bool muteVoice
+	{
+		get
+		{
+			return Instance._voiceMute;
+		}
+		set
+		{
+			Instance._voiceMute = value;
+			Instance.MuteVoice(value);
+		}
+	}
+
+	/// <summary>
+	/// Sound table ids of system sounds.
+	/// </summary>
+	public static class SystemOperationSfx
+	{
+		public const int AchievementUp = 405;
 	}
 
 	public void MuteVoice(bool mute)
@@ -84,26 +110,26 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 	/// </summary>
 	static public void Load(int id)
 	{
-		if(SheetManager.Instance.FindByID(id) == null)
+		if(SheetManager.Audios.FindByID(id) == null)
 			return;
-		if(instance.clips.ContainsKey(id))
+		if(Instance.clips.ContainsKey(id))
 			return;
-		AudioClip clip = Resources.Load<AudioClip>(string.Format("{0}{1}", uiSoundPath, SheetManager.Instance.FindByID(id).fileName));
+		AudioClip clip = Resources.Load<AudioClip>(string.Format("{0}{1}", uiSoundPath, SheetManager.Audios.FindByID(id).Name));
 		if(null != clip)
 		{
-			instance.clips.Add(id, clip);
+			Instance.clips.Add(id, clip);
 		}
 		else
 		{
-			clip = Resources.Load<AudioClip>(string.Format("{0}{1}", normalSoundPath, SheetManager.Instance.FindByID(id).fileName));
+			clip = Resources.Load<AudioClip>(string.Format("{0}{1}", normalSoundPath, SheetManager.Audios.FindByID(id).Name));
 			if(clip == null)
 				return;
-			instance.clips.Add(id, clip);
+			Instance.clips.Add(id, clip);
 		}
 	}
 	static public bool CheckMusicOnPlaying(int id)
 	{
-		return instance.sources.ContainsKey(id);
+		return Instance.sources.ContainsKey(id);
 	}
 
 	static public void AduioInit()
@@ -116,49 +142,49 @@ public class AudioManager : SingletonBehaviour<AudioManager>
     }
 	static public void Play(int id)
 	{
-		if(!instance.clips.ContainsKey(id))
+		if(!Instance.clips.ContainsKey(id))
 			Load(id);
 
 		// FindByID is not null-checked here, so the id must have a row in the sound table.
-		bool isBGM = SheetManager.Instance.FindByID(id).IsBGM;
+		bool isBGM = SheetManager.Audios.FindByID(id).Loop;
 
 		// A music id already playing or paused restarts on its existing source instead of stacking
 		// a second one.
-		if(isBGM && instance.sources.ContainsKey(id))
+		if(isBGM && Instance.sources.ContainsKey(id))
 		{
-			instance.sources[id].Play();
+			Instance.sources[id].Play();
 			return;
 		}
 		else
 		{
-			instance.CreateAudioObject(id, isBGM);
+			Instance.CreateAudioObject(id, isBGM);
 		}
 	}
 	static public void PlayAvatarVoice(int id)
 	{
 		// A set flag swallows exactly one voice request and clears itself.
-		if(instance.avatarVoiceMute)  //这个是让其无法连续播放两次声音，需要的时候在修改
+		if(Instance.avatarVoiceMute)  //这个是让其无法连续播放两次声音，需要的时候在修改
 		{
-			instance.avatarVoiceMute =false;
+			Instance.avatarVoiceMute =false;
 			return ;
 		}
-			if(!instance.clips.ContainsKey(id))
+			if(!Instance.clips.ContainsKey(id))
 				Load(id);
 			// Only one voice plays at a time; the previous voice object is destroyed first.
-			instance.CreateAvatarVoiceObject(id);
+			Instance.CreateAvatarVoiceObject(id);
 	}
 	static public void PauseMusic(int id)
 	{
-		if(!instance.sources.ContainsKey(id))
+		if(!Instance.sources.ContainsKey(id))
 			return;
-		instance.sources[id].Pause();
+		Instance.sources[id].Pause();
 	}
 	static public void StopMusic(int id)
 	{
-		if(!instance.sources.ContainsKey(id))
+		if(!Instance.sources.ContainsKey(id))
 			return;
-		Destroy(instance.sources[id].gameObject);
-		instance.sources.Remove(id);
+		Destroy(Instance.sources[id].gameObject);
+		Instance.sources.Remove(id);
 	}
 	
 	void CreateAvatarVoiceObject(int id)
@@ -168,13 +194,13 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 			Destroy(avatarVoiceObject);
 		}
 
-		if(SheetManager.Instance.FindByID(id) == null)
+		if(SheetManager.Audios.FindByID(id) == null)
 			return;
 
 		AudioSource s = new GameObject("AvatarVoiceObject").AddComponent<AudioSource>();
 		s.clip = clips[id];
 		s.loop = false;
-		s.volume = (float)(SheetManager.Instance.FindByID(id).Volume) / 100;
+		s.volume = (float)(SheetManager.Audios.FindByID(id).Volume) / 100;
 		// Voice follows the effect mute switch, not the music switch.
 		s.mute = effectMute;
 		s.Play();
@@ -199,7 +225,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 		}
 		source.clip = clips[id];
 		source.loop = isBGM;
-		source.volume = (float)(SheetManager.Instance.FindByID(id).Volume) / 100;
+		source.volume = (float)(SheetManager.Audios.FindByID(id).Volume) / 100;
 		source.mute = isBGM ? musicMute : effectMute;
 		source.Play();
 		// Sources survive scene loads, so music and pooled effects persist across levels.

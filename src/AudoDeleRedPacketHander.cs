@@ -18,10 +18,10 @@ public class AudoDeleRedPacketHander
     {
         this.ownCount = ownCount;
         redPacketInfos = new Dictionary<int, RedPacketInfo>();
-        foreach (RedPacketConfigRow row in SheetManager.RedPacketConfigSheet.GetAll())
+        foreach (RedPacketConfigRow row in SheetManager.RedPacketConfig.GetAll())
         {
             // Keyed by ownCount; duplicate ownCount rows in the sheet throw here.
-            redPacketInfos.Add(row.ownCount, new RedPacketInfo(row.ownCount, row.deleSpeed, row.lowDeleSpeed, row.minCount, row.maxCount));
+            redPacketInfos.Add(row.iMoneyIndex, new RedPacketInfo(row.iMoneyIndex, row.deleSpeed, row.lowDeleSpeed, row.iOneDayMinCount, row.iOneDayMaxCount));
         }
     }
 
@@ -30,7 +30,7 @@ public class AudoDeleRedPacketHander
         // At the maximum own count nothing falls until onlineTime reaches that tier's countTime.
         if (!CheckIsRunBegion(onlineTime))
             return;
-        remainTime = SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime - onlineTime;
+        remainTime = SheetManager.RedPacketConfig.FindByownCount(ownCount).countTime - onlineTime;
         // Updates at most about once per second of game time, whatever the call rate.
         if (Time.time > lastRefreshTime + 1f)
         {
@@ -42,21 +42,21 @@ public class AudoDeleRedPacketHander
 
     private bool RunDele()
     {
-        if (string.IsNullOrEmpty(DataPool.Set.m_currentRedPacketTime))
-            DataPool.Set.m_currentRedPacketTime = System.DateTime.Now.Ticks.ToString();
+        if (string.IsNullOrEmpty(DataPool.Player.m_currentRedPacketTime))
+            DataPool.Player.m_currentRedPacketTime = System.DateTime.Now.Ticks.ToString();
         int passTime = GetPassTime();
-        int beforeRedPacket = DataPool.Set.m_currentRedPacket;
+        int beforeRedPacket = DataPool.Player.m_currentRedPacket;
         DeleTime(passTime, ownCount);
         // A count already at zero still returns true each tick, so onChanged fires every second.
-        if (beforeRedPacket != DataPool.Set.m_currentRedPacket || DataPool.Set.m_currentRedPacket == 0)
+        if (beforeRedPacket != DataPool.Player.m_currentRedPacket || DataPool.Player.m_currentRedPacket == 0)
         {
-            if (DataPool.Set.m_currentRedPacket == 0)
-                DataPool.Set.m_currentRedPacketGold = 0;
+            if (DataPool.Player.m_currentRedPacket == 0)
+                DataPool.Player.m_currentRedPacketGold = 0;
             else
-                DataPool.Set.m_currentRedPacketGold -= ComputeGold(beforeRedPacket - DataPool.Set.m_currentRedPacket, beforeRedPacket);
+                DataPool.Player.m_currentRedPacketGold -= ComputeGold(beforeRedPacket - DataPool.Player.m_currentRedPacket, beforeRedPacket);
             // The time stamp is only reset when something changed, so elapsed seconds keep piling
             // up until at least one packet is removed.
-            DataPool.Set.m_currentRedPacketTime = System.DateTime.Now.Ticks.ToString();
+            DataPool.Player.m_currentRedPacketTime = System.DateTime.Now.Ticks.ToString();
             return true;
         }
         return false;
@@ -64,33 +64,33 @@ public class AudoDeleRedPacketHander
 
     private bool CheckIsRunBegion(int onlineTime)
     {
-        if (SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue == ownCount
-            && onlineTime < SheetManager.RedPacketConfigSheet.FindByownCount(ownCount).countTime)
+        if (SheetManager.Others.FindByName("RedPacketOwnMaxNum").BaseValueNum == ownCount
+            && onlineTime < SheetManager.RedPacketConfig.FindByownCount(ownCount).countTime)
             return false;
         return true;
     }
 
     private void DeleTime(int passTime, int count)
     {
-        float speed = GetDeleSpeed(count, DataPool.Set.m_currentRedPacket);
+        float speed = GetDeleSpeed(count, DataPool.Player.m_currentRedPacket);
         // speed is seconds per packet; e.g. 30 s elapsed at speed 4 removes 7, and the fraction is
         // lost because the stamp resets.
         int deleCount = (int)(passTime / speed);
-        if (count == 0 && (DataPool.Set.m_currentRedPacket - deleCount <= 0 || remainTime <= 0))
+        if (count == 0 && (DataPool.Player.m_currentRedPacket - deleCount <= 0 || remainTime <= 0))
         {
-            DataPool.Set.m_currentRedPacket = 0;
+            DataPool.Player.m_currentRedPacket = 0;
             return;
         }
         // A zero speed refills to the tier's maxCount minus a random 10–49 instead of
         // decrementing.
         if (speed <= 0f)
-            DataPool.Set.m_currentRedPacket = redPacketInfos[count].maxCount - Random.Range(10, 50);
-        else if (redPacketInfos[count].minCount <= DataPool.Set.m_currentRedPacket - deleCount)
-            DataPool.Set.m_currentRedPacket -= deleCount;
+            DataPool.Player.m_currentRedPacket = redPacketInfos[count].maxCount - Random.Range(10, 50);
+        else if (redPacketInfos[count].minCount <= DataPool.Player.m_currentRedPacket - deleCount)
+            DataPool.Player.m_currentRedPacket -= deleCount;
         else if (count - 1 >= 0)
-            DataPool.Set.m_currentRedPacket = redPacketInfos[count - 1].maxCount;
+            DataPool.Player.m_currentRedPacket = redPacketInfos[count - 1].maxCount;
         else
-            DataPool.Set.m_currentRedPacket = 0;
+            DataPool.Player.m_currentRedPacket = 0;
     }
 
     private int ComputeGold(int deleCount, int totalCount)
@@ -98,7 +98,7 @@ public class AudoDeleRedPacketHander
         if (deleCount == 0)
             return 0;
         // Integer division happens first; e.g. 150 gold over 200 packets gives 0 gold per packet.
-        int gold = deleCount * (DataPool.Set.m_currentRedPacketGold / totalCount);
+        int gold = deleCount * (DataPool.Player.m_currentRedPacketGold / totalCount);
         return gold - Random.Range(0, 20);
     }
 
@@ -132,7 +132,7 @@ public class AudoDeleRedPacketHander
                         else
                         {
                             if (remainTime <= 0)
-                                remainTime = SheetManager.RedPacketConfigSheet.FindByownCount(pair.Key).countTime;
+                                remainTime = SheetManager.RedPacketConfig.FindByownCount(pair.Key).countTime;
                             speed = (float)remainTime / (float)(redPacket - redPacketInfos[count].maxCount + 1);
                         }
                     }
@@ -150,7 +150,7 @@ public class AudoDeleRedPacketHander
     private int GetPassTime()
     {
         // Ticks are stored as a string; an unparsable value throws here.
-        System.DateTime startTime = new System.DateTime(long.Parse(DataPool.Set.m_currentRedPacketTime));
+        System.DateTime startTime = new System.DateTime(long.Parse(DataPool.Player.m_currentRedPacketTime));
         return (int)System.DateTime.Now.Subtract(startTime).TotalSeconds;
     }
 

@@ -191,21 +191,21 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
                 switch (_giftType)
                 {
                     case GiftType.Cheap:
-                        return !DataPool.Instance.ThlbColled.Contains(3);
+                        return !DataPool.Player.ThlbColled.Contains(3);
                     case GiftType.JiHuoMa:
                         return true;
                     case GiftType.QQ:
                         return true;
                     case GiftType.DiShi:
-                        return !DataPool.Instance.ThlbColled.Contains(11);
+                        return !DataPool.Player.ThlbColled.Contains(11);
                     case GiftType.HuangFeng:
-                        return !DataPool.Instance.ThlbColled.Contains(12);
+                        return !DataPool.Player.ThlbColled.Contains(12);
                     case GiftType.TianFu:
-                        return !DataPool.Instance.ThlbColled.Contains(13);
+                        return !DataPool.Player.ThlbColled.Contains(13);
                     case GiftType.WangSha:
-                        return !DataPool.Instance.ThlbColled.Contains(14);
+                        return !DataPool.Player.ThlbColled.Contains(14);
                     case GiftType.DiCi:
-                        return !DataPool.Instance.ThlbColled.Contains(15);
+                        return !DataPool.Player.ThlbColled.Contains(15);
                 }
                 // Types with no branch here (FirstPay, TeHui, HaoHua, WangZhe) return false even
                 // when their switch is on.
@@ -254,13 +254,13 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
             // Only quick-fight dungeons 104, 204 and 304 can trigger this popup, and each only
             // once.
             case 104:
-                if (DataPool.Instance.m_giftWeaponPopup104) return false;
+                if (DataPool.Player.m_giftWeaponPopup104) return false;
                 break;
             case 204:
-                if (DataPool.Instance.m_giftWeaponPopup204) return false;
+                if (DataPool.Player.m_giftWeaponPopup204) return false;
                 break;
             case 304:
-                if (DataPool.Instance.m_giftWeaponPopup304) return false;
+                if (DataPool.Player.m_giftWeaponPopup304) return false;
                 break;
             default:
                 return false;
@@ -268,7 +268,7 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
 
         // Once gift 12 is collected the panel is not shown, but the dungeon is still marked and
         // true is returned.
-        if (!DataPool.Instance.ThlbColled.Contains(12))
+        if (!DataPool.Player.ThlbColled.Contains(12))
         {
             UI_Manager.GetPanel<UI_GiftWeaponPanel>(UI_Manager.PanelType.WeaponGiftPanel).Show();
         }
@@ -276,13 +276,13 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
         switch (quickFightDungeonID)
         {
             case 104:
-                DataPool.Instance.m_giftWeaponPopup104 = true;
+                DataPool.Player.m_giftWeaponPopup104 = true;
                 break;
             case 204:
-                DataPool.Instance.m_giftWeaponPopup204 = true;
+                DataPool.Player.m_giftWeaponPopup204 = true;
                 break;
             case 304:
-                DataPool.Instance.m_giftWeaponPopup304 = true;
+                DataPool.Player.m_giftWeaponPopup304 = true;
                 break;
         }
 
@@ -295,23 +295,23 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
     /// </summary>
     public static bool PopupWingsGift(int wingLevel)
     {
-        if (DataPool.Instance.m_giftWingsPopupArray == null || DataPool.Instance.m_giftWingsPopupArray.Length == 0)
+        if (DataPool.Player.m_giftWingsPopupArray == null || DataPool.Player.m_giftWingsPopupArray.Length == 0)
         {
             // Five slots for wing levels 1 to 5; the level must be in that range or the index
             // falls outside the array.
-            DataPool.Instance.m_giftWingsPopupArray = new bool[5];
+            DataPool.Player.m_giftWingsPopupArray = new bool[5];
         }
 
         int index = wingLevel - 1;
 
         // Returns true only the first time a level is seen. This method marks the level but opens
         // no panel.
-        if (DataPool.Instance.m_giftWingsPopupArray[index])
+        if (DataPool.Player.m_giftWingsPopupArray[index])
         {
             return false;
         }
 
-        DataPool.Instance.m_giftWingsPopupArray[index] = true;
+        DataPool.Player.m_giftWingsPopupArray[index] = true;
 
         return true;
     }
@@ -321,13 +321,13 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
     /// </summary>
     public static bool PopupDefendGift()
     {
-        if (DataPool.Instance.m_giftDefendPopup) return false;
+        if (DataPool.Player.m_giftDefendPopup) return false;
         // Not shown once gift 13 is collected; the once-only flag is set only when the panel is
         // actually shown.
-        if (DataPool.Instance.ThlbColled.Contains(13)) return false;
+        if (DataPool.Player.ThlbColled.Contains(13)) return false;
 
         UI_Manager.GetPanel<UI_GiftDefendePanel>(UI_Manager.PanelType.DefendGiftPanel).Show();
-        DataPool.Instance.m_giftDefendPopup = true;
+        DataPool.Player.m_giftDefendPopup = true;
 
         return true;
     }
@@ -337,13 +337,13 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
     /// </summary>
     public static bool PopupCheapBuyByQiangHua()
     {
-        if (DataPool.Instance.m_giftCheapBuyPopupQiangHua) return false;
+        if (DataPool.Player.m_giftCheapBuyPopupQiangHua) return false;
         // The upgrade and level-up triggers each have their own once-only flag, and both are
         // blocked once gift 3 is collected.
-        if (DataPool.Instance.ThlbColled.Contains(3)) return false;
+        if (DataPool.Player.ThlbColled.Contains(3)) return false;
 
         UI_Manager.GetPanel<UI_CheapBuyPanel>(UI_Manager.PanelType.CheapBuyPanel).Show();
-        DataPool.Instance.m_giftCheapBuyPopupQiangHua = true;
+        DataPool.Player.m_giftCheapBuyPopupQiangHua = true;
 
         return true;
     }
@@ -353,11 +353,11 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
     /// </summary>
     public static bool PopupCheapBuyByShengJi()
     {
-        if (DataPool.Instance.m_giftCheapBuyPopupShengJi) return false;
-        if (DataPool.Instance.ThlbColled.Contains(3)) return false;
+        if (DataPool.Player.m_giftCheapBuyPopupShengJi) return false;
+        if (DataPool.Player.ThlbColled.Contains(3)) return false;
 
         UI_Manager.GetPanel<UI_CheapBuyPanel>(UI_Manager.PanelType.CheapBuyPanel).Show();
-        DataPool.Instance.m_giftCheapBuyPopupShengJi = true;
+        DataPool.Player.m_giftCheapBuyPopupShengJi = true;
 
         return true;
     }

@@ -37,8 +37,8 @@ public class AvatarInfoBar : MonoBehaviour
     {
         // Avatar data may be null for an avatar the player does not own; the basic row is looked
         // up either way.
-        m_avatarData = DataPool.Instance.GetAvatar(m_avatarChoicePanel.avatarID);
-        m_avatarBasicRow = SheetManager.avatarBasicSheet.FindByID(m_avatarChoicePanel.avatarID);
+        m_avatarData = DataPool.Player.GetAvatar(m_avatarChoicePanel.currentAvatarId);
+        m_avatarBasicRow = SheetManager.AvatarBasic.FindByID(m_avatarChoicePanel.currentAvatarId);
 
         TweenPosition tweenPosition = this.GetComponent<TweenPosition>();
         tweenPosition.from.y = this.transform.localPosition.y;
@@ -64,7 +64,7 @@ public class AvatarInfoBar : MonoBehaviour
             // does not count up from zero.
             if (m_avatarChoicePanel.m_preAvatarCombatPower == 0)
             {
-                m_combatPowerLabelRoll.fromValue = m_avatarChoicePanel.m_currentAvatarCombatPower;
+                m_combatPowerLabelRoll.showNumber = m_avatarChoicePanel.m_currentAvatarCombatPower;
             }
 
             //更新角色等级
@@ -89,9 +89,9 @@ public class AvatarInfoBar : MonoBehaviour
 
             m_avatarChoicePanel.m_currentAvatarCombatPower = _nextCombatPower;
         }
-        else if (m_avatarChoicePanel.avatarID > 0)
+        else if (m_avatarChoicePanel.currentAvatarId > 0)
         {
-            AvatarData tmpData = new AvatarData(m_avatarChoicePanel.avatarID);
+            AvatarData tmpData = new AvatarData(m_avatarChoicePanel.currentAvatarId);
             int _nextCombatPower = tmpData.GetCombatPower();
             m_combatPowerLabelRoll.BeginRoll(_nextCombatPower);
 
@@ -115,8 +115,8 @@ public class AvatarInfoBar : MonoBehaviour
         if (m_avatarBasicRow != null)
         {
             //评定图标
-            m_evaluateIcon.spriteName = CommonFunc.GetEvaluateSpriteName(m_avatarBasicRow.m_evaluate);
-            m_evaluateBG.spriteName = CommonFunc.GetEvaluateBgSpriteName(m_avatarBasicRow.m_evaluate);
+            m_evaluateIcon.spriteName = CommonFunc.GetEvaluateSpriteName(m_avatarBasicRow.Evaluate);
+            m_evaluateBG.spriteName = CommonFunc.GetEvaluateBgSpriteName(m_avatarBasicRow.Evaluate);
         }
     }
 

@@ -69,7 +69,7 @@ public class AvatarViewComponent : MonoBehaviour
     {
         // A character the player does not own has no saved data, so a fresh AvatarData stands in
         // to show its base combat power.
-        var data = DataPool.Current.GetAvatar(curID);
+        var data = DataPool.Player.GetAvatar(curID);
         if(data == null)
         {
             data = new AvatarData(curID);
@@ -114,7 +114,7 @@ public class AvatarViewComponent : MonoBehaviour
 
         if (isUnlocked)
         {
-            var avatarData = DataPool.Current.GetAvatar(curID);
+            var avatarData = DataPool.Player.GetAvatar(curID);
             if(avatarData != null)
             {
                 // Example: with max level 10, level 9 can still level up and level 10 cannot.
@@ -154,7 +154,7 @@ public class AvatarViewComponent : MonoBehaviour
 
     private void SetRank()
     {
-        var basicRow = SheetManager.BasicTable.FindByID(curID);
+        var basicRow = SheetManager.AvatarBasic.FindByID(curID);
         rankSprite.spriteName = CommonFunc.GetEvaluateSpriteName(basicRow.Evaluate);
         rankBackgroundSprite.spriteName = CommonFunc.GetEvaluateBgSpriteName(basicRow.Evaluate);
     }
@@ -207,14 +207,14 @@ public class AvatarViewComponent : MonoBehaviour
             }
             else
             {
-                price = SheetManager.BasicTable.FindByID(curID).Price;
-                priceType = SheetManager.BasicTable.FindByID(curID).PriceType;
+                price = SheetManager.AvatarBasic.FindByID(curID).BuyPrice;
+                priceType = SheetManager.AvatarBasic.FindByID(curID).BuyType;
                 visiable = true;
             }
         }
         else
         {
-            var avatarData = DataPool.Current.GetAvatar(curID);
+            var avatarData = DataPool.Player.GetAvatar(curID);
             if (avatarData == null)
             {
                 return;
@@ -226,8 +226,8 @@ public class AvatarViewComponent : MonoBehaviour
             }
             else
             {
-                price = SheetManager.LevelupData.FindByAvatarID_Level(curID, (int)avatarData.Level).LeveUpPrice;
-                priceType = SheetManager.LevelupData.FindByAvatarID_Level(curID, (int)avatarData.Level).BuyType;
+                price = SheetManager.AvatarUpgrade.FindByAvatarID_Level(curID, (int)avatarData.Level).UpgradeCost;
+                priceType = SheetManager.AvatarUpgrade.FindByAvatarID_Level(curID, (int)avatarData.Level).UpgradeCostType;
                 visiable = true;
             }
         }

@@ -59,8 +59,8 @@ public class AvatarWings : MonoBehaviour
     private void CreateWings(int _avatarID, bool _usePrefabTransformSetting)
     {
         // wing data
-        SheetManager.WingsRow _avatarWings = SheetManager.wingsDataSheet.FindByAvatarID_Level(_avatarID, 1);
-        GameObject _wingPrefab = SingletonBehaviour<DataPool>.Instance.GetWingsPrefab(_avatarWings.m_eff_name_list);
+        SheetManager.WingsRow _avatarWings = SheetManager.Wings.FindByAvatarID_Level(_avatarID, 1);
+        GameObject _wingPrefab = SingletonBehaviour<DataPool>.Instance.GetWingsPrefab(_avatarWings.sModelName1);
 
         // create wings ob
         GameObject _wings = Instantiate(_wingPrefab) as GameObject;

@@ -39,6 +39,24 @@ public class BattleManager : Singleton<BattleManager> {
     public int _curBattleTime { get; private set; }
     public int m_runtimeGoldNum { get; private set; }
 
+    // Values the battle scene, the simulator and the result screens read that no member above holds.
+    public int EndlessStageRound { get; set; }
+    public int totalRound = 30;
+    public int m_Combat_PauseTime;
+    public int m_Combat_PauseTBegin;
+    public EBattleState IsSuccess { get; set; }
+    public bool Result { get { return AppearBornPlayer == CombatResult.Win; } }
+    public string DeathHint { get { return CommonFunc.getCN("DeathHint"); } }
+    public int m_curCombatChapter { get { SheetManager.LevelsRow row = SheetManager.Levels.FindByID(m_curLevelID); return row != null ? row.chapterID : 0; } }
+    public BattleMode Mode { get { return (BattleMode)Mathf.Max(0, m_curCombatChapter - 1); } }
+    public bool isBattle;
+    public bool isShowResume;
+    public bool m_isAllStarFight;
+    public bool bInit0401;
+    public bool b0401HeadPic;
+    public bool bShow0401;
+    public bool bYao0402;
+
     bool _DoSimCombat1000;
     int m_runtimeDmg;
     bool m_isCurPlayAvatarDead;
@@ -146,10 +164,10 @@ public class BattleManager : Singleton<BattleManager> {
         {
             case WealthData.Type.Gold:
                 m_runtimeGoldNum += data.m_number;
-                DataPool.Instance.AddWealth(data, AnalyzeType.CombatIng);
+                DataPool.Player.AddWealth(data, AnalyzeType.CombatIng);
                 break;
             case WealthData.Type.Diamond:
-                DataPool.Instance.AddWealth(data, AnalyzeType.CombatIng);
+                DataPool.Player.AddWealth(data, AnalyzeType.CombatIng);
                 break;
             case WealthData.Type.Exp:
                 ApplyExpReward(data.m_number);
@@ -246,11 +264,11 @@ public class BattleManager : Singleton<BattleManager> {
             avatarTmp = DataPool.Instance.playerUnit.GetAvatar(m_battleAvatarID[i]);
 			
 			bool needContinue = false;
-			for( playerPropertyUpdate_Battle_IndexTmp = 0 ; playerPropertyUpdate_Battle_IndexTmp < PlayerPropertyUpdate.Instance.m_playingList.Count ; playerPropertyUpdate_Battle_IndexTmp++ )
+			for( playerPropertyUpdate_Battle_IndexTmp = 0 ; playerPropertyUpdate_Battle_IndexTmp < PlayerPropertyUpdate.Instance.m_isPlayerAlive.Count ; playerPropertyUpdate_Battle_IndexTmp++ )
 			{
-				int index = PlayerPropertyUpdate.Instance.m_playingList[playerPropertyUpdate_Battle_IndexTmp];
+				int index = PlayerPropertyUpdate.Instance.m_isPlayerAlive[playerPropertyUpdate_Battle_IndexTmp];
 				
-				if(PlayerPropertyUpdate.Instance.m_playerPropValues[index].BPV.ID == (int)(avatarTmp.ID))
+				if(PlayerPropertyUpdate.Instance.m_playerPropLst[index].m_basicProp.ID == (int)(avatarTmp.ID))
 				{
 					needContinue = true;
 					break;
@@ -262,8 +280,8 @@ public class BattleManager : Singleton<BattleManager> {
 			
 			if (avatarTmp.AddExp(exp, AnalyzeType.CombatIng))
             {
-				CPlayerPropValues ppv = PlayerPropertyUpdate.Instance.curPlayUnitProp.BPV;
-				FunctionCombat.InitAvatarBasProp(ppv, PlayerPropertyUpdate.Instance.curPlayIndex, this.Battle_type);
+				CPlayerPropValues ppv = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+				FunctionCombat.InitAvatarBasProp(ppv, PlayerPropertyUpdate.Instance.m_battleIdx, this.Battle_type);
 				ppv.CurHP = ppv.FinalMaxHP; // 升级之后回满血蓝！！！
 				ppv.CurMP = ppv.FinalMaxMP;
 				
@@ -288,14 +306,14 @@ public class BattleManager : Singleton<BattleManager> {
             {
                 case WealthData.Type.Gold:
                     gold += d.m_number;
-                    DataPool.Instance.AddWealth(d, AnalyzeType.Unknow);
+                    DataPool.Player.AddWealth(d, AnalyzeType.Unknow);
                     break;
 
                 case WealthData.Type.Diamond:
                 case WealthData.Type.Item:
                 case WealthData.Type.BirdEgg:
                 case WealthData.Type.Equipment:
-                    DataPool.Instance.AddWealth(d, AnalyzeType.Unknow);
+                    DataPool.Player.AddWealth(d, AnalyzeType.Unknow);
                     break;
 
                 case WealthData.Type.Exp:
@@ -322,7 +340,7 @@ public class BattleManager : Singleton<BattleManager> {
         BG_CallFunction(BG_FunctionType.PlayerRelive); // 让bg处理用的函数
         UI_Manager.GetPanel<UI_DeadDialogPanel>(UI_Manager.PanelType.DeadDialogPanel).ReliveOver();
 		
-		PlayerPropertyUpdate.Instance.m_playingList.Remove(PlayerPropertyUpdate.Instance.curPlayIndex);
+		PlayerPropertyUpdate.Instance.m_isPlayerAlive.Remove(PlayerPropertyUpdate.Instance.m_battleIdx);
     }
     /// <summary>
     /// 只负责记录下玩家死了，具体复活还是失败等等，交给其他逻辑处理
@@ -367,6 +385,7 @@ public class BattleManager : Singleton<BattleManager> {
 		if(AppearBornPlayer != CombatResult.Unknow)
 			return ;
         AppearBornPlayer = result;
+        m_battleUseTime = (int)GetEspTimeLastCall(); // seconds since the scene was entered
 
         // On a win the BG side is told first and the result screen follows after one second; a
         // loss shows it at once.
@@ -399,7 +418,7 @@ public class BattleManager : Singleton<BattleManager> {
         // Level 0 means no level was recorded for this fight, so no drama lookup is made.
         if (m_curLevelID != 0)
         {
-            dramaRowList = SheetManager.dramaSheet.FindByBarrierId_BarrierDiff_ChapterProgressFlag(m_curLevelID, (int)m_curFoePointDiff, 2);
+            dramaRowList = SheetManager.Drama.FindByBarrierId_BarrierDiff_ChapterProgressFlag(m_curLevelID, (int)m_curFoePointDiff, 2);
         }
 
         if (AppearBornPlayer == CombatResult.Win && dramaRowList != null && dramaRowList.Count > 0)
@@ -431,11 +450,11 @@ public class BattleManager : Singleton<BattleManager> {
 				DataPool.Instance.m_isLastLevelFailed = false;
 
                 // 计算本关获得的星星
-                List<SheetManager.LevelsStarRow> starRows = SheetManager.levelsStarSheet.FindByLevelID(m_curLevelID);
+                List<SheetManager.LevelsStarRow> starRows = SheetManager.LevelsStar.FindByLevelID(m_curLevelID);
                 for (int s = 0; s < starRows.Count; ++s)
                 {
                     bool gotStar = false;
-                    switch ((LevelData.StarType)starRows[s].starType)
+                    switch ((LevelData.StarType)starRows[s].requseLandScore)
                     {
                         case LevelData.StarType.PassLevel:
                             gotStar = true;
@@ -443,15 +462,15 @@ public class BattleManager : Singleton<BattleManager> {
                         case LevelData.StarType.PassTime:
                             // Star for finishing within starValue units of m_battleUseTime, e.g. a
                             // use time of 90 against a starValue of 120 earns it.
-                            gotStar = m_battleUseTime <= starRows[s].starValue;
+                            gotStar = m_battleUseTime <= starRows[s].score;
                             break;
                         case LevelData.StarType.UnderDamage:
-                            gotStar = m_runtimeDmg <= starRows[s].starValue;
+                            gotStar = m_runtimeDmg <= starRows[s].score;
                             break;
                         case LevelData.StarType.ReviveCount:
                             // The revive star compares the count of entries in m_playingList, not
                             // m_reviveNum.
-                            gotStar = PlayerPropertyUpdate.Instance.m_playingList.Count <= starRows[s].starValue;
+                            gotStar = PlayerPropertyUpdate.Instance.m_isPlayerAlive.Count <= starRows[s].score;
                             break;
                         case LevelData.StarType.ClearAll:
                             // Granted only if every foe listed at battle start has been killed.
@@ -460,30 +479,36 @@ public class BattleManager : Singleton<BattleManager> {
                     }
                     if (gotStar)
                     {
-                        starIds.Add(starRows[s].starID);
+                        starIds.Add(starRows[s].levelID);
                     }
                 }
 
-                DataPool.Instance.TotalHonorNumChange();
+                DataPool.Player.TotalHonorNumChange();
 
                 LevelData ld;
-                if (DataPool.Instance.CheckLevelIsPassed(m_curLevelID))
+                if (DataPool.Player.CheckLevelIsPassed(m_curLevelID))
                 {
-                    ld = DataPool.Instance.GetLevelData(m_curLevelID);
+                    ld = DataPool.Player.GetLevelData(m_curLevelID);
                 }
                 else
                 {
                     ld = new LevelData();
                     ld.m_id = m_curLevelID;
                     List<int> fdl = new List<int>();
-                    List<SheetManager.FirstDropItemsRow> fdil = SheetManager.firstDropItemsSheet.FindByLevelID(m_curLevelID);
+                    List<SheetManager.FirstDropItemsRow> fdil = SheetManager.FirstDropItems.FindByLevelID(m_curLevelID);
                     for (int t = 0; t < fdil.Count; ++t)
                     {
-                        fdl.Add(fdil[t].dropID);
+                        fdl.Add(fdil[t].DropID);
+                        List<WealthData> firstDrops = CommonFunc.RandomDrop(fdil[t].DropID);
+                        for (int d = 0; firstDrops != null && d < firstDrops.Count; ++d)
+                        {
+                            AddFirstReward(firstDrops[d]);
+                            AddReward(firstDrops[d]);
+                        }
                     }
 
                     ld.m_firstDropEnemies = fdl;
-                    DataPool.Instance.m_passedLevels.Add(ld);
+                    DataPool.Player.m_passedLevels.Add(ld);
                 }
 
                 for (int i = 0; i < starIds.Count; ++i)
@@ -516,7 +541,7 @@ public class BattleManager : Singleton<BattleManager> {
         // only if AddWealth or a later save writes them.
         DataPool.Instance.SavePlayerData();
 
-        DataPool.Instance.TotalKillMostorChange();
+        DataPool.Player.TotalKillMostorChange();
         ApplyAllReward();
 
         StatisticsManager.finishLevel(0, m_killMonsterIDs.Count, m_curLevelID, 0, m_runtimeGoldNum, m_battleUseTime, AppearBornPlayer == CombatResult.Win ? 1 : 0, m_battleAvatarID);
@@ -548,12 +573,12 @@ public class BattleManager : Singleton<BattleManager> {
     {
         Battle_type = CombatType.DrameCombat;
 
-        DataPool.Instance.ChoicePlayAvatarIDs.Clear();
-        DataPool.Instance.ChoiceLimitAvatarIDs.Clear();
-        DataPool.Instance.ChoiceBossAvatarIDs.Clear();
-        DataPool.Instance.ChoicePlayAvatarIDs.AddRange(ids);
-        DataPool.Instance.ChoiceLimitAvatarIDs.AddRange(ids);
-        DataPool.Instance.ChoiceBossAvatarIDs.AddRange(ids);
+        DataPool.Player.ChoicePlayAvatarIDs.Clear();
+        DataPool.Player.ChoiceLimitAvatarIDs.Clear();
+        DataPool.Player.ChoiceBossAvatarIDs.Clear();
+        DataPool.Player.ChoicePlayAvatarIDs.AddRange(ids);
+        DataPool.Player.ChoiceLimitAvatarIDs.AddRange(ids);
+        DataPool.Player.ChoiceBossAvatarIDs.AddRange(ids);
 
         PlayerPropertyUpdate.Instance.InitAvatarList(Battle_type);
 
@@ -564,19 +589,19 @@ public class BattleManager : Singleton<BattleManager> {
         m_curFoePointDiff = spDiff;
 
         // 记录下关卡怪物id
-        List<SheetManager.FoeRushRow> frl = SheetManager.foeRushSheet.FindByID_Diff(m_curLevelID, (int)m_curFoePointDiff);
+        List<SheetManager.FoeRushRow> frl = SheetManager.FoeRush.FindByID_Diff(m_curLevelID, (int)m_curFoePointDiff);
         // Each row adds its foe ID foeNum times, e.g. a row with foeNum 3 adds the same ID three
         // times, so each kill removes one copy.
         for (int i = 0; i < frl.Count; ++i)
         {
-            for (int j = 0; j < frl[i].foeNum; ++j)
+            for (int j = 0; j < frl[i].conveyV; ++j)
             {
                 m_initLstLvlFoeIDs.Add(frl[i].foeID);
                 m_lastLevelFoeIDs.Add(frl[i].foeID);
             }
         }
 
-        AudioManager.Play(SheetManager.levelsSheet.FindByID(m_curLevelID).bgMusic);
+        AudioManager.Play(SheetManager.Levels.FindByID(m_curLevelID).bgMusic);
 
         StatisticsManager.startLevel(levelID);
 
@@ -643,7 +668,7 @@ public class BattleManager : Singleton<BattleManager> {
         }
         else
         {
-            m_curPlayAvatarID = PlayerPropertyUpdate.Instance.curPlayUnitProp.BPV.ID;
+            m_curPlayAvatarID = PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID;
         }
 
         m_reviveNum = 0;
@@ -659,6 +684,7 @@ public class BattleManager : Singleton<BattleManager> {
         m_lastLevelFoeIDs.Clear();
 
         SingletonBehaviour<DataPool>.Instance.m_isOnBattleScene = true;
+        isBattle = true;
         AudioManager.StopMusic(1);
         SingletonBehaviour<UI_ScreenMask>.Instance.enabled = false;
     }
@@ -679,12 +705,24 @@ public class BattleManager : Singleton<BattleManager> {
             {
                 m_lastLevelFoeIDs.Remove(foeID);
             }
+
+            // The foe's drop joins the rewards list; the level is won when its last foe dies.
+            SheetManager.EnemyPropRow foeRow = SheetManager.EnemyProp.FindByID(foeID);
+            List<WealthData> drops = foeRow != null ? CommonFunc.RandomDrop(foeRow.BaseDropID) : null;
+            for (int d = 0; drops != null && d < drops.Count; ++d)
+            {
+                AddReward(drops[d]);
+            }
+            if (m_initLstLvlFoeIDs.Count > 0 && CheckBattleIsEnd())
+            {
+                TellCombatResult(CombatResult.Win);
+            }
         }
         // 跑酷
         else if (Battle_type == CombatType.EndlessCombat)
         {
             // In endless fights each kill adds that foe's point value to the damage total.
-            m_totalDmg += SheetManager.foeSheet.FindByID(foeID).point;
+            m_totalDmg += SheetManager.EnemyProp.FindByID(foeID).BaseWorth;
         }
     }
 
@@ -755,30 +793,30 @@ public class BattleManager : Singleton<BattleManager> {
             return false;
         }
 
-        CPlayerPropValues propValue = PlayerPropertyUpdate.Instance.curPlayUnitProp.BPV;
+        CPlayerPropValues propValue = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
 
         bool usedOk = false;
 
         if ((int)SingletonBehaviour<DataPool>.Instance.playerUnit.HPItem <= 0)
         {
             _IsGamePause = true;
-			SheetManager.ItemRow iRow = SheetManager.itemSheet.FindByID(1);
+			SheetManager.ItemRow iRow = SheetManager.Item.FindByID(1);
 			
-            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsHPItem"), iRow.des, iRow.itemName, string.Format("{0}:x{1}", iRow.itemName, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyHPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
-            dlgc.yesText = CommonFunc.getCN("Buy");
-            dlgc.yesCallBack = () =>
+            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsHPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyHPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
+            dlgc.YesLabel = CommonFunc.getCN("Buy");
+            dlgc.YesCallback = () =>
             {
                 // If diamonds are short the dialog stays open and the game stays paused.
-                if ((int)DataPool.Instance.RMB < GetBuyHPItemTake())
+                if ((int)DataPool.Player.RMB < GetBuyHPItemTake())
                 {
                 }
                 else
                 {
-                    DataPool.Instance.AddRMB(-1 * GetBuyHPItemTake(), AnalyzeType.BuyHPItem);
+                    DataPool.Player.AddRMB(-1 * GetBuyHPItemTake(), AnalyzeType.BuyHPItem);
                     BuyHPItemDone();
                 }
             };
-            dlgc.noCallBack = () =>
+            dlgc.NoCallback = () =>
             {
                 UI_DialogComplex.Hide(dlgc);
                 _IsGamePause = false;
@@ -797,7 +835,7 @@ public class BattleManager : Singleton<BattleManager> {
 
     public void BuyHPItemDone()
     {
-        UI_DialogComplex.Hide(UI_DialogComplex.Instance);
+        UI_DialogComplex.Hide(UI_DialogComplex.Me);
         SingletonBehaviour<DataPool>.Instance.playerUnit.AddHPItem(5, AnalyzeType.RMBBuy);
         _IsGamePause = false;
         UpdateXItemNum();
@@ -806,7 +844,7 @@ public class BattleManager : Singleton<BattleManager> {
 
     public void BuyMPItemDone()
     {
-        UI_DialogComplex.Hide(UI_DialogComplex.Instance);
+        UI_DialogComplex.Hide(UI_DialogComplex.Me);
         SingletonBehaviour<DataPool>.Instance.playerUnit.AddMPItem(5, AnalyzeType.RMBBuy);
         _IsGamePause = false;
         UpdateXItemNum();
@@ -836,27 +874,27 @@ public class BattleManager : Singleton<BattleManager> {
             return false;
         }
 
-        CPlayerPropValues propValue = PlayerPropertyUpdate.Instance.curPlayUnitProp.BPV;
+        CPlayerPropValues propValue = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
         bool usedOk = false;
         if ((int)SingletonBehaviour<DataPool>.Instance.playerUnit.MPItem <= 0)
         {
             _IsGamePause = true;
-			SheetManager.ItemRow iRow = SheetManager.itemSheet.FindByID(2);
+			SheetManager.ItemRow iRow = SheetManager.Item.FindByID(2);
 			
-            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsMPItem"), iRow.des, iRow.itemName, string.Format("{0}:x{1}", iRow.itemName, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyMPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
-            dlgc.yesText = CommonFunc.getCN("Buy");
-            dlgc.yesCallBack = () =>
+            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsMPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyMPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
+            dlgc.YesLabel = CommonFunc.getCN("Buy");
+            dlgc.YesCallback = () =>
             {
-                if ((int)DataPool.Instance.RMB < GetBuyMPItemTake())
+                if ((int)DataPool.Player.RMB < GetBuyMPItemTake())
                 {
                 }
                 else
                 {
-                    DataPool.Instance.AddRMB(-1 * GetBuyMPItemTake(), AnalyzeType.BuyMPItem);
+                    DataPool.Player.AddRMB(-1 * GetBuyMPItemTake(), AnalyzeType.BuyMPItem);
                     BuyMPItemDone();
                 }
             };
-            dlgc.noCallBack = () =>
+            dlgc.NoCallback = () =>
             {
                 UI_DialogComplex.Hide(dlgc);
                 _IsGamePause = false;
@@ -966,7 +1004,7 @@ public class BattleManager : Singleton<BattleManager> {
             List<WealthData> list = new List<WealthData>(m_rewards);
             if (m_runtimeGoldNum != 0)
             {
-                list.Add(new WealthData(WealthData.Type.Gold, m_runtimeGoldNum));
+                list.Add(new WealthData(WealthData.Type.Gold, m_runtimeGoldNum, 0));
             }
 
             if (Battle_type != CombatType.BossCombat)
@@ -979,7 +1017,7 @@ public class BattleManager : Singleton<BattleManager> {
                 {
                     isThisPass = true;
 
-                    EndlessLevelData eld = DataPool.Instance.GetEndlessLevelData(m_curFoePointId);
+                    EndlessLevelData eld = DataPool.Player.GetEndlessLevelData(m_curFoePointId);
                     eld.m_haveWon = true;
                 }
 
@@ -994,7 +1032,7 @@ public class BattleManager : Singleton<BattleManager> {
 
             ApplyAllReward();
             DataPool.Instance.SavePlayerData();
-            DataPool.Instance.TotalKillMostorChange();
+            DataPool.Player.TotalKillMostorChange();
         }
 
         m_rewards.Clear();
@@ -1015,14 +1053,14 @@ public class BattleManager : Singleton<BattleManager> {
     // 更换了试玩角色！记得保证能更换，这个函数不负责通知界面！请使用者自行通知
     public void ChangeBattleAvatar(int reqAvatarID)
     {
-        if (PlayerPropertyUpdate.Instance.m_playingList.Contains(reqAvatarID))
+        if (PlayerPropertyUpdate.Instance.m_isPlayerAlive.Contains(reqAvatarID))
         {
             return;
         }
 
-        PlayerPropertyUpdate.Instance.curPlayIndex = reqAvatarID;
-        PlayerPropertyUpdate.Instance.curPlayUnitProp = PlayerPropertyUpdate.Instance.m_playerPropValues[reqAvatarID];
-        m_curPlayAvatarID = PlayerPropertyUpdate.Instance.curPlayUnitProp.BPV.ID;
+        PlayerPropertyUpdate.Instance.m_battleIdx = reqAvatarID;
+        PlayerPropertyUpdate.Instance.m_props = PlayerPropertyUpdate.Instance.m_playerPropLst[reqAvatarID];
+        m_curPlayAvatarID = PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID;
     }
 
     // ++ 捕获战添加！
@@ -1036,7 +1074,7 @@ public class BattleManager : Singleton<BattleManager> {
         // tryAvatarID.
         tryAvatarID = avatarID;
 
-        if (!DataPool.Instance.m_cacheTryData.HasSaveOutside)
+        if (!DataPool.Player.m_cacheTryData.isClickedBeginTryBtn)
         {
             SaveTryAvatar(avatarID);
             SaveTryWing(avatarID);
@@ -1046,21 +1084,21 @@ public class BattleManager : Singleton<BattleManager> {
         }
 
         AvatarData currAvatar = null;
-        currAvatar = DataPool.Instance.GetAvatar(avatarID);
+        currAvatar = DataPool.Player.GetAvatar(avatarID);
         if (currAvatar == null)
         {
-            DataPool.Instance.AddNewAvatar(avatarID); // 这是新加的捕将
+            DataPool.Player.AddNewAvatar(avatarID); // 这是新加的捕将
         }
         // Marks the avatar as a trial avatar when it was just created or was already a trial one;
         // an owned avatar stays non-trial.
-        DataPool.Instance.GetAvatar(avatarID).isTryAvatar = (currAvatar == null) || currAvatar.isTryAvatar;
+        DataPool.Player.GetAvatar(avatarID).isTryAvatar = (currAvatar == null) || currAvatar.isTryAvatar;
 
         if (isSetToMax)
         {
             SetAvatarToAllMax(avatarID);
         }
 
-        DataPool.Instance.m_cacheTryData.HasSaveOutside = true;
+        DataPool.Player.m_cacheTryData.isClickedBeginTryBtn = true;
     }
 
     public void SaveTryWeapon(int itemID)
@@ -1075,8 +1113,8 @@ public class BattleManager : Singleton<BattleManager> {
         }
         // Avatar IDs are 1-based while the per-avatar level arrays are 0-based, so ID 3 reads
         // index 2.
-        DataPool.Instance.m_cacheTryData.m_normalWeapon = DataPool.Instance.m_nomalWeaponLevel[itemID - 1];
-        DataPool.Instance.m_cacheTryData.m_moneyWeapon = DataPool.Instance.m_moneyWeaponLevel[itemID - 1];
+        DataPool.Player.m_cacheTryData.m_normalWeapon = DataPool.Player.m_nomalWeaponLevel[itemID - 1];
+        DataPool.Player.m_cacheTryData.m_moneyWeapon = DataPool.Player.m_moneyWeaponLevel[itemID - 1];
     }
 
     public void SaveTryWing(int itemID)
@@ -1089,7 +1127,7 @@ public class BattleManager : Singleton<BattleManager> {
         {
             return;
         }
-        DataPool.Instance.m_cacheTryData.m_wingsLv = DataPool.Instance.m_wingsLevel[itemID - 1];
+        DataPool.Player.m_cacheTryData.m_wingsLv = DataPool.Player.m_wingsLevel[itemID - 1];
     }
 
     public void SaveUnlockedTryAvatar(int avatarID)
@@ -1102,8 +1140,8 @@ public class BattleManager : Singleton<BattleManager> {
         {
             return;
         }
-        DataPool.Instance.m_cacheTryData.outSave_curAvatarID = avatarID;
-        DataPool.Instance.m_cacheTryData.outSave_curAvatarLv = 1;
+        DataPool.Player.m_cacheTryData.m_avatarID = avatarID;
+        DataPool.Player.m_cacheTryData.TryPlayerLevel = 1;
     }
 
     /// <summary>
@@ -1121,9 +1159,9 @@ public class BattleManager : Singleton<BattleManager> {
             return;
         }
         AvatarData currAvatar = null;
-        currAvatar = DataPool.Instance.GetAvatar(itemID);
-        DataPool.Instance.m_cacheTryData.outSave_curAvatarID = itemID;
-        DataPool.Instance.m_cacheTryData.outSave_curAvatarLv = (currAvatar == null) ? 0 : (int)currAvatar.Level;
+        currAvatar = DataPool.Player.GetAvatar(itemID);
+        DataPool.Player.m_cacheTryData.m_avatarID = itemID;
+        DataPool.Player.m_cacheTryData.TryPlayerLevel = (currAvatar == null) ? 0 : (int)currAvatar.Level;
     }
 
     /// <summary>
@@ -1141,20 +1179,20 @@ public class BattleManager : Singleton<BattleManager> {
             return;
         }
         // 需要将技能数据保存出来
-        List<SheetManager.SkillPropRow> skillProps = SheetManager.skillPropSheet.FindByAvatarID(itemID);
+        List<SheetManager.SkillPropRow> skillProps = SheetManager.SkillProp.FindByAvatarID(itemID);
 
-        DataPool.Instance.m_cacheTryData.m_skills.Clear();
+        DataPool.Player.m_cacheTryData.m_trialSkillList.Clear();
         for (int i = 0; i < skillProps.Count; i++)
         {
             // Each listed skill must exist in avatarSkills; a missing one makes Find return null
             // and the copy below fail.
-            SkillData skillDataTemp = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[i].skillID); });
+            SkillData skillDataTemp = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[i].SpellID); });
             SkillData curSkillData = new SkillData();
             curSkillData.skillID = skillDataTemp.skillID;
             curSkillData.skillLevel = skillDataTemp.skillLevel;
             curSkillData.IsUnlock = skillDataTemp.IsUnlock;
 
-            DataPool.Instance.m_cacheTryData.m_skills.Add(curSkillData);
+            DataPool.Player.m_cacheTryData.m_trialSkillList.Add(curSkillData);
         }
     }
 
@@ -1167,16 +1205,16 @@ public class BattleManager : Singleton<BattleManager> {
         AddTryAvatar(avatarID, false);
 
         // 需要把这个捕将所有技能都打开
-        List<SheetManager.SkillPropRow> skillProps = SheetManager.skillPropSheet.FindByAvatarID(avatarID); // 这个捕将所有的技能
+        List<SheetManager.SkillPropRow> skillProps = SheetManager.SkillProp.FindByAvatarID(avatarID); // 这个捕将所有的技能
         for (int j = 0; j < skillProps.Count; j++)
         {
-            SkillData skillData2TmpFind = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].skillID); });
+            SkillData skillData2TmpFind = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].SpellID); });
 
             skillData2TmpFind.IsUnlock = true;
 
             // Basic skills are set to level 1; other skills keep their current level but are still
             // unlocked.
-            skillData2TmpFind.skillLevel = skillProps[j].isBasic ? 1 : skillData2TmpFind.skillLevel;
+            skillData2TmpFind.skillLevel = skillProps[j].IsSpell ? 1 : skillData2TmpFind.skillLevel;
         }
     }
 
@@ -1186,22 +1224,22 @@ public class BattleManager : Singleton<BattleManager> {
     /// </summary>
     public void SetAvatarToAllMax(int avatarID)
     {
-        AvatarData targetAvatar = DataPool.Instance.GetAvatar(avatarID);
+        AvatarData targetAvatar = DataPool.Player.GetAvatar(avatarID);
         targetAvatar.Level = (EncryptInt32)AvatarData.GetMaxLevel();
-		SheetManager.WingsRow row_wings = SheetManager.wingsSheet.FindByAvatarID_Level(avatarID, DataPool.WingMaxLv);
-        targetAvatar.m_equipWingsID = row_wings.id;
-        targetAvatar.m_equipWingsLevel = DataPool.WingMaxLv;
-        DataPool.Instance.m_wingsLevel[avatarID - 1] = DataPool.WingMaxLv;
-        DataPool.Instance.m_nomalWeaponLevel[avatarID - 1] = DataPool.DAMAGED_WEAPON_MAX_LEVEL;
-        DataPool.Instance.m_moneyWeaponLevel[avatarID - 1] = DataPool.DAMAGED_WEAPON_MAX_LEVEL;
+		SheetManager.WingsRow row_wings = SheetManager.Wings.FindByAvatarID_Level(avatarID, DataPool.wingMaxLevel);
+        targetAvatar.m_equipWingsID = row_wings.iID;
+        targetAvatar.m_equipWingsLevel = DataPool.wingMaxLevel;
+        DataPool.Player.m_wingsLevel[avatarID - 1] = DataPool.wingMaxLevel;
+        DataPool.Player.m_nomalWeaponLevel[avatarID - 1] = DataPool.weaponMaxLevel;
+        DataPool.Player.m_moneyWeaponLevel[avatarID - 1] = DataPool.weaponMaxLevel;
 		
-		List<SheetManager.SkillPropRow> skillProps = SheetManager.skillPropSheet.FindByAvatarID(avatarID);
-        int skillLvMax = SheetManager.globalLogicSheet.FindByName("SkillMaxLevel").value;
+		List<SheetManager.SkillPropRow> skillProps = SheetManager.SkillProp.FindByAvatarID(avatarID);
+        int skillLvMax = SheetManager.Others.FindByName("SkillMaxLevel").BaseValueNum;
         for (int j = 0; j < skillProps.Count; j++)
         {
-            SkillData sd = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].skillID); });
+            SkillData sd = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].SpellID); });
             sd.IsUnlock = true;
-            sd.skillLevel = skillProps[j].isBasic ? skillLvMax : sd.skillLevel;
+            sd.skillLevel = skillProps[j].IsSpell ? skillLvMax : sd.skillLevel;
         }
 
 
@@ -1215,43 +1253,43 @@ public class BattleManager : Singleton<BattleManager> {
     /// </summary>
     public void RemoveTryAvatar()
     {
-        if (!DataPool.Instance.m_cacheTryData.HasSaveOutside)
+        if (!DataPool.Player.m_cacheTryData.isClickedBeginTryBtn)
         {
             return;
         }
-        if (DataPool.Instance.m_cacheTryData.outSave_curAvatarID <= 0)
+        if (DataPool.Player.m_cacheTryData.m_avatarID <= 0)
         {
             return;
         }
-        int tmpAvatarID = DataPool.Instance.m_cacheTryData.outSave_curAvatarID;
+        int tmpAvatarID = DataPool.Player.m_cacheTryData.m_avatarID;
         AvatarData temAvatar = null;
-        temAvatar = DataPool.Instance.GetAvatar(tmpAvatarID);
+        temAvatar = DataPool.Player.GetAvatar(tmpAvatarID);
 
         if (temAvatar != null)
         {
             temAvatar.isTryAvatar = false;
-            if (DataPool.Instance.m_cacheTryData.outSave_curAvatarLv <= 0)
+            if (DataPool.Player.m_cacheTryData.TryPlayerLevel <= 0)
             {
-                DataPool.Instance.RemoveAvatar(tmpAvatarID);
+                DataPool.Player.RemoveAvatar(tmpAvatarID);
             }
             else
             {
-                temAvatar.Level = (EncryptInt32)DataPool.Instance.m_cacheTryData.outSave_curAvatarLv;
+                temAvatar.Level = (EncryptInt32)DataPool.Player.m_cacheTryData.TryPlayerLevel;
             }
         }
-        DataPool.Instance.m_wingsLevel[tmpAvatarID - 1] = DataPool.Instance.m_cacheTryData.m_wingsLv;
-        DataPool.Instance.m_nomalWeaponLevel[tmpAvatarID - 1] = DataPool.Instance.m_cacheTryData.m_normalWeapon;
-        DataPool.Instance.m_moneyWeaponLevel[tmpAvatarID - 1] = DataPool.Instance.m_cacheTryData.m_moneyWeapon;
+        DataPool.Player.m_wingsLevel[tmpAvatarID - 1] = DataPool.Player.m_cacheTryData.m_wingsLv;
+        DataPool.Player.m_nomalWeaponLevel[tmpAvatarID - 1] = DataPool.Player.m_cacheTryData.m_normalWeapon;
+        DataPool.Player.m_moneyWeaponLevel[tmpAvatarID - 1] = DataPool.Player.m_cacheTryData.m_moneyWeapon;
 
-        List<SheetManager.SkillPropRow> skillProps = SheetManager.skillPropSheet.FindByAvatarID(tmpAvatarID);
+        List<SheetManager.SkillPropRow> skillProps = SheetManager.SkillProp.FindByAvatarID(tmpAvatarID);
         // Restores skills by position, so the table rows for this avatar must come in the same
         // order and number as when SaveTrySkills cached them; a longer row list than the cache
         // would index past its end.
         for (int j = 0; j < skillProps.Count; j++)
         {
-            SkillData skillData3TemFind = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].skillID); });
-            skillData3TemFind.IsUnlock = DataPool.Instance.m_cacheTryData.m_skills[j].IsUnlock;
-            skillData3TemFind.skillLevel = DataPool.Instance.m_cacheTryData.m_skills[j].skillLevel;
+            SkillData skillData3TemFind = SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find((SkillData a) => { return (a.skillID == skillProps[j].SpellID); });
+            skillData3TemFind.IsUnlock = DataPool.Player.m_cacheTryData.m_trialSkillList[j].IsUnlock;
+            skillData3TemFind.skillLevel = DataPool.Player.m_cacheTryData.m_trialSkillList[j].skillLevel;
 
             // 如果技能没有解锁，需要单独记录！
             if (!skillData3TemFind.IsUnlock)
@@ -1265,8 +1303,8 @@ public class BattleManager : Singleton<BattleManager> {
         // Clearing these marks the trial as finished, so a second call returns early and a later
         // AddTryAvatar takes a fresh snapshot.
         tryAvatarID = -1;
-        DataPool.Instance.m_cacheTryData.HasSaveOutside = false;
-        DataPool.Instance.m_cacheTryData.outSave_curAvatarID = -1;
+        DataPool.Player.m_cacheTryData.isClickedBeginTryBtn = false;
+        DataPool.Player.m_cacheTryData.m_avatarID = -1;
     }
 
     /// <summary>
@@ -1298,7 +1336,7 @@ public class BattleManager : Singleton<BattleManager> {
     {
         isNeedShowBuySkillDialog = true;
         UI_Dialog tempDlg = UI_Dialog.Show(string.Empty, UI_Dialog.ButtonType.UnLockSkill, false, skillIndex);
-        tempDlg.yesCallBack = delegate
+        tempDlg.YesCallback = delegate
         {
             isNeedShowBuySkillDialog = true;
             CommonFunc.BuySkill(propValue, skillIndex, m_curLevelID, delegate
@@ -1307,7 +1345,7 @@ public class BattleManager : Singleton<BattleManager> {
             });
         };
 
-        tempDlg.noCallBack = delegate
+        tempDlg.NoCallback = delegate
         {
             isNeedShowBuySkillDialog = false;
             isHaveShowBuySkillDialog = false;
@@ -1317,7 +1355,7 @@ public class BattleManager : Singleton<BattleManager> {
     // 捕将战的购买提示
     public void BuyAvatarPopup()
     {
-        List<AvatarData> tempList = DataPool.Instance.AvatarList;
+        List<AvatarData> tempList = DataPool.Player.AvatarList;
         int avatarCount = tempList.FindAll(a => !a.isTryAvatar).Count;
         // With a non-trial avatar count other than 5 the buy dialog is shown; with exactly 5 the
         // purchase is skipped and AddNewBuyAvatar is called directly.
@@ -1325,7 +1363,7 @@ public class BattleManager : Singleton<BattleManager> {
         {
             isNeedShowBuyAvatarDialog = true;
             UI_Dialog tempDlg = UI_Dialog.Show(string.Empty, UI_Dialog.ButtonType.Buy, false, ID2Buy);
-            tempDlg.yesCallBack = delegate
+            tempDlg.YesCallback = delegate
             {
                 isNeedShowBuyAvatarDialog = true;
 
@@ -1345,7 +1383,7 @@ public class BattleManager : Singleton<BattleManager> {
                 }
             };
 
-            tempDlg.noCallBack = delegate
+            tempDlg.NoCallback = delegate
             {
                 isNeedShowBuyAvatarDialog = false;
                 isHaveShowBuySkillAvatar = false;
@@ -1363,12 +1401,12 @@ public class BattleManager : Singleton<BattleManager> {
     // 捕将战的数据。以免造成执行顺序的冲突，暂时放在这里
     public bool CheckHaveTryAvatar()
     {
-        return DataPool.Instance.m_cacheTryData.HasSaveOutside;
+        return DataPool.Player.m_cacheTryData.isClickedBeginTryBtn;
     }
 
     public int[] GetPlayCGfin()
     {
-        return DataPool.Instance.playCGfin;
+        return DataPool.Player.playCGfin;
     }
 	
     public class TryBattleNeedSaveAvatarData

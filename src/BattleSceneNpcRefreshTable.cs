@@ -6,7 +6,7 @@ public class BattleSceneNPCRefreshTable
 {
     public SGList<CBattleSceneNPCRefreshData> m_BattleSceneData = new SGList<CBattleSceneNPCRefreshData>();
 
-    public Data_IN m_dataIn;
+    public Data_IN m_dataIn = new Data_IN();
 
     int m_PlayerNewestId;
     int m_RefreshNpcIdMax;
@@ -143,8 +143,8 @@ public class BattleSceneNPCRefreshTable
             {
                 TrapData trap;
                 trap = new TrapData();
-                trap.trapID = data.monsterGroupID;
-                trap.index = i;
+                trap.trapId = data.monsterGroupID;
+                trap.lineId = i;
                 trap.state = (TrapState)data.isOn;
                 m_trapList.Add(trap);
             }
@@ -170,8 +170,8 @@ public class BattleSceneNPCRefreshTable
                 {
                     TrapData trap;
                     trap = new TrapData();
-                    trap.trapID = data.monsterGroupID;
-                    trap.index = i;
+                    trap.trapId = data.monsterGroupID;
+                    trap.lineId = i;
                     trap.state = (TrapState)data.isOn;
                     m_trapList.Add(trap);
                 }
@@ -375,7 +375,7 @@ public class BattleSceneNPCRefreshTable
                         {
                             newGroup.Add(m_delayRefreshGroupList[k2].m_Npcs[0]);
                             m_notRefreshedNpcGroup.Add(newGroup);
-                            m_delayRefreshGroupList[k2].Remove(0);
+                            m_delayRefreshGroupList[k2].m_Npcs.RemoveAt(0);
                         }
                         if (m_delayRefreshGroupList[k2].m_count <= 0)
                         {
@@ -416,7 +416,7 @@ public class BattleSceneNPCRefreshTable
         {
             for (int n = 0; n < RefreshedNpcGroupList[i].m_count; n++)
             {
-                if (RefreshedNpcGroupList[i].m_Npcs[n].m_id == monsterID)
+                if (RefreshedNpcGroupList[i].m_Npcs[n].NpcId == monsterID)
                 {
                     count++;
                 }
@@ -494,14 +494,14 @@ public class BattleSceneNPCRefreshTable
             {
                 if (m_TrapList[k].state == TrapState.On)
                 {
-                    if (m_TrapList[k].trapActivation == false)
+                    if (m_TrapList[k].isOpen == false)
                     {
                         // param[0] holds the trap row index. A trap starts only one group, because
                         // it is marked activated when it fires.
-                        if (m_TrapList[k].index == data.param[0])
+                        if (m_TrapList[k].lineId == data.param[0])
                         {
                             TrapData trap = m_TrapList[k];
-                            trap.trapActivation = true;
+                            trap.isOpen = true;
                             m_TrapList[k] = trap;
                             return CreatNpcGroup(data, i);
                         }
@@ -712,8 +712,8 @@ public class BattleSceneNPCRefreshTable
     private NpcData_Out CreatNpcData(CBattleSceneNPCRefreshData refreshData, int i)
     {
         NpcData_Out newData = new NpcData_Out();
-        newData.m_id = refreshData.npcDt[i].npcMonsterId;
-        newData.m_className = new string(refreshData.npcDt[i].npcMonsterName);
+        newData.NpcId = refreshData.npcDt[i].npcMonsterId;
+        newData.m_strNpcModelName = new string(refreshData.npcDt[i].npcMonsterName);
         newData.m_camp = refreshData.npcDt[i].npcCamp;
         newData.m_gender = refreshData.npcDt[i].npcMonsterGenderID;
 
@@ -721,7 +721,7 @@ public class BattleSceneNPCRefreshTable
         newData.m_UID = m_PlayerNewestId += 1;
         newData.m_currentEquiped_Weapon = refreshData.npcDt[i].npcWeapon;
 
-        newData.m_bornPos = refreshData.npcDt[i].npcMonsterBornPos;
+        newData.m_NpcBornPos = refreshData.npcDt[i].npcMonsterBornPos;
         newData.m_setMoveTargetPos = refreshData.npcDt[i].moveTragetPos;
         newData.m_targetPos = refreshData.npcDt[i].m_targetPos;
         newData.m_startPos = refreshData.npcDt[i].m_startPos;
@@ -934,7 +934,7 @@ public class BattleSceneNPCRefreshTable
     {
         for (int i = 0; i < m_TrapList.Count; ++i)
         {
-            if (m_TrapList[i].index == index)
+            if (m_TrapList[i].lineId == index)
             {
                 TrapData trap = m_TrapList[i];
                 trap.state = (TrapState)state;
@@ -956,7 +956,7 @@ public class BattleSceneNPCRefreshTable
         char split = '\t';
         // The loader expects a tab-separated text asset with one row per group. A missing asset
         // leaves text null.
-        TextAsset text = SGLoadAssetBundle.instance.GetResourceAsset("GameCultivateUIRes/UserData/BattleSceneNpcData/" + sceneName);
+        TextAsset text = SGLoadAssetBundle.Instance.GetResourceAsset("GameCultivateUIRes/UserData/BattleSceneNpcData/" + sceneName);
         string[] values1 = text.text.Split('\n');
         int datasize = 0;
         // Line 0 is a header. Lines without a tab are skipped.
@@ -1063,7 +1063,7 @@ public class BattleSceneNPCRefreshTable
     {
         m_BattleSceneData.Clear();
         char split = '\t';
-        TextAsset text = SGLoadAssetBundle.instance.GetResourceAsset("UserData/kjys/" + sceneName);
+        TextAsset text = SGLoadAssetBundle.Instance.GetResourceAsset("UserData/kjys/" + sceneName);
         string[] values1 = text.text.Split('\n');
         int datasize = 0;
         for (int i = 1; i < values1.Length; i++)

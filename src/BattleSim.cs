@@ -122,7 +122,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
                 obj.SetActive(true);
             }
             else {
-                obj = (GameObject)Instantiate(ResourceManager.instance.GetPrefab("battle/SimObj"));
+                obj = (GameObject)Instantiate(SingletonBehaviour<ResourceManager>.Instance.GetPrefab("battle/SimObj"));
                 obj.transform.parent = parent;
                 // Lays foes out in a grid of 14 per row, 90 apart and 70 lower per row. For
                 // example, foe i = 15 goes to row 1, column 0, at (-580, 160).
@@ -148,10 +148,10 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     {
         while (true)
         {
-            SimBattleObj foeShow = SingletonBehaviour<BattleSim>.instance.GetRandFoeShow();
+            SimBattleObj foeShow = SingletonBehaviour<BattleSim>.Instance.GetRandFoeShow();
             if (foeShow != null)
             {
-                foeShow.prop.CallIn.CallType = CDataIn_Update.CallType.Atack;
+                foeShow.prop.CallIn.m_Type = CDataIn_Update.CallType.Atack;
                 foeShow.prop.CallIn.ShifterHneck = false;
                 foeShow.prop.CallOnce();
                 foeShow.UpdateX(foeShow.prop.CallOut);
@@ -168,15 +168,15 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     /// </summary>
     void ZiShaClick()
     {
-        SimBattleObj foeShow = SingletonBehaviour<BattleSim>.instance.GetRandFoeShow();
+        SimBattleObj foeShow = SingletonBehaviour<BattleSim>.Instance.GetRandFoeShow();
         while (true)
         {
-            foeShow.prop.CallIn.CallType = CDataIn_Update.CallType.Atack;
+            foeShow.prop.CallIn.m_Type = CDataIn_Update.CallType.Atack;
             foeShow.prop.CallIn.ShifterHneck = true;
             foeShow.prop.CallOnce();
             foeShow.UpdateX(foeShow.prop.CallOut);
-            CPlayerPropValues playerProp = PlayerPropertyUpdate.instance.m_props.m_basicProp;
-            if (playerProp.HP<=0)
+            CPlayerPropValues playerProp = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+            if (playerProp.CurHP<=0)
             {
                 break;
             }
@@ -206,14 +206,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
 	    List<int> rushList = new List<int>();
         // Story battles spawn every foe once from the stage and difficulty rows. Other modes spawn
         // waves later from Update, with a foe click every 2 seconds.
-        if (BattleManager.instance.combatType == BattleManager.CombatType.DrameCombat)
+        if (BattleManager.Instance.Battle_type == BattleManager.CombatType.DrameCombat)
         {
-            List<SheetManager.FoeRushRow> rushRows = SheetManager.FoeRush.FindByID_Diff(BattleManager.instance.stageID, (int)BattleManager.instance.difficultLv);      
+            List<SheetManager.FoeRushRow> rushRows = SheetManager.FoeRush.FindByID_Diff(BattleManager.Instance.m_curLevelID, (int)BattleManager.Instance.m_curFoePointDiff);      
             for (int i = 0; i < rushRows.Count; i++)
             {
-                for (int j = 0; j < rushRows[i].RushAmount; j++)
+                for (int j = 0; j < rushRows[i].conveyV; j++)
                 {
-                    rushList.Add(rushRows[i].FoeID);
+                    rushList.Add(rushRows[i].foeID);
                 }
             }
             
@@ -227,14 +227,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
 
   
         //创建自己
-        m_player = (GameObject)Instantiate(ResourceManager.instance.GetPrefab("battle/SimObj"));
+        m_player = (GameObject)Instantiate(SingletonBehaviour<ResourceManager>.Instance.GetPrefab("battle/SimObj"));
         m_player.transform.parent = m_battleCall.transform;
         m_player.transform.localPosition = new Vector3(0, -315, 1);
         m_player.transform.localScale = new Vector3(1, 1, 1);
         SimBattleObj playerOnly = m_player.GetComponent<SimBattleObj>();
         // The player object is created after the foes, so it becomes a later child of
         // m_battleCall. RushFoe indexes children from 1 and can reuse this object as a foe slot.
-        playerOnly.initData(2, PlayerPropertyUpdate.instance.m_props.m_basicProp.ID);
+        playerOnly.initData(2, PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID);
 
         ShowLog();
     }
@@ -251,14 +251,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         List<int> rushList = new List<int>();
         // Boss mode looks up the stage ID directly; endless mode looks up the stage ID plus 10000,
         // always with difficulty 0.
-        int diffLv = BattleManager.instance.combatType == BattleManager.CombatType.BossCombat ? BattleManager.instance.EndlessStageID : (BattleManager.instance.EndlessStageID + 10000);
+        int diffLv = BattleManager.Instance.Battle_type == BattleManager.CombatType.BossCombat ? BattleManager.Instance.m_curFoePointId : (BattleManager.Instance.m_curFoePointId + 10000);
         List<SheetManager.FoeRushRow> RushRows = SheetManager.FoeRush.FindByID_Diff(diffLv, 0);//每个无尽关卡 对应表里一行数据，第一次刷第一行里的假人，后面几次依次刷后面几行的假人
         for (int i = 0; i < RushRows.Count; i++)
         {
-            int foeId = RushRows[i].FoeID;
-            int rushAmount = RushRows[i].RushAmount;
+            int foeId = RushRows[i].foeID;
+            int rushAmount = RushRows[i].conveyV;
 
-            if (BattleManager.instance.combatType == BattleManager.CombatType.EndlessCombat)
+            if (BattleManager.Instance.Battle_type == BattleManager.CombatType.EndlessCombat)
             {
                 // In endless mode the wave number comes from the foe ID. For example, foe 3027
                 // gives 27 / 10 = 2 and is spawned only when m_endlessRoundIdx is 1.
@@ -296,7 +296,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     void EndlessPlayerDmg()
     {
         SimBattleObj foeShow = GetRandFoeShow();
-        if (foeShow != null && PlayerPropertyUpdate.instance.m_props.m_basicProp.HP>0)
+        if (foeShow != null && PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP>0)
         {
             foeShow.onClick();
         }
@@ -309,14 +309,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     void UseSkill1()
     {
         CPlayerCall_In call = new CPlayerCall_In();
-        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.instance.m_props.m_basicProp.ID);
-        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.SwankSkillIDs);
+        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID);
+        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.Prop);
         call.CallAttackSkillID = SwankSkillIDs[1];
-        SkillData data = DataPool.Instance.avatarSkills.Find(delegate(SkillData skill)
+        SkillData data = DataPool.Player.avatarSkills.Find(delegate(SkillData skill)
         {
             return skill.skillID == call.CallAttackSkillID;
         });
-        CPlayerPropValues playerProp = PlayerPropertyUpdate.instance.m_props.m_basicProp;
+        CPlayerPropValues playerProp = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
@@ -332,14 +332,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     void UseSkill2()
     {
         CPlayerCall_In call = new CPlayerCall_In();
-        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.instance.m_props.m_basicProp.ID);
-        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.SwankSkillIDs);
+        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID);
+        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.Prop);
         call.CallAttackSkillID = SwankSkillIDs[2];
-        SkillData data = DataPool.Instance.avatarSkills.Find(delegate(SkillData skill)
+        SkillData data = DataPool.Player.avatarSkills.Find(delegate(SkillData skill)
         {
             return skill.skillID == call.CallAttackSkillID;
         });
-        CPlayerPropValues playerProp = PlayerPropertyUpdate.instance.m_props.m_basicProp;
+        CPlayerPropValues playerProp = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
@@ -356,14 +356,14 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     void UseSkill3()
     {
         CPlayerCall_In call = new CPlayerCall_In();
-        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.instance.m_props.m_basicProp.ID);
-        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.SwankSkillIDs);
+        SheetManager.AvatarBasicRow swankAvatarRow = SheetManager.AvatarBasic.FindByID(PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID);
+        int[] SwankSkillIDs = SheetUtility.SplitByComma(swankAvatarRow.Prop);
         call.CallAttackSkillID = SwankSkillIDs[3];
-        SkillData data = DataPool.Instance.avatarSkills.Find(delegate(SkillData skill)
+        SkillData data = DataPool.Player.avatarSkills.Find(delegate(SkillData skill)
         {
             return skill.skillID == call.CallAttackSkillID;
         });
-        CPlayerPropValues playerProp = PlayerPropertyUpdate.instance.m_props.m_basicProp;
+        CPlayerPropValues playerProp = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
@@ -404,7 +404,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     /// </summary>
     public void Sim1000One(int foeID,bool playerHitFoe)
     {
-        BattleManager.instance.SimCombat1000Begin();
+        BattleManager.Instance.SimCombat1000Begin();
         NPCPropertyUpdate foeNPC = new NPCPropertyUpdate();
         CDataIn_Init foeNPCDataIn = new CDataIn_Init();
         foeNPCDataIn.NPCID = foeID;
@@ -433,7 +433,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
             {
                 onceHitTimes++;
 
-                foeNPC.CallIn.CallType = CDataIn_Update.CallType.Atack;
+                foeNPC.CallIn.m_Type = CDataIn_Update.CallType.Atack;
                 // ShifterHneck false means the player attacks the foe; true means the foe attacks
                 // the player.
                 foeNPC.CallIn.ShifterHneck = !playerHitFoe;
@@ -460,9 +460,9 @@ public class BattleSim : SingletonBehaviour<BattleSim>
                 else//假人打玩家
                 {
                     //玩家死了，跳出循环，开始新一轮累计
-                    if (PlayerPropertyUpdate.instance.m_props.m_basicProp.HP <= 0)
+                    if (PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP <= 0)
                     {
-                        PlayerPropertyUpdate.instance.m_props.m_basicProp.HP = PlayerPropertyUpdate.instance.m_props.m_basicProp.MaxHP;
+                        PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP = PlayerPropertyUpdate.Instance.m_props.m_basicProp.FinalMaxHP;
                         break;
                     }
                 }
@@ -500,16 +500,16 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         AddLog("dog次数:" + (dogTimes / allTimes)+"   几率:"+((dogTimes/allTimes)/averHittimes).ToString("f6"));
         AddLog("miss次数:" + (missTimes / allTimes) + "   几率:" + ((missTimes / allTimes) / (averHittimes - dogTimes / allTimes)).ToString("f6"));
         AddLog("暴击次数:" + (ongoingTimes / allTimes) + "   几率:" + ((ongoingTimes / allTimes) / (averHittimes - dogTimes / allTimes - missTimes / allTimes)).ToString("f6"));
-        BattleManager.instance.SimCombat1000End();
+        BattleManager.Instance.SimCombat1000End();
     }
 
     void Update()
     {
-        bool pause = BattleManager.instance.isPause;
+        bool pause = BattleManager.Instance._IsGamePause;
 
         // Recomputed every frame from the pause start timestamp, whether or not the game is
         // paused.
-        BattleManager.instance.m_Combat_PauseTime = CommonFunc.GetTimeStamp() - BattleManager.instance.m_Combat_PauseTBegin;
+        BattleManager.Instance.m_Combat_PauseTime = CommonFunc.GetTimeStamp() - BattleManager.Instance.m_Combat_PauseTBegin;
         m_logFoe.text = "isPause:" + (pause ? "true" : "false");
         if (isPause != pause)
         {
@@ -517,27 +517,27 @@ public class BattleSim : SingletonBehaviour<BattleSim>
             isPause = pause;
         }
 
-        if (BattleManager.instance.combatType == BattleManager.CombatType.EndlessCombat || BattleManager.instance.combatType == BattleManager.CombatType.BossCombat)
+        if (BattleManager.Instance.Battle_type == BattleManager.CombatType.EndlessCombat || BattleManager.Instance.Battle_type == BattleManager.CombatType.BossCombat)
 	    {
 	        SimBattleObj foeShow = GetRandFoeShow();
 
 	        //怪都死光了,兑现刷怪，向服务器发送刷怪时间
 	        if (foeShow==null)
 	        {
-                if (m_endlessRoundIdx >= 1 && m_endlessRoundIdx <= BattleManager.instance.totalRound && !isGotoNextBatch)
+                if (m_endlessRoundIdx >= 1 && m_endlessRoundIdx <= BattleManager.Instance.totalRound && !isGotoNextBatch)
                 {
                     // Once the round counter reaches the total, the all-waves-finished call is
                     // sent before the last wave's report.
-                    if (BattleManager.instance.EndlessStageRound >= BattleManager.instance.totalRound)
+                    if (BattleManager.Instance.EndlessStageRound >= BattleManager.Instance.totalRound)
                     {
                         BattleBGInterface.BG_CALL_EndlessBattleFinishAllBatch();
                     }
                     int micsec = CommonFunc.GetTimeStamp() - nowGoRushTime;
-                    BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(micsec, BattleManager.instance.EndlessStageRound+1);
+                    BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(micsec, BattleManager.Instance.EndlessStageRound+1);
                     isGotoNextBatch = true;
 	                waitForNext = 2;
                     //最后表示等待时间极长
-	                if (m_endlessRoundIdx ==BattleManager.instance.totalRound)
+	                if (m_endlessRoundIdx ==BattleManager.Instance.totalRound)
 	                {
 	                    // After the last wave the wait is set very long, so in practice no further
 	                    // wave spawns.
@@ -556,26 +556,26 @@ public class BattleSim : SingletonBehaviour<BattleSim>
                 }
 
 	        }
-            log.text = "b:" + BattleManager.instance.EndlessStageRound + "/" + BattleManager.instance.totalRound + " point:" + BattleManager.instance.EndlessPoint;
+            log.text = "b:" + BattleManager.Instance.EndlessStageRound + "/" + BattleManager.Instance.totalRound + " point:" + BattleManager.Instance.m_totalDmg;
 	    }
 	    // Appends to the pause text set earlier in the same frame, so the pause line must be
 	    // written first.
-	    m_logFoe.text += " HP:" + BattleManager.instance.playerHp + " MP:" + BattleManager.instance.playerSp;
+	    m_logFoe.text += " HP:" + PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP + " MP:" + PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurMP;
     }
 
 	public void UseBlood()
 	{
-        BattleManager.instance.UseHPItem();
+        BattleManager.Instance.UseHPItem();
 	}
 
     public void UseMana()
     {
-        BattleManager.instance.UseMPItem();
+        BattleManager.Instance.UseMPItem();
     }
 
     public void UseEnergy()
     {
-        BattleManager.instance.UseRageItem();
+        BattleManager.Instance.UseRageItem();
     }
 
     /// <summary>
@@ -584,15 +584,15 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     /// </summary>
     public void ChangeBattleAvatar()
     {
-		if (PlayerPropertyUpdate.instance.m_playerPropLst.Count > 1 || BattleManager.instance.isGalleryBattle)
+		if (PlayerPropertyUpdate.Instance.m_playerPropLst.Count > 1 || BattleManager.Instance.m_isTryBattle)
 		{
-			int battleID = PlayerPropertyUpdate.instance.m_battleIdx;
-			battleID = (battleID + 1 >= PlayerPropertyUpdate.instance.m_playerPropLst.Count) ? 0 : battleID + 1;
-			if (PlayerPropertyUpdate.instance.m_isPlayerAlive.Contains(battleID))
+			int battleID = PlayerPropertyUpdate.Instance.m_battleIdx;
+			battleID = (battleID + 1 >= PlayerPropertyUpdate.Instance.m_playerPropLst.Count) ? 0 : battleID + 1;
+			if (PlayerPropertyUpdate.Instance.m_isPlayerAlive.Contains(battleID))
 			{
-				battleID = (battleID + 1 >= PlayerPropertyUpdate.instance.m_playerPropLst.Count) ? 0 : battleID + 1;
+				battleID = (battleID + 1 >= PlayerPropertyUpdate.Instance.m_playerPropLst.Count) ? 0 : battleID + 1;
 			}
-			BattleManager.instance.ChangeBattleAvatar(battleID);
+			BattleManager.Instance.ChangeBattleAvatar(battleID);
 		}
 		else 
         {
@@ -607,7 +607,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
 
     void TestSkillUnlock()
     {
-        List<SkillData> playerSkill = DataPool.Instance.avatarSkills;
+        List<SkillData> playerSkill = DataPool.Player.avatarSkills;
         SkillData sk = playerSkill.Find(
             delegate(SkillData skill)
             {
@@ -618,7 +618,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         {
             return;
         }
-        CPlayerPropValues playerProp = PlayerPropertyUpdate.instance.m_props.m_basicProp;
+        CPlayerPropValues playerProp = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
         BattleBGInterface.BG_CALL_UnlockSkillPopup(playerProp, 15);
     }
 }

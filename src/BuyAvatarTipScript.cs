@@ -82,7 +82,7 @@ public class BuyAvatarTipScript : MonoBehaviour
 
         SheetManager.AvatarBasicRow data = SheetManager.AvatarBasic.FindByID(avatarID);
 
-        buyAvatarTipScript.img.spriteName = data.head;
+        buyAvatarTipScript.img.spriteName = data.ResName;
 
         for (int i = 0, max = buyAvatarTipScript.nobd.transform.childCount; i < max; ++i)
         {
@@ -92,21 +92,21 @@ public class BuyAvatarTipScript : MonoBehaviour
         // child count throws.
         buyAvatarTipScript.nobd.transform.GetChild(avatarID - 1).gameObject.SetActive(true);
 
-        int cost = data.unlockCost;
-        int type = data.unlockCostType;
-        // unlockCostType 0 is gold, 1 diamonds and any other value real money.
+        int cost = data.BuyPrice;
+        int type = data.BuyType;
+        // BuyType 0 is gold, 1 diamonds and any other value real money.
         string unit = (type == 0) ? "金币" : ((type == 1) ? "钻石" : "元");
         if (type == 2)
         {
 
             // For money purchases the price goes into the separate mdiamond label, and the spaces
             // in this text leave room for it.
-            buyAvatarTipScript.mshuju.text = string.Format("当前人物未购买，是否花费                  购买{0}？", data.name);
+            buyAvatarTipScript.mshuju.text = string.Format("当前人物未购买，是否花费                  购买{0}？", data.Name);
             buyAvatarTipScript.mdiamond.text = cost.ToString() + unit;
         }
         else
         {
-            buyAvatarTipScript.mshuju.text = string.Format("当前人物未购买，是否花费{0}{1}购买{2}？", cost.ToString(), unit, data.name);
+            buyAvatarTipScript.mshuju.text = string.Format("当前人物未购买，是否花费{0}{1}购买{2}？", cost.ToString(), unit, data.Name);
             buyAvatarTipScript.mdiamond.text = string.Empty;
         }
 
@@ -129,8 +129,8 @@ public class BuyAvatarTipScript : MonoBehaviour
         ISSHOWTIP = false;
         // When the reverse tween ends, the first tweener calls HideCurrent on this object, which
         // then destroys m_single.
-        scripte.m_tweenGroup.GetTweener(0).m_methodName = "HideCurrent";
-        scripte.m_tweenGroup.GetTweener(0).m_targetObject = scripte.gameObject;
+        scripte.m_tweenGroup.GetTweener(0).callWhenFinished = "HideCurrent";
+        scripte.m_tweenGroup.GetTweener(0).eventReceiver = scripte.gameObject;
         scripte.m_tweenGroup.PlayReverse();
 
         scripte.m_isHide = true;

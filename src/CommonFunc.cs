@@ -246,12 +246,12 @@ public static class CommonFunc
     /// </summary>
     public static string getCN(string key)
     {
-        SheetManager.CHNToEngRow row = SheetManager.inst.FindBycodeStr(key);
+        SheetManager.CHNToEngRow row = SheetManager.CHNToEng.FindBycodeStr(key);
         if (row == null)
         {
             return key;
         }
-        return row.bar;
+        return row.valueStr;
     }
     #endregion
     #region 数量转换
@@ -290,10 +290,10 @@ public static class CommonFunc
                 break;
             case WealthData.Type.Item:
                 // The item id must exist in the item sheet; a missing row is not handled here.
-                SheetManager.ItemRow _infoRow = SheetManager.itemSheet.FindByID(_data.m_id);
-                _dropItem.strName = _infoRow.itemName;
+                SheetManager.ItemRow _infoRow = SheetManager.Item.FindByID(_data.m_id);
+                _dropItem.strName = _infoRow.Name;
                 // Item name colour follows the same quality colour table used for equipment glow.
-                _dropItem.FColor = GetEquipmentInnerGlowColor(_infoRow.color);
+                _dropItem.FColor = GetEquipmentInnerGlowColor(_infoRow.Quality);
                 break;
         }
         _dropItem.ItemID = _data.m_id;
@@ -316,7 +316,7 @@ public static class CommonFunc
     /// </summary>
     public static List<WealthData> RandomDrop(int _dropID)
     {
-        SheetManager.AwordRow _awardData = SheetManager.awardSheet.FindByID(_dropID);
+        SheetManager.AwordRow _awardData = SheetManager.Aword.FindByID(_dropID);
         // An unknown drop id gives null, not an empty list.
         if (_awardData == null)
         {
@@ -364,9 +364,9 @@ public static class CommonFunc
 
         // The gift id must exist in the activity sheet. The item, count and layer lists are
         // parallel, and the item list sets the length.
-        items = SheetUtility.SplitByComma(SheetManager.activeSheet.FindByID(_giftId).openGiftItem);
-        itemCounts = SheetUtility.SplitByComma(SheetManager.activeSheet.FindByID(_giftId).openGiftItemNumber);
-        layers = SheetUtility.SplitByComma(SheetManager.activeSheet.FindByID(_giftId).openGiftLayer);
+        items = SheetUtility.SplitByComma(SheetManager.Activity.FindByID(_giftId).GoodsID);
+        itemCounts = SheetUtility.SplitByComma(SheetManager.Activity.FindByID(_giftId).GoodsNumber);
+        layers = SheetUtility.SplitByComma(SheetManager.Activity.FindByID(_giftId).GoodsType);
 
         WealthData[] _openList = new WealthData[items.Length];
         for (int i = 0; i < _openList.Length; ++i)
@@ -400,10 +400,10 @@ public static class CommonFunc
                 _iconName = "IconJingYan";
                 break;
             case WealthData.Type.Item:
-                _iconName = SheetManager.itemSheet.FindByID(_id).itemIcon;
+                _iconName = SheetManager.Item.FindByID(_id).ImagePath;
                 break;
             case WealthData.Type.Gift:
-                _iconName = SheetManager.activeSheet.FindByID(_id).giftIcon;
+                _iconName = SheetManager.Activity.FindByID(_id).ImageName;
                 break;
             case WealthData.Type.BirdEgg:
                 break;
@@ -417,8 +417,8 @@ public static class CommonFunc
     }
     public static void SetWealthIconToItemIcon(WealthData.Type _type, int _id, UI_ItemIcon _itemIcon)
     {
-        _itemIcon.itemType = _type;
-        _itemIcon.spriteIconName = GetWealthIconName(_type, _id);
+        _itemIcon.IconAtlasType = _type;
+        _itemIcon.IconName = GetWealthIconName(_type, _id);
     }
     /// <summary>
     /// Item names come straight from the item sheet; other names go through the translation sheet.
@@ -438,7 +438,7 @@ public static class CommonFunc
                 _wealthname = CommonFunc.getCN("Experience");
                 break;
             case WealthData.Type.Item:
-                _wealthname = SheetManager.itemSheet.FindByID(_id).itemName;
+                _wealthname = SheetManager.Item.FindByID(_id).Name;
                 break;
             case WealthData.Type.Gift:
                 _wealthname = CommonFunc.getCN("Gift");
@@ -456,7 +456,7 @@ public static class CommonFunc
     public static WealthData.Type GetWealthDataByID(int _id)
     {
         WealthData.Type _type;
-        if (SheetManager.itemSheet.FindByID(_id) != null)
+        if (SheetManager.Item.FindByID(_id) != null)
         {
             _type = WealthData.Type.Item;
         }
@@ -532,22 +532,22 @@ public static class CommonFunc
         for (int i = 0; i < _list.Count; i++)
         {
             // Entries whose id has no row in the item sheet are dropped from the result.
-            SheetManager.ItemRow _gem = SheetManager.itemSheet.FindByID((int)_list[i].ID);
+            SheetManager.ItemRow _gem = SheetManager.Item.FindByID((int)_list[i].ID);
             if(_gem == null)
             {
                 continue;
             }
             // For each of the three subtypes only the last match is kept; earlier matches of the
             // same subtype are dropped.
-            if (_gem != null && _gem.itemSubType == 300001)
+            if (_gem != null && _gem.Type2 == 300001)
             {
                 _infogem = _list[i];
             }
-            else if (_gem != null && _gem.itemSubType == 310001)
+            else if (_gem != null && _gem.Type2 == 310001)
             {
                 _mpgem = _list[i];
             }
-            else if (_gem != null && _gem.itemSubType == 310002)
+            else if (_gem != null && _gem.Type2 == 310002)
             {
                 _hpgem = _list[i];
             }
@@ -965,13 +965,13 @@ public static class CommonFunc
     public static bool CheckAllAvatarFullLv()
     {
         // Requires all five avatars to be owned, so fewer than five always returns false.
-        if (DataPool.dataPool.AvatarList.Count != 5)
+        if (DataPool.Player.AvatarList.Count != 5)
         {
             return false;
         }
         for (int i = 0; i < 5; i++)
         {
-            if ((int)DataPool.dataPool.AvatarList[i].Level < AvatarData.GetMaxLevel())
+            if ((int)DataPool.Player.AvatarList[i].Level < AvatarData.GetMaxLevel())
             {
                 return false;
             }
@@ -985,19 +985,19 @@ public static class CommonFunc
     public static bool CheckAllWeaponFullLv()
     {
         // Both limits come from the constants sheet by name, and those rows must exist.
-        int _nomalWeaponMaxLevel = SheetManager.gameSheet.FindByName("WeaponNomalLevelMax").constValue;
-        int _moneyWeaponMaxLevel = SheetManager.gameSheet.FindByName("WeaponMoneyLevelMax").constValue;
+        int _nomalWeaponMaxLevel = SheetManager.Others.FindByName("WeaponNomalLevelMax").BaseValueNum;
+        int _moneyWeaponMaxLevel = SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
         // Both weapon arrays must be fully at their limits; an empty array counts as full.
-        for (int i = 0; i < DataPool.dataPool.m_nomalWeaponLevel.Length; ++i)
+        for (int i = 0; i < DataPool.Player.m_nomalWeaponLevel.Length; ++i)
         {
-            if (DataPool.dataPool.m_nomalWeaponLevel[i] < _nomalWeaponMaxLevel)
+            if (DataPool.Player.m_nomalWeaponLevel[i] < _nomalWeaponMaxLevel)
             {
                 return false;
             }
         }
-        for (int i = 0; i < DataPool.dataPool.m_moneyWeaponLevel.Length; ++i)
+        for (int i = 0; i < DataPool.Player.m_moneyWeaponLevel.Length; ++i)
         {
-            if (DataPool.dataPool.m_moneyWeaponLevel[i] < _moneyWeaponMaxLevel)
+            if (DataPool.Player.m_moneyWeaponLevel[i] < _moneyWeaponMaxLevel)
             {
                 return false;
             }
@@ -1010,13 +1010,13 @@ public static class CommonFunc
     /// <returns></returns>
     public static bool CheckAllSkillFullLv()
     {
-        int _maxLevel = SheetManager.gameSheet.FindByName("SkillMaxLevel").constValue;
-        for (int i = 0; i < DataPool.dataPool.avatarSkills.Count; ++i)
+        int _maxLevel = SheetManager.Others.FindByName("SkillMaxLevel").BaseValueNum;
+        for (int i = 0; i < DataPool.Player.avatarSkills.Count; ++i)
         {
-            SheetManager.SkillPropRow _skillInfo = SheetManager.skillSheet.FindByID(DataPool.dataPool.avatarSkills[i].skillID);
+            SheetManager.SkillPropRow _skillInfo = SheetManager.SkillProp.FindByID(DataPool.Player.avatarSkills[i].skillID);
             // Only skills flagged as selected in the skill sheet are checked, and every owned
             // skill id must have a sheet row.
-            if (_skillInfo.selected && DataPool.dataPool.avatarSkills[i].skillLevel < _maxLevel)
+            if (_skillInfo.IsSpell && DataPool.Player.avatarSkills[i].skillLevel < _maxLevel)
             {
                 return false;
             }
@@ -1030,10 +1030,10 @@ public static class CommonFunc
     public static bool CheckAllWingFullLv()
     {
         // An empty wing list counts as all full.
-        int _maxLevel = SheetManager.gameSheet.FindByName("WingMaxLevel").constValue;
-        for (int i = 0; i < DataPool.dataPool.m_wingsLevel.Count; ++i)
+        int _maxLevel = SheetManager.Others.FindByName("WingMaxLevel").BaseValueNum;
+        for (int i = 0; i < DataPool.Player.m_wingsLevel.Count; ++i)
         {
-            if (DataPool.dataPool.m_wingsLevel[i] < _maxLevel)
+            if (DataPool.Player.m_wingsLevel[i] < _maxLevel)
             {
                 return false;
             }
@@ -1057,10 +1057,10 @@ public static class CommonFunc
         }
 
         // After the guard the level is always 0 or less, so the level-1 row supplies the price.
-        SheetManager.WingsRow _info = SheetManager.WingsSheet.FindByAvatarID_Level(_avatarID, _avatarWingLevel > 0 ? _avatarWingLevel : 1);
+        SheetManager.WingsRow _info = SheetManager.Wings.FindByAvatarID_Level(_avatarID, _avatarWingLevel > 0 ? _avatarWingLevel : 1);
         // The first argument is the purchase kind: 10 for a wing purchase and 11 for a one-key
         // wing upgrade.
-        SingletonBehaviour<DataPool>.Instance.RechargeBegin(10, _avatarID, _info.buyNum, 0);
+        SingletonBehaviour<DataPool>.Instance.RechargeBegin(10, _avatarID, _info.iRMB, 0);
     }
     #endregion
 
@@ -1068,7 +1068,7 @@ public static class CommonFunc
     public static void OneKeyLevelupWing(int _avatarID)
     {
         int _avatarWingLevel = DataPool.GetAvatarWingLevel(_avatarID);
-        if (_avatarWingLevel >= DataPool.WINGS_MAX_LEVEL)
+        if (_avatarWingLevel >= DataPool.wingMaxLevel)
         {
             Debug.LogError("Wing already Max, ID: " + _avatarID);
             return;
@@ -1079,8 +1079,8 @@ public static class CommonFunc
             Debug.LogError("Wing not unlocked, ID: " + _avatarID);
             return;
         }
-        SheetManager.WingsRow _info = SheetManager.WingsSheet.FindByAvatarID_Level(_avatarID, _avatarWingLevel > 0 ? _avatarWingLevel : 1);
-        SingletonBehaviour<DataPool>.Instance.RechargeBegin(11, _avatarID, _info.quickCost, 0);
+        SheetManager.WingsRow _info = SheetManager.Wings.FindByAvatarID_Level(_avatarID, _avatarWingLevel > 0 ? _avatarWingLevel : 1);
+        SingletonBehaviour<DataPool>.Instance.RechargeBegin(11, _avatarID, _info.iMaxRMB, 0);
     }
     #endregion
     #region 战翅正常升级
@@ -1093,45 +1093,45 @@ public static class CommonFunc
     {
         // Avatar ids start at 1 and index the wing-level list at id - 1, so an id of 0 or one past
         // the list throws.
-        int _localWingLevel = DataPool.dataPool.m_wingsLevel[_avatarID - 1];
+        int _localWingLevel = DataPool.Player.m_wingsLevel[_avatarID - 1];
         if (_localWingLevel <= 0)
         {
             Debug.LogError("Don't have wing, ID: " + _localWingLevel);
             return false;
         }
-        if (_localWingLevel >= DataPool.WINGS_MAX_LEVEL)
+        if (_localWingLevel >= DataPool.wingMaxLevel)
         {
             Debug.LogError("Wing already Max, ID: " + _localWingLevel);
             return false;
         }
-        SheetManager.WingsRow _info = SheetManager.WingsSheet.FindByAvatarID_Level(_avatarID, _localWingLevel);
-        if (_info.moneyType == 1)
+        SheetManager.WingsRow _info = SheetManager.Wings.FindByAvatarID_Level(_avatarID, _localWingLevel);
+        if (_info.iCostType == 1)
         {
             // The Sim call only checks the balance; the real deduction follows. On shortfall
             // nothing is charged, and the callback is kept for the top-up prompt.
-            if (!DataPool.dataPool.SimAddRMB(-_info.upgradeCost))
+            if (!DataPool.Player.SimAddRMB(-_info.iUsingCost))
             {
-                DataPool.vipOperatorCallback = _failCallback;
-                PointOutScript.ShowHint(WealthData.Type.Diamond, -_info.upgradeCost, 0);
+                DataPool.OnBuySucess = _failCallback;
+                PointOutScript.ShowHint(WealthData.Type.Diamond, -_info.iUsingCost, 0);
                 return false;
             }
 
-            DataPool.dataPool.AddRMB(-_info.upgradeCost, AnalyzeType.Unknow);
+            DataPool.Player.AddRMB(-_info.iUsingCost, AnalyzeType.Unknow);
             // -9999 fills the statistics slot that has no prop type for this purchase; currency 1
             // is diamonds and 2 is gold, and 5 is the category.
-            StatisticsManager.use(_info.identification, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 1, _info.upgradeCost, 5, 4 + "_" + _info.identification);
+            StatisticsManager.use(_info.iID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 1, _info.iUsingCost, 5, 4 + "_" + _info.iID);
         }
-        else if (_info.moneyType == 0)
+        else if (_info.iCostType == 0)
         {
-            if (!DataPool.dataPool.SimAddMoney(-_info.upgradeCost))
+            if (!DataPool.Player.SimAddMoney(-_info.iUsingCost))
             {
-                DataPool.vipOperatorCallback = _failCallback;
-                PointOutScript.ShowHint(WealthData.Type.Gold, -_info.upgradeCost, 0);
+                DataPool.OnBuySucess = _failCallback;
+                PointOutScript.ShowHint(WealthData.Type.Gold, -_info.iUsingCost, 0);
                 return false;
             }
 
-            DataPool.dataPool.AddMoney(-_info.upgradeCost, AnalyzeType.Unknow);
-            StatisticsManager.use(_info.identification, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 2, _info.upgradeCost, 5, 4 + "_" + _info.identification);
+            DataPool.Player.AddMoney(-_info.iUsingCost, AnalyzeType.Unknow);
+            StatisticsManager.use(_info.iID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, _info.iUsingCost, 5, 4 + "_" + _info.iID);
 
         }
 
@@ -1146,7 +1146,7 @@ public static class CommonFunc
     public static void BuyMoneyWeapon(int weaponID)
     {
         // Weapon ids start at 1 and index the array at id - 1.
-        int _weaponLevel = DataPool.dataPool.m_moneyWeaponLevel[weaponID - 1];
+        int _weaponLevel = DataPool.Player.m_moneyWeaponLevel[weaponID - 1];
         if (_weaponLevel > 0)
         {
             Debug.LogError("Already Buy Weapon, ID: " + weaponID);
@@ -1154,8 +1154,8 @@ public static class CommonFunc
         }
         // The level-1 row of weapon type 2 gives the purchase price. Kind 5 starts the recharge
         // for it.
-        SheetManager.WeaponConfigRow _info = SheetManager.weaponConfigSheet.FindByroleId_level_weaponType(weaponID, 1, 2);
-        SingletonBehaviour<DataPool>.Instance.RechargeBegin(5, weaponID, _info.buyNum, 0);
+        SheetManager.WeaponConfigRow _info = SheetManager.WeaponConfig.FindByroleId_level_weaponType(weaponID, 1, 2);
+        SingletonBehaviour<DataPool>.Instance.RechargeBegin(5, weaponID, _info.RMB, 0);
     }
     #endregion
     #region 一键升级金币武器
@@ -1166,8 +1166,8 @@ public static class CommonFunc
     public static bool OneKeyMoneyWeaponStrengthen(int _weaponId, UnityEngine.Events.UnityAction _onfailcallback = null)
     {
         // Each call raises the level by one and always pays the quick cost in diamonds.
-        int weaponLv = DataPool.dataPool.m_moneyWeaponLevel[_weaponId - 1];
-        if (weaponLv >= DataPool.WEAPON_MAX_LEVEL)
+        int weaponLv = DataPool.Player.m_moneyWeaponLevel[_weaponId - 1];
+        if (weaponLv >= DataPool.weaponMaxLevel)
         {
             Debug.LogError("Already Max Weapon, ID: " + _weaponId);
             return false;
@@ -1178,21 +1178,21 @@ public static class CommonFunc
             return false;
         }
 
-        SheetManager.WeaponConfigRow _info = SheetManager.weaponConfigSheet.FindByroleId_level_weaponType(_weaponId, weaponLv, 2);
+        SheetManager.WeaponConfigRow _info = SheetManager.WeaponConfig.FindByroleId_level_weaponType(_weaponId, weaponLv, 2);
         // Checks the balance first; the diamonds are deducted and the level raised only when it
         // suffices.
-        bool issuc = DataPool.dataPool.SimAddRMB(-_info.quickCost);
+        bool issuc = DataPool.Player.SimAddRMB(-_info.PetalNum);
         if (issuc)
         {
-            DataPool.dataPool.AddRMB(-_info.quickCost, AnalyzeType.Unknow);
-            StatisticsManager.use(_info.upgradeId, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 1, _info.quickCost, 6, 4 + "_" + _info.upgradeId);
+            DataPool.Player.AddRMB(-_info.PetalNum, AnalyzeType.Unknow);
+            StatisticsManager.use(_info.id, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 1, _info.PetalNum, 6, 4 + "_" + _info.id);
 
-            DataPool.dataPool.MoneyWeaponLevelUp(_weaponId);
+            DataPool.Player.MoneyWeaponLevelUp(_weaponId);
         }
         else
         {
-            DataPool.vipOperatorCallback = _onfailcallback;
-            PointOutScript.ShowHint(WealthData.Type.Diamond, -_info.quickCost, 0);
+            DataPool.OnBuySucess = _onfailcallback;
+            PointOutScript.ShowHint(WealthData.Type.Diamond, -_info.PetalNum, 0);
         }
         return issuc;
     }
@@ -1215,22 +1215,22 @@ public static class CommonFunc
             return -1;
         }
         // Money type 0 is gold, 1 is diamonds, 2 is a paid recharge.
-        int m_buyAvatarAmountType = SheetManager.avatarSheet.FindByID(_avatarId).buyAvatarMoneyType;
-        int _count = SheetManager.avatarSheet.FindByID(_avatarId).needBuyAvatarNumber;
+        int m_buyAvatarAmountType = SheetManager.AvatarBasic.FindByID(_avatarId).BuyType;
+        int _count = SheetManager.AvatarBasic.FindByID(_avatarId).BuyPrice;
 
         if (m_buyAvatarAmountType == 0)//金币类型
         {
-            if (DataPool.dataPool.SimAddMoney(-_count))
+            if (DataPool.Player.SimAddMoney(-_count))
             {
-                DataPool.dataPool.AddMoney(-_count, AnalyzeType.Unknow);
-                StatisticsManager.use(_avatarID, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 2, _count, _buyway, 2 + "_" + _avatarID);
+                DataPool.Player.AddMoney(-_count, AnalyzeType.Unknow);
+                StatisticsManager.use(_avatarID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, _count, _buyway, 2 + "_" + _avatarID);
 
-                DataPool.dataPool.AddNewAvatar(_avatarId);
+                DataPool.Player.AddNewAvatar(_avatarId);
                 // In battle the trial flag is cleared and a data refresh is requested so the new
                 // avatar takes effect there.
                 if (SingletonBehaviour<DataPool>.Instance.m_isOnBattleScene)
                 {
-                    BattleManager.Instance.m_TryBattle = false;
+                    BattleManager.Instance.m_isTryBattle = false;
                     BattleManager.Instance.m_isNeedRefresh_data = true;
                 }
                 // Progress is saved at once after the purchase.
@@ -1245,22 +1245,22 @@ public static class CommonFunc
                 {
                     BattleManager.Instance.m_isNeedRefresh_data = false;
                 }
-                DataPool.vipOperatorCallback = _BuyAvatarFinishedCallback;
+                DataPool.OnBuySucess = _BuyAvatarFinishedCallback;
                 PointOutScript.ShowHint(WealthData.Type.Gold, -_count, 1);
                 return 0;
             }
         }
         else if (m_buyAvatarAmountType == 1)//钻石类型
         {
-            if (DataPool.dataPool.SimAddRMB(-_count))
+            if (DataPool.Player.SimAddRMB(-_count))
             {
-                DataPool.dataPool.AddRMB(-_count, AnalyzeType.Unknow);
-                StatisticsManager.use(_avatarID, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 1, _count, _buyway, 2 + "_" + _avatarID);
+                DataPool.Player.AddRMB(-_count, AnalyzeType.Unknow);
+                StatisticsManager.use(_avatarID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 1, _count, _buyway, 2 + "_" + _avatarID);
 
-                DataPool.dataPool.AddNewAvatar(_avatarId);
+                DataPool.Player.AddNewAvatar(_avatarId);
                 if (SingletonBehaviour<DataPool>.Instance.m_isOnBattleScene)
                 {
-                    BattleManager.Instance.m_TryBattle = false;
+                    BattleManager.Instance.m_isTryBattle = false;
                     BattleManager.Instance.m_isNeedRefresh_data = true;
                 }
                 SingletonBehaviour<DataPool>.Instance.SaveData();
@@ -1273,7 +1273,7 @@ public static class CommonFunc
                 {
                     BattleManager.Instance.m_isNeedRefresh_data = false;
                 }
-                DataPool.vipOperatorCallback = _BuyAvatarFinishedCallback;
+                DataPool.OnBuySucess = _BuyAvatarFinishedCallback;
                 PointOutScript.ShowHint(WealthData.Type.Diamond, -_count, 1);
                 return 0;
             }
@@ -1301,35 +1301,35 @@ public static class CommonFunc
         // Returns true only when the skill was unlocked and paid for with gold or diamonds; an
         // unknown currency type returns false with nothing charged.
         int _id = _skillID;
-        SheetManager.SkillPropRow _info = SheetManager.skillSheet.FindByID(_id);
+        SheetManager.SkillPropRow _info = SheetManager.SkillProp.FindByID(_id);
         // When no values are given the four slot ids stay 0, but the statistics and try-battle
         // calls below still read _values.
         int[] _targetSkillIds = new int[4];
         if (_values != null)
         {
-            _targetSkillIds = SheetUtility.SplitByComma(SheetManager.avatarSheet.FindByID(_values.m_AvatarID).SkillPropID);
+            _targetSkillIds = SheetUtility.SplitByComma(SheetManager.AvatarBasic.FindByID(_values.ID).SkillPropID);
         }
         // Statistics category: 4 when the prop type is negative, 10 otherwise.
         int _abs = _proptype < 0 ? 4 : 10;
         if (_info.buySkillType == 0)
         {
-            if (DataPool.dataPool.SimAddMoney(-_info.buySkillNumber))
+            if (DataPool.Player.SimAddMoney(-_info.buySkillNumber))
             {
-                DataPool.dataPool.AddMoney(-_info.buySkillNumber, AnalyzeType.Unknow);
-                StatisticsManager.use(_values.m_AvatarID, _proptype, DataPool.dataPool.GetMaxPassedFoePointID(1), 2, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
+                DataPool.Player.AddMoney(-_info.buySkillNumber, AnalyzeType.Unknow);
+                StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 2, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
 
                 // The skill must already be in the avatar skill list; unlocking only sets its
                 // flag.
-                SkillData _targetSkill = DataPool.dataPool.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
+                SkillData _targetSkill = DataPool.Player.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
                 _targetSkill.IsUnlock = true;
-                BattleManager.Instance.SetTryBattleUnLockSkill(_values.m_AvatarID, _targetSkill.skillID);
+                BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                 if (_values != null)
                 {
                     // Adds the slot index of every unlocked skill of the avatar, including ones
                     // unlocked earlier, so the prop list can receive repeated indices.
                     for (int _index = 0; _index < _targetSkillIds.Length; ++_index)
                     {
-                        if (DataPool.dataPool.IsSkillUnlock(_targetSkillIds[_index]))
+                        if (DataPool.Player.IsSkillUnlock(_targetSkillIds[_index]))
                         {
                             _values.m_Props.Add(_index);
                         }
@@ -1345,7 +1345,7 @@ public static class CommonFunc
             else
             {
 
-                DataPool.vipOperatorCallback = _BuySkillFinishedCallback;
+                DataPool.OnBuySucess = _BuySkillFinishedCallback;
                 PointOutScript.ShowHint(WealthData.Type.Gold, -_info.buySkillNumber, 2);
                 if (_values != null)
                 {
@@ -1356,19 +1356,19 @@ public static class CommonFunc
         }
         else if (_info.buySkillType == 1)
         {
-            if (DataPool.dataPool.SimAddRMB(-_info.buySkillNumber))
+            if (DataPool.Player.SimAddRMB(-_info.buySkillNumber))
             {
-                DataPool.dataPool.AddRMB(-_info.buySkillNumber, AnalyzeType.Unknow);
-                StatisticsManager.use(_values.m_AvatarID, _proptype, DataPool.dataPool.GetMaxPassedFoePointID(1), 1, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
+                DataPool.Player.AddRMB(-_info.buySkillNumber, AnalyzeType.Unknow);
+                StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 1, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
 
-                SkillData _targetSkill = DataPool.dataPool.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
+                SkillData _targetSkill = DataPool.Player.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
                 _targetSkill.IsUnlock = true;
-                BattleManager.Instance.SetTryBattleUnLockSkill(_values.m_AvatarID, _targetSkill.skillID);
+                BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                 if (_values != null)
                 {
                     for (int _index = 0; _index < _targetSkillIds.Length; ++_index)
                     {
-                        if (DataPool.dataPool.IsSkillUnlock(_targetSkillIds[_index]))
+                        if (DataPool.Player.IsSkillUnlock(_targetSkillIds[_index]))
                         {
                             _values.m_Props.Add(_index);
                         }
@@ -1381,7 +1381,7 @@ public static class CommonFunc
             }
             else
             {
-                DataPool.vipOperatorCallback = _BuySkillFinishedCallback;
+                DataPool.OnBuySucess = _BuySkillFinishedCallback;
                 PointOutScript.ShowHint(WealthData.Type.Diamond, -_info.buySkillNumber, 2);
                 if (_values != null)
                 {
@@ -1408,9 +1408,9 @@ public static class CommonFunc
         int _level = (int)_targetavatar.Level;
         // When this avatar is in trial, the trial level is used instead of the owned level, both
         // for the max check and for the price row.
-        if (_trydata.m_avatarid == _avatarID)
+        if (_trydata.m_avatarID == _avatarID)
         {
-            _level = _trydata.m_level;
+            _level = _trydata.TryPlayerLevel;
         }
         if (_level >= AvatarData.GetMaxLevel())
         {
@@ -1418,7 +1418,7 @@ public static class CommonFunc
             return;
         }
 
-        int _LevelUpCost = SheetManager.avatarUpgradeSheet.FindByAvatarID_Level(_avatarID, _level).quickExtend;
+        int _LevelUpCost = SheetManager.AvatarUpgrade.FindByAvatarID_Level(_avatarID, _level).OneKeyToMaxPrice;
         SingletonBehaviour<DataPool>.Instance.RechargeBegin(8, _avatarID, _LevelUpCost, 0);
 
 
@@ -1431,12 +1431,12 @@ public static class CommonFunc
     /// </summary>
     public static bool NormalLevelupAvatar(int _avatarID, UnityEngine.Events.UnityAction _LevelUpCallback = null)
     {
-        if (!DataPool.dataPool.ContainAvatar(_avatarID))
+        if (!DataPool.Player.ContainAvatar(_avatarID))
         {
             Debug.LogError("Don't have Avatar , ID: " + _avatarID);
             return false;
         }
-        int _level = (int)DataPool.dataPool.GetAvatar(_avatarID).Level;
+        int _level = (int)DataPool.Player.GetAvatar(_avatarID).Level;
         if (_level >= AvatarData.GetMaxLevel())
         {
             UI_Hint.Show(CommonFunc.getCN("AlreadyMaxLv"), UI_Hint.IconType.None);
@@ -1444,29 +1444,29 @@ public static class CommonFunc
         }
         // Cost type and amount come from the row for the current level, so the price rises as the
         // level goes up.
-        WealthData.Type _upgradeCostType = (WealthData.Type)SheetManager.avatarUpgradeSheet.FindByAvatarID_Level(_avatarID, _level).upgradeCostType;
-        int _cost = SheetManager.avatarUpgradeSheet.FindByAvatarID_Level(_avatarID, _level).upgradeCost;
+        WealthData.Type _upgradeCostType = (WealthData.Type)SheetManager.AvatarUpgrade.FindByAvatarID_Level(_avatarID, _level).UpgradeCostType;
+        int _cost = SheetManager.AvatarUpgrade.FindByAvatarID_Level(_avatarID, _level).UpgradeCost;
         switch (_upgradeCostType)
         {
             case WealthData.Type.Gold://增加消耗需打点
-                if (!DataPool.dataPool.SimAddMoney(-_cost))
+                if (!DataPool.Player.SimAddMoney(-_cost))
                 {
-                    DataPool.vipOperatorCallback = _LevelUpCallback;
+                    DataPool.OnBuySucess = _LevelUpCallback;
                     PointOutScript.ShowHint(WealthData.Type.Gold, -_cost, 0);
                     return false;
                 }
-                DataPool.dataPool.AddMoney(-_cost, AnalyzeType.Unknow);
-                StatisticsManager.use(_avatarID, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 2, _cost, 9, 5 + "_" + _avatarID);
+                DataPool.Player.AddMoney(-_cost, AnalyzeType.Unknow);
+                StatisticsManager.use(_avatarID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, _cost, 9, 5 + "_" + _avatarID);
                 break;
             case WealthData.Type.Diamond://增加消耗需打点
-                if (!DataPool.dataPool.SimAddRMB(-_cost))
+                if (!DataPool.Player.SimAddRMB(-_cost))
                 {
-                    DataPool.vipOperatorCallback = _LevelUpCallback;
+                    DataPool.OnBuySucess = _LevelUpCallback;
                     PointOutScript.ShowHint(WealthData.Type.Diamond, -_cost, 0);
                     return false;
                 }
-                DataPool.dataPool.AddRMB(-_cost, AnalyzeType.Unknow);
-                StatisticsManager.use(_avatarID, -9999, DataPool.dataPool.GetMaxPassedFoePointID(1), 1, _cost, 9, 5 + "_" + _avatarID);
+                DataPool.Player.AddRMB(-_cost, AnalyzeType.Unknow);
+                StatisticsManager.use(_avatarID, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 1, _cost, 9, 5 + "_" + _avatarID);
                 break;
             default:
                 return false;
@@ -1474,8 +1474,8 @@ public static class CommonFunc
 
         // The level is raised by granting that level's experience amount, not by setting it
         // directly.
-        int _exp = SheetManager.avatarGradeSheet.FindByLevel(_level).exp;
-        DataPool.dataPool.GetAvatar(_avatarID).AddExp(_exp, AnalyzeType.RMBBuy);
+        int _exp = SheetManager.AvatarLevelExp.FindByLevel(_level).Exp;
+        DataPool.Player.GetAvatar(_avatarID).AddExp(_exp, AnalyzeType.RMBBuy);
         UI_Hint.Show(CommonFunc.getCN("捕将升级成功"), UI_Hint.IconType.Hook);
         return true;
     }
@@ -1489,17 +1489,17 @@ public static class CommonFunc
     public static int IsGiftEmpty(int _id)
     {
         // An empty store list is loaded once before the lookup.
-        if (DataPool.dataPool.QuataNexStoreItemsData.Count == 0)
+        if (DataPool.Player.QuataNexStoreItemsData.Count == 0)
         {
             ItemView.RefreshGiftData();
         }
-        int _count = DataPool.dataPool.QuataNexStoreItemsData.Count;
+        int _count = DataPool.Player.QuataNexStoreItemsData.Count;
         int _empty = -1;
         // Returns -1 as soon as the last entry is checked without a match. With an empty list the
         // loop does not run and the special ids below are still evaluated.
         for (int _index = 0; _index < _count; ++_index)
         {
-            if (DataPool.dataPool.QuataNexStoreItemsData[_index].id == _id)
+            if (DataPool.Player.QuataNexStoreItemsData[_index].id == _id)
             {
                 _empty = _index;
                 break;
@@ -1514,9 +1514,9 @@ public static class CommonFunc
         if (_id == 4)
         {
             // Gift 4 stays on sale while any wing is still at level 0.
-            for (int i = 0; i < DataPool.dataPool.m_wingsLevel.Count; ++i)
+            for (int i = 0; i < DataPool.Player.m_wingsLevel.Count; ++i)
             {
-                if (DataPool.dataPool.m_wingsLevel[i] == 0)
+                if (DataPool.Player.m_wingsLevel[i] == 0)
                 {
                     return 0;
                 }
@@ -1527,7 +1527,7 @@ public static class CommonFunc
         else if (_id == 3)
         {
             // Gift 3 is sold out once all five avatars are owned.
-            if (DataPool.dataPool.AvatarList.Count == 5)
+            if (DataPool.Player.AvatarList.Count == 5)
             {
                 BuyGiftCallback(3);
                 return 1;
@@ -1540,7 +1540,7 @@ public static class CommonFunc
         else if (_id == 5)
         {
             // Gift 5 is sold out once avatar 1, its wing and money weapon 1 are all owned.
-            if (DataPool.dataPool.ContainAvatar(1) && DataPool.dataPool.m_wingsLevel[0] > 0 && DataPool.dataPool.IsOwnMoneyWeapon(1))
+            if (DataPool.Player.ContainAvatar(1) && DataPool.Player.m_wingsLevel[0] > 0 && DataPool.Player.IsOwnMoneyWeapon(1))
             {
                 BuyGiftCallback(5);
                 return 1;
@@ -1555,7 +1555,7 @@ public static class CommonFunc
             return -1;
         }
 
-        if (DataPool.dataPool.QuataNexStoreItemsData[_empty].isEmpty)
+        if (DataPool.Player.QuataNexStoreItemsData[_empty].isEmpty)
         {
             return 1;
         }
@@ -1567,15 +1567,15 @@ public static class CommonFunc
     /// </summary>
     public static void BuyGiftCallback(int id)
     {
-        if (DataPool.dataPool.QuataNexStoreItemsData.Count == 0)
+        if (DataPool.Player.QuataNexStoreItemsData.Count == 0)
         {
             ItemView.RefreshGiftData();
         }
-        int count = DataPool.dataPool.QuataNexStoreItemsData.Count;
+        int count = DataPool.Player.QuataNexStoreItemsData.Count;
         int _targetIndex = -1;
         for (int i = 0; i < count; ++i)
         {
-            if (DataPool.dataPool.QuataNexStoreItemsData[i].id == id)
+            if (DataPool.Player.QuataNexStoreItemsData[i].id == id)
             {
                 _targetIndex = i;
                 break;
@@ -1586,7 +1586,7 @@ public static class CommonFunc
             Debug.LogWarning("没有该礼包");
             return;
         }
-        DataPool.dataPool.QuataNexStoreItemsData[_targetIndex].isEmpty = true;
+        DataPool.Player.QuataNexStoreItemsData[_targetIndex].isEmpty = true;
     }
     #region 礼包
     /// <summary>
@@ -1600,10 +1600,10 @@ public static class CommonFunc
         int _state = IsGiftEmpty(Id);
         if (_state == 0)
         {
-            SheetManager.ActivityRow _info = SheetManager.activeSheet.FindByID(Id);
+            SheetManager.ActivityRow _info = SheetManager.Activity.FindByID(Id);
             // Kind 4 is a gift recharge, priced from the product index and cost in the activity
             // row.
-            SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, _info.productIndex, _info.productCost, 0);
+            SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, _info.ID, _info.Price, 0);
         }
     }
     /// <summary>
@@ -1613,7 +1613,7 @@ public static class CommonFunc
     public static void BuyGiftSucceed(int _Id)
     {
         int _tempId = _Id;
-        SheetManager.ActivityRow _info = SheetManager.activeSheet.FindByID(_tempId);
+        SheetManager.ActivityRow _info = SheetManager.Activity.FindByID(_tempId);
         if (_info.recommendWingsId != string.Empty)
         {
             int[] _wingsIndex = SheetUtility.SplitByComma(_info.recommendWingsId);
@@ -1621,11 +1621,11 @@ public static class CommonFunc
             {
                 // Only the first wing row for each id is used, and its avatar id is read as
                 // 1-based.
-                SheetManager.WingsRow _wingInfo = SheetManager.WingsSheet.FindByID(_wingsIndex[i])[0];
+                SheetManager.WingsRow _wingInfo = SheetManager.Wings.FindByID(_wingsIndex[i])[0];
                 // Wings already owned keep their level; only missing wings are set to level 1.
-                if (DataPool.dataPool.m_wingsLevel[_wingInfo.AvatarID - 1] == 0)
+                if (DataPool.Player.m_wingsLevel[_wingInfo.iAvatarID - 1] == 0)
                 {
-                    DataPool.dataPool.m_wingsLevel[_wingInfo.AvatarID - 1] += 1;
+                    DataPool.Player.m_wingsLevel[_wingInfo.iAvatarID - 1] += 1;
                 }
             }
             if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.LoginMenu)
@@ -1645,9 +1645,9 @@ public static class CommonFunc
             for (int i = 0; i < recommendAvatarIndex.Length; i++)
             {
                 // Avatars already owned are skipped, so a repeated purchase adds no copies.
-                if (!DataPool.dataPool.ContainAvatar(recommendAvatarIndex[i]))
+                if (!DataPool.Player.ContainAvatar(recommendAvatarIndex[i]))
                 {
-                    DataPool.dataPool.AddNewAvatar(recommendAvatarIndex[i]);
+                    DataPool.Player.AddNewAvatar(recommendAvatarIndex[i]);
                 }
             }
         }
@@ -1656,10 +1656,10 @@ public static class CommonFunc
             int[] _weaponIndex = SheetUtility.SplitByComma(_info.recommendWeaponId);
             for (int i = 0; i < _weaponIndex.Length; ++i)
             {
-                SheetManager.WeaponConfigRow _wingInfo = SheetManager.weaponConfigSheet.FindByid(_weaponIndex[i])[0];
-                if (!DataPool.dataPool.IsOwnMoneyWeapon(_wingInfo.weaponId))
+                SheetManager.WeaponConfigRow _wingInfo = SheetManager.WeaponConfig.FindByid(_weaponIndex[i])[0];
+                if (!DataPool.Player.IsOwnMoneyWeapon(_wingInfo.roleId))
                 {
-                    DataPool.dataPool.BuyMoneyWeapon(_wingInfo.weaponId);
+                    DataPool.Player.BuyMoneyWeapon(_wingInfo.roleId);
                 }
             }
             // The weapon effect is refreshed only outside the login and level-select screens.
@@ -1669,12 +1669,12 @@ public static class CommonFunc
             }
         }
 
-        WealthData[] _giftList = SheetUtility.TranslateStringToItemsData(_info.titem, _info.tNum, _info.tType);
+        WealthData[] _giftList = SheetUtility.TranslateStringToItemsData(_info.GoodsID, _info.GoodsType, _info.GoodsNumber);
         for (int _index = 0; _index < _giftList.Length; ++_index)
         {
             // If any item fails to be added, the method stops here: the gift is not marked sold
             // out and no success hint or refresh follows.
-            if (!DataPool.dataPool.AddWealth(_giftList[_index], AnalyzeType.BuyStoreGoods, 0))
+            if (!DataPool.Player.AddWealth(_giftList[_index], AnalyzeType.BuyStoreGoods, 0))
             {
 
                 return;
@@ -1683,7 +1683,7 @@ public static class CommonFunc
         // The gift is marked sold out only after every item was added.
         BuyGiftCallback(_tempId);
         UI_Hint.Show(CommonFunc.getCN("礼包购买成功"), UI_Hint.IconType.None);
-        if (UI_Manager.CurPanel == UI_Manager.PanelType.ChoiceAvatarPanel && SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel && SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
         {
             UI_AvatarChoicePanel _targetPanel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
             if (_targetPanel.m_curLayer > 0)
@@ -1755,7 +1755,7 @@ public static class CommonFunc
         if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.Store)
         {
             // In the store, the refresh follows the screen the store returns to.
-            NodeType _backnNode = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).m_stopBackOpenNode;
+            NodeType _backnNode = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).fromUI;
             if (_backnNode == NodeType.WingsMenu)
             {
                 UI_AvatarChoicePanel _targetPanel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
@@ -1767,7 +1767,7 @@ public static class CommonFunc
                 UI_AvatarChoicePanel _targetPanel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
                 _targetPanel.m_playerLevelUpView.InitPropertyView(PropertyEnum.PanelType.PLAYERLEVELUP, true);
                 // Product index 3 also refreshes the preview and bottom buttons.
-                if (_infoRow.productIndex == 3)//批包
+                if (_infoRow.ID == 3)//批包
                 {
                     _targetPanel.OnPreviewBtnClick();
                     _targetPanel.m_previewButtons.SetActive(false);
@@ -1839,31 +1839,31 @@ public static class CommonFunc
     /// </summary>
     public static void OnBackBtnClick()
     {
-        if (BuyAvatarTipScript.m_isShow)
+        if (BuyAvatarTipScript.ISSHOWTIP)
         {
-            BuyAvatarTipScript._instance.OnCancelButtonClick();
+            BuyAvatarTipScript.m_single.OnCancelButtonClick();
             return;
         }
-        else if (UI_Dialog.CurrInstance != null)
+        else if (UI_Dialog.Me != null)
         {
             // The close callback takes precedence; the "no" callback runs only when there is no
             // close callback, and the dialog is hidden in both cases.
-            if (UI_Dialog.CurrInstance.m_closeCallback != null)
+            if (UI_Dialog.Me.m_closeCallback != null)
             {
-                UI_Dialog.CurrInstance.m_closeCallback();
+                UI_Dialog.Me.m_closeCallback();
             }
-            else if (UI_Dialog.CurrInstance.m_noCallback != null)
+            else if (UI_Dialog.Me.m_noCallback != null)
             {
-                UI_Dialog.CurrInstance.m_noCallback();
+                UI_Dialog.Me.m_noCallback();
             }
-            UI_Dialog.Hide(UI_Dialog.CurrInstance);
+            UI_Dialog.Hide(UI_Dialog.Me);
             return;
         }
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.PointOutView)
         {
-            if (BuyAvatarTipScript._instance != null)
+            if (BuyAvatarTipScript.m_single != null)
             {
-                BuyAvatarTipScript.Hide(BuyAvatarTipScript._instance);
+                BuyAvatarTipScript.Hide(BuyAvatarTipScript.m_single);
                 return;
             }
             PointOutScript.onStaticBackClick(false);
@@ -1881,13 +1881,13 @@ public static class CommonFunc
         {
             return;
         }
-        else if (UI_Manager.m_curPanel == UI_Manager.PanelType.ChoiceAvatarPanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
         {
             UI_AvatarChoicePanel _panel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
             _panel.OnBackBtnClick();
             return;
         }
-        else if (UI_Manager.m_curPanel == UI_Manager.PanelType.QuataNexStorePanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.QuataNexStorePanel)
         {
             UI_QuataNexStorePanel _panel = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel);
             _panel.ReturnClick();
@@ -1895,16 +1895,16 @@ public static class CommonFunc
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.GiftView)
         {
             GiftPakegeViewModel _panel = GameObject.FindObjectOfType<GiftPakegeViewModel>();
-            UI_Manager.ChangePanel(_panel.doWho.TargetPanel, false);
+            UI_Manager.ChangePanel(_panel.View.TargetPanel, false);
 
         }
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.SelectLevel)
         {
 
             // A pending red packet takes the back press before the level list does.
-            if (RedPacketHander.HasNewPacket)
+            if (RedPacketHander.IsShowRedPacketHander)
             {
-                UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).ShareRewardPanel.ClicReturn();
+                UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).m_redPacketHander.ClicReturn();
             }
             else
             {
@@ -1917,11 +1917,11 @@ public static class CommonFunc
         }
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.LevelRewordBox)
         {
-            UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel)._lvResdBox.Close();
+            UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).m_levelStarReword.Close();
         }
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.OnlineRewordBox)
         {
-            UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).onlineReword.HidePanle();
+            UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).m_onlineReword.HidePanle();
         }
     }
     #endregion
@@ -1989,7 +1989,7 @@ public static class CommonFunc
     /// </summary>
     public static int ReturnPanelID()
     {
-        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.PointOutView && BuyAvatarTipScript._instance != null)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.PointOutView && BuyAvatarTipScript.m_single != null)
         {
             return 2;
         }
@@ -2005,7 +2005,7 @@ public static class CommonFunc
         {
             return 11;
         }
-        else if (UI_Manager.m_curPanel == UI_Manager.PanelType.ChoiceAvatarPanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
         {
             // On the avatar choice panel the id depends on the sub-menu; any other node gives 0.
             int curType = 0;
@@ -2039,26 +2039,26 @@ public static class CommonFunc
             }
             return curType;
         }
-        else if (UI_Manager.m_curPanel == UI_Manager.PanelType.QuataNexStorePanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.QuataNexStorePanel)
         {
             return 17;
         }
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.GiftView)
         {
             // Gift view cases map to 13, 14, 15 and 18; any other case gives 0.
-            if ((int)GiftPakegeViewModel._whichCases == 0)
+            if ((int)GiftPakegeViewModel.RecordGiftPakegeType == 0)
             {
                 return 13;
             }
-            else if (GiftPakegeViewModel._whichCases == GIFTPAKEGE.KAPO)
+            else if (GiftPakegeViewModel.RecordGiftPakegeType == GIFTPAKEGE.KAPO)
             {
                 return 14;
             }
-            else if (GiftPakegeViewModel._whichCases == GIFTPAKEGE.WING)
+            else if (GiftPakegeViewModel.RecordGiftPakegeType == GIFTPAKEGE.WING)
             {
                 return 15;
             }
-            else if (GiftPakegeViewModel._whichCases == GIFTPAKEGE.ONE)
+            else if (GiftPakegeViewModel.RecordGiftPakegeType == GIFTPAKEGE.ONE)
             {
                 return 18;
             }
@@ -2081,12 +2081,12 @@ public static class CommonFunc
 
     public static int GetBillButtonType()
     {
-        return VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance._prompt;
+        return VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.PayButtonStyle;
     }
 
     public static int GetClosePrompt()
     {
-        return VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.closePrompt;
+        return VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop;
     }
 
     /// <summary>
@@ -2115,16 +2115,16 @@ public static class CommonFunc
     {
         // One counter per StartGameType value, so the array size must match the number of enum
         // members, currently six.
-        if (DataPool.dataPool.startGameButtonClickCount == null)
+        if (DataPool.Player.startGameButtonClickCount == null)
         {
-            DataPool.dataPool.startGameButtonClickCount = new int[6];
+            DataPool.Player.startGameButtonClickCount = new int[6];
         }
         // The enum value is used directly as the array index; the counters live in the data pool.
-        DataPool.dataPool.startGameButtonClickCount[(int)type] ++;
+        DataPool.Player.startGameButtonClickCount[(int)type] ++;
 
         // Sends the running count for this button along with the page statistics.
         StatisticsManager.navigatePage(2, stage, "开始游戏",
-            subStage + string.Format("， 点击开始游戏按钮次数：{0}", DataPool.dataPool.startGameButtonClickCount[(int)type]));
+            subStage + string.Format("， 点击开始游戏按钮次数：{0}", DataPool.Player.startGameButtonClickCount[(int)type]));
     }
 
     /// <summary>

@@ -38,6 +38,8 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 	[NonSerialized]
 	public Dictionary<int, int> m_gemDic;//宝石序列
+
+	public CachedData cachedData = new CachedData();//本地缓存的设置（音效、语音开关）
 	#endregion
 
 	#region 各种跳转
@@ -96,6 +98,8 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 	[NonSerialized]
 	public int selectAvatarID = 4;
+
+	public const int DEFAULT_WING_LEVEL = 1;//翅膀获得时的等级
 
 	[NonSerialized]
 	public string m_TencentUID = string.Empty;//高通运营平台上用作服务器账户的唯一标识符
@@ -202,13 +206,13 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 	public void InitData()
 	{
-		PowerMax = SheetManager.ReadOnceDictionary.FindByName("PowerMax").data;
-		PowerAutoAddEspSecond = SheetManager.ReadOnceDictionary.FindByName("PowerAutoAddEspSecond").data;
-		PowerAutoAddNum = SheetManager.ReadOnceDictionary.FindByName("PowerAutoAddNum").data;
+		PowerMax = SheetManager.Others.FindByName("PowerMax").BaseValueNum;
+		PowerAutoAddEspSecond = SheetManager.Others.FindByName("PowerAutoAddEspSecond").BaseValueNum;
+		PowerAutoAddNum = SheetManager.Others.FindByName("PowerAutoAddNum").BaseValueNum;
 
-		KeyMax = SheetManager.ReadOnceDictionary.FindByName("KeyMaxNumber").data;
-		KeyAutoAddEspSecond = SheetManager.ReadOnceDictionary.FindByName("KeyAutoAddEspSecond").data;
-		KeyAutoAddNum = SheetManager.ReadOnceDictionary.FindByName("KeyAutoAddNum").data;
+		KeyMax = SheetManager.Others.FindByName("KeyMaxNumber").BaseValueNum;
+		KeyAutoAddEspSecond = SheetManager.Others.FindByName("KeyAutoAddEspSecond").BaseValueNum;
+		KeyAutoAddNum = SheetManager.Others.FindByName("KeyAutoAddNum").BaseValueNum;
 	}
 
 	void FixedUpdate()
@@ -322,7 +326,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 	{
 		float rmb = 0f;
 
-		rmb = SheetManager.StoreTableDictionary.FindBytype_id(item_type, item_id).price;
+		rmb = SheetManager.ChargingPoint.FindBytype_id(item_type, item_id)?.price ?? 0f;
 
 		return rmb;
 	}
@@ -487,7 +491,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 		int chargeType = DataArr[0];
 		if (m_isOnBattleScene && chargeType != 1 && chargeType != 2)
 		{
-			BattleManager.Instance.IsPause = false;
+			BattleManager.Instance.MakeGameContinue();
 			BattleManager.Instance.isShowResume = false;
 		}
 		if (UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelDetailPanel) && chargeType != 1 && chargeType != 2)
@@ -544,106 +548,106 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 		if (chargeType == 1) //大礼包
 		{
-			Player.BuyStoreItemsSucceed(SheetManager.StoreContentsDictionary.FindByType_Idx(1, chargeID).content_id);
+			Player.BuyStoreItemsSucceed(SheetManager.Store.FindByType_Idx(1, chargeID).id);
 
 			if (!UI_Manager.IsPanelActive(UI_Manager.PanelType.QuataNexStorePanel))
 			{
 				//侧步在按钮跳转的界面购买，回到原界面弹出界面
-				if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 1)
+				if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 1)
 				{
 					if (OnBuySucess != null)
 						OnBuySucess();
 					OnBuySucess = null;
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 2)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 2)
 				{
-					if (PointOutScript.eventTypes == 2)
+					if (PointOutScript.m_GiftBegId == 2)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 3)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 3)
 				{
-					if (PointOutScript.eventTypes == 1)
+					if (PointOutScript.m_GiftBegId == 1)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 4)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 4)
 				{
-					if (PointOutScript.eventTypes == 2 || PointOutScript.eventTypes == 1)
+					if (PointOutScript.m_GiftBegId == 2 || PointOutScript.m_GiftBegId == 1)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
 				else
-					m_PointOutScript.StaticBuySuccess();
+					if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 
-				PointOutScript.eventTypes = 0;
+				PointOutScript.m_GiftBegId = 0;
 			}
 		}
 		else if (chargeType == 2) //钻石
 		{
-			Player.BuyStoreItemsSucceed(SheetManager.StoreContentsDictionary.FindByType_Idx(0, chargeID).content_id);
+			Player.BuyStoreItemsSucceed(SheetManager.Store.FindByType_Idx(0, chargeID).id);
 
 			if (!UI_Manager.IsPanelActive(UI_Manager.PanelType.QuataNexStorePanel))
 			{
 				//侧步在按钮跳转的界面购买，回到原界面弹出界面
-				if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 1)
+				if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 1)
 				{
 					if (OnBuySucess != null)
 						OnBuySucess();
 					OnBuySucess = null;
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 2)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 2)
 				{
-					if (PointOutScript.eventTypes == 2)
+					if (PointOutScript.m_GiftBegId == 2)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 3)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 3)
 				{
-					if (PointOutScript.eventTypes == 1)
+					if (PointOutScript.m_GiftBegId == 1)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
-				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.Status == 4)
+				else if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 4)
 				{
-					if (PointOutScript.eventTypes == 2 || PointOutScript.eventTypes == 1)
+					if (PointOutScript.m_GiftBegId == 2 || PointOutScript.m_GiftBegId == 1)
 					{
 						if (OnBuySucess != null)
 							OnBuySucess();
 						OnBuySucess = null;
 					}
 					else
-						m_PointOutScript.StaticBuySuccess();
+						if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 				}
 				else
-					m_PointOutScript.StaticBuySuccess();
+					if (m_PointOutScript != null) m_PointOutScript.StaticBuySuccess();
 
-				PointOutScript.eventTypes = 0;
+				PointOutScript.m_GiftBegId = 0;
 			}
 		}
 		else if (chargeType == 3) // 购买体力
@@ -652,7 +656,20 @@ public class DataPool : SingletonBehaviour<DataPool>
 		}
 		else if (chargeType == 4) //大礼包
 		{
-			if (UI_Manager.IsPanelActive(UI_Manager.PanelType.QuataNexStorePanel))
+			// 固定礼包界面自己发放礼包内容，其他地方买的礼包按活动表发放
+			if (UI_Manager.IsPanelActive(UI_Manager.PanelType.WeaponGiftPanel))
+			{
+				UI_Manager.GetPanel<UI_GiftWeaponPanel>(UI_Manager.PanelType.WeaponGiftPanel).BuyFinished();
+			}
+			else if (UI_Manager.IsPanelActive(UI_Manager.PanelType.DefendGiftPanel))
+			{
+				UI_Manager.GetPanel<UI_GiftDefendePanel>(UI_Manager.PanelType.DefendGiftPanel).BuyFinished();
+			}
+			else if (UI_Manager.IsPanelActive(UI_Manager.PanelType.CheapBuyPanel))
+			{
+				UI_Manager.GetPanel<UI_CheapBuyPanel>(UI_Manager.PanelType.CheapBuyPanel).BuyFinished();
+			}
+			else if (UI_Manager.IsPanelActive(UI_Manager.PanelType.QuataNexStorePanel))
 			{
 				UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).BuyGiftSucceed(chargeID);
 			}
@@ -660,7 +677,11 @@ public class DataPool : SingletonBehaviour<DataPool>
 			{
 				BuyGiftSucceededEvent(chargeID);
 			}
-			else if(UI_Manager.currentPanelType == UI_Manager.PanelType.LevelChoicePanel){
+			else if(UI_Manager.CurPanelType == UI_Manager.PanelType.LevelChoicePanel){
+				CommonFunc.BuyGiftSucceed(chargeID);
+			}
+			else
+			{
 				CommonFunc.BuyGiftSucceed(chargeID);
 			}
 
@@ -755,7 +776,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 			if (m_isOnBattleScene)
 			{
-				BattleManager.Instance.IsPause = false;
+				BattleManager.Instance.MakeGameContinue();
 				BattleManager.Instance.isShowResume = true;
 
 				Singleton<PlayerPropertyUpdate>.Instance.AddNewBuyAvatar();
@@ -769,7 +790,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 			int level = (int)Player.GetAvatar(chargeID).Level;
 			for (int i = level; i <= AvatarData.GetMaxLevel(); i++)
 			{
-				totalExp += SheetManager.AvatarLevelDataDictionary.FindByLevel(i).ava_exp;
+				totalExp += SheetManager.AvatarLevelExp.FindByLevel(i).Exp;
 			}
 			Player.GetAvatar(chargeID).AddExp(totalExp, AnalyzeType.RMBBuy);
 
@@ -790,7 +811,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 		else if (chargeType == 9)
 		{
 			Player.VIPRemainingDay += 30;
-			int giveRMB = SheetManager.ReadOnceDictionary.FindByName("VIPBuyGetDiamondNumber").data;
+			int giveRMB = SheetManager.Others.FindByName("VIPBuyGetDiamondNumber").BaseValueNum;
 			Player.AddRMB(giveRMB, AnalyzeType.VIP);
 		}
 		else if (chargeType == 10)  //购买战翅
@@ -885,10 +906,10 @@ public class DataPool : SingletonBehaviour<DataPool>
 		string sChargeID = chargeType.ToString() + chargeID.ToString();
 
 		#region 商城优化统计
-		if (VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel.isStorePopup)
+		if (VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel.m_isPopupPanel)
 		{
-			VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel.isStorePopup = false;
-			StatisticsManager.charge(rmb, Convert.ToInt32(sChargeID), -9999, Player.GetMaxPassedFoePointID(1), panelID, VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.FromUI, VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Ins.DestinationUI);
+			VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel.m_isPopupPanel = false;
+			StatisticsManager.charge(rmb, Convert.ToInt32(sChargeID), -9999, Player.GetMaxPassedFoePointID(1), panelID, VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.FromUI, VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.DestinationUI);
 		}
 		else
 		{
@@ -911,10 +932,10 @@ public class DataPool : SingletonBehaviour<DataPool>
 	 */
 	void BillingCallBackOperation() //计费回调函数
 	{
-		if (UI_Manager.currentPanelType == UI_Manager.PanelType.AvatarAttributePanel)
+		if (UI_Manager.CurPanelType == UI_Manager.PanelType.AvatarAttributePanel)
 		{
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.EquipmentPanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.EquipmentPanel)
 		{
 
 		}
@@ -922,27 +943,27 @@ public class DataPool : SingletonBehaviour<DataPool>
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.DrawCardPanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.DrawCardPanel)
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.WingsPanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.WingsPanel)
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.NewStorePanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.NewStorePanel)
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.SkillPanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.SkillPanel)
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.PlayerPropPanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.PlayerPropPanel)
 		{
 
 		}
-		else if (UI_Manager.currentPanelType == UI_Manager.PanelType.LevelChoicePanel)
+		else if (UI_Manager.CurPanelType == UI_Manager.PanelType.LevelChoicePanel)
 		{
 
 		}
@@ -1156,8 +1177,8 @@ public class DataPool : SingletonBehaviour<DataPool>
 			}
 		}
 
-		ServerDataManager.Instance.LoadData();
-		while (!ServerDataManager.Instance.IsReadDone)
+		ServerDataManager.I.LoadData();
+		while (!ServerDataManager.I.IsReadDone)
 		{
 			yield return null;
 		}
@@ -1171,29 +1192,29 @@ public class DataPool : SingletonBehaviour<DataPool>
 	public int GetNearestBilling(int type, int cost)
 	{
 		int temp = type;
-		List<SheetManager.StoreRow> priceNearItemss = SheetManager.StoreContentsDictionary.FindByType(temp);
+		List<SheetManager.StoreRow> priceNearItemss = SheetManager.Store.FindByType(temp);
 		priceNearItemss.Sort((SheetManager.StoreRow r, SheetManager.StoreRow n) =>
 		{
 			if (temp == 1)
 			{
-				return r.item_diamond.CompareTo(n.item_diamond);
+				return r.RMBCount.CompareTo(n.RMBCount);
 			}
-			return r.price.CompareTo(n.price);
+			return r.GoldCount.CompareTo(n.GoldCount);
 		});
 		for (int i = 0; i < priceNearItemss.Count; i++)
 		{
-			if (priceNearItemss[i].type == temp)
+			if (priceNearItemss[i].commodity_type == temp)
 			{
 				if (temp == 1)
 				{
-					if (priceNearItemss[i].item_diamond >= cost)
+					if (priceNearItemss[i].RMBCount >= cost)
 					{
 						return priceNearItemss[i].id;
 					}
 				}
 				else if (temp == 0)
 				{
-					if (priceNearItemss[i].price >= cost)
+					if (priceNearItemss[i].GoldCount >= cost)
 					{
 						return priceNearItemss[i].id;
 					}
@@ -1319,7 +1340,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 		{
 			if (s_wingMaxLevel_lazy <= 0)
 			{
-				s_wingMaxLevel_lazy = SheetManager.ReadOnceDictionary.FindByName("WingMaxLevel").data;
+				s_wingMaxLevel_lazy = SheetManager.Others.FindByName("WingMaxLevel").BaseValueNum;
 			}
 			return s_wingMaxLevel_lazy;
 		}
@@ -1428,7 +1449,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 		{
 			if (s_weaponMaxLevel_lazy <= 0)
 			{
-				s_weaponMaxLevel_lazy = SheetManager.ReadOnceDictionary.FindByName("WeaponMoneyLevelMax").data;
+				s_weaponMaxLevel_lazy = SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
 			}
 			return s_weaponMaxLevel_lazy;
 		}

@@ -75,7 +75,7 @@ public class EnemyData
     public float m_fDazhaoPlayTime;
     public int m_nDazhaoDestroy;
 
-    public NPCPropertyUpdate m_npcPropertyUpdate;
+    public NPCPropertyUpdate m_npcPropertyUpdate = new NPCPropertyUpdate();
 
     public MyGUIProgressBarNode m_UI_ProgressBar;
 
@@ -91,6 +91,97 @@ public class EnemyData
 
     public Transform m_transBuffAttach;
     public Transform m_transMainBody;
+
+    // Registration (EnemyMgr.AddEnemyNPC) and the refresh table's bookkeeping.
+    public int m_iInstanceId;
+    public int enemyType = -1;      //刷怪表的波次ID，场景里摆放的敌人为 -1
+    public int m_type;
+    public int m_iMonsterID;
+    public bool m_bIsBoss;
+    public bool m_bIsKeRen;
+    /// <summary>The enemy's run speeds, size and reach, which StartInit sets per model.</summary>
+    public EnemyScript m_EnemyScript = new EnemyScript();
+    public Transform m_Obj_hadOfWeayon_p;
+    public Transform m_Obj_hadOfWeayon2_p;
+    public GameObject m_Boss_aura_1;
+    public GameObject m_Boss_cloak_1;
+
+    // Placeholder stats kept beside the stats object; m_maxhp is its HP when registered.
+    public int m_hitCount;
+    public float m_maxhp;
+    public int m_moveSpeed;
+    public int m_attackspeed;
+    public float m_maxhpUpdate;
+    public int m_moveSpeedUpdate;
+    public int m_attackspeedUpdate;
+    public float attackFactor;
+    public float m_fAnimSpeed;
+
+    // Bones and the head bar.
+    public Transform m_headBone;
+    public Transform m_shadowUI_1;
+    public float m_HeadHightOffset;
+    public Transform m_hpState;
+    public Transform m_hpStateSliteHp;
+
+    // EnemyMgr's movement, fight modes, hits and death.
+    public Vector3 m_birthPosLast;
+    public Vector3 m_npcMoveTargetPosLast;
+    public float m_fForwardDest;
+    public float m_timer1;
+    public float m_timer2;
+    public int m_npcAnimIndex = -1;
+    public int m_actionState;
+    public float m_mode_his;
+    public int m_remainFreeTime;
+    public int m_npcMoveFlag;
+    public float m_battleFightModeRandom;
+    public int m_iBattleFightModeState;
+    public float m_disFromCenter;
+    public float m_hitTimer;
+    public float m_behitFactor;
+    public bool m_behitUseAnim;
+    public bool m_bHeavyHit;
+    public int m_currentAnimNamedHash;
+    public AnimatorStateInfo m_currentAnimatorStateInfo;
+    public AnimatorStateInfo m_nextAnimatorStateInfo;
+    public AnimatorStateInfo m_currentAnimatorStateInfoLast;
+    public AnimatorStateInfo m_nextAnimatorStateInfoLast;
+    public ParticleSystem m_NPCParticleSystem;
+    public int m_NPCSoundEffect;
+    public float m_DestroyTimer1 = -1.0f;    //死亡后消失的倒计时，未开始时小于 0
+
+    // EnemyMgr_Boss01's boss: its EnemyProp row, bones, path and attack rhythm.
+    public int m_iPropType;
+    public SData_EnemyProp m_SData_EnemyProp;
+    public float m_HPMax;
+    public float m_EnergyMax;
+    public float m_Energy;
+    public float m_fSpeedMax;
+    public float m_Speed;
+    public float m_fAttackMax;
+    public float m_fRunSpeedReal;
+    public float m_fOriginalAnimSpeed;
+    public float m_fOriginalRunSpeed;
+    public Transform m_footR;
+    public Transform m_foot;
+    public float m_YDelta;
+    public Transform m_Obj_HPState;
+    public Transform m_Obj_HPBar;
+    public Vector3 m_PosOri;
+    public Vector3 m_Pos1;
+    public float m_fUpdateFocusDelay;
+    public float m_fForward;
+    public int nIndex = -1;
+    public int m_iActionState;
+    public float m_iSpeed1;
+    public int m_iPhyEvent;
+    public float m_fMinDistance;
+    public float m_fSpeedUnSameEnemy;
+    public int m_iNavState;
+    public int nBeHitCountDown;
+    public int m_nAttackTimes;
+    public float m_fDelay;
 
     public EnemyData()
     {
@@ -255,14 +346,14 @@ public class EnemyData
     }
 
     /// <summary>
-    /// Returns the server-reported HP, or 0 when no property update is attached, so 0 can also mean
+    /// Returns the HP held by the enemy's stats object, or 0 when no property update is attached, so 0 can also mean
     /// no data.
     /// </summary>
     public int GetHPValue()
     {
         if( m_npcPropertyUpdate != null )
         {
-            return m_npcPropertyUpdate.m_pMsg.HP;
+            return m_npcPropertyUpdate.m_props.HP;
         }
         else
         {

@@ -169,9 +169,9 @@ public class EnemyMgr : MonoBehaviour {
 
         // Caches the player controller that OnAttacked and OnEvent later call without a null
         // check.
-        if (GameGlobalInfo.avatar)
+        if (GameGlobalInfo.character)
         {
-            GameGlobalInfo.playctrl = GameGlobalInfo.avatar.GetComponent<PlayerMoveController_Actions>();
+            GameGlobalInfo.character_script = GameGlobalInfo.character.GetComponent<PlayerMoveController_Actions>();
         }
 
         {
@@ -258,10 +258,10 @@ public class EnemyMgr : MonoBehaviour {
 
         tmpEnemyData.m_type = _type;
 
-        tmpEnemyData.gameObject1 = obj1;
-        tmpEnemyData.transform1 = obj1.transform;
-        tmpEnemyData.rigidbody1 = obj1.GetComponent<Rigidbody>();
-        tmpEnemyData.animator1 = obj1.GetComponent<Animator>();
+        tmpEnemyData.m_Object = obj1;
+        tmpEnemyData.m_Transform = obj1.transform;
+        tmpEnemyData.m_Rigidbody = obj1.GetComponent<Rigidbody>();
+        tmpEnemyData.m_Animator = obj1.GetComponent<Animator>();
 
         tmpEnemyData.m_fAnimSpeed = 1.0f;
 
@@ -276,10 +276,10 @@ public class EnemyMgr : MonoBehaviour {
         tmpEnemyData.m_attackspeedUpdate = tmpEnemyData.m_attackspeed;
         tmpEnemyData.attackFactor = 0.8f;
 
-        tmpEnemyData.gameObject1.active = true;
-        tmpEnemyData.animator1.speed = 1.0f;
+        tmpEnemyData.m_Object.active = true;
+        tmpEnemyData.m_Animator.speed = 1.0f;
 
-        tmpEnemyData.m_birthPosLast = tmpEnemyData.transform1.position;
+        tmpEnemyData.m_birthPosLast = tmpEnemyData.m_Transform.position;
         tmpEnemyData.m_npcMoveTargetPosLast = tmpEnemyData.m_birthPosLast;
 
         tmpEnemyData.m_timer2 = 5.0f;
@@ -288,19 +288,19 @@ public class EnemyMgr : MonoBehaviour {
 
         // The prefab must contain child transforms named "Bip01" and "CJ_Shadow_001". Both are
         // dereferenced immediately, so a missing one throws NullReferenceException.
-        tmpEnemyData.m_headBone = tmpEnemyData.transform1.Find("Bip01");
-        tmpEnemyData.m_shadowUI_1 = tmpEnemyData.transform1.Find("CJ_Shadow_001"); ;
+        tmpEnemyData.m_headBone = tmpEnemyData.m_Transform.Find("Bip01");
+        tmpEnemyData.m_shadowUI_1 = tmpEnemyData.m_Transform.Find("CJ_Shadow_001"); ;
         // Height of the head bone above the shadow at spawn. The per-frame shadow scale is this
         // value divided by the current height, which shrinks the shadow as the body lifts.
         tmpEnemyData.m_HeadHightOffset = tmpEnemyData.m_headBone.position.y - tmpEnemyData.m_shadowUI_1.position.y;
 
         // HPState02 is optional: Update null-checks m_hpState before using it.
-        tmpEnemyData.m_hpState = tmpEnemyData.transform1.Find("HPState02");
-        tmpEnemyData.m_hpStateSliteHp = tmpEnemyData.transform1.Find("HPState02/HP01");
+        tmpEnemyData.m_hpState = tmpEnemyData.m_Transform.Find("HPState02");
+        tmpEnemyData.m_hpStateSliteHp = tmpEnemyData.m_Transform.Find("HPState02/HP01");
 
         SData_PlayerProp tmpCalNpcHpLevelProp_Last = SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 200001);
         // Level 50 and property row 200001 are fixed starting values for every enemy.
-        tmpEnemyData.m_CalculateObj.Init(50, tmpCalNpcHpLevelProp_Last);//现在初始化，服务器会修改此值
+        tmpEnemyData.m_npcPropertyUpdate.Init(50, tmpCalNpcHpLevelProp_Last);//现在初始化，服务器会修改此值
 
         tmpEnemyData.m_maxhp = tmpEnemyData.GetHPValue();
 
@@ -310,7 +310,7 @@ public class EnemyMgr : MonoBehaviour {
         // name shares one AnimatorEventMgr, and so one event table.
         for (int i = 0; i < m_iAnimEventMgrCount; i++)
         {
-            if (m_EnimEventMrgArray[i] != null && m_EnimEventMrgArray[i].m_objName == tmpEnemyData.gameObject1.name)
+            if (m_EnimEventMrgArray[i] != null && m_EnimEventMrgArray[i].m_Name == tmpEnemyData.m_Object.name)
             {
                 npcAnimIndex = i;
                 break;
@@ -325,7 +325,7 @@ public class EnemyMgr : MonoBehaviour {
             // On a cache miss the config is loaded from Resources/SDataTable/<name>. If no such
             // asset exists the index stays -1, and the enemy fires no animation events and gets no
             // death sound.
-            AnimatorEventMgr tmpAnimatorEventMgr1 = ReadAnimConfig(tmpEnemyData.gameObject1.name);
+            AnimatorEventMgr tmpAnimatorEventMgr1 = ReadAnimConfig(tmpEnemyData.m_Object.name);
             if (tmpAnimatorEventMgr1 != null)
             {
                 m_EnimEventMrgArray[m_iAnimEventMgrCount] = tmpAnimatorEventMgr1;
@@ -368,17 +368,17 @@ public class EnemyMgr : MonoBehaviour {
         }
 
         NpcData_Out tmpNpcData_Out1 = new NpcData_Out();
-        tmpNpcData_Out1.m_initPos = _pos;
+        tmpNpcData_Out1.patrolCenterPos = _pos;
         // The AI receives half-extents: a 20-wide area becomes 10.
-        tmpNpcData_Out1.m_patrolArea_Idle.x = fPatrolW_Idle * 0.5f;
-        tmpNpcData_Out1.m_patrolArea_Idle.y = fPatrolH_Idle * 0.5f;
-        tmpNpcData_Out1.m_npcFreeGotoLimit.x = fGotoLimitW * 0.5f;
-        tmpNpcData_Out1.m_npcFreeGotoLimit.y = fGotoLimitH * 0.5f;
-        tmpNpcData_Out1.m_patrolGotoFreeRadius = fAttackGotoRadius;
-        tmpEnemyData.npcAI1 = new SGBattleNpcAI();
-        tmpEnemyData.npcAI1.Init(tmpNpcData_Out1);
+        tmpNpcData_Out1.patrolRadius.x = fPatrolW_Idle * 0.5f;
+        tmpNpcData_Out1.patrolRadius.y = fPatrolH_Idle * 0.5f;
+        tmpNpcData_Out1.maxMoveBackRadius.x = fGotoLimitW * 0.5f;
+        tmpNpcData_Out1.maxMoveBackRadius.y = fGotoLimitH * 0.5f;
+        tmpNpcData_Out1.searchDistance = fAttackGotoRadius;
+        tmpEnemyData.m_npcAI = new SGBattleNpcAI();
+        tmpEnemyData.m_npcAI.Init(tmpNpcData_Out1);
         // Respawn delay value handed to the AI.
-        tmpEnemyData.npcAI1.m_reborn = 5.0f;
+        tmpEnemyData.m_npcAI.m_reborn = 5.0f;
 
         // The enemy only enters per-frame processing after the next distance rebuild, which runs
         // every 11 frames.
@@ -387,7 +387,7 @@ public class EnemyMgr : MonoBehaviour {
 
         if (m_ParticlePool_MonsterBorn != null)
         {
-            m_ParticlePool_MonsterBorn.Play(tmpEnemyData.transform1);
+            m_ParticlePool_MonsterBorn.Play(tmpEnemyData.m_Transform);
         }
 
         return tmpEnemyData;
@@ -434,7 +434,7 @@ public class EnemyMgr : MonoBehaviour {
         }
         // Applied after registration, so m_HeadHightOffset was measured at unscaled size. The
         // shadow factor is a ratio of heights, so it starts at 1 either way.
-        tmpEnemyData1.gameObject1.transform.localScale *= _ScaleFactor;
+        tmpEnemyData1.m_Object.transform.localScale *= _ScaleFactor;
 
         return tmpEnemyData1;
     }
@@ -462,10 +462,10 @@ public class EnemyMgr : MonoBehaviour {
 
         tmpEnemyData.m_type = _type;
 
-        tmpEnemyData.gameObject1 = obj1;
-        tmpEnemyData.transform1 = obj1.transform;
-        tmpEnemyData.rigidbody1 = obj1.GetComponent<Rigidbody>();
-        tmpEnemyData.animator1 = obj1.GetComponent<Animator>();
+        tmpEnemyData.m_Object = obj1;
+        tmpEnemyData.m_Transform = obj1.transform;
+        tmpEnemyData.m_Rigidbody = obj1.GetComponent<Rigidbody>();
+        tmpEnemyData.m_Animator = obj1.GetComponent<Animator>();
 
         tmpEnemyData.m_fAnimSpeed = 1.0f;
 
@@ -478,24 +478,24 @@ public class EnemyMgr : MonoBehaviour {
         tmpEnemyData.m_attackspeedUpdate = tmpEnemyData.m_attackspeed;
         tmpEnemyData.attackFactor = 0.8f;
 
-        tmpEnemyData.gameObject1.active = true;
-        tmpEnemyData.animator1.speed = 1.0f;
+        tmpEnemyData.m_Object.active = true;
+        tmpEnemyData.m_Animator.speed = 1.0f;
 
-        tmpEnemyData.m_birthPosLast = tmpEnemyData.transform1.position;
+        tmpEnemyData.m_birthPosLast = tmpEnemyData.m_Transform.position;
         tmpEnemyData.m_npcMoveTargetPosLast = tmpEnemyData.m_birthPosLast;
 
         tmpEnemyData.m_timer2 = 5.0f;
         tmpEnemyData.m_fForwardDest = 0.3f + Random.value * 0.7f;
 
-        tmpEnemyData.m_headBone = tmpEnemyData.transform1.Find("Bip01");
-        tmpEnemyData.m_shadowUI_1 = tmpEnemyData.transform1.Find("CJ_Shadow_001"); ;
+        tmpEnemyData.m_headBone = tmpEnemyData.m_Transform.Find("Bip01");
+        tmpEnemyData.m_shadowUI_1 = tmpEnemyData.m_Transform.Find("CJ_Shadow_001"); ;
         tmpEnemyData.m_HeadHightOffset = tmpEnemyData.m_headBone.position.y - tmpEnemyData.m_shadowUI_1.position.y;
 
-        tmpEnemyData.m_hpState = tmpEnemyData.transform1.Find("HPState02");
-        tmpEnemyData.m_hpStateSliteHp = tmpEnemyData.transform1.Find("HPState02/HP01");
+        tmpEnemyData.m_hpState = tmpEnemyData.m_Transform.Find("HPState02");
+        tmpEnemyData.m_hpStateSliteHp = tmpEnemyData.m_Transform.Find("HPState02/HP01");
 
         SData_PlayerProp tmpCalNpcHpLevelProp_Last = SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp,200001);
-        tmpEnemyData.m_CalculateObj.Init(50, tmpCalNpcHpLevelProp_Last);//现在初始化，服务器会修改此值
+        tmpEnemyData.m_npcPropertyUpdate.Init(50, tmpCalNpcHpLevelProp_Last);//现在初始化，服务器会修改此值
 
         tmpEnemyData.m_maxhp = tmpEnemyData.GetHPValue();
 
@@ -503,7 +503,7 @@ public class EnemyMgr : MonoBehaviour {
         tmpEnemyData.m_npcAnimIndex = -1;
         for (int i = 0; i < m_iAnimEventMgrCount; i++)
         {
-            if (m_EnimEventMrgArray[i] != null && m_EnimEventMrgArray[i].m_objName == tmpEnemyData.gameObject1.name)
+            if (m_EnimEventMrgArray[i] != null && m_EnimEventMrgArray[i].m_Name == tmpEnemyData.m_Object.name)
             {
                 npcAnimIndex = i;
                 Debug.Log("enemy:" + tmpEnemyData.m_iInstanceId);
@@ -517,7 +517,7 @@ public class EnemyMgr : MonoBehaviour {
         }
         else
         {
-            AnimatorEventMgr tmpAnimatorEventMgr1 = ReadAnimConfig(tmpEnemyData.gameObject1.name);
+            AnimatorEventMgr tmpAnimatorEventMgr1 = ReadAnimConfig(tmpEnemyData.m_Object.name);
             if (tmpAnimatorEventMgr1 != null)
             {
                 m_EnimEventMrgArray[m_iAnimEventMgrCount] = tmpAnimatorEventMgr1;
@@ -528,7 +528,7 @@ public class EnemyMgr : MonoBehaviour {
 
         // Unlike the other overload, no new SGBattleNpcAI is created here. npcAI1 must already
         // exist when EnemyData is constructed, or this call throws.
-        tmpEnemyData.npcAI1.Init(_npcdata_out);
+        tmpEnemyData.m_npcAI.Init(_npcdata_out);
 
         m_EnemysArray.Add(tmpEnemyData);
         m_iEnemyCount++;
@@ -541,7 +541,7 @@ public class EnemyMgr : MonoBehaviour {
         NpcData_Out _npcdata_out
         )
     {
-        GameObject obj1 = (GameObject)Instantiate((GameObject)Resources.Load("Enemy/" + _objname, typeof(GameObject)), _npcdata_out.m_initPos, Quaternion.identity);
+        GameObject obj1 = (GameObject)Instantiate((GameObject)Resources.Load("Enemy/" + _objname, typeof(GameObject)), _npcdata_out.patrolCenterPos, Quaternion.identity);
         if (obj1 == null)
         {
             return null;
@@ -571,7 +571,7 @@ public class EnemyMgr : MonoBehaviour {
     void Update1()
     {
         m_iUpdateCount++;
-        Vector3 centerpos = GameGlobalInfo.maincharacter.position;
+        Vector3 centerpos = GameGlobalInfo.character_topos.position;
         int iRenderDistanceSqr = (int)EnemyAction_Distance.EnemyAction_DistanceSqr_Render;
         int iChaseDistanceSqr = 200;
         int iAiDistanceSqr = 3;
@@ -609,19 +609,19 @@ public class EnemyMgr : MonoBehaviour {
             //第一步
             foreach (EnemyData enemy in m_EnemysArray)
             {
-                Vector3 _dis = enemy.transform1.position - centerpos;
+                Vector3 _dis = enemy.m_Transform.position - centerpos;
                 float _sqrMag = _dis.sqrMagnitude;
                 enemy.m_disFromCenter = _sqrMag;
                 if (_sqrMag < iRenderDistanceSqr)
                 {
                     if (enemy.GetHPValue() > 0)
                     {
-                        enemy.gameObject1.active = true;
+                        enemy.m_Object.active = true;
                     }
                 }
                 else
                 {
-                    enemy.gameObject1.active = false;
+                    enemy.m_Object.active = false;
                 }
 
 
@@ -656,7 +656,7 @@ public class EnemyMgr : MonoBehaviour {
         {
             var enemy = m_EnemysProcessArray[_iEnemy];
             //设置为与怪物的距离
-            Vector3 _dis = enemy.transform1.position - centerpos;
+            Vector3 _dis = enemy.m_Transform.position - centerpos;
             float _sqrMag = _dis.sqrMagnitude;
 
 
@@ -680,16 +680,16 @@ public class EnemyMgr : MonoBehaviour {
             enemy.m_shadowUI_1.localScale = _scale;
             /////////////////////阴影大小调整///////////////////////////
 
-            AnimatorStateInfo _tmpAnimatorStateInfo1 = enemy.animator1.GetCurrentAnimatorStateInfo(0);
-            AnimatorStateInfo _tmpNextAnimatorStateInfo1 = enemy.animator1.GetNextAnimatorStateInfo(0);
+            AnimatorStateInfo _tmpAnimatorStateInfo1 = enemy.m_Animator.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo _tmpNextAnimatorStateInfo1 = enemy.m_Animator.GetNextAnimatorStateInfo(0);
 
             if (enemy.m_hitTimer > 0.0f && Time.timeScale >= 0.9)
             {
                 enemy.m_hitTimer -= Time.deltaTime;
-                Vector3 _shakePos = enemy.transform1.position;
+                Vector3 _shakePos = enemy.m_Transform.position;
                 _shakePos.x += 0.05f - Random.value * 0.1f;
                 _shakePos.z += 0.05f - Random.value * 0.1f;
-                enemy.transform1.position = _shakePos;
+                enemy.m_Transform.position = _shakePos;
             }
 
             // Distance bands with hysteresis so enemies do not flicker between states at a
@@ -727,15 +727,15 @@ public class EnemyMgr : MonoBehaviour {
                 if (enemy.m_npcAnimIndex >= 0)
                 {
                     AnimatorEventMgr tmpAnimatorEventMgr1 = m_EnimEventMrgArray[enemy.m_npcAnimIndex];
-                    int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime, _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_AnimationOldNormalizedTime, enemy.m_fAnimationTimeOld);
+                    int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime, _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_pCurrentState, enemy.m_pNextState);
                     for (int _index = 0; _index < iEventCount; _index++)
                     {
-                        OnEvent(enemy, tmpAnimatorEventMgr1.m_EventValueArray[_index]);
+                        OnEvent(enemy, tmpAnimatorEventMgr1.m_OutEventValues[_index]);
                     }
                 }
                 //死亡特效  
 
-                if (enemy.animator1.speed <= 0.0f)
+                if (enemy.m_Animator.speed <= 0.0f)
                 {
                     continue;
                 }
@@ -745,12 +745,12 @@ public class EnemyMgr : MonoBehaviour {
             {
                 if (_hpValue > 0f)
                 {
-                    enemy.gameObject1.active = true;
+                    enemy.m_Object.active = true;
                 }
 
                 if (enemy.m_actionState == 1 || enemy.m_actionState == 3)
                 {
-                    _dis = enemy.transform1.position - enemy.m_npcMoveTargetPosLast;
+                    _dis = enemy.m_Transform.position - enemy.m_npcMoveTargetPosLast;
                     float _sqrMag2 = _dis.sqrMagnitude;
                     enemy.m_timer2 -= Time.deltaTime;
                     if (_sqrMag2 <= 1.0f || enemy.m_timer2 < 0.0f)
@@ -772,20 +772,20 @@ public class EnemyMgr : MonoBehaviour {
                             enemy.m_npcMoveTargetPosLast = tmpVec3;
                         }
                     }
-                    enemy.animator1.SetInteger("iActionState", 0);
+                    enemy.m_Animator.SetInteger("iActionState", 0);
                     float _tmpForward1 = enemy.m_fForwardDest;
-                    enemy.animator1.SetFloat("fForward", _tmpForward1);
+                    enemy.m_Animator.SetFloat("fForward", _tmpForward1);
                 }
                 else
                 {
-                    tmpVec3 = enemy.transform1.position;
-                    tmpVec3.y = GameGlobalInfo.maincharacter.position.y;
-                    enemy.transform1.position = tmpVec3;
+                    tmpVec3 = enemy.m_Transform.position;
+                    tmpVec3.y = GameGlobalInfo.character_topos.position.y;
+                    enemy.m_Transform.position = tmpVec3;
 
                     if (_tmpAnimatorStateInfo1.nameHash != anim_npc_BeHit2 
                         && _tmpAnimatorStateInfo1.nameHash != anim_npc_BeHit1)
                     {
-                        enemy.m_npcMoveTargetPosLast = GameGlobalInfo.maincharacter.position;
+                        enemy.m_npcMoveTargetPosLast = GameGlobalInfo.character_topos.position;
                     }
                     //计算一下前进的方向
                     if (enemy.m_mode_his == 0)
@@ -815,10 +815,10 @@ public class EnemyMgr : MonoBehaviour {
                         {
                             AnimatorEventMgr tmpAnimatorEventMgr1 = m_EnimEventMrgArray[enemy.m_npcAnimIndex];
                             int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime,
-                                _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_AnimationOldNormalizedTime, enemy.m_fAnimationTimeOld);
+                                _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_pCurrentState, enemy.m_pNextState);
                             for (int _index = 0; _index < iEventCount; _index++)
                             {
-                                OnEvent(enemy, tmpAnimatorEventMgr1.m_EventValueArray[_index]);
+                                OnEvent(enemy, tmpAnimatorEventMgr1.m_OutEventValues[_index]);
                             }
                         }
                         //////////////事件////////////////// 
@@ -838,11 +838,11 @@ public class EnemyMgr : MonoBehaviour {
                             //////////////////////////////////////////////////
                             if (enemy.m_npcMoveFlag == 1)
                             {
-                                enemy.animator1.SetInteger("iActionState", 0);
+                                enemy.m_Animator.SetInteger("iActionState", 0);
                             }
                             else
                             {
-                                enemy.animator1.SetInteger("iActionState", 50);
+                                enemy.m_Animator.SetInteger("iActionState", 50);
                                 float fBattleStandMode = enemy.m_battleFightModeRandom;
 
                                 if (m_iNoAttack == 1)
@@ -850,12 +850,12 @@ public class EnemyMgr : MonoBehaviour {
                                     fBattleStandMode = 0.0f;
                                 }
                                 enemy.CheckAndSetBattleStandMode(-1, _sqrMag, iFightDistanceSqr, iGivePressDistanceSqr, iAiDistanceSqr, fBattleStandMode);
-                                enemy.animator1.SetFloat("fBattleWalkMode", enemy.m_iBattleFightModeState / 4.0f);
+                                enemy.m_Animator.SetFloat("fBattleWalkMode", enemy.m_iBattleFightModeState / 4.0f);
                             }
                         }
                         if (enemy.m_actionState == 5)
                         {
-                            enemy.animator1.SetInteger("iActionState", 3);
+                            enemy.m_Animator.SetInteger("iActionState", 3);
                             enemy.m_iBattleFightModeState = 100;
                             enemy.m_actionState = 4;
                         }
@@ -865,23 +865,23 @@ public class EnemyMgr : MonoBehaviour {
                         enemy.m_remainFreeTime = 0;
                     }
 
-                    enemy.animator1.SetFloat("fForward", _tmpForward1);
+                    enemy.m_Animator.SetFloat("fForward", _tmpForward1);
                 }
 
                 if (enemy.m_npcMoveTargetPosLast != Vector3.zero)//m_birthPosLast前面的已经修改--为了调试方便
                 {
                     Quaternion toq;
                     toq = new Quaternion();
-                    tmpNeedRotVec3 = enemy.m_npcMoveTargetPosLast - enemy.transform1.position;
+                    tmpNeedRotVec3 = enemy.m_npcMoveTargetPosLast - enemy.m_Transform.position;
                     tmpNeedRotVec3.Normalize();
                     toq.SetLookRotation(tmpNeedRotVec3, Vector3.up);
-                    enemy.transform1.rotation = Quaternion.Slerp(enemy.transform1.rotation, toq, Time.deltaTime * 5.0f);
+                    enemy.m_Transform.rotation = Quaternion.Slerp(enemy.m_Transform.rotation, toq, Time.deltaTime * 5.0f);
                 }
 
             }
             else
             {
-                enemy.gameObject1.active = false;
+                enemy.m_Object.active = false;
             }
         }
 
@@ -896,7 +896,7 @@ public class EnemyMgr : MonoBehaviour {
     void Update()
     {
         m_iUpdateCount++;
-        Vector3 centerpos = GameGlobalInfo.maincharacter.position;
+        Vector3 centerpos = GameGlobalInfo.character_topos.position;
         int iRenderDistanceSqr = (int)EnemyAction_Distance.EnemyAction_DistanceSqr_Render;
         // Same unscaled ending timeline as Update1. It must be handled before the enemy loop
         // because it controls Time.timeScale, which the per-enemy logic reads.
@@ -929,13 +929,13 @@ public class EnemyMgr : MonoBehaviour {
             //第一步
             foreach (EnemyData enemy in m_EnemysArray)
             {
-                Vector3 _dis = enemy.transform1.position - centerpos;
+                Vector3 _dis = enemy.m_Transform.position - centerpos;
                 float _sqrMag = _dis.sqrMagnitude;
                 enemy.m_disFromCenter = _sqrMag;
                 // Inactive enemies are skipped, so one deactivated by distance or death is never
                 // re-added here and stays out of processing. The activate branch below can only
                 // affect enemies that are already active.
-                if (!enemy.gameObject1.active)
+                if (!enemy.m_Object.active)
                 {
                     continue;
                 }
@@ -943,12 +943,12 @@ public class EnemyMgr : MonoBehaviour {
                 {
                     if (enemy.GetHPValue() > 0)
                     {
-                        enemy.gameObject1.active = true;
+                        enemy.m_Object.active = true;
                     }
                 }
                 else
                 {
-                    enemy.gameObject1.active = false;
+                    enemy.m_Object.active = false;
                 }
 
 
@@ -982,24 +982,24 @@ public class EnemyMgr : MonoBehaviour {
         {
             var enemy = m_EnemysProcessArray[_iEnemy];
             //设置为与怪物的距离
-            Vector3 _dis = enemy.transform1.position - centerpos;
+            Vector3 _dis = enemy.m_Transform.position - centerpos;
             float _sqrMag = _dis.sqrMagnitude;
 
             float _hpValue = enemy.GetHPValue();
 
             // Unity's overloaded bool is false for a destroyed object. Note that transform1 was
             // already read above this check.
-            if (!enemy.gameObject1)
+            if (!enemy.m_Object)
             {
                 continue;
             }
 
-            // Records the nearest living enemy in the shared jump target. The per-frame reset of
-            // jumpDist is expected to happen elsewhere; otherwise the value only ever decreases.
-            if (_hpValue > 0 && GameGlobalInfo.jumpDist > _sqrMag)
+            // Records the nearest living enemy in the shared target. StartInit.LateUpdate resets
+            // TargetEnemyDist after reading it, so the search starts afresh every frame.
+            if (_hpValue > 0 && GameGlobalInfo.TargetEnemyDist > _sqrMag)
             {
-                GameGlobalInfo.jumpDist = _sqrMag;
-                GameGlobalInfo.jumpPos = enemy.transform1.position;
+                GameGlobalInfo.TargetEnemyDist = _sqrMag;
+                GameGlobalInfo.TargetPosition = enemy.m_Transform.position;
             }
             /////////////////////阴影大小调整///////////////////////////
             float factor = enemy.m_HeadHightOffset / (enemy.m_headBone.position.y - enemy.m_shadowUI_1.position.y) * 0.39f + 0.61f;
@@ -1020,8 +1020,8 @@ public class EnemyMgr : MonoBehaviour {
 
             enemy.m_currentAnimatorStateInfoLast = enemy.m_currentAnimatorStateInfo;
             enemy.m_nextAnimatorStateInfoLast = enemy.m_nextAnimatorStateInfo;
-            AnimatorStateInfo _tmpAnimatorStateInfo1 = enemy.animator1.GetCurrentAnimatorStateInfo(0);
-            AnimatorStateInfo _tmpNextAnimatorStateInfo1 = enemy.animator1.GetNextAnimatorStateInfo(0);
+            AnimatorStateInfo _tmpAnimatorStateInfo1 = enemy.m_Animator.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo _tmpNextAnimatorStateInfo1 = enemy.m_Animator.GetNextAnimatorStateInfo(0);
             enemy.m_currentAnimatorStateInfo = _tmpAnimatorStateInfo1;
             enemy.m_nextAnimatorStateInfo = _tmpNextAnimatorStateInfo1;
 
@@ -1042,25 +1042,25 @@ public class EnemyMgr : MonoBehaviour {
                 if (enemy.m_npcAnimIndex >= 0)
                 {
                     AnimatorEventMgr tmpAnimatorEventMgr1 = m_EnimEventMrgArray[enemy.m_npcAnimIndex];
-                    int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime, _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_AnimationOldNormalizedTime, enemy.m_fAnimationTimeOld);
+                    int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime, _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_pCurrentState, enemy.m_pNextState);
                     for (int _index = 0; _index < iEventCount; _index++)
                     {
-                        OnEvent(enemy, tmpAnimatorEventMgr1.m_EventValueArray[_index]);
+                        OnEvent(enemy, tmpAnimatorEventMgr1.m_OutEventValues[_index]);
                     }
                 }
                 //死亡特效  
 
-                if (enemy.animator1.speed <= 0.0f)
+                if (enemy.m_Animator.speed <= 0.0f)
                 {
                     //无动画死亡
                     if (enemy.m_currentAnimatorStateInfo.normalizedTime == 0.0f && enemy.m_currentAnimatorStateInfo.nameHash == anim_npc_BeHit2)
                     {
-                        enemy.animator1.speed = 1.0f;
+                        enemy.m_Animator.speed = 1.0f;
                     }
                     //////////////////////////////////////////////////////////////////
-                    if (enemy.CalNpcHpLevelProp.m_Prop.m_CurHp < 0)
+                    if (enemy.m_npcPropertyUpdate.m_props.HP < 0)
                     {
-                        Collider collider1 = enemy.gameObject1.GetComponent<Collider>();
+                        Collider collider1 = enemy.m_Object.GetComponent<Collider>();
                         collider1.enabled = false;
                     }
                     // m_timer1 is set to 2 by the death event. While it is in [0, 2) the body
@@ -1069,18 +1069,18 @@ public class EnemyMgr : MonoBehaviour {
                     enemy.m_timer1 -= Time.deltaTime;
                     if (enemy.m_timer1 >= 0.0f && enemy.m_timer1 < 2.0f)
                     {
-                        tmpVec3 = enemy.transform1.position;
+                        tmpVec3 = enemy.m_Transform.position;
                         tmpVec3.y -= 1.0f * Time.deltaTime;
-                        enemy.transform1.position = tmpVec3;
+                        enemy.m_Transform.position = tmpVec3;
                     }
                     if (enemy.m_timer1 < 0.0f)
                     {
-                        if(enemy.m_MyUIProgressBar!=null)
+                        if(enemy.m_UI_ProgressBar!=null)
                         {
-                            enemy.m_MyUIProgressBar.m_process = 0.0f;
+                            enemy.m_UI_ProgressBar.view_length = 0.0f;
                         }
                         
-                        enemy.gameObject1.active = false;
+                        enemy.m_Object.active = false;
                     }
                     // Dead enemies skip all AI and movement.
                     continue;
@@ -1088,7 +1088,7 @@ public class EnemyMgr : MonoBehaviour {
             }
             if (_sqrMag < iRenderDistanceSqr)
             {
-                enemy.gameObject1.active = true;
+                enemy.m_Object.active = true;
 
                 // AI only runs when neither the current nor the next state is a hit reaction, so
                 // hit stun is not overridden by movement or attack crossfades.
@@ -1101,11 +1101,11 @@ public class EnemyMgr : MonoBehaviour {
                     enemy.m_timer2 -= Time.deltaTime;
 
                     //计算控制函数
-                    enemy.npcAI1.m_debug_SelectTargetPos.m_NpcPos = GameGlobalInfo.maincharacter.position;
-                    enemy.npcAI1.m_debug_SelectTargetPos.m_SelfPos = enemy.transform1.position;
+                    enemy.m_npcAI.in_aiStatus.lockPos = GameGlobalInfo.character_topos.position;
+                    enemy.m_npcAI.in_aiStatus.curPos = enemy.m_Transform.position;
                     // Health fraction 0..1 for the AI. Integer division is avoided by casting both
                     // values to float.
-                    enemy.npcAI1.m_debug_SelectTargetPos.m_HpValue = (float)enemy.CalNpcHpLevelProp.m_Prop.m_CurHp / (float)enemy.CalNpcHpLevelProp.m_Prop.m_MaxHp;
+                    enemy.m_npcAI.in_aiStatus.HpForDec = (float)enemy.m_npcPropertyUpdate.m_props.HP / (float)enemy.m_npcPropertyUpdate.m_props.MaxHP;
 
                     int iTmpCurrentAnimNamedHash = _tmpAnimatorStateInfo1.nameHash;
                     // Marks an attack as finished on the first frame after it leaves the Attack01
@@ -1114,49 +1114,49 @@ public class EnemyMgr : MonoBehaviour {
                     if((enemy.m_currentAnimNamedHash == anim_npc_Attack1 && iTmpCurrentAnimNamedHash != anim_npc_Attack1) ||
                    (enemy.m_currentAnimNamedHash == anim_npc_Attack_Skill1 && iTmpCurrentAnimNamedHash != anim_npc_Attack_Skill1))
                     {
-                        enemy.npcAI1.m_debug_SelectTargetPos.m_bFightFinish = true;
+                        enemy.m_npcAI.in_aiStatus.isAttackingTimeOut = true;
                     }
                     else
                     {
-                        enemy.npcAI1.m_debug_SelectTargetPos.m_bFightFinish = false;
+                        enemy.m_npcAI.in_aiStatus.isAttackingTimeOut = false;
                     }
-                    enemy.npcAI1.RefreshNpcState();
+                    enemy.m_npcAI.RefreshNpcState();
                     // The AI's m_npcSpeed is used as a world-space target position, not as a
                     // velocity.
-                    enemy.m_npcMoveTargetPosLast = enemy.npcAI1.m_npcState1.m_npcSpeed;
+                    enemy.m_npcMoveTargetPosLast = enemy.m_npcAI.out_aiStatus.targetPosition;
                     if (GameGlobalInfo.noMonster == 1)
                     {
-                        enemy.npcAI1.m_npcState1.m_stateNpc = NPCAIState.Stand;
+                        enemy.m_npcAI.out_aiStatus.npcState = NPCAIState.Stand;
                     }
                     if (GameGlobalInfo.noAttack == 1)
                     {
-                        enemy.npcAI1.m_npcState1.m_stateNpc = NPCAIState.Stand;
+                        enemy.m_npcAI.out_aiStatus.npcState = NPCAIState.Stand;
                     }
-                    enemy.animator1.SetInteger("iActionState", 0);
-                    if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.Attack)
+                    enemy.m_Animator.SetInteger("iActionState", 0);
+                    if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.Attack)
                     {
                         // Attacks only begin from the Ground state with no transition in progress,
                         // so repeated Attack states do not restart a crossfade every frame.
                         if (_tmpAnimatorStateInfo1.nameHash == anim_npc_Ground && _tmpNextAnimatorStateInfo1.nameHash==0)
                         {
-                            enemy.animator1.CrossFade(anim_npc_Attack1, 0.1f);
+                            enemy.m_Animator.CrossFade(anim_npc_Attack1, 0.1f);
                         }
                     }
-                    else if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.AttackBossSkill)
+                    else if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.AttackBossSkill)
                     {
                         if (_tmpAnimatorStateInfo1.nameHash == anim_npc_Ground && _tmpNextAnimatorStateInfo1.nameHash == 0)
                         {
-                            enemy.animator1.CrossFade(anim_npc_Attack_Skill1, 0.1f);
+                            enemy.m_Animator.CrossFade(anim_npc_Attack_Skill1, 0.1f);
                         }
                     }
-                    else if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.PlayAction)
+                    else if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction)
                     {
                         {
-                            enemy.animator1.CrossFade(anim_npc_RageAction01, 0.1f);
+                            enemy.m_Animator.CrossFade(anim_npc_RageAction01, 0.1f);
                         }
                         // Aura type 105 shows only the aura in PlayAction; other types also show
                         // the cloak.
-                        if (enemy.npcAI1.m_npcDataOut.m_bossAuraType != 105)
+                        if (enemy.m_npcAI.out_npc.NpcId != 105)
                         {
                             if (enemy.m_Boss_aura_1 != null)
                             {
@@ -1175,15 +1175,15 @@ public class EnemyMgr : MonoBehaviour {
                             }
                         }
                     }
-                    else if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.PlayAction2)
+                    else if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction2)
                     {
-                        if (enemy.npcAI1.m_npcDataOut.m_bossAuraType != 105)
+                        if (enemy.m_npcAI.out_npc.NpcId != 105)
                         {
-                            enemy.animator1.CrossFade(anim_npc_RageAction01, 0.1f);
+                            enemy.m_Animator.CrossFade(anim_npc_RageAction01, 0.1f);
                         }
                         else
                         {
-                            enemy.animator1.CrossFade(anim_npc_RageAction02, 0.1f);
+                            enemy.m_Animator.CrossFade(anim_npc_RageAction02, 0.1f);
                         }
                         if (enemy.m_Boss_aura_1 != null)
                         {
@@ -1194,7 +1194,7 @@ public class EnemyMgr : MonoBehaviour {
                             enemy.m_Boss_cloak_1.active = true;
                         }
                     }
-                    else if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.Stand || enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.FollowStand)
+                    else if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.Stand || enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.FollowStand)
                     {
                         enemy.m_fForwardDest = 0.0f;
                     }
@@ -1203,16 +1203,16 @@ public class EnemyMgr : MonoBehaviour {
                         enemy.m_fForwardDest = 0.0f;
                     }
 
-                    Vector3 _dis1 = enemy.m_npcMoveTargetPosLast - enemy.transform1.position;
+                    Vector3 _dis1 = enemy.m_npcMoveTargetPosLast - enemy.m_Transform.position;
                     if (enemy.m_currentAnimNamedHash == anim_npc_Attack1 || enemy.m_currentAnimNamedHash == anim_npc_Attack_Skill1)
                     {
                         //攻击的时候3帧，停止转向
                         float _tmp1 = 0.3f;
-                        if(enemy.npcAI1.m_debug_SelectTargetPos.m_found_target_distance>=10)
+                        if(enemy.m_npcAI.in_aiStatus.m_found_target_distance>=10)
                         {
                             _tmp1 = 0.2f;
                         }
-                        else if (enemy.npcAI1.m_npcDataOut.m_bossAuraType == 104)
+                        else if (enemy.m_npcAI.out_npc.NpcId == 104)
                         {
                             _tmp1 = 0.3f;
                         }
@@ -1220,10 +1220,10 @@ public class EnemyMgr : MonoBehaviour {
                         {
                             Quaternion toq;
                             toq = new Quaternion();
-                            tmpNeedRotVec3 = GameGlobalInfo.maincharacter.position - enemy.transform1.position;
+                            tmpNeedRotVec3 = GameGlobalInfo.character_topos.position - enemy.m_Transform.position;
                             tmpNeedRotVec3.Normalize();
                             toq.SetLookRotation(tmpNeedRotVec3, Vector3.up);
-                            enemy.transform1.rotation = Quaternion.Slerp(enemy.transform1.rotation, toq, Time.deltaTime * 15.0f);
+                            enemy.m_Transform.rotation = Quaternion.Slerp(enemy.m_Transform.rotation, toq, Time.deltaTime * 15.0f);
                         }
                     }
                     else
@@ -1234,10 +1234,10 @@ public class EnemyMgr : MonoBehaviour {
                         {
                             Quaternion toq;
                             toq = new Quaternion();
-                            tmpNeedRotVec3 = enemy.m_npcMoveTargetPosLast - enemy.transform1.position;
+                            tmpNeedRotVec3 = enemy.m_npcMoveTargetPosLast - enemy.m_Transform.position;
                             tmpNeedRotVec3.Normalize();
                             toq.SetLookRotation(tmpNeedRotVec3, Vector3.up);
-                            enemy.transform1.rotation = Quaternion.Slerp(enemy.transform1.rotation, toq, Time.deltaTime * 15.0f);
+                            enemy.m_Transform.rotation = Quaternion.Slerp(enemy.m_Transform.rotation, toq, Time.deltaTime * 15.0f);
                             enemy.m_fForwardDest = 1.0f;
                         }
                         else
@@ -1248,34 +1248,34 @@ public class EnemyMgr : MonoBehaviour {
                     }
                     // The stand states always end with zero forward speed, overriding the turning
                     // branch above.
-                    if (enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.Stand || enemy.npcAI1.m_npcState1.m_stateNpc == NPCAIState.FollowStand)
+                    if (enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.Stand || enemy.m_npcAI.out_aiStatus.npcState == NPCAIState.FollowStand)
                     {
                         enemy.m_fForwardDest = 0.0f;
                     }
                     //战斗状态
                     enemy.m_currentAnimNamedHash = iTmpCurrentAnimNamedHash;
-                    enemy.animator1.SetFloat("fForward", enemy.m_fForwardDest);
+                    enemy.m_Animator.SetFloat("fForward", enemy.m_fForwardDest);
                     //////////////事件////////////////// 
                     if (enemy.m_npcAnimIndex >= 0)
                     {
                         AnimatorEventMgr tmpAnimatorEventMgr1 = m_EnimEventMrgArray[enemy.m_npcAnimIndex];
                         int iEventCount = tmpAnimatorEventMgr1.EventUpdate(_tmpAnimatorStateInfo1.nameHash, _tmpAnimatorStateInfo1.normalizedTime,
-                            _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_AnimationOldNormalizedTime, enemy.m_fAnimationTimeOld);
+                            _tmpNextAnimatorStateInfo1.nameHash, _tmpNextAnimatorStateInfo1.normalizedTime, enemy.m_pCurrentState, enemy.m_pNextState);
                         for (int _index = 0; _index < iEventCount; _index++)
                         {
-                            OnEvent(enemy, tmpAnimatorEventMgr1.m_EventValueArray[_index]);
+                            OnEvent(enemy, tmpAnimatorEventMgr1.m_OutEventValues[_index]);
                         }
                     }
                     //////////////事件////////////////// 
                 }
                 else
                 {
-                    enemy.animator1.SetInteger("iActionState", 0);
+                    enemy.m_Animator.SetInteger("iActionState", 0);
                 }
             }
             else
             {
-                enemy.gameObject1.active = false;
+                enemy.m_Object.active = false;
             }
         }
 
@@ -1299,12 +1299,12 @@ public class EnemyMgr : MonoBehaviour {
 
             // Enemies whose animator is frozen by the death event are already dead and cannot be
             // hit again.
-            if (tmpEnemyData1.animator1.speed <= 0)
+            if (tmpEnemyData1.m_Animator.speed <= 0)
             {
                 continue;
             }
             ////////////
-            Vector3 somedistance = tmpEnemyData1.transform1.position - _ontrans.position;
+            Vector3 somedistance = tmpEnemyData1.m_Transform.position - _ontrans.position;
             float sqmag = somedistance.sqrMagnitude;
             Vector3 dir1;
             float fDirDot = 100.0f;
@@ -1315,7 +1315,7 @@ public class EnemyMgr : MonoBehaviour {
             {
                 if (cos >= -1.0f)
                 {
-                    dir1 = Vector3.Normalize(tmpEnemyData1.transform1.position - _ontrans.position);
+                    dir1 = Vector3.Normalize(tmpEnemyData1.m_Transform.position - _ontrans.position);
                     fDirDot = Vector3.Dot(_ontrans.forward, dir1);
                 }
                 else
@@ -1336,25 +1336,25 @@ public class EnemyMgr : MonoBehaviour {
                     {
                         continue;
                     }
-                    tmpfDmgValue = tmpEnemyData1.CalNpcHpLevelProp.m_Result.m_resultDamge;
-                    bool _bIsCriticalHit = tmpEnemyData1.CalNpcHpLevelProp.m_Result.m_resultIsCritical;
-                    GameGlobalInfo.hititemcount.HitCount = GameGlobalInfo.hititemcount.HitCount + 1;
+                    tmpfDmgValue = tmpEnemyData1.m_npcPropertyUpdate.CallOut.Damage;
+                    bool _bIsCriticalHit = tmpEnemyData1.m_npcPropertyUpdate.CallOut.IsOngoing;
+                    GameGlobalInfo.m_UIpanel_Fighting.HitCount = GameGlobalInfo.m_UIpanel_Fighting.HitCount + 1;
                     /////////////////////////////
                     bool bBossHp=false;
                     // The boss is identified by this exact object name. Its health fraction goes
                     // to the player controller, and its death starts the ending.
-                    if (tmpEnemyData1.gameObject1.name == "boss_jiangwang")
+                    if (tmpEnemyData1.m_Object.name == "boss_jiangwang")
                     {
                         bBossHp = true;
                         // The health fraction is taken before this hit's result is applied to the
                         // display.
-                        GameGlobalInfo.playctrl.m_fEnemyHPFactor =  tmpEnemyData1.GetHPValue() / tmpEnemyData1.m_CalculateObj.m_HP.GetValue();
-                        Debug.Log("Enemy:" + GameGlobalInfo.playctrl.m_fEnemyHPFactor);
+                        GameGlobalInfo.character_script.m_fEnemyHPFactor =  tmpEnemyData1.GetHPValue() / tmpEnemyData1.m_npcPropertyUpdate.m_props.MaxHP;
+                        Debug.Log("Enemy:" + GameGlobalInfo.character_script.m_fEnemyHPFactor);
                     }
 
                     /////////////////////////////
-                    int iHpMax = tmpEnemyData1.CalNpcHpLevelProp.m_Prop.m_MaxHp;
-                    fDecHpValue = tmpEnemyData1.CalNpcHpLevelProp.m_Prop.m_CurHp;
+                    int iHpMax = tmpEnemyData1.m_npcPropertyUpdate.m_props.MaxHP;
+                    fDecHpValue = tmpEnemyData1.m_npcPropertyUpdate.m_props.HP;
                     ///////////////////////////////
                     //怪物掉血特效，数字
 
@@ -1362,7 +1362,7 @@ public class EnemyMgr : MonoBehaviour {
 
                     if (m_MyGUIGL)
                     {
-                        Vector3 _tmpOutVec1 = tmpEnemyData1.transform1.position;
+                        Vector3 _tmpOutVec1 = tmpEnemyData1.m_Transform.position;
                         _tmpOutVec1.y += 1.6f;
                         if (tmpfDmgValue != 0.0f)
                         {
@@ -1388,20 +1388,20 @@ public class EnemyMgr : MonoBehaviour {
                             }
                         }
                         /////////////////////////////
-                        if (tmpEnemyData1.m_MyUIProgressBar == null)
+                        if (tmpEnemyData1.m_UI_ProgressBar == null)
                         {
                             // The health bar is created on the first hit and bound 2 units above
                             // the head bone. Later hits only update its current value.
-                            tmpEnemyData1.m_MyUIProgressBar = m_MyGUIProgressBar.AddProgressBar2(iHpMax, fDecHpValue, _tmpOutVec1, 1.0f, 1.0f, 10000.0f, 1, 0, 1.0f, 1.0f, 1f, 1f, 0f, 0f, 0f);
+                            tmpEnemyData1.m_UI_ProgressBar = m_MyGUIProgressBar.AddProgressBar2(iHpMax, fDecHpValue, _tmpOutVec1, 1.0f, 1.0f, 10000.0f, 1, 0, 1.0f, 1.0f, 1f, 1f, 0f, 0f, 0f);
                             _tmpOutVec1.x = 0.0f;
                             _tmpOutVec1.y = 2.0f;
                             _tmpOutVec1.z = 0.0f;
-                            tmpEnemyData1.m_MyUIProgressBar.BindObject(tmpEnemyData1.m_headBone.transform, _tmpOutVec1);
-                            tmpEnemyData1.m_MyUIProgressBar.m_process_last = 2;
+                            tmpEnemyData1.m_UI_ProgressBar.BindObject(tmpEnemyData1.m_headBone.transform, _tmpOutVec1);
+                            tmpEnemyData1.m_UI_ProgressBar.eBloodClear = 2;
                         }
                         else
                         {
-                            tmpEnemyData1.m_MyUIProgressBar.m_process = fDecHpValue;
+                            tmpEnemyData1.m_UI_ProgressBar.view_length = fDecHpValue;
                         }
                     }
                     tmpEnemyData1.m_remainFreeTime = actionid;
@@ -1435,13 +1435,13 @@ public class EnemyMgr : MonoBehaviour {
                             // freezes player movement.
                             m_happyEndTimer = 15;
                             m_iNoAttack = 1;
-                            GameGlobalInfo.playctrl.m_iPlayerNoMove = 1;
+                            GameGlobalInfo.character_script.m_iPlayerNoMove = 1;
                         }
                         // The death sound plays once per enemy, guarded by m_NPCSoundEffect.
                         if (tmpEnemyData1.m_NPCSoundEffect == 0 && tmpEnemyData1.m_npcAnimIndex >= 0 && tmpEnemyData1.m_npcAnimIndex < 100)
                         {
                             AnimatorEventMgr tmpAnimatorEventMgr1 = m_EnimEventMrgArray[tmpEnemyData1.m_npcAnimIndex];
-                            m_SoundEffectPoolMgr.Play(tmpAnimatorEventMgr1.m_Global_soundEffect_index, tmpEnemyData1.transform1.position);
+                            m_SoundEffectPoolMgr.Play(tmpAnimatorEventMgr1.m_Global_soundEffect_index, tmpEnemyData1.m_Transform.position);
                             tmpEnemyData1.m_NPCSoundEffect = 1;
                         }
                         //被锤死亡
@@ -1499,25 +1499,25 @@ public class EnemyMgr : MonoBehaviour {
                     }
 
                     tmpEnemyData1.m_behitFactor = behitValue;
-                    tmpEnemyData1.animator1.SetFloat("fBeHitFactor", behitValue);
+                    tmpEnemyData1.m_Animator.SetFloat("fBeHitFactor", behitValue);
                     // With m_behitUseAnim set, living enemies at or below 35% HP skip the hit
                     // animation.
                     if (tmpEnemyData1.m_behitUseAnim == false)
                     {
-                        tmpEnemyData1.animator1.CrossFade("BeHit1", 0.0f, -1, 0f);
+                        tmpEnemyData1.m_Animator.CrossFade("BeHit1", 0.0f, -1, 0f);
                     }
                     else if (tmpEnemyData1.m_behitUseAnim == true)
                     {
-                        if (fDecHpValue <= 0.0f || ((((float)tmpEnemyData1.CalNpcHpLevelProp.m_Prop.m_CurHp) / ((float)tmpEnemyData1.CalNpcHpLevelProp.m_Prop.m_MaxHp)) > 0.35f))
+                        if (fDecHpValue <= 0.0f || ((((float)tmpEnemyData1.m_npcPropertyUpdate.m_props.HP) / ((float)tmpEnemyData1.m_npcPropertyUpdate.m_props.MaxHP)) > 0.35f))
                         {
-                            tmpEnemyData1.animator1.CrossFade("BeHit1", 0.0f, -1, 0f);
+                            tmpEnemyData1.m_Animator.CrossFade("BeHit1", 0.0f, -1, 0f);
                         }
                     }
 
                     tmpEnemyData1.m_remainFreeTime = 0;
-                    tmpEnemyData1.transform1.LookAt(GameGlobalInfo.maincharacter);
+                    tmpEnemyData1.m_Transform.LookAt(GameGlobalInfo.character_topos);
 
-                    m_ParticlePool1.Play(tmpEnemyData1.rigidbody1.transform);
+                    m_ParticlePool1.Play(tmpEnemyData1.m_Rigidbody.transform);
                 }
             }
         }
@@ -1532,18 +1532,18 @@ public class EnemyMgr : MonoBehaviour {
     /// </summary>
     private void OnEvent(EnemyData _enemydata, EventValue _eventValue)
     {
-        int _eventType = _eventValue.eventTypeValue;
-        float fdistance = _eventValue.eventDistance;
-        float fangle = _eventValue.eventAngle;
-        float fBejarkValue = _eventValue.eventBejarkValue;
-        int shockvalue = _eventValue.eventShockValue;
-        int _iEventFollowBoneIndex = _eventValue.iEventFollowBoneIndex;
-        int _iEnventAdd1 = _eventValue.iEnventAdd1;
+        int _eventType = _eventValue.m_id;
+        float fdistance = _eventValue.m_para0;
+        float fangle = _eventValue.m_para1;
+        float fBejarkValue = _eventValue.m_para2;
+        int shockvalue = _eventValue.m_cameraShockID;
+        int _iEventFollowBoneIndex = _eventValue.m_iParticleBindingFlag;
+        int _iEnventAdd1 = _eventValue.m_int;
         //攻击指令
         int iEventTypeValue = _eventType / 1000000;
         if (iEventTypeValue == 1)
         {
-            GameGlobalInfo.playctrl.OnAttacked( _enemydata, (int)_eventType, _enemydata.transform1, fdistance, fangle, fBejarkValue, _iEnventAdd1);                           
+            GameGlobalInfo.character_script.OnAttacked( _enemydata, (int)_eventType, _enemydata.m_Transform, fdistance, fangle, fBejarkValue, _iEnventAdd1);                           
         }
         else if (iEventTypeValue == 3)
         {
@@ -1552,7 +1552,7 @@ public class EnemyMgr : MonoBehaviour {
             {
                 // Death bookkeeping runs once: the animator speed set to 0 at the end of this
                 // branch marks it as done.
-                if (_enemydata.animator1.speed != 0)
+                if (_enemydata.m_Animator.speed != 0)
                 {
                     _enemydata.m_timer1 = 2.0f;
                     // Only enemies from the refresh table (enemyType >= 0) report their death.
@@ -1577,12 +1577,12 @@ public class EnemyMgr : MonoBehaviour {
                                 }
                             }
                         }
-                        if (GameGlobalInfo.isEndlessBattle && _tmpNpcAllHalfDead==true)
+                        if (GameGlobalInfo.m_bEndless && _tmpNpcAllHalfDead==true)
                         {
-                            BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch((int)GameGlobalInfo.hititemcount.mCurBoConsumeTime,GameGlobalInfo.TestTmpMonsterClearId);
+                            BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch((int)GameGlobalInfo.m_UIpanel_Fighting.mCurBoConsumeTime,GameGlobalInfo.TestTmpMonsterClearId);
 
                             float _deFenXiShu = Singleton<BattleManager>.Instance.EndlessBattleEfficiencyPointMul();
-                            GameGlobalInfo.hititemcount.SetDeFenXiShu(_deFenXiShu);
+                            GameGlobalInfo.m_UIpanel_Fighting.SetDeFenXiShu(_deFenXiShu);
 
                             Debug.Log("BG_CALL_EndlessBattleFinishOneBatch:" + GameGlobalInfo.TestTmpMonsterClearId);
                             bool clearallmonster =StartInitFunc.m_BattleSceneNPCRefreshTable.MonstersAllClear();
@@ -1597,8 +1597,8 @@ public class EnemyMgr : MonoBehaviour {
                         }
                     }
                 }
-                _enemydata.m_currentAnimatorStateInfoLast = _enemydata.animator1.GetCurrentAnimatorStateInfo(0);
-                _enemydata.animator1.speed = 0.0f;
+                _enemydata.m_currentAnimatorStateInfoLast = _enemydata.m_Animator.GetCurrentAnimatorStateInfo(0);
+                _enemydata.m_Animator.speed = 0.0f;
                 //敌人消失十秒           
                 if (_enemydata.m_DestroyTimer1 < 0)
                 {
@@ -1608,25 +1608,25 @@ public class EnemyMgr : MonoBehaviour {
         }
         else if (iEventTypeValue == 12)
         {
-            m_SoundEffectPoolMgr.Play(_eventValue.aSoundEffect, transform.position);
+            m_SoundEffectPoolMgr.Play(_eventValue.m_iSoundID, transform.position);
         }
         else if (iEventTypeValue == 2)
         {
-            ParticlePool _tmpParticlePool = _eventValue.fp_ParticlePool as ParticlePool;
+            ParticlePool _tmpParticlePool = _eventValue.m_pUsedParticle as ParticlePool;
             if (_tmpParticlePool != null)
             {
                 {
                     var _tmpParticleSystem1 = _tmpParticlePool.GetInstance();
                     if (_tmpParticleSystem1)
                     {
-                        _tmpParticleSystem1.transform.position = _enemydata.transform1.position;
-                        _tmpParticleSystem1.transform.rotation = _enemydata.transform1.rotation;
+                        _tmpParticleSystem1.transform.position = _enemydata.m_Transform.position;
+                        _tmpParticleSystem1.transform.rotation = _enemydata.m_Transform.rotation;
 
                         // A nonzero follow index parents the effect to the enemy root, so it moves
                         // with the enemy.
                         if (_iEventFollowBoneIndex != 0)
                         {
-                            _tmpParticleSystem1.transform.parent = _enemydata.transform1;
+                            _tmpParticleSystem1.transform.parent = _enemydata.m_Transform;
                         }
                         else
                         {
@@ -1643,7 +1643,7 @@ public class EnemyMgr : MonoBehaviour {
         if (shockvalue > 0)
         {
             int _shockvalue = shockvalue;
-            GameGlobalInfo.playctrl.CameraShock(_shockvalue);
+            GameGlobalInfo.character_script.CameraShock(_shockvalue);
         }
     }
 
@@ -1670,27 +1670,27 @@ public class EnemyMgr : MonoBehaviour {
             {
                 // A type-13 row only registers the global death sound; the row is still added as
                 // an event. If there are several, the last one wins.
-                if (tmpSDate_PlayerAnimEventConfig.iEventTypeValue / 1000000 == 13)
+                if (tmpSDate_PlayerAnimEventConfig.type / 1000000 == 13)
                 {
-                    int iIndex = m_SoundEffectPoolMgr.AddAudioSource(tmpSDate_PlayerAnimEventConfig.sEventParticlePrefabName, 1, true);
+                    int iIndex = m_SoundEffectPoolMgr.AddAudioSource(tmpSDate_PlayerAnimEventConfig.modelfile, 1, true);
                     tmpAnimatorEventMgr.m_Global_soundEffect_index = iIndex;
                 }
 
                 AnimatorEventData tmpEventValue = new AnimatorEventData();
-                tmpEventValue.fStateNormalTime = tmpSDate_PlayerAnimEventConfig.fStateNormalTime;
-                tmpEventValue.iEnventAdd1 = tmpSDate_PlayerAnimEventConfig.iEnventAdd1;
-                tmpEventValue.eventTypeValue = tmpSDate_PlayerAnimEventConfig.iEventTypeValue;
-                tmpEventValue.eventDistance = tmpSDate_PlayerAnimEventConfig.fEventDistance;
-                tmpEventValue.eventAngle = tmpSDate_PlayerAnimEventConfig.fEventAngle;
-                tmpEventValue.iDamageDelayFrameCount = tmpSDate_PlayerAnimEventConfig.iDamageDelayFrameCount;
-                tmpEventValue.iDamageValueSpecial = tmpSDate_PlayerAnimEventConfig.iDamageValueSpecial;
-                tmpEventValue.iEventFollowBoneIndex = tmpSDate_PlayerAnimEventConfig.iEventFollowBoneIndex;
-                tmpEventValue.eventShockValue = tmpSDate_PlayerAnimEventConfig.eventShockValue;
+                tmpEventValue.m_FrameSec = tmpSDate_PlayerAnimEventConfig.size_z;
+                tmpEventValue.m_int = tmpSDate_PlayerAnimEventConfig.size_h;
+                tmpEventValue.m_id = tmpSDate_PlayerAnimEventConfig.type;
+                tmpEventValue.m_para0 = tmpSDate_PlayerAnimEventConfig.cZoom;
+                tmpEventValue.m_para1 = tmpSDate_PlayerAnimEventConfig.cAngle1;
+                tmpEventValue.m_StateName = tmpSDate_PlayerAnimEventConfig.stateName;
+                tmpEventValue.m_para2 = tmpSDate_PlayerAnimEventConfig.cAngle2;
+                tmpEventValue.m_iParticleBindingFlag = tmpSDate_PlayerAnimEventConfig.size_w;
+                tmpEventValue.m_cameraShockID = tmpSDate_PlayerAnimEventConfig.sTimes;
 
-                if (tmpSDate_PlayerAnimEventConfig.iEventTypeValue / 1000000 == 2)
+                if (tmpSDate_PlayerAnimEventConfig.type / 1000000 == 2)
                 {
                     ParticleSystem[] tmpParticleSystemArray1 = null;
-                    ParticleSystem tmpParticleSystem1 = ((ParticleSystem)Resources.Load(tmpSDate_PlayerAnimEventConfig.sEventParticlePrefabName, typeof(ParticleSystem)));
+                    ParticleSystem tmpParticleSystem1 = ((ParticleSystem)Resources.Load(tmpSDate_PlayerAnimEventConfig.modelfile, typeof(ParticleSystem)));
                     if (tmpParticleSystem1)
                     {
                         tmpParticleSystemArray1 = new ParticleSystem[1];
@@ -1702,12 +1702,12 @@ public class EnemyMgr : MonoBehaviour {
                         tmpParticlePool1 = new ParticlePool();
                         tmpParticlePool1.Init(tmpParticleSystemArray1[0], 5, true);
                     }
-                    tmpEventValue.fp_ParticlePool = tmpParticlePool1;
+                    tmpEventValue.m_pUsedParticle = tmpParticlePool1;
                 }
-                if (tmpSDate_PlayerAnimEventConfig.iEventTypeValue / 1000000 == 12)
+                if (tmpSDate_PlayerAnimEventConfig.type / 1000000 == 12)
                 {
-                    int iIndex = m_SoundEffectPoolMgr.AddAudioSource(tmpSDate_PlayerAnimEventConfig.sEventParticlePrefabName, 1, true);
-                    tmpEventValue.aSoundEffect = iIndex;
+                    int iIndex = m_SoundEffectPoolMgr.AddAudioSource(tmpSDate_PlayerAnimEventConfig.modelfile, 1, true);
+                    tmpEventValue.m_iSoundID = iIndex;
                 }
 
 
@@ -1726,12 +1726,12 @@ public class EnemyMgr : MonoBehaviour {
     /// </summary>
     bool CalcDmg(EnemyData _enemy, int _action)
     {
-        _enemy.CalNpcHpLevelProp.m_DataIn.m_DataInUpdateType1 = CDataIn_Update.CallType.Atack;
-        _enemy.CalNpcHpLevelProp.m_DataIn.m_DataInUpdateType2 = false;
-        _enemy.CalNpcHpLevelProp.m_DataIn.m_iDataIn_8 = _action;
-        _enemy.CalNpcHpLevelProp.CallOnce();
+        _enemy.m_npcPropertyUpdate.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+        _enemy.m_npcPropertyUpdate.CallIn.ShifterHneck = false;
+        _enemy.m_npcPropertyUpdate.CallIn.SkillID = _action;
+        _enemy.m_npcPropertyUpdate.CallOnce();
 
-        var _setdropitem = _enemy.CalNpcHpLevelProp.m_Result.m_SetDropItem1;
+        var _setdropitem = _enemy.m_npcPropertyUpdate.CallOut.DropItems;
         int iDropCount = _setdropitem.Count;
         int iRandomValue1 = 0;
         if (iDropCount > 0)
@@ -1743,30 +1743,30 @@ public class EnemyMgr : MonoBehaviour {
         for (int i = 0; i < iDropCount; i++)
         {
             // Content ids are 1-based; ids outside the pool table are skipped.
-            int indexIn1 = _setdropitem[i].m_iItemContentId - 1;
-            if (indexIn1 < 0 || indexIn1 >= GameGlobalInfo.m_droptableiteminfo_dataCountMax)
+            int indexIn1 = _setdropitem[i].nLevel - 1;
+            if (indexIn1 < 0 || indexIn1 >= GameGlobalInfo.g_WupinClassType)
             {
                 continue;
             }
-            ParticlePool _tmpParticlePool1 = GameGlobalInfo.m_Dropparticlepoolmgr[indexIn1];
-            WupinData _tmpWupinData = _tmpParticlePool1.Play(_enemy.gameObject1.transform.position, Quaternion.AngleAxis(i * iRandomValue1, Vector3.up));
+            WupinPool _tmpParticlePool1 = GameGlobalInfo.g_WupinPool[indexIn1];
+            WupinData _tmpWupinData = _tmpParticlePool1.Play(_enemy.m_Object.transform.position, Quaternion.AngleAxis(i * iRandomValue1, Vector3.up));
             if (_tmpWupinData != null)
             {
-                _tmpWupinData.droptype = _setdropitem[i].m_iItemContentId1;
-                _tmpWupinData.eitem_num = _setdropitem[i].m_iItemCount;
-                _tmpWupinData.eitem_rare =_setdropitem[i].m_iItemRare;
+                _tmpWupinData.droptype = _setdropitem[i].ItemType;
+                _tmpWupinData.count = _setdropitem[i].nCount;
+                _tmpWupinData.color =_setdropitem[i].FColor;
                 _tmpWupinData.dropindex = i;
             }
         }
-        if (_enemy.CalNpcHpLevelProp.m_Result.m_result_psrandxp > 0)
+        if (_enemy.m_npcPropertyUpdate.CallOut.Exp > 0)
         {
             m_tmpColor.r = 0.2f;
             m_tmpColor.g = 0.6f;
             m_tmpColor.b = 0.9f;
             m_tmpColor.a = 1.0f;
-            GameGlobalInfo.hititemcount.SetRewardTip("经验", _enemy.CalNpcHpLevelProp.m_Result.m_result_psrandxp, m_tmpColor);
+            GameGlobalInfo.m_UIpanel_Fighting.SetRewardTip("经验", _enemy.m_npcPropertyUpdate.CallOut.Exp, m_tmpColor);
         }
-        _enemy.npcAI1.m_debug_SelectTargetPos.m_bBeAttacked = true;
+        _enemy.m_npcAI.in_aiStatus.isAttacked = true;
         
         return true;
     }        

@@ -81,9 +81,9 @@ public class EnemyMgr_Boss01 : MonoBehaviour
     		EnemyData enemy = new EnemyData();
 	    	//进行赋值处理
 	    	enemy.m_iPropType = id;
-    		enemy.m_Obj = obj_scrtrooper;
+    		enemy.m_Object = obj_scrtrooper;
             enemy.m_Transform = obj_scrtrooper.transform;
-            enemy.m_Rigibody = obj_scrtrooper.GetComponent<Rigidbody>();
+            enemy.m_Rigidbody = obj_scrtrooper.GetComponent<Rigidbody>();
             enemy.m_Animator = obj_scrtrooper.GetComponent<Animator>();
             enemy.m_fOriginalAnimSpeed = 1.0f;
             enemy.m_fOriginalRunSpeed = 0.8f;
@@ -99,7 +99,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 	        enemy.m_Speed = enemy.m_fSpeedMax;
 	        enemy.m_fAttackMax = enemy.m_SData_EnemyProp.m_PlayerBaseProp.m_fAttackMax;
 	        
-	        enemy.m_Obj.active = true;
+	        enemy.m_Object.active = true;
 			// Random playback speed in [0.8, 1.1) so bosses do not animate in lockstep.
 			enemy.m_Animator.speed = 0.8f + Random.value*0.3f;
 			enemy.m_PosOri = enemy.m_Transform.position;
@@ -114,7 +114,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 	        enemy.m_Obj_HPState = enemy.m_Transform.Find("HPState02");//头顶状态条	        
 	        enemy.m_Obj_HPBar = enemy.m_Transform.Find("HPState02/HP01");
 	        SData_PlayerProp SData_CameraProp = SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 200001);
-	        enemy.m_Prop.Init(80,SData_CameraProp);
+	        enemy.m_npcPropertyUpdate.Init(80,SData_CameraProp);
 	        
 	        int index = -1;
 	    	enemy.nIndex = -1;
@@ -122,7 +122,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 	        // bosses share one event table and its particle pools.
 	        for(int j=0;j<nAnimEventCount;j++){
 	        	AnimatorEventMgr animatorEventMgr = m_aniEventMgr[j];
-	        	if(animatorEventMgr!=null&&animatorEventMgr.obj_name==enemy.m_Obj.name){
+	        	if(animatorEventMgr!=null&&animatorEventMgr.m_Name==enemy.m_Object.name){
 	        		index = j;
 	        		break;
 	        	}
@@ -132,7 +132,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 	        }else{
 	        	// A null result, meaning no config text asset, leaves nIndex at -1, and every
 	        	// event path is skipped for that enemy.
-	        	AnimatorEventMgr animatorEventMgr = ReadAnimConfig(enemy.m_Obj.name);
+	        	AnimatorEventMgr animatorEventMgr = ReadAnimConfig(enemy.m_Object.name);
 	        	if(animatorEventMgr!=null){
 		        	m_aniEventMgr[nAnimEventCount] = animatorEventMgr;
 		        	enemy.nIndex = nAnimEventCount;
@@ -238,9 +238,9 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 			    // Deactivates bosses beyond the render radius; they then drop out of the process
 			    // array until a later pass brings them back in range.
 			    if (distSqrt < ((int)EnemyAction_Distance.EnemyAction_DistanceSqr_Render)){
-			        enemy.m_Obj.active = true;
+			        enemy.m_Object.active = true;
 			    }else{
-			        enemy.m_Obj.active = false;
+			        enemy.m_Object.active = false;
 			    }
                 if (distSqrt < ((int)EnemyAction_Distance.EnemyAction_DistanceSqr_Render)){
                     m_EnemysProcessArray[m_EnemysProcessCount] = enemy;
@@ -266,7 +266,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
             Vector3 diff_true = enemy.m_Transform.position - charactor_topos;//是否过大的距离判断
 		    float distSqrt = diff_true.sqrMagnitude;
 
-			float HP = enemy.m_Prop.m_HP.GetValue();//当前HP
+			float HP = enemy.m_npcPropertyUpdate.m_props.HP;//当前HP
             // Shadow scale follows height: the rest gap gives 0.39+0.61 = 1.0, and a gap twice the
             // rest gives 0.805; the result is clamped to [0.61, 1].
             float deltaFoot = enemy.m_YDelta/(enemy.m_footR.position.y - enemy.m_foot.position.y)*0.39f+0.61f;
@@ -313,9 +313,9 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 			if(HP<=0){//当前HP
 				if(enemy.nIndex>=0){
 					AnimatorEventMgr animatorEventMgr = m_aniEventMgr[enemy.nIndex];
-					int evtCount = animatorEventMgr.EventUpdate(stateInfo.nameHash,stateInfo.normalizedTime,nextFrameInfo.nameHash,nextFrameInfo.normalizedTime ,enemy.ActionState ,enemy.currentActionNameHash);
+					int evtCount = animatorEventMgr.EventUpdate(stateInfo.nameHash,stateInfo.normalizedTime,nextFrameInfo.nameHash,nextFrameInfo.normalizedTime ,enemy.m_pCurrentState ,enemy.m_pNextState);
 					for(int j=0;j<evtCount;j++){
-						OnEvent(enemy,animatorEventMgr.eventData[j]);
+						OnEvent(enemy,animatorEventMgr.m_OutEventValues[j]);
 					}
 				}
 				if(enemy.m_Animator.speed>0){
@@ -326,7 +326,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 			//根据距离，再对AI行为决定进行修正。
 			//如果在渲染范围内就进行有效范围的动作实现
 			if(distSqrt<((int)EnemyAction_Distance.EnemyAction_DistanceSqr_Render)){
-                enemy.m_Obj.active = true;
+                enemy.m_Object.active = true;
 				//更新运动状态 m_iStateAction
 				if(enemy.m_iActionState == 1 || enemy.m_iActionState == 3){
 					Vector3 diff = enemy.m_Transform.position - enemy.m_Pos1;
@@ -382,26 +382,26 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 							enemy.BattleStandModeRandom(-1,distSqrt,iAttackRange,distanceStandLoop,distanceStandRun);
 						}else if(enemy.nIndex>=0){
 							AnimatorEventMgr animatorEventMgr = m_aniEventMgr[enemy.nIndex];
-							int evtCount = animatorEventMgr.EventUpdate(stateInfo.nameHash,stateInfo.normalizedTime,nextFrameInfo.nameHash,nextFrameInfo.normalizedTime ,enemy.ActionState ,enemy.currentActionNameHash);
+							int evtCount = animatorEventMgr.EventUpdate(stateInfo.nameHash,stateInfo.normalizedTime,nextFrameInfo.nameHash,nextFrameInfo.normalizedTime ,enemy.m_pCurrentState ,enemy.m_pNextState);
 				            for (int EventCountIndex = 0; EventCountIndex < evtCount; EventCountIndex++){
-				                if (animatorEventMgr.eventData[EventCountIndex].m_Action == 5060201
-				                    || animatorEventMgr.eventData[EventCountIndex].m_Action == 5060202
-				                    || animatorEventMgr.eventData[EventCountIndex].m_Action == 5060203 )
+				                if (animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 5060201
+				                    || animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 5060202
+				                    || animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 5060203 )
 				                {
 				                    // Covers the gap less 2 units in about 0.667 s. At distSqrt
 				                    // 100 this is (10-2)/0.66667 ≈ 12 units per second.
 				                    enemy.m_iSpeed1 = (Mathf.Sqrt(distSqrt)-2)/0.66667f;
-				                }else if (animatorEventMgr.eventData[EventCountIndex].m_Action == 1410201
-				                          || animatorEventMgr.eventData[EventCountIndex].m_Action == 1410202
-				                          || animatorEventMgr.eventData[EventCountIndex].m_Action == 1410203) {
+				                }else if (animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 1410201
+				                          || animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 1410202
+				                          || animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 1410203) {
 				                    enemy.m_iSpeed1 = 0;
-				                }else if (animatorEventMgr.eventData[EventCountIndex].m_Action == 1060101) {
+				                }else if (animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 1060101) {
 				                    enemy.m_iSpeed1 = (Mathf.Sqrt(distSqrt) - 2) / 0.66667f;
-				                }else if (animatorEventMgr.eventData[EventCountIndex].m_Action == 1060108) {
+				                }else if (animatorEventMgr.m_OutEventValues[EventCountIndex].m_id == 1060108) {
 				                    enemy.m_iSpeed1 = 0;
 				                }
 
-				                OnEvent(enemy,animatorEventMgr.eventData[EventCountIndex]);
+				                OnEvent(enemy,animatorEventMgr.m_OutEventValues[EventCountIndex]);
 			            	}
 						}
 						// Moves along the facing direction, so the slerp toward m_Pos1 below
@@ -473,7 +473,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 			        enemy.m_Transform.rotation = Quaternion.Slerp(enemy.m_Transform.rotation, qua, Time.deltaTime * 5);
 				}
 			}else{
-                enemy.m_Obj.active = false;
+                enemy.m_Object.active = false;
 			}
         }
 		m_FrameCount2++;
@@ -509,13 +509,13 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 					float harm1 = 0.9f+Random.value*0.2f;//制造伤害的随机
 					float iRectify = value*harm1;//伤害
 					//打击和HP数值处理，以后的范围技也是如此
-					float fHP = enemy.m_Prop.m_HP.GetValue();
+					float fHP = enemy.m_npcPropertyUpdate.m_props.HP;
 					if(fHP<=0){
 						continue;
 					}
 					// The applied damage is the raw value, while the floating number shows the
 					// randomized iRectify, which is within ±10 percent of it.
-					float HP = enemy.m_Prop.AddHP(-value);
+					float HP = enemy.m_npcPropertyUpdate.AddHP(-value);
 					attacked_number++;
 					#region 飘字提示
 					if(m_MyGUIGL){
@@ -528,18 +528,18 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 						}else{
 							m_MyGUIGL.AddCriText((int)(-iRectify),pos,2,2,1,1,0,0,1,0,2,0,0);
 						}
-						if(enemy.m_Tip == null){
+						if(enemy.m_UI_ProgressBar == null){
 							// The health bar is created on the first hit only and updated after
 							// that.
-							enemy.m_Tip = m_MyGUI_ProgressBar.AddProgressBar2(enemy.m_Prop.m_HPMax.GetValue(),HP,pos,1,1,10000,1,0,1,1,1,1,0,0,0);//加入小头顶状态
+							enemy.m_UI_ProgressBar = m_MyGUI_ProgressBar.AddProgressBar2(enemy.m_npcPropertyUpdate.m_props.MaxHP,HP,pos,1,1,10000,1,0,1,1,1,1,0,0,0);//加入小头顶状态
 							//让状态条绑定在函数上，跟随函数移动
 							pos.x = 0;
 							pos.y = 3.15f;
 							pos.z = 0;
-							enemy.m_Tip.BindObject(enemy.m_footR.transform,pos);
-							enemy.m_Tip.m_iTipType = 2;
+							enemy.m_UI_ProgressBar.BindObject(enemy.m_footR.transform,pos);
+							enemy.m_UI_ProgressBar.bar_show_style = 2;
 						}else{
-							enemy.m_Tip.progress = HP;
+							enemy.m_UI_ProgressBar.view_length = HP;
 						}
 					}
 					#endregion
@@ -587,7 +587,7 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 
 					enemy.m_Animator.SetFloat("fBeHitFactor", iFectScale);
 					#endregion
-					m_ParticlePool1.Play(enemy.m_Rigibody.transform);
+					m_ParticlePool1.Play(enemy.m_Rigidbody.transform);
 				}
 			}
 		}
@@ -595,13 +595,13 @@ public class EnemyMgr_Boss01 : MonoBehaviour
     }        
 
     private void OnEvent(EnemyData enemy,EventValue msg){
-    	int evt1 = msg.m_Action;
-    	float evt2 = msg.eventValue1 ;//攻击等
-		float evt6 = msg.eventValue5;//伤害
-    	float evt7 = msg.eventValue6;//避免闪躲,
-		int evt3 = msg.eventValue2;
-		int evt4 = msg.eventValue3;//飞行下层
-		int nType = msg.iBeHitType;
+    	int evt1 = msg.m_id;
+    	float evt2 = msg.m_para0 ;//攻击等
+		float evt6 = msg.m_para1;//伤害
+    	float evt7 = msg.m_para2;//避免闪躲,
+		int evt3 = msg.m_cameraShockID;
+		int evt4 = msg.m_iParticleBindingFlag;//飞行下层
+		int nType = msg.m_int;
 		// The leading digit of a code taken as 7 digits selects the kind: 1 is an attack on the
 		// player, 3 is death.
 		int iAAWeiYi = evt1/1000000;
@@ -613,13 +613,13 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 				m_EnemyMgrFunc.OnAttacked(evt1,enemy.m_Transform,evt2,evt6,evt7,nType);
 			}
 		}else if(iAAWeiYi == 3){//死亡
-			float hp = enemy.m_Prop.m_HP.GetValue();//当前HP
+			float hp = enemy.m_npcPropertyUpdate.m_props.HP;//当前HP
 			if(hp<=0){
 				enemy.m_Animator.speed = 0;
 				Time.timeScale = 1;
 			}
 		}
-		ParticlePool  ofparticlem_ParticlePool = msg.partcilePool as ParticlePool;
+		ParticlePool  ofparticlem_ParticlePool = msg.m_pUsedParticle as ParticlePool;
 		if(ofparticlem_ParticlePool!=null){
 			ParticleSystem ppp = ofparticlem_ParticlePool.GetInstance();
 			if(ppp){
@@ -654,23 +654,23 @@ public class EnemyMgr_Boss01 : MonoBehaviour
 			int m_eventsCount = SDate_PlayerAnimEventConfig1.InputData(_file[i]);
 			if(m_eventsCount>0){
 				AnimatorEventData animatorEventData = new AnimatorEventData();
-				animatorEventData.fP2 = SDate_PlayerAnimEventConfig1.nP2;
-				animatorEventData.fP3 = SDate_PlayerAnimEventConfig1.nP5;
-				animatorEventData.fP1 = SDate_PlayerAnimEventConfig1.nP1;
-				animatorEventData.fP4 = SDate_PlayerAnimEventConfig1.nP6;
-				animatorEventData.fP5 = SDate_PlayerAnimEventConfig1.nP7;
-				animatorEventData.nP1 = SDate_PlayerAnimEventConfig1.nP8;
-				animatorEventData.fP6 = SDate_PlayerAnimEventConfig1.nP11;
-				animatorEventData.fP7 = SDate_PlayerAnimEventConfig1.nP9;
-				animatorEventData.fP8 = SDate_PlayerAnimEventConfig1.nP10;
-				ParticleSystem particle = (ParticleSystem)Resources.Load(SDate_PlayerAnimEventConfig1.nP12, typeof(ParticleSystem)) as ParticleSystem;
+				animatorEventData.m_id = SDate_PlayerAnimEventConfig1.type;
+				animatorEventData.m_para0 = SDate_PlayerAnimEventConfig1.cZoom;
+				animatorEventData.m_FrameSec = SDate_PlayerAnimEventConfig1.size_z;
+				animatorEventData.m_para1 = SDate_PlayerAnimEventConfig1.cAngle1;
+				animatorEventData.m_para2 = SDate_PlayerAnimEventConfig1.cAngle2;
+				animatorEventData.m_StateName = SDate_PlayerAnimEventConfig1.stateName;
+				animatorEventData.m_cameraShockID = SDate_PlayerAnimEventConfig1.sTimes;
+				animatorEventData.m_iParticleBindingFlag = SDate_PlayerAnimEventConfig1.size_w;
+				animatorEventData.m_int = SDate_PlayerAnimEventConfig1.size_h;
+				ParticleSystem particle = (ParticleSystem)Resources.Load(SDate_PlayerAnimEventConfig1.modelfile, typeof(ParticleSystem)) as ParticleSystem;
 				ParticleSystem particle2 = null;
 				ParticlePool m_p = null;
 				if(particle){
 					m_p = new ParticlePool();//这个数组动态生成，绝对每个模型不一样
 					m_p.Init (particle,5,true);
 				}
-				animatorEventData.partcilePool = m_p;
+				animatorEventData.m_pUsedParticle = m_p;
 				animatorEventMgr.AddEvent(animatorEventData);
 			}
 		}

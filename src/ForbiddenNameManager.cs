@@ -57,14 +57,14 @@ public class ForbiddenNameManager
     private string GetPattern()
     {
         StringBuilder sb = new StringBuilder();
-        SheetManager.RandNameForbiddenRow[] badWords = SheetManager.RandNameForbiddenSheet.GetAll();
+        SheetManager.RandNameForbiddenRow[] badWords = SheetManager.RandNameForbidden.GetAll();
         sb.AppendFormat("|({0})", @"\W");
         sb.AppendFormat("|({0})", @"_");
         sb.Remove(0, 1);
 
         for (int i = 0; i < badWords.Length; ++i)
         {
-            string word = badWords[i].key_words;
+            string word = badWords[i].names;
             sb.AppendFormat("|({0})", word);
         }
         return sb.ToString();

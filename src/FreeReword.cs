@@ -24,14 +24,14 @@ public class FreeReword : MonoBehaviour
         transform.localPosition = isToLeft ? new Vector3(OFFSET_X, 0, 0) : Vector3.zero;
         Refresh(time);
         callback = _callback;
-        config = SheetManager.OnlineRewordSheet.FindByID(onlineId);
+        config = SheetManager.OnlineReword.FindByID(onlineId);
         InitRewordProp();
     }
 
     public void Refresh(float time,int onlineId)
     {
         Refresh(time);
-        config = SheetManager.OnlineRewordSheet.FindByID(onlineId);
+        config = SheetManager.OnlineReword.FindByID(onlineId);
         InitRewordProp();
     }
 
@@ -103,13 +103,13 @@ public class FreeReword : MonoBehaviour
         switch (type)
         {
             case WealthData.Type.Item:
-                DataPool.Set.AddWealth(data, AnalyzeType.Honor, 0);
+                DataPool.Player.AddWealth(data, AnalyzeType.Honor, 0);
                 break;
             case WealthData.Type.Gold:
-                DataPool.Set.AddMoney(count, AnalyzeType.Honor);
+                DataPool.Player.AddMoney(count, AnalyzeType.Honor);
                 break;
             case WealthData.Type.Diamond:
-                DataPool.Set.AddRMB(count, AnalyzeType.Honor);
+                DataPool.Player.AddRMB(count, AnalyzeType.Honor);
                 break;
         }
         return data;

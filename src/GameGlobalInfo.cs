@@ -66,4 +66,41 @@ public class GameGlobalInfo  {
     /// Cache matching ShouJiType1 index for index, three entries each.
     /// </summary>
     public static ParticleSystem[] ShouJitexiao1 = new ParticleSystem[3];//用于迅速定位受击粒子的缓存
+
+    // The battle scene (StartInit) sets these; the heroes, enemies, HUD and pools read them.
+    public static int g_PlayerSelectIndex = 0;//当前操作的英雄在队伍中的位置
+    public static int g_PlayerAmount = 0;
+    public static int g_BattleAvatarSelectIndex = 0;
+    public static string g_strModelName;
+    public static string[] g_strModelNameArray = new string[6];
+    public static ParticleSystem[] PlayerSwapParticleArray = new ParticleSystem[6];
+    public static int[] g_iIsLow = new int[6];
+    /// <summary>The current hero's values, copied by StartInit every frame for the HUD and the hero's controller.</summary>
+    public static CPlayerPropValues g_CurPlayerProp = new CPlayerPropValues();
+    public static int g_MagicWand_Lv = 0;
+    public static int g_WupinClassType = 0;//每帧更新的掉落池个数
+    public static GameObject g_mJoystick;//指向最近敌人的箭头
+    public static int g_InitX = 0;
+    public static int g_HpAdding = 0;
+    public static float g_HpAddingStartTime = 0;
+    public static int g_BattlePauseTime_hp = 0;
+    public static int g_BattleZhiYin = 0;//战斗新手指引的步骤
+    public static float g_TimeFromLastInput = 0;
+    public static bool m_bEndless = false;//无尽或BOSS战
+    public static int g_WaveOfEndless = 0;
+    /// <summary>
+    /// Squared distance to the nearest living enemy, which EnemyMgr lowers during the frame;
+    /// 100000000 means none. StartInit.LateUpdate reads it and resets it every frame.
+    /// </summary>
+    public static float TargetEnemyDist = 100000000.0f;
+    public static Vector3 TargetPosition;
+    public static AttackButtonUI PlayerJoystick;//攻击与技能按钮
+    public static int GUI_State = 0;
+    public static bool Forward_Switch = false;
+    public static int Run_Flag = 0;
+    public static int TestTmpMonsterClearId = 0;
+    public static int Test_Avatar_Ground = 0;
+    public static int noMonster = 0;
+    public static int noAttack = 0;
+    public static int mnFirst = 0;
 }

@@ -21,16 +21,16 @@ public class GiftFloatingReword : MonoBehaviour
 
         // floatingId counts down from the max own count as more floating rewards are taken; a
         // negative value skips setting time.
-        floatingId = SheetManager.GlobalSheet.FindByName("RedPacketOwnMaxNum").globalValue
-            - DataPool.Set.m_lastOnlineRewordFloatingId;
+        floatingId = SheetManager.Others.FindByName("RedPacketOwnMaxNum").BaseValueNum
+            - DataPool.Player.m_lastOnlineRewordFloatingId;
 
         // The object is hidden but Init carries on and resets the UI.
-        if (DataPool.Set.m_lastOnlineRewordFloatingId<0) {
+        if (DataPool.Player.m_lastOnlineRewordFloatingId<0) {
             this.gameObject.SetActive(false);
         }
 
         if (floatingId >= 0)
-            time = SheetManager.RedPacketConfigSheet.FindByownCount(floatingId).countTime - GetPassTime();
+            time = SheetManager.RedPacketConfig.FindByownCount(floatingId).countTime - GetPassTime();
         isReword = false;
         RewrodUI(false);
     }
@@ -118,7 +118,7 @@ public class GiftFloatingReword : MonoBehaviour
     private int GetPassTime()
     {
         // The stamp is stored as ticks in a string; an empty or invalid value throws.
-        System.DateTime startTime = new System.DateTime(long.Parse(DataPool.Set.m_lastOnlinRewordFloatingTime));
+        System.DateTime startTime = new System.DateTime(long.Parse(DataPool.Player.m_lastOnlinRewordFloatingTime));
         System.TimeSpan sp = System.DateTime.Now.Subtract(startTime);
         return (int)sp.TotalSeconds;
     }

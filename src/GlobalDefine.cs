@@ -12,6 +12,12 @@ public static class GlobalDefine
     public const int VERSION = 1;
 
     /// <summary>
+    /// The logic server's address and the player's area, as the centre server answers them
+    /// </summary>
+    public static string LogicURL = string.Empty;
+    public static int AreaID;
+
+    /// <summary>
     /// 资源所处的目录
     /// </summary>
     public readonly static string ASSET_PATH = Application.dataPath + "/StreamingAssets";

@@ -52,10 +52,16 @@ public class Guide:MonoBehaviour{
     /// <summary>
     /// 显示对话
     /// </summary>
-    /// <param name="id"></param>
-    public void SetTalk(int id)
+    /// <param name="text">the row's talk text</param>
+    public void SetTalk(string text)
     {
-
+        // A talk row is read anywhere on the screen, so only the talk and the screen trigger show.
+        m_screenTrigger.gameObject.SetActive(true);
+        m_talk.gameObject.SetActive(true);
+        m_talk.Set(text);
+        m_hande.gameObject.SetActive(false);
+        m_trigger.gameObject.SetActive(false);
+        m_mask.gameObject.SetActive(false);
     }
     /// <summary>
     /// 显示全屏触发
@@ -125,10 +131,18 @@ public class Guide:MonoBehaviour{
     void Awake()
     {
         EventDelegate.Add(m_trigger.GetComponent<UIEventTrigger>().onClick,OnTriggerClick);
+        EventDelegate.Add(m_screenTrigger.onClick, OnScreenTriggerClick);
     }
 
     private void OnTriggerClick()
     {
+        // The group/step guide (GuideManager) takes the tap through onClick and keeps its root.
+        if (onClick != null)
+        {
+            onClick(GuideType.Click);
+            return;
+        }
+
         // Hides the whole guide root before the callback, so the callback may show the guide
         // again.
         gameObject.transform.parent.gameObject.SetActive(false);
@@ -136,6 +150,17 @@ public class Guide:MonoBehaviour{
         if (onGuideClick != null)
         {
             onGuideClick();
+        }
+    }
+
+    /// <summary>
+    /// A tap anywhere reads a talk row or answers a screen-click row of the group/step guide.
+    /// </summary>
+    private void OnScreenTriggerClick()
+    {
+        if (onClick != null)
+        {
+            onClick(m_talk.gameObject.activeSelf ? GuideType.Talk : GuideType.ScreenClick);
         }
     }
 

@@ -32,7 +32,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
             {
                 var go = Object.Instantiate(guidePrefab.gameObject) as GameObject;
                 m_guide = go.GetComponent<Guide>();
-                UI_Manager.AddTo(m_guide.transform, UI_Manager.root.transform);
+                UI_Manager.AddTo(m_guide.transform, UI_Manager.UIRoot.transform);
             }
             return m_guide;
         }
@@ -46,7 +46,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     {
         get
         {
-            return SheetManager.singleton.FindByGroupStep(guideGroupStep);
+            return SheetManager.Guide.FindByGroupStep(guideGroupStep);
         }
     }
 
@@ -54,11 +54,11 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     {
         get
         {
-            return DataPool.singleton.GuideGroupStep;
+            return DataPool.Player.GuideGroupStep;
         }
         set
         {
-            DataPool.singleton.GuideGroupStep = value;
+            DataPool.Player.GuideGroupStep = value;
         }
     }
 
@@ -70,22 +70,22 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     {
         get
         {
-            return DataPool.singleton.GuideStep;
+            return DataPool.Player.GuideStep;
         }
         set
         {
-            DataPool.singleton.GuideStep = value;
+            DataPool.Player.GuideStep = value;
 
             // This compares against the row count of the group as it was when the setter ran. That
             // is why the group bump and step reset come after the assignment.
-            if (DataPool.singleton.GuideStep >= instance.guideRows.Count)
+            if (DataPool.Player.GuideStep >= Instance.guideRows.Count)
             {
-                DataPool.singleton.GuideGroupStep++;
-                DataPool.singleton.GuideStep = 0;
+                DataPool.Player.GuideGroupStep++;
+                DataPool.Player.GuideStep = 0;
 
                 // The event name carries the number of the group just entered, not the one just
                 // finished.
-                StatisticsManager.onEvent("Turotial_" + DataPool.singleton.GuideGroupStep);
+                StatisticsManager.onEvent("Turotial_" + DataPool.Player.GuideGroupStep);
             }
         }
     }
@@ -99,7 +99,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     {
         get
         {
-            return guideGroupStep < STEP_COUNT && instance.isOn;
+            return guideGroupStep < STEP_COUNT && Instance.isOn;
         }
     }
 
@@ -117,7 +117,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
         // This throws if guideStep is outside the current group's rows. The guideStep setter keeps
         // it in range only when it is advanced one step at a time.
-        var _stepRow = instance.guideRows[guideStep];
+        var _stepRow = Instance.guideRows[guideStep];
 
         // A row with a JumpTo value overrides every group-specific rule below.
         if (string.IsNullOrEmpty(_stepRow.JumpTo))
@@ -130,7 +130,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
                     {
                         // If level 101 is not yet cleared, the player is sent back to the start of
                         // group 0.
-                        if (DataPool.singleton.CheckLevelIsPassed(101))
+                        if (DataPool.Player.CheckLevelIsPassed(101))
                         {
                             guideStep = 1;
                         }
@@ -146,7 +146,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(103))
+                        if (DataPool.Player.CheckLevelIsPassed(103))
                         {
                             guideStep = 1;
                         }
@@ -155,7 +155,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
                     {
                         // Step 1 counts only once the equipment popup has been opened. Otherwise
                         // the group restarts at step 0, so the level-clear prompt shows again.
-                        if (DataPool.singleton.HadPopupEquipmentOpen)
+                        if (DataPool.Player.HadPopupEquipmentOpen)
                         {
                             guideStep = 2;
                         }
@@ -170,7 +170,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(105))
+                        if (DataPool.Player.CheckLevelIsPassed(105))
                         {
                             guideStep = 1;
                         }
@@ -181,14 +181,14 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(202))
+                        if (DataPool.Player.CheckLevelIsPassed(202))
                         {
                             guideStep = 1;
                         }
                     }
                     else if (guideStep == 1)
                     {
-                        if (DataPool.singleton.HadPopupSkillOpen)
+                        if (DataPool.Player.HadPopupSkillOpen)
                         {
                             guideStep = 2;
                         }
@@ -203,14 +203,14 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(205))
+                        if (DataPool.Player.CheckLevelIsPassed(205))
                         {
                             guideStep = 1;
                         }
                     }
                     else if (guideStep == 1)
                     {
-                        if (DataPool.singleton.HadTreasureOpen)
+                        if (DataPool.Player.HadTreasureOpen)
                         {
                             guideStep = 2;
                         }
@@ -225,7 +225,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(303))
+                        if (DataPool.Player.CheckLevelIsPassed(303))
                         {
                             guideStep = 1;
                         }
@@ -236,14 +236,14 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(405))
+                        if (DataPool.Player.CheckLevelIsPassed(405))
                         {
                             guideStep = 1;
                         }
                     }
                     else if (guideStep == 1)
                     {
-                        if (DataPool.singleton.HadBossLevelOpen)
+                        if (DataPool.Player.HadBossLevelOpen)
                         {
                             guideStep = 2;
                         }
@@ -258,14 +258,14 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
                     if (guideStep == 0)
                     {
-                        if (DataPool.singleton.CheckLevelIsPassed(505))
+                        if (DataPool.Player.CheckLevelIsPassed(505))
                         {
                             guideStep = 1;
                         }
                     }
                     else if (guideStep == 1)
                     {
-                        if (DataPool.singleton.HadPopupEndlessOpen)
+                        if (DataPool.Player.HadPopupEndlessOpen)
                         {
                             guideStep = 2;
                         }
@@ -364,7 +364,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
         switch (guideGroupStep)
         {
             case 1:
-                if (DataPool.singleton.CheckLevelIsPassed(101) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(101) && guideStep == 0)
                 {
                     Repaint();
                 }
@@ -381,43 +381,43 @@ public class GuideManager : SingletonBehaviour<GuideManager>
         switch (guideGroupStep)
         {
             case 2:
-                if (DataPool.singleton.CheckLevelIsPassed(103) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(103) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 3:
-                if (DataPool.singleton.CheckLevelIsPassed(105) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(105) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 4:
-                if (DataPool.singleton.CheckLevelIsPassed(202) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(202) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 5:
-                if (DataPool.singleton.CheckLevelIsPassed(205) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(205) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 6:
-                if (DataPool.singleton.CheckLevelIsPassed(303) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(303) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 8:
-                if (DataPool.singleton.CheckLevelIsPassed(405) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(405) && guideStep == 0)
                 {
                     Repaint();
                 }
                 break;
             case 9:
-                if (DataPool.singleton.CheckLevelIsPassed(505) && guideStep == 0)
+                if (DataPool.Player.CheckLevelIsPassed(505) && guideStep == 0)
                 {
                     Repaint();
                 }
@@ -434,7 +434,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
         switch (guideGroupStep)
         {
             case 1:
-                if (DataPool.singleton.ContainAvatar(2))
+                if (DataPool.Player.ContainAvatar(2))
                 {
                     // The group is set before the step, so step 0 is checked against the new
                     // group's rows.
@@ -443,7 +443,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
                 }
                 break;
             case 3:
-                if (DataPool.singleton.ContainAvatar(3))
+                if (DataPool.Player.ContainAvatar(3))
                 {
                     guideGroupStep = 4;
                     guideStep = 0;
@@ -1117,14 +1117,14 @@ public class GuideManager : SingletonBehaviour<GuideManager>
             return;
         }
 
-        SheetManager.GuideRow _stepRow = instance.guideRows[guideStep];
+        SheetManager.GuideRow _stepRow = Instance.guideRows[guideStep];
 
-        GuideType _guideType = (GuideType)_stepRow.GuideType;
+        GuideType _guideType = (GuideType)_stepRow.ScreenHelp;
 
         switch (_guideType)
         {
             case GuideType.Talk:
-                instance.guide.SetTalk(_stepRow.Text);
+                Instance.guide.SetTalk(_stepRow.ScreenText);
                 break;
             case GuideType.Click:
                 {
@@ -1133,18 +1133,18 @@ public class GuideManager : SingletonBehaviour<GuideManager>
                     var _point1 = SheetUtility.SplitFloatByComma(_stepRow.BlockStartPosition);
                     var _point2 = SheetUtility.SplitFloatByComma(_stepRow.BlockEndPosition);
 
-                    instance.guide.SetClick(new Vector4(_point1[0], _point1[1], _point2[0], _point2[1]));
+                    Instance.guide.SetClick(new Vector4(_point1[0], _point1[1], _point2[0], _point2[1]));
                 }
                 break;
             case GuideType.ScreenClick:
-                instance.guide.SetScreenClick();
+                Instance.guide.SetScreenClick();
                 break;
 
         }
 
         // The click handler is set again on every repaint, so the guide view always calls back
         // into this manager.
-        instance.guide.onClick = instance.OnClick;
+        Instance.guide.onClick = Instance.OnClick;
     }
 
     /// <summary>
@@ -1153,12 +1153,12 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     /// </summary>
     public static void Release()
     {
-        if (null == instance.m_guide)
+        if (null == Instance.m_guide)
         {
             return;
         }
         
-        instance.guide.Hide();
+        Instance.guide.Hide();
     }
 
     void OnClick(GuideType _guideType)
@@ -1170,7 +1170,7 @@ public class GuideManager : SingletonBehaviour<GuideManager>
 
         // IsOver is read before any step change. Advancing can roll over into the next group, and
         // after that this index would point at another group's rows.
-        bool _guideOver = instance.guideRows[guideStep].IsOver;
+        bool _guideOver = Instance.guideRows[guideStep].IsOver;
         switch (_guideType)
         {
             case GuideType.Talk:
@@ -1216,11 +1216,11 @@ public class GuideManager : SingletonBehaviour<GuideManager>
     /// </summary>
     public static void AddCall(GuideStep _guideStep, UnityAction _event)
     { 
-        if (!instance.m_UnityActionList.ContainsKey(_guideStep))
+        if (!Instance.m_UnityActionList.ContainsKey(_guideStep))
         {
-            instance.m_UnityActionList.Add(_guideStep, _event);
+            Instance.m_UnityActionList.Add(_guideStep, _event);
         }
 
-        instance.m_UnityActionList[_guideStep] = _event;
+        Instance.m_UnityActionList[_guideStep] = _event;
     }
 }

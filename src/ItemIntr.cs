@@ -8,20 +8,20 @@ public class ItemIntr : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		item1Dis.text = SheetManager.StaticTable.FindByID (1).Name;
-		item2Dis.text = SheetManager.StaticTable.FindByID (2).Name;
+		item1Dis.text = SheetManager.Item.FindByID (1).Name;
+		item2Dis.text = SheetManager.Item.FindByID (2).Name;
 	}
 
 	public void OnShowButtonClick()
 	{
-        // Opening the panel sets canClick true and Hide sets it false.
-        AndroidBackButtonClick.canClick = true;
+        // Opening the panel sets activeF true (the back key is ignored) and Hide sets it false.
+        AndroidBackButtonClick.activeF = true;
 		gameObject.SetActive (true);
 	}
 
 	public void Hide()
 	{
-		AndroidBackButtonClick.canClick = false;
+		AndroidBackButtonClick.activeF = false;
 		gameObject.SetActive (false);
 	}
 

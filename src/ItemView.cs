@@ -42,7 +42,7 @@ public class ItemView : MonoBehaviour
     public void ShowView()
     {
         Init();
-        if (itemType == WealthData.Type.Money || itemType == WealthData.Type.Diamond)
+        if (itemType == WealthData.Type.Gold || itemType == WealthData.Type.Diamond)
         {
             ShowGoldItem();
         }
@@ -82,7 +82,7 @@ public class ItemView : MonoBehaviour
             // earlier.
             tempGameObject.transform.localPosition = new Vector3(tempPos.x, tempPos.y, 0);
             tempGameObject.gameObject.SetActive(true);
-            tempGameObject.GetComponent<StoreBoxConfig>().SetBoxConfig((WealthData.Type)itemsData[i].ItemType, itemsData[i].ID);
+            tempGameObject.GetComponent<StoreBoxConfig>().SetBoxConfig((WealthData.Type)itemsData[i].commodity_type, itemsData[i].id);
         }
         // The scroll view is expected to be the first child of this object.
         transform.GetChild(0).GetComponent<UIScrollView>().onMomentumMove = OnDrag;
@@ -96,7 +96,7 @@ public class ItemView : MonoBehaviour
     /// </summary>
     private void OnDrag()
     {
-        if (itemType == WealthData.Type.Money || itemType == WealthData.Type.Diamond)
+        if (itemType == WealthData.Type.Gold || itemType == WealthData.Type.Diamond)
         {
             for (int i = 0; i < boxGrid.transform.childCount; i++)
             {
@@ -122,16 +122,16 @@ public class ItemView : MonoBehaviour
         // Gift data is built lazily from the Activity sheet the first time it is needed.
         // RefreshGiftData only appends, so calling it when data is already present would duplicate
         // entries.
-        if (DataPool.Inst.QuataNexStoreItemsData.Count == 0)
+        if (DataPool.Player.QuataNexStoreItemsData.Count == 0)
         {
             RefreshGiftData();
         }
         List<SecretItemData> sellGiftList = new List<SecretItemData>();
-        for (int i = 0; i < DataPool.Inst.QuataNexStoreItemsData.Count; i++)
+        for (int i = 0; i < DataPool.Player.QuataNexStoreItemsData.Count; i++)
         {
-			if (CommonFunc.IsGiftEmpty(DataPool.Inst.QuataNexStoreItemsData[i].id) == 0)
+			if (CommonFunc.IsGiftEmpty(DataPool.Player.QuataNexStoreItemsData[i].id) == 0)
             {
-                sellGiftList.Add(DataPool.Inst.QuataNexStoreItemsData[i]);
+                sellGiftList.Add(DataPool.Player.QuataNexStoreItemsData[i]);
             }
         }
         if (sellGiftList.Count == 0)
@@ -174,11 +174,11 @@ public class ItemView : MonoBehaviour
     /// <param name="itemID">Item I.</param>
     public int isGiftEmpty(int itemID)
     {
-        int dataInex = DataPool.Inst.QuataNexStoreItemsData.Count;
+        int dataInex = DataPool.Player.QuataNexStoreItemsData.Count;
         int idIndex = -1;
         for (int i = 0; i < dataInex; i++)
         {
-            if (DataPool.Inst.QuataNexStoreItemsData[i].id == itemID)
+            if (DataPool.Player.QuataNexStoreItemsData[i].id == itemID)
             {
                 idIndex = i;
                 break;
@@ -194,7 +194,7 @@ public class ItemView : MonoBehaviour
         {
             return -1;
         }
-        if (DataPool.Inst.QuataNexStoreItemsData[idIndex].isEmpty)
+        if (DataPool.Player.QuataNexStoreItemsData[idIndex].isEmpty)
         {
             return 1;
         }
@@ -207,7 +207,7 @@ public class ItemView : MonoBehaviour
         List<SheetManager.ActivityRow> tempGiftsMatch = new List<SheetManager.ActivityRow>();
         for (int i = 0; i < tempGifts.Length; i++)
         {
-            if (tempGifts[i].PakegeIsOn)
+            if (!tempGifts[i].Islock)
             {
                 tempGiftsMatch.Add(tempGifts[i]);
             }
@@ -216,7 +216,7 @@ public class ItemView : MonoBehaviour
         {
             // The third argument is the index among enabled packs only, not the row index in the
             // sheet.
-            DataPool.Inst.QuataNexStoreItemsData.Add(new SecretItemData(WealthData.Type.Gift, tempGiftsMatch[i].giftID, i, false));
+            DataPool.Player.QuataNexStoreItemsData.Add(new SecretItemData(WealthData.Type.Gift, tempGiftsMatch[i].ID, i, false));
 
         }
     }

@@ -35,7 +35,7 @@ public class LevelGoods : MonoBehaviour
         bg = m_bgContent.FindChild("BG").gameObject;
 
 
-        SheetManager.LevelGoodsRow[] all = SheetManager.dyz.GetAll();
+        SheetManager.LevelGoodsRow[] all = SheetManager.LevelGoods.GetAll();
 
         int memoryPage = 0;
         for (int i = 0; i < all.Length; i++)
@@ -43,18 +43,18 @@ public class LevelGoods : MonoBehaviour
             GameObject go = SelectLevelManager.CloneByBrother(icon);
             // Rows are placed per page: the row's page value minus one, times 1280, plus its own x
             // offset.
-            go.transform.localPosition = new Vector3(all[i].ࠤ + m_iInterval * (all[i].ࠕ - 1), all[i].ࢥ);
+            go.transform.localPosition = new Vector3(all[i].price + m_iInterval * (all[i].sort - 1), all[i].buyID);
             UISprite us = go.transform.GetComponent<UISprite>();
-            us.spriteName = all[i].ࠑ;
+            us.spriteName = all[i].name;
             us.MakePixelPerfect();
             AddAnimation(all[i], go);
             // A background is cloned each time a row's page is higher than any seen so far, placed
             // at the previous page's slot; rows are taken in the order GetAll returns them.
-            if (memoryPage < all[i].ࠕ)
+            if (memoryPage < all[i].sort)
             {
                 GameObject bgObj = SelectLevelManager.CloneByBrother(this.bg);
                 bgObj.transform.localPosition = new Vector3(memoryPage * m_iInterval, 0f, 0f);
-                memoryPage = all[i].ࠕ;
+                memoryPage = all[i].sort;
             }
         }
 
@@ -92,8 +92,8 @@ public class LevelGoods : MonoBehaviour
 
     private void AddAnimation(SheetManager.LevelGoodsRow Item, GameObject obj)
     {
-        AnimationType animationType = (AnimationType)(Item.ࢯ);
-        string[] strs = Item.ࢬ.Split(new char[] { ',' });
+        AnimationType animationType = (AnimationType)(Item.goodsID);
+        string[] strs = Item.type.Split(new char[] { ',' });
 
         switch (animationType)
         {

@@ -28,6 +28,9 @@ public class LevelItem : MonoBehaviour
     bool isBoss = false;
     bool isMarked = false;
 
+    // Set once SelectLevelManager has cloned this level's star reward box.
+    public bool m_finishRewordBox = false;
+
     public bool IsMarked
     {
         get
@@ -52,17 +55,17 @@ public class LevelItem : MonoBehaviour
     {
         gameObject.SetActive(true);
         foePointRow = info;
-        levelId = info.awx;
+        levelId = info.ID;
         // Star count is the number of star ids saved for this level; no saved data counts as zero
         // stars.
-        starCount = DataPool.dyp.GetLevelData(levelId) == null ? 0 : DataPool.dyp.GetLevelData(levelId).m_starsID.Count;
+        starCount = DataPool.Player.GetLevelData(levelId) == null ? 0 : DataPool.Player.GetLevelData(levelId).m_starsID.Count;
 
         InitWidget();
 
         ShowStar();
 
         // Unlock records are stored under levelId - 1, the previous level's id.
-        var unlockdata = DataPool.dyp.GetUnlockLevelData(levelId - 1);
+        var unlockdata = DataPool.Player.GetUnlockLevelData(levelId - 1);
         if (unlockdata != null && unlockdata.m_unlocked == true)
         {
             HideUnlockable();
@@ -73,11 +76,11 @@ public class LevelItem : MonoBehaviour
             if (ShouldShowUnlockable())
             {
                 // With no passed levels the last active stage counts as 0, so the repair id is 1.
-                int lastActiveStage = DataPool.dyp.m_passedLevels.Count > 0
-                    ? DataPool.dyp.m_passedLevels[DataPool.dyp.m_passedLevels.Count - 1].m_id
+                int lastActiveStage = DataPool.Player.m_passedLevels.Count > 0
+                    ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id
                     : 0;
                 int repairLevelID = lastActiveStage + 1;
-                var isRepairItem = DataPool.dyp.m_lastActiveLevel == repairLevelID;
+                var isRepairItem = DataPool.Player.m_lastActiveLevel == repairLevelID;
 
                 if (isRepairItem)
                 {
@@ -96,7 +99,7 @@ public class LevelItem : MonoBehaviour
             {
                 // Only the next playable level, when the map is built with animation, is unlocked
                 // for free here.
-                if (DataPool.dyp.m_passedLevels.Count == levelId - 1 && isInit)
+                if (DataPool.Player.m_passedLevels.Count == levelId - 1 && isInit)
                 {
                     UnlockLevel(false);
                     HideUnlockable();
@@ -125,7 +128,7 @@ public class LevelItem : MonoBehaviour
     public void OpenAnimation()
     {
         // Same state checks as Initlevel, but used to play the opening step for one item.
-        var unlockdata = DataPool.dyp.GetUnlockLevelData(levelId - 1);
+        var unlockdata = DataPool.Player.GetUnlockLevelData(levelId - 1);
         if (unlockdata != null && unlockdata.m_unlocked == true)
         {
             InitBG();
@@ -175,40 +178,40 @@ public class LevelItem : MonoBehaviour
 
     /// <summary>
     /// Returns -1 when the switch value is 0 or no rule matches; otherwise 1 to 4 picks the unlock
-    /// prompt kind. Rows with ࢂ = 1 and both costs set give 4 in place of 3.
+    /// prompt kind. Rows with unlock rule 1 (conveyA) and both costs set give 4 in place of 3.
     /// </summary>
     private int GetClearType()
     {
         int result = -1;
-        if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 0)
+        if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 0)
         {
-            SheetManager.FoePointRow foePointRow = SheetManager.ࣄ.FindByPrevLevel(levelId - 1);
-            if (foePointRow.ࢂ == 0)
+            SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
+            if (foePointRow.conveyA == 0)
             {
-                if (foePointRow.ࡅ != -1 && foePointRow.ࢌ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ == 3)
+                if (foePointRow.conveyV != -1 && foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
                 {
                     result = 3;
                 }
-                else if (foePointRow.ࡅ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 2)
+                else if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
                 {
                     result = 2;
                 }
-                else if (foePointRow.ࢌ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 1)
+                else if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
                 {
                     result = 1;
                 }
             }
-            else if (foePointRow.ࢂ == 1)
+            else if (foePointRow.conveyA == 1)
             {
-                if (foePointRow.ࡅ != -1 && foePointRow.ࢌ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ == 3)
+                if (foePointRow.conveyV != -1 && foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
                 {
                     result = 4;
                 }
-                else if (foePointRow.ࡅ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 2)
+                else if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
                 {
                     result = 2;
                 }
-                else if (foePointRow.ࢌ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 1)
+                else if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
                 {
                     result = 1;
                 }
@@ -224,20 +227,20 @@ public class LevelItem : MonoBehaviour
 
         // Cost data comes from the row found by the previous level's id, not from foePointRow in
         // this item.
-        SheetManager.FoePointRow foePointRow = SheetManager.ࣄ.FindByPrevLevel(levelId - 1);
+        SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
         if (clearType != -1)
         {
-            var data = DataPool.dyp.GetUnlockLevelData(levelId - 1);
+            var data = DataPool.Player.GetUnlockLevelData(levelId - 1);
             if (data != null && data.m_unlocked == true)
             {
                 ShowLevelDetail();
             }
             else
             {
-                var unlockPrompt = UI_Dialog.UnlockLevelPrompt(clearType, foePointRow.ࡅ, DataPool.dyp.GetHonorNum(), foePointRow.ࢌ, foePointRow.axg);
+                var unlockPrompt = UI_Dialog.UnlockLevelPrompt(clearType, foePointRow.conveyV, DataPool.Player.GetHonorNum(), foePointRow.weaponW, foePointRow.weaponH);
                 // The unlock runs only when the dialog's callback fires and the condition check
                 // passes; that check may spend currency.
-                unlockPrompt.eby = () =>
+                unlockPrompt.AvatarBuyCallBack = () =>
                  {
                      if (MeetUnlockLevelCondition())
                      {
@@ -257,7 +260,7 @@ public class LevelItem : MonoBehaviour
 
     private void ShowLevelDetail()
     {
-        PlayerGuideControler.bxq = levelId;
+        PlayerGuideControler.bossType = levelId;
         StatisticsManager.navigatePage(1, "大地图界面", "关卡详情界面", "大地图界面到关卡详情界面");
         SelectLevelManager selectLevelManager = UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel);
         selectLevelManager.OpenSelectDetailLevel(levelId);
@@ -276,11 +279,11 @@ public class LevelItem : MonoBehaviour
     private void UnlockLevel(bool isShowHint = false)
     {
         // A missing record is created already unlocked, so no hint shows for it.
-        EndlessLevelData data = DataPool.dyp.GetUnlockLevelData(levelId - 1);
+        EndlessLevelData data = DataPool.Player.GetUnlockLevelData(levelId - 1);
         if (data == null)
         {
             data = new EndlessLevelData(levelId - 1, 0, true);
-            DataPool.dyp.EndlessLevelDatas.Add(data);
+            DataPool.Player.EndlessLevelDatas.Add(data);
         }
         // The hint shows only on a real change from locked to unlocked; repeat calls do nothing.
         if (data.m_unlocked == false)
@@ -299,13 +302,13 @@ public class LevelItem : MonoBehaviour
     /// </summary>
     private void OnUnlockLevelSuccessed()
     {
-        SheetManager.FoePointRow foePointRow = SheetManager.ࣄ.FindByPrevLevel(levelId - 1);
-        if (foePointRow.ࢌ == 0)
+        SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
+        if (foePointRow.weaponW == 0)
         {
-            if (DataPool.dyp.SimAddMoney(-foePointRow.axg))
+            if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
             {
-                DataPool.dyp.AddMoney(-foePointRow.axg, AnalyzeType.Unknow);
-                StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
+                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                 UnlockLevel(false);
                 HideUnlockable();
                 ChangeAnimation(true);
@@ -314,24 +317,24 @@ public class LevelItem : MonoBehaviour
             {
                 // Stores this method as the callback to retry the purchase once currency is topped
                 // up.
-                DataPool.ash = OnUnlockLevelSuccessed;
-                PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.axg, 0);
+                DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
             }
         }
-        else if (foePointRow.ࢌ == 1)
+        else if (foePointRow.weaponW == 1)
         {
-            if (DataPool.dyp.SimAddRMB(-foePointRow.axg))
+            if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
             {
-                DataPool.dyp.AddRMB(-foePointRow.axg, AnalyzeType.Unknow);
-                StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
+                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                 UnlockLevel(false);
                 HideUnlockable();
                 ChangeAnimation(true);
             }
             else
             {
-                DataPool.ash = OnUnlockLevelSuccessed;
-                PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.axg, 0);
+                DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
             }
         }
     }
@@ -343,17 +346,17 @@ public class LevelItem : MonoBehaviour
     /// <returns></returns>
     private bool ShouldShowUnlockable()
     {
-        SheetManager.FoePointRow foePointRow = SheetManager.ࣄ.FindByPrevLevel(levelId - 1);
+        SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
 
         // The unlockable marker shows only for the level right after the last passed one.
-        if (DataPool.dyp.m_passedLevels.Count != levelId - 1)
+        if (DataPool.Player.m_passedLevels.Count != levelId - 1)
             return false;
 
         // Star-gated levels whose star need is already met skip the marker.
-        if (foePointRow.ࢂ == 0 && foePointRow.ࢌ == -1 && foePointRow.ࡅ != -1 && foePointRow.ࡅ <= DataPool.dyp.GetHonorNum())//第N关开放后可选择
+        if (foePointRow.conveyA == 0 && foePointRow.weaponW == -1 && foePointRow.conveyV != -1 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())//第N关开放后可选择
             return false;
 
-        if (foePointRow.ࢂ == 1 && foePointRow.ࡅ != -1 && foePointRow.ࡅ <= DataPool.dyp.GetHonorNum())//通关第N关后可选择
+        if (foePointRow.conveyA == 1 && foePointRow.conveyV != -1 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())//通关第N关后可选择
             return false;
 
         return true;
@@ -367,91 +370,91 @@ public class LevelItem : MonoBehaviour
         bool result = true;
 
         // A switch value of 0 blocks every unlock.
-        if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ == 0)
+        if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 0)
             return false;
 
-        SheetManager.FoePointRow foePointRow = SheetManager.ࣄ.FindByPrevLevel(levelId - 1);
-        if (foePointRow.ࢂ == 0)//第N关开放后可选择
+        SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
+        if (foePointRow.conveyA == 0)//第N关开放后可选择
         {
-            if (foePointRow.ࡅ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 2)
+            if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
             {
                 // When stars are not enough, payment is never tried.
-                if (foePointRow.ࡅ > DataPool.dyp.GetHonorNum())
+                if (foePointRow.conveyV > DataPool.Player.GetHonorNum())
                 {
                     UI_Hint.Show("评价星星数量不够", UI_Hint.IconType.None);
                     return false;
                 }
             }
 
-            if (foePointRow.ࢌ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 1)
+            if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
             {
-                if (foePointRow.ࢌ == 0)//pay with money
+                if (foePointRow.weaponW == 0)//pay with money
                 {
-                    if (DataPool.dyp.SimAddMoney(-foePointRow.axg))
+                    if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
                     {
-                        DataPool.dyp.AddMoney(-foePointRow.axg, AnalyzeType.Unknow);
-                        StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                        DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
+                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                         return true;
                     }
                     else
                     {
-                        DataPool.ash = OnUnlockLevelSuccessed;
-                        PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.axg, 0);
+                        DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                        PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
                         return false;
                     }
                 }
-                else if (foePointRow.ࢌ == 1)//pay with rmb
+                else if (foePointRow.weaponW == 1)//pay with rmb
                 {
-                    if (DataPool.dyp.SimAddRMB(-foePointRow.axg))
+                    if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
                     {
-                        DataPool.dyp.AddRMB(-foePointRow.axg, AnalyzeType.Unknow);
-                        StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                        DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
+                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                         return true;
                     }
                     else
                     {
-                        DataPool.ash = OnUnlockLevelSuccessed;
-                        PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.axg, 0);
+                        DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                        PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
                         return false;
                     }
                 }
             }
         }
-        else if (foePointRow.ࢂ == 1)//通关第N关后可选择
+        else if (foePointRow.conveyA == 1)//通关第N关后可选择
         {
             // Enough stars unlock the level with no charge.
-            if (foePointRow.ࡅ != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 2 && foePointRow.ࡅ <= DataPool.dyp.GetHonorNum())
+            if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())
             {
                 return true;
             }
 
-            if (foePointRow.ࢌ == 0 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 1)//pay with money
+            if (foePointRow.weaponW == 0 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with money
             {
-                if (DataPool.dyp.SimAddMoney(-foePointRow.axg))
+                if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
                 {
-                    DataPool.dyp.AddMoney(-foePointRow.axg, AnalyzeType.Unknow);
-                    StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                    DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
+                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                     return true;
                 }
                 else
                 {
-                    DataPool.ash = OnUnlockLevelSuccessed;
-                    PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.axg, 0);
+                    DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                    PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
                     return false;
                 }
             }
-            else if (foePointRow.ࢌ == 1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.ࢡ.ࡾ != 1)//pay with rmb
+            else if (foePointRow.weaponW == 1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with rmb
             {
-                if (DataPool.dyp.SimAddRMB(-foePointRow.axg))
+                if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
                 {
-                    DataPool.dyp.AddRMB(-foePointRow.axg, AnalyzeType.Unknow);
-                    StatisticsManager.use(levelId, -9999, DataPool.dyp.GetMaxPassedFoePointID(1), 2, foePointRow.axg, 8, 7 + "_" + levelId);
+                    DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
+                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
                     return true;
                 }
                 else
                 {
-                    DataPool.ash = OnUnlockLevelSuccessed;
-                    PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.axg, 0);
+                    DataPool.OnBuySucess = OnUnlockLevelSuccessed;
+                    PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
                     return false;
                 }
             }
@@ -498,7 +501,7 @@ public class LevelItem : MonoBehaviour
     private void InitBG(bool isLast = false)
     {
         // Type 2 marks a boss level.
-        isBoss = foePointRow.axb == 2;
+        isBoss = foePointRow.bombLocalX == 2;
 
         // Level 1 has no previous level, so it always counts as reachable.
         bool isClear = true;
@@ -507,7 +510,7 @@ public class LevelItem : MonoBehaviour
 
         if (levelId != 1)
         {
-            LevelData levelData = DataPool.dyp.GetLevelData(levelId - 1);
+            LevelData levelData = DataPool.Player.GetLevelData(levelId - 1);
             isClear = levelData != null && levelData.m_starsID.Count > 0;
         }
 

@@ -57,8 +57,8 @@ public class LevelRewordBox:MonoBehaviour
     {
         // A box whose id is already in rewordedLevels counts as claimed; claiming adds the id in
         // LevelStarReword.RewordInfo.
-        this.isGeted = DataPool.Set.rewordedLevels.Contains(config.id);
-        int reqHonorNum = config.honorCount;
+        this.isGeted = DataPool.Player.rewordedLevels.Contains(config.ID);
+        int reqHonorNum = config.boxLevel;
         isMsg = false;
 
         // Three states: enough stars and unclaimed shows the effect and sets isMsg; enough stars

@@ -25,10 +25,10 @@ public class LevelStarReword : MonoBehaviour
         InitWidget();
         // The label always uses the "obtained" wording; the "required" wording only appears in the
         // hint when claiming is refused.
-        m_labCount.text = string.Format(RULE_HAVE1,config.honorCount);
+        m_labCount.text = string.Format(RULE_HAVE1,config.boxLevel);
         // Eligibility is read from the live honor total when the panel opens, not from the star
         // count the box was built with.
-        isCanReword = config.honorCount<=DataPool.Set.GetHonorNum();
+        isCanReword = config.boxLevel<=DataPool.Player.GetHonorNum();
         InitRewordProp();
     }
 
@@ -97,7 +97,7 @@ public class LevelStarReword : MonoBehaviour
         }
         else
         {
-            UI_Hint.Show(CommonFunc.getCN(string.Format(RULE_HAVE2, config.honorCount)), UI_Hint.IconType.None);
+            UI_Hint.Show(CommonFunc.getCN(string.Format(RULE_HAVE2, config.boxLevel)), UI_Hint.IconType.None);
         }
     }
 
@@ -120,7 +120,7 @@ public class LevelStarReword : MonoBehaviour
         // Marking as claimed happens after granting, so a parse exception above leaves the box
         // unclaimed.
         box.Hide();
-        DataPool.Set.rewordedLevels.Add(this.config.id);
+        DataPool.Player.rewordedLevels.Add(this.config.ID);
         LevelUpEffShow.Show(true);
         Close();
     }
@@ -132,13 +132,13 @@ public class LevelStarReword : MonoBehaviour
         switch (type)
         {
             case WealthData.Type.Item:
-               DataPool.Set.AddWealth(data, AnalyzeType.Honor,0);
+               DataPool.Player.AddWealth(data, AnalyzeType.Honor,0);
                 break;
             case WealthData.Type.Gold:
-                DataPool.Set.AddMoney(count, AnalyzeType.Honor);
+                DataPool.Player.AddMoney(count, AnalyzeType.Honor);
                 break;
             case WealthData.Type.Diamond:
-                DataPool.Set.AddRMB(count, AnalyzeType.Honor);
+                DataPool.Player.AddRMB(count, AnalyzeType.Honor);
                 break;
         }
         return data;

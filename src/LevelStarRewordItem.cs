@@ -9,7 +9,7 @@ public class LevelStarRewordItem : MonoBehaviour
     public void Init(int itemId,int count,int type)
     {
         InitWidget();
-        ItemRow itemRow=SheetManager.ItemSheet.FindByID(itemId);
+        ItemRow itemRow=SheetManager.Item.FindByID(itemId);
         string icon=string.Empty;
         // Gold and diamond rewards have no item row, so their icon comes from type: 0 gives gold,
         // any other value gives diamond.
@@ -19,7 +19,7 @@ public class LevelStarRewordItem : MonoBehaviour
             icon=type == 0 ? "IconGold2" : "IconDiamond2";
         }
         else
-            icon = itemRow.icon;
+            icon = itemRow.ImagePath;
         m_Icon.spriteName = icon;
         m_Icon.MakePixelPerfect();
         m_Count.text = count.ToString();

@@ -12,7 +12,7 @@ public class LevelUpEffShow : MonoBehaviour
     #region Static Method
     public static void Show(bool isNeedSound = true)
     {
-        if (null == SingletonBehaviour<UI_Manager>.instance.levelUpPrefab)
+        if (null == SingletonBehaviour<UI_Manager>.Instance.levelUpPrefab)
         {
             GlobalDebug.LogError("没有找到可用预设 HintPrefab");
             return;
@@ -20,7 +20,7 @@ public class LevelUpEffShow : MonoBehaviour
 
         if (null == m_instance)
         {
-            GameObject _go = Object.Instantiate(SingletonBehaviour<UI_Manager>.instance.levelUpPrefab) as GameObject;
+            GameObject _go = Object.Instantiate(SingletonBehaviour<UI_Manager>.Instance.levelUpPrefab) as GameObject;
 
             m_instance = _go.GetComponent<LevelUpEffShow>();
 

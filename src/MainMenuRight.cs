@@ -51,11 +51,11 @@ public class MainMenuRight : MonoBehaviour
         {
             // Child 2 is the wings button and child 3 the weapon button; reordering those children
             // moves the guide highlight to the wrong button.
-            PlayerGuideControler.ShowGuidePanle(transform.GetChild(2).GetChild(0).GetComponent<UISprite>(), OnWingsBtnClick);
+            PlayerGuideControler.ShowGuidePanle(transform.GetChild(2).GetChild(0).GetComponent<UISprite>(), OnWingsBtnClick, false);
         }
         if (PlayerGuideControler.CheckUIGuideStep() == eGuideStep.STEP_11)
         {
-            PlayerGuideControler.ShowGuidePanle(transform.GetChild(3).GetChild(0).GetComponent<UISprite>(),OnWeaponBtnClick);
+            PlayerGuideControler.ShowGuidePanle(transform.GetChild(3).GetChild(0).GetComponent<UISprite>(),OnWeaponBtnClick, false);
         }
 
         if (PlayerGuideControler.CheckUIGuideStep() == eGuideStep.STEP_9)
@@ -101,12 +101,12 @@ public class MainMenuRight : MonoBehaviour
         avatarChoicePanel.m_giftButtons.Refresh();
         avatarChoicePanel.ShowBigMask();
         avatarChoicePanel.m_startFightBtn.SetActive(false);
-        // Preview opens only when HadPopOut is 1, the character is owned and its mode ID is at
+        // Preview opens only when EnableGoldenArmour is 1, the character is owned and its mode ID is at
         // most 1005.
-        if (VeldaRel.ArmourWarrior.PopupGiftPakegeManage.Instance.HadPopOut == 1)
+        if (VeldaRel.ArmourWarrior.PopupGiftPakegeManage.Instance.EnableGoldenArmour == 1)
         {
-            if (DataPool.Instance.ContainAvatar(avatarChoicePanel.m_currentShowAvatarId) &&
-                DataPool.Instance.mainMenuAvatarModeIDs[avatarChoicePanel.m_currentShowAvatarS] <= 1005)
+            if (DataPool.Player.ContainAvatar(avatarChoicePanel.currentAvatarId) &&
+                DataPool.Player.mainMenuAvatarModeIDs[avatarChoicePanel.currentAvatarIndex] <= 1005)
             {
                 avatarChoicePanel.OnPreviewBtnClick();
             }
@@ -126,7 +126,7 @@ public class MainMenuRight : MonoBehaviour
         navigatePage("技能界面", "主界面技能按钮点击切换");
         tp.enabled = true;
         tp.ResetToBeginning();
-        avatarChoicePanel.m_skillView.Init(avatarChoicePanel.m_currentShowAvatarId);
+        avatarChoicePanel.m_skillView.Init(avatarChoicePanel.currentAvatarId);
         // Removing before adding keeps exactly one subscription however many times the skill view
         // is opened.
         avatarChoicePanel.m_skillView.SelectSkillChangedEvent -= avatarChoicePanel.PlaySkillAnimator;
@@ -221,7 +221,7 @@ public class MainMenuRight : MonoBehaviour
     {
         if (CheckBtnLock()) return;
         avatarChoicePanel.m_isGoingToRecommendView = true;
-        if (DataPool.Instance.ContainAvatar(avatarChoicePanel.m_currentShowAvatarId))
+        if (DataPool.Player.ContainAvatar(avatarChoicePanel.currentAvatarId))
         {
             // The gift buttons are moved to the top root and given a fixed position, then their
             // random movement starts, only when going to fight with an owned character.
@@ -244,14 +244,14 @@ public class MainMenuRight : MonoBehaviour
         else
         {
             CommonFunc.StatisticsStartGameButtonClick("主界面", "主界面选中未解锁捕将", CommonFunc.StartGameType.MainMenuPanelButton_AvatarDontHave);
-            int type = PopupGiftPakegeManage.Instance.AvatarGiftID;
+            int type = PopupGiftPakegeManage.Instance.EnableCloseBillPop;
             // Gift types 1, 3 and 4 buy straight away; any other type first shows the confirmation
             // tip.
             if(type == 1 || type == 3 || type == 4)
             {
                 // A return of 1 means the purchase finished at once; otherwise BuyAvatarCallBack
                 // is passed in so BuyAvatar can run it later.
-                int ret = CommonFunc.BuyAvatar(avatarChoicePanel.m_currentShowAvatarId, BuyAvatarCallBack, 2);
+                int ret = CommonFunc.BuyAvatar(avatarChoicePanel.currentAvatarId, BuyAvatarCallBack, 2);
                 if (ret == 1)
                 {
                     RefreshMainView();
@@ -261,12 +261,12 @@ public class MainMenuRight : MonoBehaviour
             }
             else
             {
-                var buyAvatarTipScript = BuyAvatarTipScript.ShowTip(avatarChoicePanel.m_currentShowAvatarId);
+                var buyAvatarTipScript = BuyAvatarTipScript.ShowTip(avatarChoicePanel.currentAvatarId);
                 // ShowTip returns null when the tip prefab is missing, so this line would then
                 // throw.
                 buyAvatarTipScript.buyCallback = delegate()
                 {
-                    int ret = CommonFunc.BuyAvatar(avatarChoicePanel.m_currentShowAvatarId, BuyAvatarCallBack, 2);
+                    int ret = CommonFunc.BuyAvatar(avatarChoicePanel.currentAvatarId, BuyAvatarCallBack, 2);
                     if (ret == 1)
                     {
                         RefreshMainView();
@@ -289,7 +289,7 @@ public class MainMenuRight : MonoBehaviour
     /// </summary>
     void BuyAvatarCallBack()
     {
-        int ret = CommonFunc.BuyAvatar(avatarChoicePanel.m_currentShowAvatarId, BuyAvatarCallBack, 2);
+        int ret = CommonFunc.BuyAvatar(avatarChoicePanel.currentAvatarId, BuyAvatarCallBack, 2);
         if (ret == 1)
         {
             RefreshMainView();

@@ -18,7 +18,7 @@ public class MianFeiLingQuNode : MonoBehaviour
     public void Init()
     {
         // Shows configured amounts only; the node grants nothing itself.
-        m_diamondLabel.text = SheetManager.GlobalSettingByName.FindByName("OnlineDiamondNum").Value.ToString();
-        m_goldLabel.text = SheetManager.GlobalSettingByName.FindByName("OnlineGoldNum").Value.ToString();
+        m_diamondLabel.text = SheetManager.Others.FindByName("OnlineDiamondNum").BaseValueNum.ToString();
+        m_goldLabel.text = SheetManager.Others.FindByName("OnlineGoldNum").BaseValueNum.ToString();
     }
 }

@@ -22,9 +22,9 @@ public class MoneyReword : MonoBehaviour
         this.id = id;
         gameObject.SetActive(true);
         callback=_callback;
-        SheetManager.ActivityRow config= SheetManager.ActivitySheet.FindByID(id);
+        SheetManager.ActivityRow config= SheetManager.Activity.FindByID(id);
         // A minimum recharge of 0 is shown as 0.1.
-        lab_price.text = string.Format("{0}元", config.ActivityMinRechargeNum==0?0.1f:config.ActivityMinRechargeNum);
+        lab_price.text = string.Format("{0}元", config.Price==0?0.1f:config.Price);
         Init();
         InitUI(config);
     }

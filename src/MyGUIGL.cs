@@ -397,30 +397,30 @@ public class MyGUIGL : MonoBehaviour
 				{
 					continue;
 				}
-				lv_CurrentCharWidth = lv_CharWidth * lv_MyGUIImageNode.fCharWidth;
-				lv_CurrentCharHight = lv_CharHight * lv_MyGUIImageNode.fCharHight;
-				fa = lv_CharWidth*lv_MyGUIImageNode.fxBegin;
+				lv_CurrentCharWidth = lv_CharWidth * lv_MyGUIImageNode.g_widget_width;
+				lv_CurrentCharHight = lv_CharHight * lv_MyGUIImageNode.g_widget_height;
+				fa = lv_CharWidth*lv_MyGUIImageNode.xoffset0;
 				fb = lv_CurrentCharHight;
 				fc = lv_CurrentCharWidth;
-				fd = lv_CharHight*lv_MyGUIImageNode.fyBegin;
+				fd = lv_CharHight*lv_MyGUIImageNode.yoffset0;
 				
 				
 				
 				
 				vPos = rPos + m_WidthVector * fa + m_HightVector * fb;
-				GL.TexCoord2(lv_MyGUIImageNode.xBegin, lv_MyGUIImageNode.yEnd);
+				GL.TexCoord2(lv_MyGUIImageNode.u0, lv_MyGUIImageNode.v1);
 				GL.Vertex3(vPos.x, vPos.y, vPos.z);
 				
 				vPos = rPos + m_WidthVector * fc + m_HightVector * fb;
-				GL.TexCoord2(lv_MyGUIImageNode.xEnd, lv_MyGUIImageNode.yEnd);
+				GL.TexCoord2(lv_MyGUIImageNode.u1, lv_MyGUIImageNode.v1);
 				GL.Vertex3(vPos.x, vPos.y, vPos.z);
 				
 				vPos = rPos + m_WidthVector * fc + m_HightVector * fd;
-				GL.TexCoord2(lv_MyGUIImageNode.xEnd, lv_MyGUIImageNode.yBegin);
+				GL.TexCoord2(lv_MyGUIImageNode.u1, lv_MyGUIImageNode.v0);
 				GL.Vertex3(vPos.x, vPos.y, vPos.z);
 				
 				vPos = rPos + m_WidthVector * fa + m_HightVector * fd;
-				GL.TexCoord2(lv_MyGUIImageNode.xBegin, lv_MyGUIImageNode.yBegin);
+				GL.TexCoord2(lv_MyGUIImageNode.u0, lv_MyGUIImageNode.v0);
 				GL.Vertex3(vPos.x, vPos.y, vPos.z);
 				
 				// Next glyph starts at this glyph's right edge.

@@ -77,14 +77,14 @@ public class MyGUILoader
 	{
 		Stream stream = FileIO.FileToStream(strFile);
 		BinaryReader reader = new BinaryReader(stream);
-		m_pPUIImageFileHeader.nVersionNum = reader.ReadInt32();
-		m_pPUIImageFileHeader.nNodeNum = reader.ReadInt32();
-		m_pPUIImageFileHeader.nFront_back_mode = reader.ReadInt32();
+		m_pPUIImageFileHeader.left = reader.ReadInt32();
+		m_pPUIImageFileHeader.size = reader.ReadInt32();
+		m_pPUIImageFileHeader.top = reader.ReadInt32();
 		// Page file name is a fixed 32-byte field.
 		byte[] byteArray = reader.ReadBytes(32);
-		m_pPUIImageFileHeader.strPageFileName = FileIO.BytesToString(byteArray);
-		Debug.Log("pPageFileName:"+m_pPUIImageFileHeader.strPageFileName);
-		for (int i = 0; i < m_pPUIImageFileHeader.nNodeNum; i++)
+		m_pPUIImageFileHeader.name = FileIO.BytesToString(byteArray);
+		Debug.Log("pPageFileName:"+m_pPUIImageFileHeader.name);
+		for (int i = 0; i < m_pPUIImageFileHeader.size; i++)
 		{
 			m_PUIAnimeNode.nNodeId 		= reader.ReadInt32();
 			m_PUIAnimeNode.nNodeType 		= reader.ReadInt32();
@@ -93,7 +93,7 @@ public class MyGUILoader
 			m_PUIAnimeNode.strNodeName 		= FileIO.BytesToString(byteArray);
 			m_PUIAnimeNode.nLoop 		= reader.ReadInt32();
 			m_PUIAnimeNode.nTotalWindowCount 		= reader.ReadInt32();	
-			Debug.Log(m_PUIAnimeNode.nLoop+" pNodeName: "+m_pPUIImageFileHeader.strPageFileName);
+			Debug.Log(m_PUIAnimeNode.nLoop+" pNodeName: "+m_pPUIImageFileHeader.name);
 			
 			
 			m_PUIImageNode.nNodeId 		= reader.ReadInt32();

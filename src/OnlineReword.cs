@@ -34,16 +34,16 @@ public class OnlineReword : MonoBehaviour
     public void Init(UnityEngine.Events.UnityAction<int> aw)
     {
         callBackSetGold = aw;
-        SheetManager.OnlineRewordRow[] all = SheetManager.onlineRewordSheet.GetAll();
+        SheetManager.OnlineRewordRow[] all = SheetManager.OnlineReword.GetAll();
         // Assumes the sheet rows are ordered by id, so the last row holds the highest id; an empty
         // sheet would throw here.
-        m_maxId = all[all.Length - 1].m_Id;
-        int i = DataPool.dyp.m_lastOnlineRewordId + 1;
+        m_maxId = all[all.Length - 1].ID;
+        int i = DataPool.Player.m_lastOnlineRewordId + 1;
         // After the highest id has been claimed, the cycle restarts at id 1.
         m_cruentId = i > m_maxId ? 1 : i;
         // Sheet time is in minutes, so it is scaled to seconds before subtracting the seconds
         // already passed since the last claim; e.g. 5 minutes with 120 s passed leaves 180 s.
-        m_RunsTime = SheetManager.onlineRewordSheet.FindByID(m_cruentId).m_Time * 60 - GetPassTime();
+        m_RunsTime = SheetManager.OnlineReword.FindByID(m_cruentId).SpaceTime * 60 - GetPassTime();
         InitEvent();
         RefreshUI();
     }
@@ -63,7 +63,7 @@ public class OnlineReword : MonoBehaviour
 
     public void HidePanle()
     {
-        SingletonBehaviour<DataPool>.instance.m_currentNode = NodeType.SelectLevel;
+        SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.SelectLevel;
         SelectLevelManager.ChangeCurrencyView(true);
         freeReword.gameObject.SetActive(false);
         moneyRewrod.gameObject.SetActive(false);
@@ -148,10 +148,10 @@ public class OnlineReword : MonoBehaviour
         }
         UI_Manager.AddToTopRoot(transform);
         SelectLevelManager.ChangeCurrencyView(false);
-        SingletonBehaviour<DataPool>.instance.m_currentNode = NodeType.OnlineRewordBox;
+        SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.OnlineRewordBox;
         // The gift panel is shown only when a gift id exists and the gift manager reports ready;
         // the return button moves to make room for it.
-        if (FindGiftId() != 0 && SingletonEx<PopupGiftPakegeManage>.instance.isReady != 0)
+        if (FindGiftId() != 0 && SingletonEx<PopupGiftPakegeManage>.Instance.EnableOnlineGift != 0)
         {
             btn_return.transform.localPosition = btPosShow;
             freeReword.Show(m_RunsTime, m_cruentId, RewrodFree, true);
@@ -174,11 +174,11 @@ public class OnlineReword : MonoBehaviour
     private int FindGiftId()
     {
         List<int> fitlerGift = new List<int>();
-        for (int i = 0; i < DataPool.dyp.QuataNexStoreItemsData.Count; i++)
+        for (int i = 0; i < DataPool.Player.QuataNexStoreItemsData.Count; i++)
         {
-            if (CommonFunc.IsGiftEmpty(DataPool.dyp.QuataNexStoreItemsData[i].id) == 0)
+            if (CommonFunc.IsGiftEmpty(DataPool.Player.QuataNexStoreItemsData[i].id) == 0)
             {
-                fitlerGift.Add(DataPool.dyp.QuataNexStoreItemsData[i].id);
+                fitlerGift.Add(DataPool.Player.QuataNexStoreItemsData[i].id);
             }
         }
         if (fitlerGift.Count == 0)
@@ -210,8 +210,8 @@ public class OnlineReword : MonoBehaviour
         RefreshBoxRewordUI();
         // Stores the claim moment as tick text; GetPassTime parses it back, so the format must
         // stay a plain long.
-        DataPool.dyp.m_lastOnlinRewordTime = System.DateTime.Now.Ticks.ToString();
-        DataPool.dyp.m_lastOnlineRewordId = m_cruentId;
+        DataPool.Player.m_lastOnlinRewordTime = System.DateTime.Now.Ticks.ToString();
+        DataPool.Player.m_lastOnlineRewordId = m_cruentId;
         // Re-running Init advances to the next id and restarts the countdown from the new claim
         // time.
         Init(callBackSetGold);
@@ -232,7 +232,7 @@ public class OnlineReword : MonoBehaviour
     {
         // Throws if the stored time text is empty or not a number, so it must be written before
         // Init first runs.
-        System.DateTime dateTimes = new System.DateTime(long.Parse(DataPool.dyp.m_lastOnlinRewordTime));
+        System.DateTime dateTimes = new System.DateTime(long.Parse(DataPool.Player.m_lastOnlinRewordTime));
         return (int)((System.DateTime.Now.Subtract(dateTimes)).TotalSeconds);
     }
 }

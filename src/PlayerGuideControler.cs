@@ -57,7 +57,7 @@ public class PlayerGuideControler : MonoBehaviour {
 
         // Guiding holds only after exactly one passed level, or three with boss type 4, and only
         // until Step_5 is recorded.
-        if (DataPool.instance.m_passedLevels.Count == 1 || (bossType == 4 && DataPool.instance.m_passedLevels.Count == 3))
+        if (DataPool.Player.m_passedLevels.Count == 1 || (bossType == 4 && DataPool.Player.m_passedLevels.Count == 3))
         {
             if (!IsStepDone(eGuideStep.Step_5))
             {
@@ -78,14 +78,14 @@ public class PlayerGuideControler : MonoBehaviour {
     {
         // id is 1-based. A zero wing level is set to the default only for the list refresh and
         // then restored, so the list is built as if the wing were owned without granting it.
-        if (DataPool.instance.m_wingsLevel[id - 1] == 0)
+        if (DataPool.Player.m_wingsLevel[id - 1] == 0)
         {
-            DataPool.instance.m_wingsLevel[id - 1] = DataPool.DEFAULT_WING_LEVEL;
+            DataPool.Player.m_wingsLevel[id - 1] = DataPool.DEFAULT_WING_LEVEL;
             Singleton<PlayerPropertyUpdate>.Instance.RefreshAvatarList(BattleManager.CombatType.DrameCombat);
 
-            DataPool.instance.m_wingsLevel[id - 1] = 0;
+            DataPool.Player.m_wingsLevel[id - 1] = 0;
         }
-        DataPool.instance.playCGfin[id - 1] = 1;
+        DataPool.Player.playCGfin[id - 1] = 1;
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public class PlayerGuideControler : MonoBehaviour {
 
         // Step 1 applies only when the single passed level has id 1. The first call starts at
         // STEP_1_1, and later calls return whichever sub-step the clicks have reached.
-        if (DataPool.instance.m_passedLevels.Count == 1 && DataPool.instance.m_passedLevels[0].m_id == 1 && !IsStepDone(eGuideStep.STEP_1))
+        if (DataPool.Player.m_passedLevels.Count == 1 && DataPool.Player.m_passedLevels[0].m_id == 1 && !IsStepDone(eGuideStep.STEP_1))
         {
             if (_step == eGuideStep.NONE)
             {
@@ -132,16 +132,16 @@ public class PlayerGuideControler : MonoBehaviour {
             }
             return _step;
         }
-        else if (bossType == 3 && (DataPool.instance.m_passedLevels.Count <= 3) && !IsStepDone(eGuideStep.STEP_4))
+        else if (bossType == 3 && (DataPool.Player.m_passedLevels.Count <= 3) && !IsStepDone(eGuideStep.STEP_4))
         {
             return eGuideStep.STEP_4;
         }
-        else if (bossType == 4 && (DataPool.instance.m_passedLevels.Count == 3) && !IsStepDone(eGuideStep.Step_5))
+        else if (bossType == 4 && (DataPool.Player.m_passedLevels.Count == 3) && !IsStepDone(eGuideStep.Step_5))
         {
             return eGuideStep.Step_5;
         }
 
-        else if (DataPool.instance.m_passedLevels.Count == 2)
+        else if (DataPool.Player.m_passedLevels.Count == 2)
         {
             if (!IsStepDone(eGuideStep.STEP_7))
             {
@@ -161,13 +161,13 @@ public class PlayerGuideControler : MonoBehaviour {
         }
 
         // Reached only when none of the branches above returned.
-        if (DataPool.instance.m_passedLevels.Count == 2 && IsStepDone(eGuideStep.STEP_7) && (!IsStepDone(eGuideStep.STEP_8)))
+        if (DataPool.Player.m_passedLevels.Count == 2 && IsStepDone(eGuideStep.STEP_7) && (!IsStepDone(eGuideStep.STEP_8)))
         {
             return eGuideStep.STEP_8;
         }
 
 
-        else if (DataPool.instance.m_passedLevels.Count == 4 && bossType == 4 && (!IsStepDone(eGuideStep.STEP_10)))
+        else if (DataPool.Player.m_passedLevels.Count == 4 && bossType == 4 && (!IsStepDone(eGuideStep.STEP_10)))
         {
             if(!IsStepDone(eGuideStep.STEP_9))
             {
@@ -175,7 +175,7 @@ public class PlayerGuideControler : MonoBehaviour {
             }
             return eGuideStep.STEP_10;
         }
-        else if (DataPool.instance.m_passedLevels.Count == 4 && (!IsStepDone(eGuideStep.STEP_11)))
+        else if (DataPool.Player.m_passedLevels.Count == 4 && (!IsStepDone(eGuideStep.STEP_11)))
         {
             if (!IsStepDone(eGuideStep.STEP_10))
             {
@@ -183,11 +183,11 @@ public class PlayerGuideControler : MonoBehaviour {
             }
             return eGuideStep.STEP_11;
         }
-        else if (DataPool.instance.m_passedLevels.Count == 4 && (IsStepDone(eGuideStep.STEP_11)) && (!IsStepDone(eGuideStep.STEP_12)))
+        else if (DataPool.Player.m_passedLevels.Count == 4 && (IsStepDone(eGuideStep.STEP_11)) && (!IsStepDone(eGuideStep.STEP_12)))
         {
             return eGuideStep.STEP_12;
         }
-        else if (DataPool.instance.m_passedLevels.Count == 2 && IsStepDone(eGuideStep.STEP_8) && (!IsStepDone(eGuideStep.STEP_9)))
+        else if (DataPool.Player.m_passedLevels.Count == 2 && IsStepDone(eGuideStep.STEP_8) && (!IsStepDone(eGuideStep.STEP_9)))
         {
             return eGuideStep.STEP_9;
         }
@@ -225,7 +225,7 @@ public class PlayerGuideControler : MonoBehaviour {
         PlayerGuideControler.guide.ShowGuide(sprite, PlayerGuideControler.ClickCallBack);
         // Back-button state stays set while the guide is shown and is cleared again in
         // ClickCallBack.
-        AndroidBackButtonClick.CanBackState = true;
+        AndroidBackButtonClick.activeF = true;
         if (isTalking)
         {
             PlayerGuideControler.guide.ShowTalkingPanel();
@@ -265,7 +265,7 @@ public class PlayerGuideControler : MonoBehaviour {
 
     static void ClickCallBack()
     {
-        AndroidBackButtonClick.CanBackState = false;
+        AndroidBackButtonClick.activeF = false;
         // The sub-step advances before the callback runs, so the callback sees the new _step.
         if (_step == eGuideStep.STEP_1_3)
         {
@@ -315,7 +315,7 @@ public class PlayerGuideControler : MonoBehaviour {
 
         CheckPassLevelStepDone(step);
 
-        return DataPool.instance.m_passPlayerGuideSteps.Contains((int)step);
+        return DataPool.Player.m_passPlayerGuideSteps.Contains((int)step);
     }
     /// <summary>
     /// 屏幕滚动相关功能的引导状态，需要在过关后检查功能开放状态
@@ -323,7 +323,7 @@ public class PlayerGuideControler : MonoBehaviour {
     /// <param name="step"></param>
     static void CheckPassLevelStepDone(eGuideStep step)
     {
-        if (!DataPool.instance.m_passPlayerGuideSteps.Contains((int)step))
+        if (!DataPool.Player.m_passPlayerGuideSteps.Contains((int)step))
         {
             // Steps 2 and 3 complete on their own once levels 2 and 3 are passed, even if their
             // guides never showed.
@@ -351,9 +351,9 @@ public class PlayerGuideControler : MonoBehaviour {
     /// <returns></returns>
     static bool IsLevelPass(int id)
     {
-        for (int i = 0; i < DataPool.instance.m_passedLevels.Count; i++)
+        for (int i = 0; i < DataPool.Player.m_passedLevels.Count; i++)
         {
-            if (DataPool.instance.m_passedLevels[i].m_id == id)
+            if (DataPool.Player.m_passedLevels[i].m_id == id)
             {
                 return true;
             }
@@ -364,7 +364,7 @@ public class PlayerGuideControler : MonoBehaviour {
     static void DoneGuideStep(eGuideStep step)
     {
         // A step may be added more than once. Done steps are read only through Contains.
-        DataPool.instance.m_passPlayerGuideSteps.Add((int)step);
+        DataPool.Player.m_passPlayerGuideSteps.Add((int)step);
     }
 
 }

@@ -149,7 +149,7 @@ public class PlayerLevelUpView : MonoBehaviour {
             NameNode.transform.GetChild(i).gameObject.SetActive(false);
         }
         // Name children are ordered by avatar id from 1, so id N shows child N-1.
-        NameNode.transform.GetChild(avatarChoicePanel.m_avatarID - 1).gameObject.SetActive(true);
+        NameNode.transform.GetChild(avatarChoicePanel.currentAvatarId - 1).gameObject.SetActive(true);
     }
 
 
@@ -186,11 +186,11 @@ public class PlayerLevelUpView : MonoBehaviour {
 
         // This is read only in the owned branch below, so it does not matter if it is empty for an
         // unowned avatar.
-        m_currentAvatar = DataPool.instance.playerUnit.GetAvatar(m_avatarID);
+        m_currentAvatar = DataPool.Instance.playerUnit.GetAvatar(m_avatarID);
 
         if (type == PropertyEnum.PanelType.PLAYERLEVELUP)
         {
-            if (DataPool.instance.playerUnit.ContainAvatar(m_avatarID))
+            if (DataPool.Instance.playerUnit.ContainAvatar(m_avatarID))
             {
                 ShowAvatarType(isMainMenu);
             }
@@ -210,7 +210,7 @@ public class PlayerLevelUpView : MonoBehaviour {
             Debug.Log("错误类型");
         }
 
-        if (DataPool.instance.playerUnit.ContainAvatar(m_avatarID))
+        if (DataPool.Instance.playerUnit.ContainAvatar(m_avatarID))
         {
             checkBtn.gameObject.GetComponent<UI_AudioTrigger>().m_id = 9;     
         }
@@ -224,7 +224,7 @@ public class PlayerLevelUpView : MonoBehaviour {
 
     public void SetAvatarID()
     {
-        m_avatarID = avatarChoicePanel.m_avatarID;
+        m_avatarID = avatarChoicePanel.currentAvatarId;
     }
 
     void BuyAvatarType()
@@ -235,11 +235,11 @@ public class PlayerLevelUpView : MonoBehaviour {
         SetBillButtonType(BuyButtonName);                   ///< 设置为计费点购买
 
         spendText.gameObject.SetActive(true);
-        int gameMoneySpend = SheetManager.AvatarManager.FindByID(m_avatarID).m_buyGameMoney;
+        int gameMoneySpend = SheetManager.AvatarBasic.FindByID(m_avatarID).BuyPrice;
         // buyType 0 is gold, 1 is diamonds, and 2 is real money. For 0 and 1 the price moves to
         // gameMoneyText beside an icon and spendText is emptied. Other types keep the price with
         // the currency suffix, for example "6元".
-        int buyType = SheetManager.AvatarManager.FindByID(m_avatarID).m_buyType; // 0:金币为购买类型 1:钻石为购买类型
+        int buyType = SheetManager.AvatarBasic.FindByID(m_avatarID).BuyType; // 0:金币为购买类型 1:钻石为购买类型
 
         string textStr;
 
@@ -280,9 +280,9 @@ public class PlayerLevelUpView : MonoBehaviour {
 
         avatarLevelText.SetActive(true);
         // Shows current over maximum level, for example "3/30".
-        levelText.text = string.Format("{0}/{1}", DataPool.instance.GetAvatar(m_avatarID).Level, AvatarData.GetMaxLevel());
+        levelText.text = string.Format("{0}/{1}", DataPool.Player.GetAvatar(m_avatarID).Level, AvatarData.GetMaxLevel());
 
-        if (DataPool.instance.GetAvatar(m_avatarID).Level < AvatarData.GetMaxLevel())
+        if (DataPool.Player.GetAvatar(m_avatarID).Level < AvatarData.GetMaxLevel())
         {
             SetBillButtonType(OnePressToMax);
 
@@ -290,8 +290,8 @@ public class PlayerLevelUpView : MonoBehaviour {
 
             // The one-key-to-max price comes from the upgrade row at the current level, so it
             // changes as the avatar levels up.
-            SheetManager.AvatarUpgradeRow row = (SheetManager.AvatarUpgradeManager.FindByAvatarID_Level(m_avatarID, m_currentAvatar.Level));
-            int spendGemsForMaxLv = row.m_oneKeyToMaxPrice;
+            SheetManager.AvatarUpgradeRow row = (SheetManager.AvatarUpgrade.FindByAvatarID_Level(m_avatarID, m_currentAvatar.Level));
+            int spendGemsForMaxLv = row.OneKeyToMaxPrice;
             spendText.text = string.Format("{0}{1}", spendGemsForMaxLv, "元");
         }
         else
@@ -307,7 +307,7 @@ public class PlayerLevelUpView : MonoBehaviour {
     /// </summary>
     public void onCheckClick()
     {
-        if  (DataPool.instance.playerUnit.ContainAvatar(m_avatarID))
+        if  (DataPool.Instance.playerUnit.ContainAvatar(m_avatarID))
         {
             OneClickToMaxLevel();
         }
@@ -319,11 +319,11 @@ public class PlayerLevelUpView : MonoBehaviour {
 
     public void OneClickToMaxLevel()
     {
-        if (!DataPool.instance.ContainAvatar(m_avatarID))
+        if (!DataPool.Player.ContainAvatar(m_avatarID))
         {
             return;
         }
-        int currentLevel = DataPool.instance.GetAvatar(m_avatarID).Level;
+        int currentLevel = DataPool.Player.GetAvatar(m_avatarID).Level;
         if (currentLevel >= AvatarData.GetMaxLevel())
         {
             UI_Hint.Show(CommonFunc.getCN("AlreadyMaxLv"), UI_Hint.IconType.None);
@@ -335,11 +335,11 @@ public class PlayerLevelUpView : MonoBehaviour {
 
     public void ClickToLevelUp()
     {
-        int avatarID = avatarChoicePanel.m_avatarID;
+        int avatarID = avatarChoicePanel.currentAvatarId;
 
-        if (DataPool.instance.ContainAvatar(avatarID))
+        if (DataPool.Player.ContainAvatar(avatarID))
         {
-            int currentLevel = DataPool.instance.GetAvatar(avatarID).Level;
+            int currentLevel = DataPool.Player.GetAvatar(avatarID).Level;
             if (currentLevel >= AvatarData.GetMaxLevel())
             {
                 UI_Hint.Show(CommonFunc.getCN("AlreadyMaxLv"), UI_Hint.IconType.None);
@@ -348,8 +348,8 @@ public class PlayerLevelUpView : MonoBehaviour {
 
             // Cost type and amount come from the upgrade row for this avatar at its current level.
             // Types other than gold and diamond return without upgrading.
-            WealthData.Type type = (WealthData.Type)SheetManager.AvatarUpgradeManager.FindByAvatarID_Level((int)avatarID, currentLevel).m_upgradePriceType;
-            int spendNum = SheetManager.AvatarUpgradeManager.FindByAvatarID_Level(avatarID, currentLevel).m_upgradePrice;
+            WealthData.Type type = (WealthData.Type)SheetManager.AvatarUpgrade.FindByAvatarID_Level((int)avatarID, currentLevel).UpgradeCostType;
+            int spendNum = SheetManager.AvatarUpgrade.FindByAvatarID_Level(avatarID, currentLevel).UpgradeCost;
 
             switch (type)
             {
@@ -357,18 +357,18 @@ public class PlayerLevelUpView : MonoBehaviour {
                     {
                         // SimAddMoney only tests the balance. The real deduction follows only when
                         // it would succeed.
-                        if (DataPool.instance.SimAddMoney(-spendNum))
+                        if (DataPool.Player.SimAddMoney(-spendNum))
                         {
-                            DataPool.instance.AddMoney(-spendNum, AnalyzeType.Unknow);
-                            StatisticsManager.use((int)avatarID, (int)-9999, (int)DataPool.instance.GetMaxPassedFoePointID(1), 2, spendNum, 3
+                            DataPool.Player.AddMoney(-spendNum, AnalyzeType.Unknow);
+                            StatisticsManager.use((int)avatarID, (int)-9999, (int)DataPool.Player.GetMaxPassedFoePointID(1), 2, spendNum, 3
                                 , 5 + "_" + avatarID 
                                 );
                         }
                         else
                         {
-                            // On a shortfall this method is stored in LoginedReward and the hint
+                            // On a shortfall this method is stored in OnBuySucess and the hint
                             // is shown. The method then returns without upgrading.
-                            DataPool.LoginedReward = ClickToLevelUp;
+                            DataPool.OnBuySucess = ClickToLevelUp;
                             PointOutScript.ShowHint(WealthData.Type.Gold, -spendNum);
                             return; 
                         }
@@ -376,16 +376,16 @@ public class PlayerLevelUpView : MonoBehaviour {
                     }
                 case WealthData.Type.Diamond:
                     {
-                        if (DataPool.instance.SimAddRMB(-spendNum))
+                        if (DataPool.Player.SimAddRMB(-spendNum))
                         {
-                            DataPool.instance.AddRMB(-spendNum, AnalyzeType.Unknow);
-                            StatisticsManager.use((int)avatarID, (int)-9999, (int)DataPool.instance.GetMaxPassedFoePointID(1), 1, spendNum, 3
+                            DataPool.Player.AddRMB(-spendNum, AnalyzeType.Unknow);
+                            StatisticsManager.use((int)avatarID, (int)-9999, (int)DataPool.Player.GetMaxPassedFoePointID(1), 1, spendNum, 3
                                 , 5 + "_" + avatarID
                                 );
                         }
                         else
                         {
-                            DataPool.LoginedReward = ClickToLevelUp;
+                            DataPool.OnBuySucess = ClickToLevelUp;
                             PointOutScript.ShowHint(WealthData.Type.Diamond, -spendNum);
                             return; 
                         }
@@ -398,10 +398,10 @@ public class PlayerLevelUpView : MonoBehaviour {
             }
 
             // Adds the experience listed for the current level in the hero level sheet.
-            int exp = SheetManager.HeroLvManager.FindByLevel(currentLevel).m_exp;
-            DataPool.instance.GetAvatar(avatarID).AddExp(exp, AnalyzeType.RMBBuy);
+            int exp = SheetManager.AvatarLevelExp.FindByLevel(currentLevel).Exp;
+            DataPool.Player.GetAvatar(avatarID).AddExp(exp, AnalyzeType.RMBBuy);
 
-            navigatePage(2, "角色界面", "升级", CommonFunc.GetAvatarNameById(avatarChoicePanel.m_avatarID));
+            navigatePage(2, "角色界面", "升级", CommonFunc.GetAvatarNameById(avatarChoicePanel.currentAvatarId));
             UI_Hint.Show(CommonFunc.getCN("捕将等级提升"), UI_Hint.IconType.None);
 
             InitPropertyView(PropertyEnum.PanelType.PLAYERLEVELUP, false);
@@ -421,48 +421,48 @@ public class PlayerLevelUpView : MonoBehaviour {
     public void ClickToBuyAvatar(bool _isMainMenu = true)
     {
         // An owned avatar is never bought again, so the later ownership check always passes.
-        if (DataPool.instance.ContainAvatar(m_avatarID))
+        if (DataPool.Player.ContainAvatar(m_avatarID))
         {
             return;
         }
         isMainMenu = _isMainMenu;
-        int buyType = SheetManager.AvatarManager.FindByID(m_avatarID).m_buyType;
-        int gameMoneyCost = SheetManager.AvatarManager.FindByID(m_avatarID).m_buyGameMoney;
-        if (!DataPool.instance.ContainAvatar(m_avatarID))
+        int buyType = SheetManager.AvatarBasic.FindByID(m_avatarID).BuyType;
+        int gameMoneyCost = SheetManager.AvatarBasic.FindByID(m_avatarID).BuyPrice;
+        if (!DataPool.Player.ContainAvatar(m_avatarID))
         {
             if (buyType == 0)
             {
-                if (DataPool.instance.SimAddMoney(-gameMoneyCost))
+                if (DataPool.Player.SimAddMoney(-gameMoneyCost))
                 {
-                    DataPool.instance.AddMoney(-gameMoneyCost, AnalyzeType.Unknow);
-                    DataPool.instance.AddNewAvatar(m_avatarID);
-                    StatisticsManager.use((int)m_avatarID, (int)-9999, (int)DataPool.instance.GetMaxPassedFoePointID(1), 2, gameMoneyCost, 2
+                    DataPool.Player.AddMoney(-gameMoneyCost, AnalyzeType.Unknow);
+                    DataPool.Player.AddNewAvatar(m_avatarID);
+                    StatisticsManager.use((int)m_avatarID, (int)-9999, (int)DataPool.Player.GetMaxPassedFoePointID(1), 2, gameMoneyCost, 2
                         , 2 + "_" + m_avatarID //统计新角色购买成功的统计点
                         );
                     RmbBuyAvatarSuccessCallBack();
                 }
                 else
                 {
-                    // On a shortfall BuyAvatar is stored in LoginedReward before the hint is
+                    // On a shortfall BuyAvatar is stored in OnBuySucess before the hint is
                     // shown.
-                    DataPool.LoginedReward = BuyAvatar;
+                    DataPool.OnBuySucess = BuyAvatar;
                     PointOutScript.ShowHint(WealthData.Type.Gold, -gameMoneyCost, 1);
                 }
             }
             else if (buyType == 1)
             {
-                if (DataPool.instance.SimAddRMB(-gameMoneyCost))
+                if (DataPool.Player.SimAddRMB(-gameMoneyCost))
                 {
-                    DataPool.instance.AddRMB(-gameMoneyCost, AnalyzeType.Unknow);
-                    DataPool.instance.AddNewAvatar(m_avatarID);
-                    StatisticsManager.use((int)m_avatarID, (int)-9999, (int)DataPool.instance.GetMaxPassedFoePointID(1), 1, gameMoneyCost, 2
+                    DataPool.Player.AddRMB(-gameMoneyCost, AnalyzeType.Unknow);
+                    DataPool.Player.AddNewAvatar(m_avatarID);
+                    StatisticsManager.use((int)m_avatarID, (int)-9999, (int)DataPool.Player.GetMaxPassedFoePointID(1), 1, gameMoneyCost, 2
                         , 2 + "_" + m_avatarID //统计新角色购买成功的统计点
                         );
                     RmbBuyAvatarSuccessCallBack();
                 }
                 else
                 {
-                    DataPool.LoginedReward = BuyAvatar;
+                    DataPool.OnBuySucess = BuyAvatar;
                     PointOutScript.ShowHint(WealthData.Type.Diamond, -gameMoneyCost, 1);
                 }
             }
@@ -470,7 +470,7 @@ public class PlayerLevelUpView : MonoBehaviour {
             {
                 // A real-money purchase starts a recharge instead. Ownership is not granted in
                 // this method.
-                DataPool.instance.RechargeBegin(7,m_avatarID, gameMoneyCost, 0);
+                DataPool.Instance.RechargeBegin(7,m_avatarID, gameMoneyCost, 0);
             }
             else
             {
@@ -489,21 +489,21 @@ public class PlayerLevelUpView : MonoBehaviour {
 
         // Only avatars 2 and 3 send the purchase statistic, labelled by whether the main menu
         // started the buy.
-        if (avatarChoicePanel.m_avatarID == 2 || avatarChoicePanel.m_avatarID == 3)
+        if (avatarChoicePanel.currentAvatarId == 2 || avatarChoicePanel.currentAvatarId == 3)
         {
             if (isMainMenu)
             {
-                navigatePage(2, "角色界面", "购买角色", CommonFunc.GetAvatarNameById(avatarChoicePanel.m_avatarID) + " 脚下按钮");
+                navigatePage(2, "角色界面", "购买角色", CommonFunc.GetAvatarNameById(avatarChoicePanel.currentAvatarId) + " 脚下按钮");
             }
             else
             {
-                navigatePage(2, "角色界面", "购买角色", CommonFunc.GetAvatarNameById(avatarChoicePanel.m_avatarID) + " 右边按钮");
+                navigatePage(2, "角色界面", "购买角色", CommonFunc.GetAvatarNameById(avatarChoicePanel.currentAvatarId) + " 右边按钮");
             }
         }
 
         RefreshMainView();
 
-        if (DataPool.instance.m_currentNode == NodeType.ActorMenu && PopupGiftPakegeManage.instance.m_levelUpReward == 1)
+        if (DataPool.Instance.m_currentNode == NodeType.ActorMenu && PopupGiftPakegeManage.Instance.EnableGoldenArmour == 1)
         {
             avatarChoicePanel.OnPreviewBtnClick();
         }
@@ -575,9 +575,9 @@ public class PlayerLevelUpView : MonoBehaviour {
 
     void SetBillButtonType(GameObject par)
     {
-        // When m_dailyReward is 1, the claim button is shown in place of the given buy or
+        // When PayButtonStyle is 1, the claim button is shown in place of the given buy or
         // max-level button.
-        if (PopupGiftPakegeManage.instance.m_dailyReward == 1)
+        if (PopupGiftPakegeManage.Instance.PayButtonStyle == 1)
         {
             GetButtonName.SetActive(true);
         }

@@ -193,8 +193,8 @@ public class PlayerMoveController_Actions : MonoBehaviour {
 
         // The offset captured here is the follow offset that Update keeps the camera at.
         cameraOffsetPos = (theCamera.position - character.position);
-        moveJoystick = GameGlobalInfo.MovePad;
-        m_ButJoystick = GameGlobalInfo.ButJoystick;
+        moveJoystick = GameGlobalInfo.m_JoystickPad1;
+        m_ButJoystick = GameGlobalInfo.m_JoystickButtons;
 
         camOffsetPos = theCamera.position - character.position;
         screenCenterPoint.x = 0.5f * Screen.width;
@@ -364,7 +364,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         int iEventCnt =  m_PlayerAnimatorEventManager.EventUpdate(iCurrentState.nameHash,iCurrentState.normalizedTime,iNextState.nameHash,iNextState.normalizedTime,m_EventMagState1,m_EventMagState2);
         for(int i=0;i<iEventCnt;i++)
         {
-            OnEvent(m_PlayerAnimatorEventManager.m_PlayerAnimatorEventDatas[i]);
+            OnEvent(m_PlayerAnimatorEventManager.m_OutEventValues[i]);
         }
         // The stagger value only lives inside the hit states. While it is 0.01 or more, stick
         // input does not change movementDirection.
@@ -386,7 +386,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         // fshowforlose seconds. When that runs out they resume, but not while HP is 0 or less, so
         // a dead player stays frozen.
         m_CameraShockForTime_Comfigure -= Time.deltaTime;
-        if (m_CameraShockForTime_Comfigure <= 0 && GameGlobalInfo.m_PlayerMainState.PlayerCurHP>0)
+        if (m_CameraShockForTime_Comfigure <= 0 && GameGlobalInfo.g_CurPlayerProp.CurHP>0)
         {
             m_anim.speed = 1;
             if (m_AttackHitParticle != null&&m_AttackHitParticle.isPaused)
@@ -404,7 +404,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         // length, for example (0.3, 0) becomes (1, 0), so forward is effectively 0 or 1.
         pos.x = 0 ;
         pos.y = 0;
-        if (GameGlobalInfo.MovePadObj.active)
+        if (GameGlobalInfo.JoystickPad1_Obj.active)
         {
             pos.x = moveJoystick.position.x;
             pos.y = moveJoystick.position.y;
@@ -721,7 +721,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
                 }
             }
         }
-        if (GameGlobalInfo.m_PlayerMainState.PlayerCurHP <= 0)
+        if (GameGlobalInfo.g_CurPlayerProp.CurHP <= 0)
         {
             // Checking the next state too stops the death cross-fade from restarting every frame
             // of the blend.
@@ -735,7 +735,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
                 }
             }
         }
-        this. m_StartInitFunc.m_BattleSceneNPCRefreshTable.m_PlayerState.m_Position = this.character.position;
+        this. m_StartInitFunc.m_BattleSceneNPCRefreshTable.m_dataIn.m_huguTransform = this.character.position;
         ground01.normal = character.up;
         ground01.distance = -character.position.y + cursorPlaneHeight;
 
@@ -765,7 +765,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         Scale.y = shadowY;
         this.m_matPlayerShadow.localScale= Scale;
         //navmeshagent control
-        if (GameGlobalInfo.m_PlayerAutoRun.m_NavObj.enabled == true)
+        if (GameGlobalInfo.character_script.m_NavObj.enabled == true)
         {
             movementDirection = m_NavObj.velocity;
             movementDirection = movementDirection.normalized;
@@ -820,13 +820,13 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         {
             SData_ShockCameraProp tmp_SData_ShockCameraProp = this.m_SData_ShockCameraProp[ShockCameraIndex];
             outSProp = tmp_SData_ShockCameraProp;
-            m_CameraShock.x = tmp_SData_ShockCameraProp.x_Point;
-            m_CameraShock.y = tmp_SData_ShockCameraProp.y_Point;
-            m_CameraShock.z = tmp_SData_ShockCameraProp.z_Point;
+            m_CameraShock.x = tmp_SData_ShockCameraProp.degreemax_ux;
+            m_CameraShock.y = tmp_SData_ShockCameraProp.degreemax_uy;
+            m_CameraShock.z = tmp_SData_ShockCameraProp.degreemax_uz;
 
-            m_CameraShockForTime3 = tmp_SData_ShockCameraProp.dt;
-            m_CameraShockFactor = tmp_SData_ShockCameraProp.Shock_Factor;
-            m_CameraShockTimeScale = tmp_SData_ShockCameraProp.handempower;
+            m_CameraShockForTime3 = tmp_SData_ShockCameraProp.speedoffset_ts;
+            m_CameraShockFactor = tmp_SData_ShockCameraProp.speedoffset_angle;
+            m_CameraShockTimeScale = tmp_SData_ShockCameraProp.speedoffset_speed;
             if (m_CameraShockTimeScale <= 0)
             {
                 m_CameraShockTimeScale = 1.0f;
@@ -891,7 +891,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
                 if (hShProp != null)
                 {
                     m_anim.speed = 0;
-                    m_CameraShockForTime_Comfigure = hShProp.fshowforlose;
+                    m_CameraShockForTime_Comfigure = hShProp.speedoffset_time;
                     if (m_AttackHitParticle != null)
                     {
                         this.m_AttackHitParticle.Pause();
@@ -901,7 +901,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         }
         else if (iType == (int)AnimatorEventType.Attack_S)
         {
-            float fHP = GameGlobalInfo.m_PlayerMainState.PlayerCurHP;
+            float fHP = GameGlobalInfo.g_CurPlayerProp.CurHP;
             if (fHP <= 0)
             {
                 this.m_anim.speed = 0;
@@ -1041,22 +1041,22 @@ public class PlayerMoveController_Actions : MonoBehaviour {
             if (_load > 0)
             {
                 AnimatorEventData sData = new AnimatorEventData();
-                sData.m_iID = tmp_Data.m_iID;
-                sData.m_iParticleBindingFlag = tmp_Data.m_iParticleBindingFlag;
-                sData.m_iType = tmp_Data.m_iType;
-                sData.m_fBeginTime = tmp_Data.m_fBeginTime;
-                sData.m_fEndTime = tmp_Data.m_fEndTime;
-                sData.m_iAnimationEndFlag = tmp_Data.m_iAnimationEndFlag;
-                sData.m_iCameraShockID = tmp_Data.m_iCameraShockID;
+                sData.m_iID = tmp_Data.nID;
+                sData.m_iParticleBindingFlag = tmp_Data.size_w;
+                sData.m_id = tmp_Data.type;
+                sData.m_FrameSec = tmp_Data.size_z;
+                sData.m_StateName = tmp_Data.stateName;
+                sData.m_para2 = tmp_Data.cAngle2;
+                sData.m_cameraShockID = tmp_Data.sTimes;
 
-                sData.m_fpara0 = tmp_Data.FloatValue1;
-                sData.m_fpara1 = tmp_Data.FloatValue2;
+                sData.m_para0 = tmp_Data.cZoom;
+                sData.m_para1 = tmp_Data.cAngle1;
 
                 // Category 2 rows get their own stopped instance of the effect, created once here
                 // and reused by OnEvent.
-                if ((tmp_Data.m_iType / 1000000) == 2)
+                if ((tmp_Data.type / 1000000) == 2)
                 {
-                    ParticleSystem sResEffects = Resources.Load(tmp_Data.m_sResName, typeof(ParticleSystem)) as ParticleSystem;
+                    ParticleSystem sResEffects = Resources.Load(tmp_Data.modelfile, typeof(ParticleSystem)) as ParticleSystem;
                     ParticleSystem sResEffects2 = null;
                     if (sResEffects)
                     {
@@ -1074,9 +1074,9 @@ public class PlayerMoveController_Actions : MonoBehaviour {
                 }
                 // Category 12 rows register their sound with the pool, and the returned id is
                 // stored for playback.
-                if ((tmp_Data.m_iType / 1000000) == 12)
+                if ((tmp_Data.type / 1000000) == 12)
                 {
-                    int result = m_SoundEffectPoolMgr.AddAudioSource(tmp_Data.m_sResName,1,true);
+                    int result = m_SoundEffectPoolMgr.AddAudioSource(tmp_Data.modelfile,1,true);
                     sData.m_iSoundID = result;
                 }
                 m_PlayerAnimatorEventManager.AddEvent(sData);
@@ -1101,7 +1101,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         float _distance = (targetDist).sqrMagnitude;
         // A boss turns the player toward it in defence, hit and Ground states. Setting
         // movementDirection keeps Update's rotation from turning back.
-        if (pEnemyData.bIsBossType)
+        if (pEnemyData.m_bIsBoss)
         {
             if (iCurrentState.nameHash == Defense31 || iNextState.nameHash == Defense31 || iCurrentState.nameHash == Defense32 || iNextState.nameHash == Defense32 ||
                 iCurrentState.nameHash == BeHit1 || iNextState.nameHash == BeHit1 || iCurrentState.nameHash == BeHit2 || iNextState.nameHash == BeHit2 ||
@@ -1119,7 +1119,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         iPlayerAttacked_Tag = 0;
         Vector3 curFromTargetDist;
         float fdot = 100;
-        if (GameGlobalInfo.m_PlayerMainState.PlayerCurHP <= 0)
+        if (GameGlobalInfo.g_CurPlayerProp.CurHP <= 0)
         {
             return;
         }
@@ -1151,13 +1151,13 @@ public class PlayerMoveController_Actions : MonoBehaviour {
 
                 bool absorbtedhurting;
                 float tFloat;
-                tFloat = pEnemyData.CDataTotal.m_DataInbattleState.SystemAbsorbtedhurtingOdds;
-                absorbtedhurting = pEnemyData.CDataTotal.m_DataInbattleState.SystemAbsorbtedhurting;
+                tFloat = pEnemyData.m_npcPropertyUpdate.m_props.Dodge;
+                absorbtedhurting = pEnemyData.m_npcPropertyUpdate.CallOut.IsDodge;
                 m_anim.SetInteger("iBeHitted", 1);
 
                 // Only bosses set the tag for the hit state 20. An ongoing hit animation is
                 // restarted from its first frame.
-                if (pEnemyData.bIsBossType)
+                if (pEnemyData.m_bIsBoss)
                 {
                     iPlayerAttacked_Tag = number;
                     if (iCurrentState.nameHash == BeHit1 || iCurrentState.nameHash == BeHit2)
@@ -1215,11 +1215,11 @@ public class PlayerMoveController_Actions : MonoBehaviour {
     }
     private bool CalcDmg(EnemyData enemyData, int SkillId)
     {
-        enemyData.CDataTotal.m_CDataIn_Update.m_Type = CDataIn_Update.CallType.Atack;
-        enemyData.CDataTotal.m_CDataIn_Update.CAStatue = true;
+        enemyData.m_npcPropertyUpdate.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+        enemyData.m_npcPropertyUpdate.CallIn.ShifterHneck = true;
         
-        enemyData.CDataTotal.m_CDataIn_Update.fFinalHurt= SkillId;
-        enemyData.CDataTotal.CallOnce();
+        enemyData.m_npcPropertyUpdate.CallIn.SkillID= SkillId;
+        enemyData.m_npcPropertyUpdate.CallOnce();
         return true;
     }
 
@@ -1242,21 +1242,21 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         {
             return false;
         }
-        if (skillKey >= Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].PlayerSkillinfo.arryskill.Count)
+        if (skillKey >= Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.m_Props.Count)
         {
 
             return false;
         }
-        int iID = Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].PlayerSkillinfo.arryskill[skillKey];
-        Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].mPlayerCallIn.m_Calltype = CPlayerCall_In.CallType.UseSkill;
-        Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].mPlayerCallIn.iSkillID = iID;
-        Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].CallActionOnce();
-        if (Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].mPlayerCallOut.fTimer && GameGlobalInfo.PlayerJoystick != null)
+        int iID = Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.m_Props[skillKey];
+        Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].CallIn.CallMotionType = CPlayerCall_In.PlayerMotionType.PlayerUseSkill;
+        Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].CallIn.CallAttackSkillID = iID;
+        Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].CallActionOnce();
+        if (Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].CallMotion.IsSkillUsed && GameGlobalInfo.PlayerJoystick != null)
         {
         
             GameGlobalInfo.PlayerJoystick.Releaseskills(skillKey);
         }
-        return Singleton<PlayerPropertyUpdate>.Instance.mPlayerData[GameGlobalInfo.PlayerIndex].mPlayerCallOut.fTimer;
+        return Singleton<PlayerPropertyUpdate>.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].CallMotion.IsSkillUsed;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public class PlayerProperty
 	{
 		// Looks up this hero's main-menu mode through its position in avatarOrder; mode IDs above
 		// 1005 count as gold.
-		if (DataPool.Instance.mainMenuAvatarModeIDs[DataPool.Instance.avatarOrder.IndexOf(this.m_basicProp.ID)] > 1005)
+		if (DataPool.Player.mainMenuAvatarModeIDs[DataPool.Player.avatarOrder.IndexOf(this.m_basicProp.ID)] > 1005)
 		{
 			return true;
 		}

@@ -24,7 +24,7 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
 
         List<int> avatarlist = GetAvatarList(combatType);
 
-        if (combatType == BattleManager.CombatType.Test)
+        if (combatType == BattleManager.CombatType.None)
         {
             m_playerPropLst.Add(new PlayerProperty());
             m_playerPropLst[0].m_basicProp = FunctionCombat.InitAvatar(0, combatType);
@@ -37,10 +37,10 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
                 m_playerPropLst.Add(new PlayerProperty());
                 m_playerPropLst[i].m_basicProp = FunctionCombat.InitAvatar(i, combatType);
 
-                AvatarData avData = DataPool.Instance.GetAvatar(avatarlist[i]);
+                AvatarData avData = DataPool.Player.GetAvatar(avatarlist[i]);
                 // Wing model name is empty when the wing level is 0. Levels are indexed by hero ID
                 // minus 1, so IDs must start at 1.
-                m_playerWingsName.Add(DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.AvatarWings.FindByAvatarID_Level((int)avData.ID, DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)]).Model);
+                m_playerWingsName.Add(DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.Wings.FindByAvatarID_Level((int)avData.ID, DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)]).sModelName1);
             } 
             m_battleIdx = 0;
             m_props = m_playerPropLst[m_battleIdx];
@@ -54,18 +54,18 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
 	/// </summary>
 	public void AddNewBuyAvatar()
 	{
-        DataPool.Instance.ChoicePlayAvatarIDs.Add(BattleManager.instance.newAvatarID);
+        DataPool.Player.ChoicePlayAvatarIDs.Add(BattleManager.Instance.ID2Buy);
         //创建一个
         PlayerProperty newOne = new PlayerProperty();
         m_playerPropLst.Add(newOne);
         newOne.m_basicProp = FunctionCombat.InitAvatar(1, BattleManager.CombatType.DrameCombat);
 
         List<int> avatarlist = GetAvatarList(BattleManager.CombatType.DrameCombat);
-        AvatarData avData = DataPool.Instance.GetAvatar(avatarlist[1]);
-        m_playerWingsName.Add(DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.AvatarWings.FindByAvatarID_Level((int)avData.ID, DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)]).Model);
+        AvatarData avData = DataPool.Player.GetAvatar(avatarlist[1]);
+        m_playerWingsName.Add(DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.Wings.FindByAvatarID_Level((int)avData.ID, DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)]).sModelName1);
 
-        DataPool.Instance.m_usedAvatar.Add(BattleManager.instance.newAvatarID);
-        DataPool.instance.SaveData();
+        DataPool.Player.m_usedAvatar.Add(BattleManager.Instance.ID2Buy);
+        DataPool.Instance.SaveData();
 	}
 
     /// <summary>
@@ -75,7 +75,7 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
     public void RefreshAvatarList(BattleManager.CombatType combatType)
     {
         List<int> avatarlist = GetAvatarList(combatType);
-        if (combatType == BattleManager.CombatType.Test)
+        if (combatType == BattleManager.CombatType.None)
         {
             m_playerPropLst[0].m_basicProp = FunctionCombat.InitAvatar(0, combatType);
         }
@@ -87,8 +87,8 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
             {
                 m_playerPropLst[i].m_basicProp = FunctionCombat.InitAvatar(i, combatType);
 
-                AvatarData avData = DataPool.Instance.GetAvatar(avatarlist[i]);
-                m_playerWingsName.Add(DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.AvatarWings.FindByAvatarID_Level((int)avData.ID, DataPool.Instance.m_wingsLevel[(int)(avData.ID - 1)]).Model);
+                AvatarData avData = DataPool.Player.GetAvatar(avatarlist[i]);
+                m_playerWingsName.Add(DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)] == 0 ? string.Empty : SheetManager.Wings.FindByAvatarID_Level((int)avData.ID, DataPool.Player.m_wingsLevel[(int)(avData.ID - 1)]).sModelName1);
             }
         }
     }
@@ -115,13 +115,13 @@ public class PlayerPropertyUpdate : Singleton<PlayerPropertyUpdate>
         switch (type)
         { 
             case BattleManager.CombatType.DrameCombat:
-                avatarlist = new List<int>(DataPool.Instance.ChoicePlayAvatarIDs);
+                avatarlist = new List<int>(DataPool.Player.ChoicePlayAvatarIDs);
                 break;
             case BattleManager.CombatType.EndlessCombat:
-                avatarlist = new List<int>(DataPool.Instance.ChoiceLimitAvatarIDs);
+                avatarlist = new List<int>(DataPool.Player.ChoiceLimitAvatarIDs);
                 break;
             case BattleManager.CombatType.BossCombat:
-                avatarlist = new List<int>(DataPool.Instance.ChoiceBossAvatarIDs);
+                avatarlist = new List<int>(DataPool.Player.ChoiceBossAvatarIDs);
                 break;
         }
 

@@ -116,11 +116,11 @@ public class PlayerUnit : PlayerUnitBase
         
         m_passPlayerGuideSteps = new List<int>();
         m_cacheTryData = new CacheTryData();
-        m_cacheTryData.asy = false;
+        m_cacheTryData.isClickedBeginTryBtn = false;
 
 
-        m_currentRedPacket = SheetManager.Instance.FindByName("RedPacketMaxNum").Value;
-        m_currentRedPacketGold = SheetManager.Instance.FindByName("RedPacketGoldMaxNum").Value;
+        m_currentRedPacket = SheetManager.Others.FindByName("RedPacketMaxNum").BaseValueNum;
+        m_currentRedPacketGold = SheetManager.Others.FindByName("RedPacketGoldMaxNum").BaseValueNum;
 
         mainMenuAvatarModeIDs = new int[] {
             1004,//小七
@@ -480,13 +480,13 @@ public class PlayerUnit : PlayerUnitBase
 
     public int GetPrepaidMaxWingsID(int avatarID)
     {
-        List<SheetManager.WingsRow> list = SheetManager.WingsSheet.FindByAvatarID(avatarID);
+        List<SheetManager.WingsRow> list = SheetManager.Wings.FindByAvatarID(avatarID);
 
         // Scans the sheet rows from the end, so the last prepaid row in sheet order wins; -1 when
         // none is prepaid.
         for (int i = list.Count - 1; i >= 0; i--)
         {
-            int id = list[i].ID;
+            int id = list[i].iID;
             if (HavePrepaidWings(id))
             {
                 return id;
@@ -523,11 +523,11 @@ public class PlayerUnit : PlayerUnitBase
         }
         TotalCombatPowerChange();
         //检查预购翅膀铱晶
-        List<SheetManager.WingsRow> list = SheetManager.WingsSheet.FindByAvatarID(id);
+        List<SheetManager.WingsRow> list = SheetManager.Wings.FindByAvatarID(id);
         // Prepaid wings for this avatar move onto it and leave the player's prepaid list.
         for (int i = 0; i < list.Count; i++)
         {
-            int wingsID = list[i].ID;
+            int wingsID = list[i].iID;
             if (HavePrepaidWings(wingsID))
             {
                 data.AddPrepaidWings(wingsID);
@@ -640,7 +640,7 @@ public class PlayerUnit : PlayerUnitBase
         AvatarData data = GetAvatar(avatarId);
         // Skill ids map onto four unlock levels in a cycle: (id-1)%4+1 turns skill 5 into
         // "Skill1UnlockLv" and skill 8 into "Skill4UnlockLv".
-        if (data.Level < SheetManager.Instance.FindByName(string.Format("Skill{0}UnlockLv", (skillId - 1) % 4 + 1)).Value)
+        if (data.Level < SheetManager.Others.FindByName(string.Format("Skill{0}UnlockLv", (skillId - 1) % 4 + 1)).BaseValueNum)
         {
             return false;
         }
@@ -921,7 +921,7 @@ public class PlayerUnit : PlayerUnitBase
     }
     public void BuyStoreItem(int storeItemID)
     {
-        SheetManager.StoreRow datarow = SheetManager.StoreSheet.FindByID(storeItemID);
+        SheetManager.StoreRow datarow = SheetManager.Store.FindByID(storeItemID);
 
         // A nonzero RMB price means a real-money purchase; the result is granted later through
         // BuyStoreItemsSucceed, not here.
@@ -930,21 +930,21 @@ public class PlayerUnit : PlayerUnitBase
             int paymentPlatform = 0;
             // Row Type picks the payment channel: 1→1, 0→2, 2→9. Any other type leaves it 0 and
             // nothing is started.
-            if (datarow.Type == 1) { paymentPlatform = 1; }
-            if (datarow.Type == 0) { paymentPlatform = 2; }
-            if (datarow.Type == 2) { paymentPlatform = 9; }
+            if (datarow.commodity_type == 1) { paymentPlatform = 1; }
+            if (datarow.commodity_type == 0) { paymentPlatform = 2; }
+            if (datarow.commodity_type == 2) { paymentPlatform = 9; }
             // The opened flag blocks starting a second payment while one is pending;
             // BuyStoreItemsSucceed clears it.
-            if (paymentPlatform!=0 && !UI_StorePanel.opened)
+            if (paymentPlatform!=0 && !UI_StorePanel.IsBuying)
             {
-                UI_StorePanel.opened = true;
-                DataPool.Instance.RechargeBegin(paymentPlatform, datarow.ID, datarow.RMB, 17);
+                UI_StorePanel.IsBuying = true;
+                DataPool.Instance.RechargeBegin(paymentPlatform, datarow.id, datarow.RMB, 17);
             }
             return;
         }
         // In-game price is paid in Diamond; AddWealth returns false when the balance would go
         // below zero, and then nothing is granted.
-        if (AddWealth(new WealthData(WealthData.Type.Diamond, -datarow.Price, 0), AnalyzeType.BuyStoreGoods))
+        if (AddWealth(new WealthData(WealthData.Type.Diamond, -datarow.MoneyPrice, 0), AnalyzeType.BuyStoreGoods))
         {
             BuyStoreItemsSucceed(storeItemID);
         }
@@ -953,8 +953,8 @@ public class PlayerUnit : PlayerUnitBase
     public void BuyStoreItemsSucceed(int storeItemID)
     {
         // Cleared first so a missing row still releases the pending-payment flag.
-        UI_StorePanel.opened = false;
-        SheetManager.StoreRow datarow = SheetManager.StoreSheet.FindByID(storeItemID);
+        UI_StorePanel.IsBuying = false;
+        SheetManager.StoreRow datarow = SheetManager.Store.FindByID(storeItemID);
         if (datarow == null)
         {
             return;
@@ -962,28 +962,28 @@ public class PlayerUnit : PlayerUnitBase
         WealthData data;
         // Type 1 rows record RMBCount in the wealth entry while crediting GoldCount as money
         // below; type 0 does the reverse.
-        if (datarow.Type == 1)//暂时的防止数据表出错
+        if (datarow.commodity_type == 1)//暂时的防止数据表出错
         {
-            data = new WealthData((WealthData.Type)datarow.Type, datarow.RMBCount, datarow.BodyID);
+            data = new WealthData((WealthData.Type)datarow.commodity_type, datarow.RMBCount, datarow.BodyID);
         }
         else
         {
-            data = new WealthData((WealthData.Type)datarow.Type, datarow.GoldCount, datarow.BodyID);
+            data = new WealthData((WealthData.Type)datarow.commodity_type, datarow.GoldCount, datarow.BodyID);
         }
-        if (datarow.Type == 1)//这里添加钱 暂时的防止数据表出错
+        if (datarow.commodity_type == 1)//这里添加钱 暂时的防止数据表出错
         {
             AddMoney(datarow.GoldCount, AnalyzeType.BuyStoreGoods);
         }
-        else if (datarow.Type == 0)
+        else if (datarow.commodity_type == 0)
         {
             AddRMB(datarow.RMBCount, AnalyzeType.BuyStoreGoods);
         }
 
         // The wealth entry is applied on top of the money or RMB already credited; a zero amount
         // makes AddWealth return without effect.
-        DataPool.PlayerData.AddWealth(data, AnalyzeType.BuyStoreGoods);//处理获取的道具
+        DataPool.Player.AddWealth(data, AnalyzeType.BuyStoreGoods);//处理获取的道具
         StatisticsManager.buy(datarow.Name, 1, datarow.RMB);
-        UI_StorePanel.StoreType type = (UI_StorePanel.StoreType)datarow.Type;
+        UI_StorePanel.StoreType type = (UI_StorePanel.StoreType)datarow.commodity_type;
 
         //购买成功之后弹出获得提示消息
         UI_Hint.Show(CommonFunc.getCN("充值成功"), UI_Hint.IconType.None);
@@ -997,9 +997,9 @@ public class PlayerUnit : PlayerUnitBase
                 UI_Hint.Show(CommonFunc.getCN("BuySucceed"), UI_Hint.IconType.None);
                 break;
         }
-        StatisticsManager.onEvent("BT_StoreClick_" + datarow.Type + "_" + datarow.ID);//购买成功后面宏观统计数据
+        StatisticsManager.onEvent("BT_StoreClick_" + datarow.commodity_type + "_" + datarow.id);//购买成功后面宏观统计数据
         //检查界面是否需要更新信息
-        if (UI_Manager.m_topActivePanel == UI_Manager.PanelType.StorePanel)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.StorePanel)
         {
             UI_StorePanel panel = UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel);
             panel.Refresh();
@@ -1076,15 +1076,15 @@ public class PlayerUnit : PlayerUnitBase
     public static float ComputeOneFoeCombatPower(int foeId)
     {
         float combatPower = 0;
-        SheetManager.EnemyPropRow data=SheetManager.EnemyPropSheet.FindByID(foeId);
-        SheetManager._Others other = SheetManager.Instance;
-        combatPower = data.attack / other.FindByName("CPCFoeAtk").FloatValue
-            + data.defense / other.FindByName("CPCFoeDef").FloatValue
-            + data.hp / other.FindByName("CPCFoeHP").FloatValue
-            + data.hit / other.FindByName("CPCFoeHit").FloatValue
-            + data.dog / other.FindByName("CPCFoeDog").FloatValue
-            + data.kb / other.FindByName("CPCFoeKB").FloatValue
-            + data.ct / other.FindByName("CPCFoeCT").FloatValue;
+        SheetManager.EnemyPropRow data=SheetManager.EnemyProp.FindByID(foeId);
+        SheetManager._Others other = SheetManager.Others;
+        combatPower = data.BaseAttack / other.FindByName("CPCFoeAtk").BaseValueFloat
+            + data.BaseDefence / other.FindByName("CPCFoeDef").BaseValueFloat
+            + data.BaseHP / other.FindByName("CPCFoeHP").BaseValueFloat
+            + data.hit / other.FindByName("CPCFoeHit").BaseValueFloat
+            + data.dog / other.FindByName("CPCFoeDog").BaseValueFloat
+            + data.kb / other.FindByName("CPCFoeKB").BaseValueFloat
+            + data.ct / other.FindByName("CPCFoeCT").BaseValueFloat;
 
         return combatPower;
     }
@@ -1096,10 +1096,10 @@ public class PlayerUnit : PlayerUnitBase
     public static float ComputeMaxFoePointCombatPower(int foePointID, int diff)
     {
         float maxData = 0;
-        List<SheetManager.FoeRushRow> list = SheetManager.FoeRushSheet.FindByID_Diff(foePointID, diff);
+        List<SheetManager.FoeRushRow> list = SheetManager.FoeRush.FindByID_Diff(foePointID, diff);
         for (int i = 0; i < list.Count; i++)
         {
-            float onceData = ComputeOneFoeCombatPower(list[i].FoeID);
+            float onceData = ComputeOneFoeCombatPower(list[i].foeID);
             if (onceData > maxData)
             {
                 maxData = onceData;
@@ -1118,13 +1118,13 @@ public class PlayerUnit : PlayerUnitBase
         // Avatar ids 1..5 are seeded with skills at level 1 and the unlock state from the sheet.
         for (int avatarId = 1; avatarId <= 5; avatarId++)
         {
-            List<SheetManager.SkillPropRow> skills = SheetManager.SkillPropSheet.FindByAvatarID(avatarId);
+            List<SheetManager.SkillPropRow> skills = SheetManager.SkillProp.FindByAvatarID(avatarId);
             for (int i = 0; i < skills.Count; i++)
             {
                 SheetManager.SkillPropRow skillRow = skills[i];
                 avatarSkills.Add(new SkillData()
                 {
-                    skillID = skillRow.SkillID,
+                    skillID = skillRow.SpellID,
                     skillLevel = 1,
                     IsUnlock = skillRow.IsUnlock,
                 });
@@ -1174,7 +1174,7 @@ public class PlayerUnit : PlayerUnitBase
     /// </summary>
     public void EnterGameDone()
     {
-        SheetManager.FoePointComposeRow[] data = SheetManager.FoePointComposeSheet.GetAll();
+        SheetManager.FoePointComposeRow[] data = SheetManager.FoePointCompose.GetAll();
         // Restarts the scan after each RemoveAt so every entry with chapter 0 is removed without
         // index skipping.
         while (true)
@@ -1197,7 +1197,7 @@ public class PlayerUnit : PlayerUnitBase
 
         for (int i = 0; i < AvatarList.Count; i++)
         {
-            List<SheetManager.SkillPropRow> skilldata = SheetManager.SkillPropSheet.FindByAvatarID(AvatarList[i].ID);
+            List<SheetManager.SkillPropRow> skilldata = SheetManager.SkillProp.FindByAvatarID(AvatarList[i].ID);
             // A count mismatch with the skill sheet rebuilds that avatar's skills from scratch,
             // dropping any saved skill progress for it.
             if (AvatarList[i].SkillDatas.Count != skilldata.Count)
@@ -1205,7 +1205,7 @@ public class PlayerUnit : PlayerUnitBase
                 AvatarList[i].SkillDatas.Clear();
                 for (int j = 0; j < skilldata.Count; j++)
                 {
-                    SkillData InstaceData = new SkillData(skilldata[j].SkillID);
+                    SkillData InstaceData = new SkillData(skilldata[j].SpellID);
                     AvatarList[i].SkillDatas.Add(InstaceData);
                 }
             }
@@ -1237,13 +1237,13 @@ public class PlayerUnit : PlayerUnitBase
         for (int j = 0; j < data.Length; j++)
         {
 
-            if (GetCapterHonorID(data[j].ChapterID, 1) == null)
+            if (GetCapterHonorID(data[j].ID, 1) == null)
             {
-                CapterHonorGot.Add(new CapterHonor(data[j].ChapterID, 1));
+                CapterHonorGot.Add(new CapterHonor(data[j].ID, 1));
             }
-            if (GetCapterHonorID(data[j].ChapterID, 2) == null)
+            if (GetCapterHonorID(data[j].ID, 2) == null)
             {
-                CapterHonorGot.Add(new CapterHonor(data[j].ChapterID, 2));
+                CapterHonorGot.Add(new CapterHonor(data[j].ID, 2));
             }
         }
 
@@ -1323,14 +1323,14 @@ public class PlayerUnit : PlayerUnitBase
 
         ExchangeTime = 0;
 
-        SheetManager.FoePointComposeRow[] datarow = SheetManager.FoePointComposeSheet.GetAll();
+        SheetManager.FoePointComposeRow[] datarow = SheetManager.FoePointCompose.GetAll();
 
         // Rebuilds chapter honor records for difficulties 1 and 2, discarding earlier ones.
         CapterHonorGot.Clear();
         for (int i = 0; i < datarow.Length; i++)
         {
-            CapterHonorGot.Add(new CapterHonor(datarow[i].ChapterID, 1));
-            CapterHonorGot.Add(new CapterHonor(datarow[i].ChapterID, 2));
+            CapterHonorGot.Add(new CapterHonor(datarow[i].ID, 1));
+            CapterHonorGot.Add(new CapterHonor(datarow[i].ID, 2));
         }
         // Players who had started the guide are marked as past it.
         if (m_step >= 1)
@@ -1398,8 +1398,8 @@ public class PlayerUnit : PlayerUnitBase
             case WealthData.Type.Gift:
                 break;
             case WealthData.Type.Item:
-                SheetManager.ItemRow ItemRowData = SheetManager.ItemSheet.FindByID(Data.m_id);
-                switch ((ItemData.Type)ItemRowData.TypeId)
+                SheetManager.ItemRow ItemRowData = SheetManager.Item.FindByID(Data.m_id);
+                switch ((ItemData.Type)ItemRowData.Type1)
                 {
                     case ItemData.Type.BirdEggMaterial:
                     case ItemData.Type.EquipmentMaterial:
@@ -1610,7 +1610,7 @@ public class PlayerUnit : PlayerUnitBase
             int newNum = data.m_number / datarow.ComposeNeedNum;
             // The target kind is read from the item row's TypeId cast to a wealth type; other
             // kinds still consume the materials below without granting anything.
-            switch ((WealthData.Type)datarow.TypeId)
+            switch ((WealthData.Type)datarow.Type1)
             {
                 case WealthData.Type.BirdEgg:
                     AddWealth(new WealthData(WealthData.Type.BirdEgg, newNum, datarow.ComposeID), AnalyzeType.CompoundGem);
@@ -1822,7 +1822,7 @@ public class PlayerUnit : PlayerUnitBase
     /// </summary>
     public void TotalMoneyChange()
     {
-        DataPool.SubmitEndlessLevelPoint(104, DataPool.PlayerData.PlayerName, DataPool.PlayerData.PlayerIconName, Money);
+        DataPool.SubmitEndlessLevelPoint(104, DataPool.Player.PlayerName, DataPool.Player.PlayerIconName, Money);
     }
     public void TotalCombatPowerChange()
     {
@@ -1882,42 +1882,42 @@ public class PlayerUnit : PlayerUnitBase
 
         // Weapon and wing arrays are indexed by avatar id minus one, so MajorAvatarID must be 1..5
         // here.
-        if (DataPool.PlayerData.m_moneyWeaponLevel[MajorAvatarID - 1] != 0)
+        if (DataPool.Player.m_moneyWeaponLevel[MajorAvatarID - 1] != 0)
         {
 
-            SheetManager.WeaponConfigRow dtamone = SheetManager.WeaponConfigSheet.FindByroleId_level_weaponType(MajorAvatarID, DataPool.PlayerData.m_moneyWeaponLevel[MajorAvatarID-1],2);
-            ateValuetoAdd += ateValuetoAdd + dtamone.atk;
-            ateAoetoAdd += ateAoetoAdd + dtamone.aoe;
-            ateSpetoAdd += ateSpetoAdd + dtamone.spe;
-            ateNatoAdd += ateNatoAdd + dtamone.def;
+            SheetManager.WeaponConfigRow dtamone = SheetManager.WeaponConfig.FindByroleId_level_weaponType(MajorAvatarID, DataPool.Player.m_moneyWeaponLevel[MajorAvatarID-1],2);
+            ateValuetoAdd += ateValuetoAdd + dtamone.Power;
+            ateAoetoAdd += ateAoetoAdd + dtamone.HP;
+            ateSpetoAdd += ateSpetoAdd + dtamone.CriticalRate;
+            ateNatoAdd += ateNatoAdd + dtamone.Defence;
         }
-        if (DataPool.PlayerData.m_nomalWeaponLevel[MajorAvatarID - 1] != 0)//玩家普通烟花附加
+        if (DataPool.Player.m_nomalWeaponLevel[MajorAvatarID - 1] != 0)//玩家普通烟花附加
         {
 
-            SheetManager.WeaponConfigRow datacommon = SheetManager.WeaponConfigSheet.FindByroleId_level_weaponType(MajorAvatarID, DataPool.PlayerData.m_nomalWeaponLevel[MajorAvatarID-1] , 1);
-            ateValuetoAdd += ateValuetoAdd + datacommon.atk;
-            ateAoetoAdd += ateAoetoAdd + datacommon.aoe;
-            ateSpetoAdd += ateSpetoAdd + datacommon.spe;
-            ateNatoAdd += ateNatoAdd + datacommon.def;
+            SheetManager.WeaponConfigRow datacommon = SheetManager.WeaponConfig.FindByroleId_level_weaponType(MajorAvatarID, DataPool.Player.m_nomalWeaponLevel[MajorAvatarID-1] , 1);
+            ateValuetoAdd += ateValuetoAdd + datacommon.Power;
+            ateAoetoAdd += ateAoetoAdd + datacommon.HP;
+            ateSpetoAdd += ateSpetoAdd + datacommon.CriticalRate;
+            ateNatoAdd += ateNatoAdd + datacommon.Defence;
         }
-        if (DataPool.PlayerData.m_wingsLevel[MajorAvatarID - 1] != 0)//玩家翅膀
+        if (DataPool.Player.m_wingsLevel[MajorAvatarID - 1] != 0)//玩家翅膀
         {
-            SheetManager.WingsRow datawing = SheetManager.WingsSheet.FindByAvatarID_Level(MajorAvatarID, DataPool.PlayerData.m_wingsLevel[MajorAvatarID-1]);
+            SheetManager.WingsRow datawing = SheetManager.Wings.FindByAvatarID_Level(MajorAvatarID, DataPool.Player.m_wingsLevel[MajorAvatarID-1]);
 
-            ateValuetoAdd += (int) (ateValuetoAdd + datawing.atkadd);
-            ateAoetoAdd += (int)(ateAoetoAdd + datawing.aoeadd);
-            ateSpetoAdd += (int)(ateSpetoAdd + datawing.speadd);
-            ateNatoAdd += (int)(ateNatoAdd + datawing.defadd);
+            ateValuetoAdd += (int) (ateValuetoAdd + datawing.fBunsDamage);
+            ateAoetoAdd += (int)(ateAoetoAdd + datawing.fEHP);
+            ateSpetoAdd += (int)(ateSpetoAdd + datawing.fHitRate);
+            ateNatoAdd += (int)(ateNatoAdd + datawing.fDodgeRate);
         }
         #endregion
 
         ActorAttribute atera = new ActorAttribute();
-        atera.hp = (int)(ateValuetoAdd * (1 + atkperToAdd));
+        atera.vit = (int)(ateValuetoAdd * (1 + atkperToAdd));
         atera.atk = (int)(ateAoetoAdd * (1 + aoeperToAdd));
-        atera.aoe = (int)(ateSpetoAdd * (1 + speperToAdd));
-        atera.spe = (int)(ateDefToAdd * (1 + defperToAdd));
+        atera.magic = (int)(ateSpetoAdd * (1 + speperToAdd));
+        atera.agi = (int)(ateDefToAdd * (1 + defperToAdd));
         atera.def = (int)(ateNatoAdd * (1 + naperToAdd));
-        atera.cri = hpperToAdd;
+        atera.cri = (int)hpperToAdd;
 
         return atera;
     }
@@ -2027,12 +2027,12 @@ public class PlayerUnit : PlayerUnitBase
     /// <returns></returns>
     public int MoneyWeaponLevelMax()
     {
-        return SheetManager.Instance.FindByName("WeaponMoneyLevelMax").Value;
+        return SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
     }
 
     public int NomalWeaponLevelMax()
     {
-        return SheetManager.Instance.FindByName("WeaponNomalLevelMax").Value;
+        return SheetManager.Others.FindByName("WeaponNomalLevelMax").BaseValueNum;
     }
 
     /// <summary>
@@ -2045,7 +2045,7 @@ public class PlayerUnit : PlayerUnitBase
         int index = avatarId - 1;
         if (CheckWeaponAvatarId(avatarId))
         {
-            return DataPool.PlayerData.m_nomalWeaponLevel[index];
+            return DataPool.Player.m_nomalWeaponLevel[index];
         }
         return -1;
     }
@@ -2059,7 +2059,7 @@ public class PlayerUnit : PlayerUnitBase
         int index = avatarId - 1;
         if (CheckWeaponAvatarId(avatarId))
         {
-            return DataPool.PlayerData.m_moneyWeaponLevel[index];
+            return DataPool.Player.m_moneyWeaponLevel[index];
         }
         return -1;
     }

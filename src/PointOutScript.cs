@@ -45,7 +45,7 @@ public class PointOutScript : MonoBehaviour
         // Condition type 1 always goes straight to payment. Type 2 does so only for BeginId 2,
         // type 3 only for BeginId 1, and type 4 for either. Any other case falls through to the
         // pop-up.
-        if (SingletonEx<PopupGiftPakegeManage>.Instance.m_CurrentConditionTpye == 1)
+        if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 1)
         {
             // Pack 105 is the diamond pack and 110 the gold pack, paid through channel 1 and 2.
             // The price passed is the row's _mul, the same value the pop-up shows and pays.
@@ -54,18 +54,18 @@ public class PointOutScript : MonoBehaviour
             if (_wealtType == WealthData.Type.Diamond)
             {
                 _tempId = 105;
-                _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                 SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, _tempId, _mulity);
             }
             else if (_wealtType == WealthData.Type.Gold)
             {
                 _tempId = 110;
-                _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                 SingletonBehaviour<DataPool>.Instance.RechargeBegin(2, _tempId, _mulity);
             }
             return;
         }
-        else if (SingletonEx<PopupGiftPakegeManage>.Instance.m_CurrentConditionTpye == 2)
+        else if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 2)
         {
             if (BeginId == 2)
             {
@@ -74,19 +74,19 @@ public class PointOutScript : MonoBehaviour
                 if (_wealtType == WealthData.Type.Diamond)
                 {
                     _tempId = 105;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, _tempId, _mulity);
                 }
                 else if (_wealtType == WealthData.Type.Gold)
                 {
                     _tempId = 110;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(2, _tempId, _mulity);
                 }
                 return;
             }
         }
-        else if (SingletonEx<PopupGiftPakegeManage>.Instance.m_CurrentConditionTpye == 3)
+        else if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 3)
         {
             if (BeginId == 1)
             {
@@ -95,19 +95,19 @@ public class PointOutScript : MonoBehaviour
                 if (_wealtType == WealthData.Type.Diamond)
                 {
                     _tempId = 105;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, _tempId, _mulity);
                 }
                 else if (_wealtType == WealthData.Type.Gold)
                 {
                     _tempId = 110;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(2, _tempId, _mulity);
                 }
                 return;
             }
         }
-        else if (SingletonEx<PopupGiftPakegeManage>.Instance.m_CurrentConditionTpye == 4)
+        else if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableCloseBillPop == 4)
         {
             if (BeginId == 1 || BeginId == 2)
             {
@@ -116,13 +116,13 @@ public class PointOutScript : MonoBehaviour
                 if (_wealtType == WealthData.Type.Diamond)
                 {
                     _tempId = 105;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, _tempId, _mulity);
                 }
                 else if (_wealtType == WealthData.Type.Gold)
                 {
                     _tempId = 110;
-                    _mulity = SheetManager.Get().FindByType_Idx((int)_wealtType, _tempId)._mul;
+                    _mulity = SheetManager.Store.FindByType_Idx((int)_wealtType, _tempId).RMB;
                     SingletonBehaviour<DataPool>.Instance.RechargeBegin(2, _tempId, _mulity);
                 }
                 return;
@@ -136,9 +136,9 @@ public class PointOutScript : MonoBehaviour
             GlobalDebug.LogError("没有找到可用预设 HintPrefab");
             return;
         }
-        // A non-null m_ptScript means a pop-up is already open, so only one is shown at a time. It
+        // A non-null m_PointOutScript means a pop-up is already open, so only one is shown at a time. It
         // is cleared in onStaticBackClick and StaticBuySuccess.
-        if (DataPool.m_ptScript != null)
+        if (DataPool.m_PointOutScript != null)
         {
             return;
         }
@@ -155,7 +155,7 @@ public class PointOutScript : MonoBehaviour
         {
             UI_Manager.AddToBaseRoot(m_hintScript.transform);
         }
-        DataPool.m_ptScript = m_hintScript;
+        DataPool.m_PointOutScript = m_hintScript;
         // The recommend tag stays hidden while the pop-up is up. onStaticBackClick shows it again.
         if (UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelDetailPanel))
         {
@@ -187,18 +187,18 @@ public class PointOutScript : MonoBehaviour
         {
             m_hintScript.m_itemIndex = 110;
         }
-        m_hintScript.m_payValue = SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._mul;
+        m_hintScript.m_payValue = SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).RMB;
         if (m_hintScript.m_wealthType == WealthData.Type.Diamond)
         {
-            m_hintScript.m_getCount = SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._diamond;
+            m_hintScript.m_getCount = SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).RMBCount;
         }
         else
         {
-            m_hintScript.m_getCount = SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._gold;
+            m_hintScript.m_getCount = SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).GoldCount;
         }
-        m_hintScript.typeIcon.spriteName = SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._taga;
+        m_hintScript.typeIcon.spriteName = SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).Resource;
         string disTip = "{0}，可以用来满足您的各种{1}消耗需求！";
-        string tempTypeDise = SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._disi;
+        string tempTypeDise = SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).Descirbe;
         m_hintScript.typeDise.text = string.Format(disTip, tempTypeDise, temMarkStr);
         m_hintScript.payText.text = string.Format("{0}元", m_hintScript.m_payValue);
 
@@ -209,7 +209,7 @@ public class PointOutScript : MonoBehaviour
         if (m_hintScript.m_wealthType == WealthData.Type.Diamond)
         {
             // [FFD700]...[-] is NGUI colour markup. The bonus is the pack row's _gold.
-            getTipstr += string.Format(",[FFD700]赠送{0}金币[-]", SheetManager.Get().FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex)._gold);
+            getTipstr += string.Format(",[FFD700]赠送{0}金币[-]", SheetManager.Store.FindByType_Idx((int)m_hintScript.m_wealthType, m_hintScript.m_itemIndex).GoldCount);
             m_hintScript.payText.transform.localPosition = new Vector3(-106.5f, -57, 0);
         }
         else
@@ -260,11 +260,11 @@ public class PointOutScript : MonoBehaviour
     public static void onStaticBackClick(bool flag=false)
     {
         // Cleared first so the next ShowHint is not blocked.
-        DataPool.m_ptScript = null;
+        DataPool.m_PointOutScript = null;
         if (UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelDetailPanel) )
         {
             UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel).ShowOrHideRecommendTag(true);
-           UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel).m_isbuzhuang = false;
+           UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel).buttonDisabled = false;
         }
         // 由于标记 m_isGoingToRecommendView 的设置比进入商店界面要晚，所以在这里添加了判定条件
         else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
@@ -291,21 +291,21 @@ public class PointOutScript : MonoBehaviour
     {
         // No open pop-up means the purchase was not started from avatar choice. The node is
         // restored to lastNodeType before closing.
-        if (DataPool.m_ptScript == null)
+        if (DataPool.m_PointOutScript == null)
         {  //战斗中触发的兑换，不是从AvatorChoose过来的，因此需要 return back
             SingletonBehaviour<DataPool>.Instance.m_currentNode = lastNodeType;
             onStaticBackClick();
             return;
         }
 
-        // The pending purchase action comes from DataPool.st_buy. It is cleared before it is
+        // The pending purchase action comes from DataPool.OnBuySucess. It is cleared before it is
         // invoked so it runs only once.
-        DataPool.m_ptScript.mAction = DataPool.st_buy;
-        if (DataPool.m_ptScript.mAction != null)
+        DataPool.m_PointOutScript.mAction = DataPool.OnBuySucess;
+        if (DataPool.m_PointOutScript.mAction != null)
         {
-            DataPool.st_buy = null;
-            DataPool.m_ptScript.mAction();
-            DataPool.m_ptScript = null;
+            DataPool.OnBuySucess = null;
+            DataPool.m_PointOutScript.mAction();
+            DataPool.m_PointOutScript = null;
         }
         onStaticBackClick(true);
     }
@@ -372,36 +372,36 @@ public class PointOutScript : MonoBehaviour
         if (m_itemIndex == 0)
         {
             // Expects at least one row for the type. The last row after sorting is taken.
-            List<SheetManager.StoreRow> _list = SheetManager.Get().FindByType((int)m_wealthType);
+            List<SheetManager.StoreRow> _list = SheetManager.Store.FindByType((int)m_wealthType);
             _list.Sort((SheetManager.StoreRow t1, SheetManager.StoreRow t2) => {    //按照钻石数量升序对当前数据进行排序
 
                 // Gold rows are ordered by _gold, not by diamonds.
                 if (m_wealthType == WealthData.Type.Diamond)
                 {
-                    return t1._diamond.CompareTo(t2._diamond);
+                    return t1.RMBCount.CompareTo(t2.RMBCount);
                 }
                 else
                 {
-                    return t1._gold.CompareTo(t2._gold);
+                    return t1.GoldCount.CompareTo(t2.GoldCount);
                 }
             });
-            m_itemIndex = _list[_list.Count - 1]._itemIndex;
+            m_itemIndex = _list[_list.Count - 1].commodity_idx;
         }
 
-        m_payValue = SheetManager.Get().FindByType_Idx((int)m_wealthType, m_itemIndex)._mul;
+        m_payValue = SheetManager.Store.FindByType_Idx((int)m_wealthType, m_itemIndex).RMB;
 
         if (m_wealthType == WealthData.Type.Diamond)
         {
-            m_getCount = SheetManager.Get().FindByType_Idx((int)m_wealthType, m_itemIndex)._diamond;
+            m_getCount = SheetManager.Store.FindByType_Idx((int)m_wealthType, m_itemIndex).RMBCount;
         }
         else
         {
-            m_getCount = SheetManager.Get().FindByType_Idx((int)m_wealthType, m_itemIndex)._gold;
+            m_getCount = SheetManager.Store.FindByType_Idx((int)m_wealthType, m_itemIndex).GoldCount;
         }
 
-        typeIcon.spriteName = SheetManager.Get().FindByType_Idx((int)m_wealthType, m_itemIndex)._taga;
+        typeIcon.spriteName = SheetManager.Store.FindByType_Idx((int)m_wealthType, m_itemIndex).Resource;
         string disTip = "{0}，可以用来满足您的各种{1}消耗需求！";
-        string tempTypeDise = SheetManager.Get().FindByType_Idx((int)m_wealthType, m_itemIndex)._disi;
+        string tempTypeDise = SheetManager.Store.FindByType_Idx((int)m_wealthType, m_itemIndex).Descirbe;
         typeDise.text = string.Format(disTip, tempTypeDise, temMarkStr);
         payText.text = string.Format("是否花费 {0} 元", m_payValue);
         getText.text = string.Format("购买 {0} {1}!", m_getCount, temMarkStr);

@@ -153,16 +153,16 @@ public class PropertyPreScripts : MonoBehaviour
 			return;
 		}
 		avatarLevel = avatarData.Level;
-		SheetManager.AvatarLevelPropRow rowLevel = SheetManager.instance.FindByID_Level(avatarId, avatarLevel);
-		SheetManager.AvatarLevelPropRow maxRow = SheetManager.instance.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
+		SheetManager.AvatarLevelPropRow rowLevel = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, avatarLevel);
+		SheetManager.AvatarLevelPropRow maxRow = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
 
 		SheetManager.AvatarLevelPropRow nextRow = null;
 		// At the top level there is no next row, so the max row stands in and the current and next
 		// values come out equal.
 		if (rowLevel == maxRow)
-			nextRow = SheetManager.instance.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
+			nextRow = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
 		else
-			nextRow = SheetManager.instance.FindByID_Level(avatarId, avatarLevel + 1);
+			nextRow = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, avatarLevel + 1);
 
 		// Runs once per PropertyType, HP through CRIT, reusing existing grid children by index and
 		// creating sliders only when fewer exist.
@@ -192,13 +192,13 @@ public class PropertyPreScripts : MonoBehaviour
 	{
 		// Throws if the sheet has no row for this id.
 		SheetManager.AvatarBasicRow basicRow = SheetManager.AvatarBasic.FindByID(avatarId);
-		playerInfo.text = basicRow.story_dialog;
+		playerInfo.text = basicRow.Story;
 	}
 
 	void SetPlayerProperty(bool needClear = true)
 	{
-		SheetManager.AvatarLevelPropRow level1Row = SheetManager.instance.FindByID_Level(avatarId, 1);
-		SheetManager.AvatarLevelPropRow maxRow = SheetManager.instance.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
+		SheetManager.AvatarLevelPropRow level1Row = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, 1);
+		SheetManager.AvatarLevelPropRow maxRow = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
 		for (int i = 0; i < (int)PropertyEnum.PropertyType.CRIT + 1; i++)
 		{
 			GameObject sliderObj = null;
@@ -222,7 +222,7 @@ public class PropertyPreScripts : MonoBehaviour
 
 	void SetMaxProperty(bool needClear = true)
 	{
-		SheetManager.AvatarLevelPropRow maxRow = SheetManager.instance.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
+		SheetManager.AvatarLevelPropRow maxRow = SheetManager.AvatarLevelProp.FindByID_Level(avatarId, AvatarData.GetMaxLevel());
 		for (int i = 0; i < (int)PropertyEnum.PropertyType.CRIT + 1; i++)
 		{
 			GameObject sliderObj = null;
@@ -266,24 +266,24 @@ public class PropertyPreScripts : MonoBehaviour
 		switch (pet)
 		{
 			case PropertyEnum.PropertyType.HP:
-				currentValue = currentRow.max_hp;
-				nextValue = nextRow.max_hp;
-				maxValue = maxRow.max_hp;
+				currentValue = currentRow.HP;
+				nextValue = nextRow.HP;
+				maxValue = maxRow.HP;
 				break;
 			case PropertyEnum.PropertyType.ATTACK:
-				currentValue = currentRow.physical_atk;
-				nextValue = nextRow.physical_atk;
-				maxValue = maxRow.physical_atk;
+				currentValue = currentRow.AP;
+				nextValue = nextRow.AP;
+				maxValue = maxRow.AP;
 				break;
 			case PropertyEnum.PropertyType.DEFENSE:
-				currentValue = currentRow.physical_def;
-				nextValue = nextRow.physical_def;
-				maxValue = maxRow.physical_def;
+				currentValue = currentRow.CP;
+				nextValue = nextRow.CP;
+				maxValue = maxRow.CP;
 				break;
 			case PropertyEnum.PropertyType.CRIT:
-				currentValue = currentRow.critical;
-				nextValue = nextRow.critical;
-				maxValue = maxRow.critical;
+				currentValue = currentRow.CRT;
+				nextValue = nextRow.CRT;
+				maxValue = maxRow.CRT;
 				break;
 		}
 		propertySlider.SetPropertySlider(pet, currentValue, nextValue, maxValue, needClear, true);
@@ -302,24 +302,24 @@ public class PropertyPreScripts : MonoBehaviour
 		switch (pet)
 		{
 			case PropertyEnum.PropertyType.HP:
-				currentValue = currentRow.max_hp;
-				nextValue = currentRow.max_hp;
-				maxValue = maxRow.max_hp;
+				currentValue = currentRow.HP;
+				nextValue = currentRow.HP;
+				maxValue = maxRow.HP;
 				break;
 			case PropertyEnum.PropertyType.ATTACK:
-				currentValue = currentRow.physical_atk;
-				nextValue = currentRow.physical_atk;
-				maxValue = maxRow.physical_atk;
+				currentValue = currentRow.AP;
+				nextValue = currentRow.AP;
+				maxValue = maxRow.AP;
 				break;
 			case PropertyEnum.PropertyType.DEFENSE:
-				currentValue = currentRow.physical_def;
-				nextValue = currentRow.physical_def;
-				maxValue = maxRow.physical_def;
+				currentValue = currentRow.CP;
+				nextValue = currentRow.CP;
+				maxValue = maxRow.CP;
 				break;
 			case PropertyEnum.PropertyType.CRIT:
-				currentValue = currentRow.critical;
-				nextValue = currentRow.critical;
-				maxValue = maxRow.critical;
+				currentValue = currentRow.CRT;
+				nextValue = currentRow.CRT;
+				maxValue = maxRow.CRT;
 				break;
 		}
 

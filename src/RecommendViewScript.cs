@@ -79,7 +79,7 @@ public class RecommendViewScript : MonoBehaviour
         // The choice panel must be looked up before anything else here, because every later step
         // reads m_Index from it or refreshes it.
         avatarChoicePanel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
-        avatarNumber = avatarChoicePanel.m_Index;
+        avatarNumber = avatarChoicePanel.currentAvatarId;
         avatarChoicePanel.m_isGoingToRecommendView = false;
         // The body is placed at its final shown position before the slide-in tween starts, so the
         // tween's from value is the only offset in play.
@@ -152,14 +152,14 @@ public class RecommendViewScript : MonoBehaviour
         // view changes to the level choice panel.
         tempTopRoot.SetParent(avatarChoicePanel.transform);
         CommonFunc.StatisticsStartGameButtonClick("推荐界面", "推荐界面", CommonFunc.StartGameType.RecommendPanelButton);
-		DataPool.Inst.m_currentNode = NodeType.SelectLevel;
+		DataPool.Instance.m_currentNode = NodeType.SelectLevel;
 
 		wingMode.SetActive(false);
 		weaponMode.SetActive(false);
 
 		Hide();
 		StatisticsManager.navigatePage(1, "出战界面", "大地图界面", "出战界面跳转到大地图界面");
-        DataPool.Inst.FromUI = NodeType.RecommendMenu;
+        DataPool.Instance.FromUI = NodeType.RecommendMenu;
         UI_Manager.ChangePanel(UI_Manager.PanelType.LevelChoicePanel);
 	}
 
@@ -169,7 +169,7 @@ public class RecommendViewScript : MonoBehaviour
 	public void RecommendViewShow()
 	{
         Init();
-        avatarNumber = avatarChoicePanel.m_Index;
+        avatarNumber = avatarChoicePanel.currentAvatarId;
 		// After the first show, isReturn keeps the same item (weapon or wings) on later refreshes,
 		// for example after an upgrade, instead of picking again at random.
 		if(isReturn)
@@ -178,8 +178,8 @@ public class RecommendViewScript : MonoBehaviour
 			{
                 // A level of 0 means not owned (buy), below the config maximum means upgradable,
                 // and the maximum or above means maxed.
-                int tempValue = DataPool.Inst.m_moneyWeaponLevel[avatarNumber - 1];
-                int tempMaxValue = SheetManager.Config.FindByName("WeaponMoneyLevelMax").intValue;
+                int tempValue = DataPool.Player.m_moneyWeaponLevel[avatarNumber - 1];
+                int tempMaxValue = SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
 				if(tempValue == 0)
 				{
 					isCheckToBuyWeapon = true;
@@ -196,8 +196,8 @@ public class RecommendViewScript : MonoBehaviour
 			}
 			else
 			{
-				int tempValue = DataPool.Inst.m_wingsLevel[avatarNumber - 1];
-				int tempMaxValue = SheetManager.Config.FindByName("WingMaxLevel").intValue;
+				int tempValue = DataPool.Player.m_wingsLevel[avatarNumber - 1];
+				int tempMaxValue = SheetManager.Others.FindByName("WingMaxLevel").BaseValueNum;
 				if(tempValue == 0)
 				{
 					isCheckToBuyWing = true;
@@ -219,16 +219,16 @@ public class RecommendViewScript : MonoBehaviour
         // The first show recommends, in order: buying the weapon, then buying the wings, then
         // upgrading whichever item is not maxed. A random choice is made only when both are maxed
         // or both can still be upgraded.
-        havePurchasedWeapon = DataPool.Inst.m_moneyWeaponLevel[avatarNumber - 1] > 0;
-		havePurchasedWing = DataPool.Inst.m_wingsLevel[avatarNumber - 1] > 0;
+        havePurchasedWeapon = DataPool.Player.m_moneyWeaponLevel[avatarNumber - 1] > 0;
+		havePurchasedWing = DataPool.Player.m_wingsLevel[avatarNumber - 1] > 0;
 
-		avatarNumber = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_Index;
+		avatarNumber = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId;
 
-        var tempWeaponValue = DataPool.Inst.m_moneyWeaponLevel[avatarNumber - 1];
-        var tempWeaponMaxValue = SheetManager.Config.FindByName("WeaponMoneyLevelMax").intValue;
+        var tempWeaponValue = DataPool.Player.m_moneyWeaponLevel[avatarNumber - 1];
+        var tempWeaponMaxValue = SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
         isWeaponLevelMax = tempWeaponValue >= tempWeaponMaxValue;
-        var tempWingMaxValue = SheetManager.Config.FindByName("WingMaxLevel").intValue;
-		int tempWingValue = DataPool.Inst.m_wingsLevel[avatarNumber - 1];
+        var tempWingMaxValue = SheetManager.Others.FindByName("WingMaxLevel").BaseValueNum;
+		int tempWingValue = DataPool.Player.m_wingsLevel[avatarNumber - 1];
 		isWingLevelMax = tempWingValue >= tempWingMaxValue;
 
 		if(havePurchasedWeapon)
@@ -327,8 +327,8 @@ public class RecommendViewScript : MonoBehaviour
 	/// </summary>
 	private void ShowSuperWeapon()
 	{
-        int tempValue = DataPool.Inst.m_moneyWeaponLevel[avatarNumber - 1];
-        int tempMaxValue = SheetManager.Config.FindByName("WeaponMoneyLevelMax").intValue;
+        int tempValue = DataPool.Player.m_moneyWeaponLevel[avatarNumber - 1];
+        int tempMaxValue = SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum;
         SheetManager.WeaponConfigRow tempRow;
 		// An unowned weapon previews the stats of its maximum-level row. For example, with
 		// WeaponMoneyLevelMax 10 and level 0, the level-10 row is displayed, and its RMB sets the
@@ -382,8 +382,8 @@ public class RecommendViewScript : MonoBehaviour
     /// </summary>
     private void ShowWing()
     {
-		int tempValue = DataPool.Inst.m_wingsLevel[avatarNumber - 1];
-		int tempMaxValue = SheetManager.Config.FindByName("WingMaxLevel").intValue;
+		int tempValue = DataPool.Player.m_wingsLevel[avatarNumber - 1];
+		int tempMaxValue = SheetManager.Others.FindByName("WingMaxLevel").BaseValueNum;
         SheetManager.WingsRow tempRow;
 		// Unowned wings likewise preview the maximum-level row, but BuyWing charges the price of
 		// the level-1 row.
@@ -395,11 +395,11 @@ public class RecommendViewScript : MonoBehaviour
 		{
 			tempRow = SheetManager.Wings.FindByAvatarID_Level(avatarNumber, tempValue);
 		}
-		wingName.spriteName = tempRow.wingsMoneyWeaponSpriteName;
-		valueHP.text = tempRow.hp.ToString();
-		valueDEN.text = tempRow.defence.ToString();
-		valueATT.text = tempRow.power.ToString();
-		valueCRI.text = tempRow.criticalRate.ToString();
+		wingName.spriteName = tempRow.sIcon;
+		valueHP.text = tempRow.fEHP.ToString();
+		valueDEN.text = tempRow.fDodgeRate.ToString();
+		valueATT.text = tempRow.fBunsDamage.ToString();
+		valueCRI.text = tempRow.fHitRate.ToString();
 		if(tempValue == 0)
 		{
 			checkBtn.gameObject.SetActive(true);
@@ -407,7 +407,7 @@ public class RecommendViewScript : MonoBehaviour
 			SetBillButtonType(btnBuy);
 			btnBuy.transform.GetComponent<UISprite>().MakePixelPerfect();
 			spendText.gameObject.SetActive(true);
-            spendText.text = string.Format("{0}元", tempRow.RMB.ToString());
+            spendText.text = string.Format("{0}元", tempRow.iRMB.ToString());
 		}
 		else if(tempValue >= tempMaxValue)
 		{
@@ -424,7 +424,7 @@ public class RecommendViewScript : MonoBehaviour
 			// wingsCrystalPrice.
 			SetBillButtonType(oneKeyToMax);
 			spendText.gameObject.SetActive(true);
-			spendText.text = string.Format("{0}元", tempRow.wingsCrystalPrice.ToString());
+			spendText.text = string.Format("{0}元", tempRow.iMaxRMB.ToString());
 		}
 		wingName.gameObject.SetActive(true);
 		wingMode.SetActive(true);
@@ -446,7 +446,7 @@ public class RecommendViewScript : MonoBehaviour
         // levels, so it is taken from the choice panel.
         if (avatarNumber == 0)
         {
-            avatarNumber = avatarChoicePanel.m_Index;
+            avatarNumber = avatarChoicePanel.currentAvatarId;
         }
 		// At most one of these flags is set per refresh, because Init clears all four first.
 		if(isCheckToBuyWeapon)
@@ -484,11 +484,11 @@ public class RecommendViewScript : MonoBehaviour
 	/// </summary>
 	private void BuySuperWeapon()
 	{
-        var tempRow = SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarNumber, SheetManager.Config.FindByName("WeaponMoneyLevelMax").intValue, 2);
+        var tempRow = SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarNumber, SheetManager.Others.FindByName("WeaponMoneyLevelMax").BaseValueNum, 2);
         int num = tempRow.RMB;
         // Code 5 is the recharge type for buying a weapon. The success handling happens elsewhere,
         // after payment.
-        DataPool.Inst.RechargeBegin(5, avatarNumber, num);
+        DataPool.Instance.RechargeBegin(5, avatarNumber, num);
     }
 
 	/// <summary>
@@ -497,8 +497,8 @@ public class RecommendViewScript : MonoBehaviour
 	private void BuyWing()
 	{
         var tempRow = SheetManager.Wings.FindByAvatarID_Level(avatarNumber, 1);
-        int num = tempRow.RMB;
-        DataPool.Inst.RechargeBegin(10, avatarNumber, num);
+        int num = tempRow.iRMB;
+        DataPool.Instance.RechargeBegin(10, avatarNumber, num);
     }
 
 	/// <summary>
@@ -506,22 +506,22 @@ public class RecommendViewScript : MonoBehaviour
 	/// </summary>
 	private void LevelUpSuperWeapon()
 	{
-        var tempRow = SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarNumber, DataPool.Inst.m_moneyWeaponLevel[avatarNumber - 1], 2);
+        var tempRow = SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarNumber, DataPool.Player.m_moneyWeaponLevel[avatarNumber - 1], 2);
 		int spendNum = tempRow.PetalNum;
         // SimAddRMB checks whether the balance can cover the cost before AddRMB deducts it. This
         // is the only purchase here that completes locally.
-        if (DataPool.Inst.SimAddRMB(-spendNum))
+        if (DataPool.Player.SimAddRMB(-spendNum))
         {
-            DataPool.Inst.AddRMB(-spendNum, AnalyzeType.BuyItem);
-            StatisticsManager.use(tempRow.PropID, -9999, DataPool.Inst.GetMaxPassedFoePointID(1), 1, spendNum, 6, 1 + "_" + tempRow.PropID);
-            navigatePage(2, "出战界面", "一键强化", CommonFunc.GetAvatarNameById(avatarChoicePanel.m_Index) + "高级武器");
+            DataPool.Player.AddRMB(-spendNum, AnalyzeType.BuyItem);
+            StatisticsManager.use(tempRow.id, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 1, spendNum, 6, 1 + "_" + tempRow.id);
+            navigatePage(2, "出战界面", "一键强化", CommonFunc.GetAvatarNameById(avatarChoicePanel.currentAvatarId) + "高级武器");
             LevelUpSuperWeaponSuccess();
         }
 		else
 		{
             // LevelUpSuperWeapon is stored so that the upgrade can be retried after the player
             // tops up from the shortage hint.
-            DataPool.funcSpend_mm = LevelUpSuperWeapon;
+            DataPool.OnBuySucess = LevelUpSuperWeapon;
             PointOutScript.ShowHint(WealthData.Type.Diamond, -spendNum);
 		}
 	}
@@ -531,11 +531,11 @@ public class RecommendViewScript : MonoBehaviour
 	/// </summary>
 	private void LevelUpWing()
 	{
-        // The one-key upgrade price is read from the level-10 wing row, whatever the current
+        // The one-key upgrade price is read from the max-level wing row, whatever the current
         // level.
-        var tempRow = SheetManager.Wings.FindByAvatarID_Level(avatarNumber, 10);
-        int num = tempRow.wingsCrystalPrice;
-        DataPool.Inst.RechargeBegin(11, avatarNumber, num);
+        var tempRow = SheetManager.Wings.FindByAvatarID_Level(avatarNumber, DataPool.wingMaxLevel);
+        int num = tempRow.iMaxRMB;
+        DataPool.Instance.RechargeBegin(11, avatarNumber, num);
     }
 
     /// <summary>
@@ -544,10 +544,10 @@ public class RecommendViewScript : MonoBehaviour
     private void LevelUpSuperWeaponSuccess()
     {
         UI_Hint.Show(CommonFunc.getCN("武器等级提升"));
-        int roleId = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_Index;
+        int roleId = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId;
         // The level has to rise before RecommendViewShow runs, so the refreshed view reads the new
         // level. It may show the maxed state.
-        DataPool.Inst.MoneyWeaponLevelUp(roleId);
+        DataPool.Player.MoneyWeaponLevelUp(roleId);
         RecommendViewShow();
         CreatEffect(viewBody.transform);
         avatarChoicePanel.RefreshAvatarBottomBtn();
@@ -648,8 +648,8 @@ public class RecommendViewScript : MonoBehaviour
 
     private void SetBillButtonType(GameObject btn)
     {
-        // When isEmpty is 1, the generic get button replaces the specific buy or upgrade button.
-        if (SingletonEx<PopupGiftPakegeManage>.Inst.isEmpty == 1)
+        // When PayButtonStyle is 1, the generic get button replaces the specific buy or upgrade button.
+        if (SingletonEx<PopupGiftPakegeManage>.Instance.PayButtonStyle == 1)
         {
             getButton.SetActive(true);
         }

@@ -50,17 +50,17 @@ public class RedPacketHander : MonoBehaviour
         glodCounter = 0;
         isCanReword = false;
         IsShowRedPacketHander = true;
-        gold = DataPool.dyp.m_currentRedPacketGold;
-        redpacket = DataPool.dyp.m_currentRedPacket;
+        gold = DataPool.Player.m_currentRedPacketGold;
+        redpacket = DataPool.Player.m_currentRedPacket;
         // Counts the packets still left to the player; clamped at zero once the own limit has been
         // used up.
-        lastId = SheetManager.ActivityBaseConfigTable.FindByName("RedPacketOwnMaxNum").value - DataPool.dyp.m_lastOnlineRewordFloatingId;
+        lastId = SheetManager.Others.FindByName("RedPacketOwnMaxNum").BaseValueNum - DataPool.Player.m_lastOnlineRewordFloatingId;
         if (lastId < 0) lastId = 0;
-        maxCount = SheetManager.ActivityBaseConfigTable.FindByName("RedPacketMaxNum").value;
-        SheetManager.RedPacketConfigRow configSheet = SheetManager.redPacketConfigSheet.FindByownCount(lastId);
+        maxCount = SheetManager.Others.FindByName("RedPacketMaxNum").BaseValueNum;
+        SheetManager.RedPacketConfigRow configSheet = SheetManager.RedPacketConfig.FindByownCount(lastId);
         // Remaining cooldown in seconds, from the config interval less the time passed since the
         // last draw.
-        showTime = configSheet.m_nextShowTime - GetPassTime();
+        showTime = configSheet.countTime - GetPassTime();
         // Int Range excludes the maximum, so the draw lies from minGold up to maxGold minus one.
         bornGold = UnityEngine.Random.Range(configSheet.minGold, configSheet.maxGold);
         redPacketHander = new AudoDeleRedPacketHander(lastId, redpacket, gold);
@@ -85,11 +85,11 @@ public class RedPacketHander : MonoBehaviour
         isCanReword = true;
         // Stored before the coins land, so the cooldown and counts are committed even if the panel
         // closes mid-flight.
-        DataPool.dyp.m_lastOnlinRewordFloatingTime = System.DateTime.Now.Ticks.ToString();
-        DataPool.dyp.m_lastOnlineRewordFloatingId++;
+        DataPool.Player.m_lastOnlinRewordFloatingTime = System.DateTime.Now.Ticks.ToString();
+        DataPool.Player.m_lastOnlineRewordFloatingId++;
         // The shared pool shrinks by the drawn amount and by one packet.
-        DataPool.dyp.m_currentRedPacketGold = gold - bornGold;
-        DataPool.dyp.m_currentRedPacket = redpacket - 1;
+        DataPool.Player.m_currentRedPacketGold = gold - bornGold;
+        DataPool.Player.m_currentRedPacket = redpacket - 1;
         redPacketHander = new AudoDeleRedPacketHander(lastId, redpacket, gold);
         rewordEffectHander.Show(bornGold, FlayEndAddReword);
     }
@@ -99,15 +99,15 @@ public class RedPacketHander : MonoBehaviour
         if (isCanReword)
         {
             isCanReword = false;
-            AndroidBackButtonClick.m_stopBackKeyEvent = false;
+            AndroidBackButtonClick.activeF = false;
             // Pays out whatever the flying coins had not yet added, so closing early still grants
             // the full draw.
-            DataPool.dyp.AddMoney(bornGold - glodCounter, AnalyzeType.Honor);
+            DataPool.Player.AddMoney(bornGold - glodCounter, AnalyzeType.Honor);
             giftFloatingReword.Reset();
             SetBotton(true);
             Show();
         }
-        if (DataPool.dyp.m_currentRedPacket <= 0)
+        if (DataPool.Player.m_currentRedPacket <= 0)
         {
             giftFloatingReword.gameObject.SetActive(false);
         }
@@ -125,7 +125,7 @@ public class RedPacketHander : MonoBehaviour
         // the rest, so the total paid equals bornGold.
         if (glodCounter <= bornGold)
         {
-            DataPool.dyp.AddMoney(gold, AnalyzeType.Honor);
+            DataPool.Player.AddMoney(gold, AnalyzeType.Honor);
         }
         if (glodCounter >= bornGold)
         {
@@ -155,7 +155,7 @@ public class RedPacketHander : MonoBehaviour
 
     void Refresh()
     {
-        showTime = GiftFloatingReword.m_timeFloating;
+        showTime = GiftFloatingReword.time;
         SetTime();
         isInGift = giftFloatingReword.CanReword();
         if (isInGift)
@@ -180,14 +180,14 @@ public class RedPacketHander : MonoBehaviour
 
     void AudoRefreshInfo()
     {
-        redpacket = DataPool.dyp.m_currentRedPacket;
-        gold = DataPool.dyp.m_currentRedPacketGold;
+        redpacket = DataPool.Player.m_currentRedPacket;
+        gold = DataPool.Player.m_currentRedPacketGold;
         RefreshInfo();
     }
 
     void SetTime()
     {
-        string state = DataPool.dyp.m_lastOnlineRewordFloatingId == 0 ? "后开启抢红包活动" : "后可以继续抢红包";
+        string state = DataPool.Player.m_lastOnlineRewordFloatingId == 0 ? "后开启抢红包活动" : "后可以继续抢红包";
         lab_backTimeInfo.text = string.Format("{0:D2}:{1:D2}" + state, (int)(showTime / 60), (int)(showTime % 60));
     }
 
@@ -216,7 +216,7 @@ public class RedPacketHander : MonoBehaviour
 
     int GetPassTime()
     {
-        System.DateTime dateTimes = new System.DateTime(long.Parse(DataPool.dyp.m_lastOnlinRewordFloatingTime));
+        System.DateTime dateTimes = new System.DateTime(long.Parse(DataPool.Player.m_lastOnlinRewordFloatingTime));
         return (int)((System.DateTime.Now.Subtract(dateTimes)).TotalSeconds);
     }
 
@@ -237,14 +237,14 @@ public class RedPacketHander : MonoBehaviour
     bool IsGiftShow()
     {
         List<int> dataArr = new List<int>();
-        for (int i = 0; i < DataPool.dyp.QuataNexStoreItemsData.Count; i++)
+        for (int i = 0; i < DataPool.Player.QuataNexStoreItemsData.Count; i++)
         {
-            if (CommonFunc.IsGiftEmpty(DataPool.dyp.QuataNexStoreItemsData[i].id) == 0)
+            if (CommonFunc.IsGiftEmpty(DataPool.Player.QuataNexStoreItemsData[i].id) == 0)
             {
-                dataArr.Add(DataPool.dyp.QuataNexStoreItemsData[i].id);
+                dataArr.Add(DataPool.Player.QuataNexStoreItemsData[i].id);
             }
         }
-        return dataArr.Count > 0 && SingletonEx<PopupGiftPakegeManage>.instance.eCurrentStore == 1;
+        return dataArr.Count > 0 && SingletonEx<PopupGiftPakegeManage>.Instance.EnableFloatGift == 1;
     }
 
     void RunNumber()
@@ -257,7 +257,7 @@ public class RedPacketHander : MonoBehaviour
         scrollNumberHander.Reset();
         // Back key and buttons are blocked while the digits spin and coins fly; Close and
         // OnDisable release them.
-        AndroidBackButtonClick.m_stopBackKeyEvent = true;
+        AndroidBackButtonClick.activeF = true;
         SetBotton(false);
         isRuns = true;
         scrollNumberHander.ShowScroll(EndCallBack);

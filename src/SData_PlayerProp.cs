@@ -36,6 +36,8 @@ public class SData_PlayerProp : SData_BaseData
 	public  float   force = 0;    //加多大的力度
 		
 	public float[] float_force_degree = new float[5];	// 力作用的方向
+
+	public float m_HPMax, m_HPAd, m_SPMax, m_SPAd, m_BreakDefense, m_BDAd;	// base value and gain per level
 		
 	public SData_PlayerProp ()
 	{
@@ -47,8 +49,8 @@ public class SData_PlayerProp : SData_BaseData
 	{
 		TextDataProcess line_data_str = new TextDataProcess (str_line);
 		int len = line_data_str.GetDataNum ();
-		// Needs at least 20 tab-separated fields: ID, two strings, twelve floats and five force
-		// directions. Extra columns are ignored.
+		// Needs at least 26 tab-separated fields: ID, two strings, twelve floats, five force
+		// directions and the six growth values. Extra columns are ignored.
 		if (len < GetDataNum ())
 		{
 			return -1;
@@ -97,12 +99,19 @@ public class SData_PlayerProp : SData_BaseData
 		line_data_str.GetFloat (out this.float_force_degree[3]);
 		
 		line_data_str.GetFloat (out this.float_force_degree[4]);
+
+		line_data_str.GetFloat (out this.m_HPMax);
+		line_data_str.GetFloat (out this.m_HPAd);
+		line_data_str.GetFloat (out this.m_SPMax);
+		line_data_str.GetFloat (out this.m_SPAd);
+		line_data_str.GetFloat (out this.m_BreakDefense);
+		line_data_str.GetFloat (out this.m_BDAd);
 		
 		return len;
 	}
 
 	public override int GetDataNum ()
 	{
-		return 20;
+		return 26;
 	}
 };

@@ -15,6 +15,7 @@ public class SDate_PlayerAnimEventConfig : SData_BaseData
 	public	float	cAngle2 = 0;	//镜头角度
 	public	int	sTimes = 0;	        //需要播放的震动次数
 	public	int	sMovestype = 0;	    //震动时的镜头运动形式
+	public	string	stateName;		//事件所在的动画状态（Base Layer 下的状态名）
 	public SDate_PlayerAnimEventConfig ()
 	{
 		/* Empty */
@@ -25,7 +26,7 @@ public class SDate_PlayerAnimEventConfig : SData_BaseData
 	{
 		TextDataProcess line_data_str = new TextDataProcess (str_line);
 		int len = line_data_str.GetDataNum ();
-		// Needs at least 14 fields; the mix of int, string and float reads below follows the
+		// Needs at least 15 fields; the mix of int, string and float reads below follows the
 		// column order exactly.
 		if (len < GetDataNum ())
 		{
@@ -57,6 +58,8 @@ public class SDate_PlayerAnimEventConfig : SData_BaseData
 		line_data_str.GetInt (out this.sTimes);
 		
 		line_data_str.GetInt (out this.sMovestype);
+
+		line_data_str.GetString (out this.stateName);
 				
 		return len;
 	}
@@ -64,6 +67,6 @@ public class SDate_PlayerAnimEventConfig : SData_BaseData
 	// 数据的长度
 	public override int GetDataNum ()
 	{
-		return 14;
+		return 15;
 	}
 };

@@ -57,9 +57,12 @@ public class SGBattleNpcAI
 
 	public NpcData_Out out_npc;
 
-	public AIData_OutPut out_aiStatus;
+	public AIData_OutPut out_aiStatus = new AIData_OutPut();
 
-	public AIData_InPut in_aiStatus;
+	public AIData_InPut in_aiStatus = new AIData_InPut();
+
+	/// <summary>Seconds before a dead NPC may be brought back.</summary>
+	public float m_reborn;
 
 	private float moveToPlayerRandomTimeout;
 

@@ -7,5 +7,7 @@ public class SceneCreatPlayer : MonoBehaviour
 	{
 		// Fades the scene in as soon as it starts.
 		SingletonBehaviour<ScreenFadeController>.Instance.FadeScene(false);	//LoadingFadeOut
+		// A new player names the hero here before the main menu.
+		UI_Manager.ChangePanel(UI_Manager.PanelType.InputPlayerNamePanel);
 	}
 }

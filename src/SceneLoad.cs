@@ -16,7 +16,7 @@ public class SceneLoad : SingletonBehaviour<SceneLoad>
 		endShowTime = Time.unscaledTime + 3f;
 		
 		panel = UI_Manager.GetPanel<UI_LoadingPanel>(UI_Manager.PanelType.LoadingPanel);
-		AndroidBackButtonClick.BackButtonEnabled = true;
+		AndroidBackButtonClick.activeF = true;
 		panel.Show();
 	}
 	
@@ -34,7 +34,7 @@ public class SceneLoad : SingletonBehaviour<SceneLoad>
 			{
 				// Fills from 0 to 1 across the 3 second window; at 1.5 s the value is 0.5.
 				float per = (Time.unscaledTime - beginShowTime) / (endShowTime - beginShowTime);
-				panel.Value = per;
+				panel.m_fTotalProgress = per;
 				panel.Refresh();
 			}
 		}
@@ -57,7 +57,7 @@ public class SceneLoad : SingletonBehaviour<SceneLoad>
 		// Clearing loadSuccess lets Update redraw the panel, but endShowTime has already passed,
 		// so ActiveLoad runs again on each frame.
 		loadSuccess = false;
-		AndroidBackButtonClick.BackButtonEnabled = false;
+		AndroidBackButtonClick.activeF = false;
 		SingletonBehaviour<SceneSwitch>.Instance.e_preloadFinishedEvent -= PreloadFinished;
 	}
 }

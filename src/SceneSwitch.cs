@@ -24,7 +24,7 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 		{
 			// Fraction of resources already loaded; with 4 resources and 1 still queued it gives
 			// 0.75.
-			float resourceProgress = mSceneData.resources == null ? 0.0f : (float)(mSceneData.resources.Length - SingletonBehaviour<ResourceManager>.Instance.loadingPrefabQueueCount) / (float)mSceneData.resources.Length;
+			float resourceProgress = mSceneData.WaitLoadPath == null ? 0.0f : (float)(mSceneData.WaitLoadPath.Length - SingletonBehaviour<ResourceManager>.Instance.loadingPrefabQueueCount) / (float)mSceneData.WaitLoadPath.Length;
 			
 			float sceneloadProgress = asyncoperation == null ? 0.0f : asyncoperation.progress;
 
@@ -53,8 +53,8 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 		if (!customLoadingScene)
 		{
 			// Direct load without preloading; mSceneData keeps the values from the previous call.
-			Application.LoadLevel(sceneData.levelIndex);
-			m_LevelIndex = sceneData.levelIndex;
+			Application.LoadLevel(sceneData.SceneUIID);
+			m_LevelIndex = sceneData.SceneUIID;
 			m_isBattleScene = sceneData.isBattleScene;
 			return;
 		}
@@ -81,7 +81,7 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 		m_preloadFinished = false;
 
 		// Null or empty resources skip prefab loading.
-		bool hasResource = mSceneData.resources != null && mSceneData.resources.Length != 0;
+		bool hasResource = mSceneData.WaitLoadPath != null && mSceneData.WaitLoadPath.Length != 0;
 
 		StartCoroutine(CheckPreloadFinished(hasResource));
 	}
@@ -96,10 +96,10 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 			// Add cannot hit a leftover name.
 			SingletonBehaviour<ResourceManager>.Instance.ClearPrefabs(true);
 
-			int count = mSceneData.resources.Length;
+			int count = mSceneData.WaitLoadPath.Length;
 			for (int i = 0; i < count; i++)
 			{
-				SingletonBehaviour<ResourceManager>.Instance.LoadPrefab(mSceneData.resources[i]);
+				SingletonBehaviour<ResourceManager>.Instance.LoadPrefab(mSceneData.WaitLoadPath[i]);
 			}
 		}
 
@@ -116,7 +116,7 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 
 		if (needUnityLoadingProcess)
 		{
-			asyncoperation = Application.LoadLevelAsync(mSceneData.levelIndex);
+			asyncoperation = Application.LoadLevelAsync(mSceneData.SceneUIID);
 			// Activation is held back so the new scene does not replace the loading screen before
 			// PreloadFinished allows it.
 			asyncoperation.allowSceneActivation = false;
@@ -127,7 +127,7 @@ public class SceneSwitch : SingletonBehaviour<SceneSwitch>
 				yield return 0;
 			}
 
-			m_LevelIndex = mSceneData.levelIndex;
+			m_LevelIndex = mSceneData.SceneUIID;
 			PreloadFinished();
 		}
 		else

@@ -37,6 +37,9 @@ public class SceneWelcome : MonoBehaviour {
 			globalObject.name = "GlobalObject";
 			GameObject javaInterface = Instantiate(m_JavaInterfacePreafab) as GameObject;
 			javaInterface.name = "JavaInterface";
+			// Both are made once (see once) and live across scene loads.
+			DontDestroyOnLoad(globalObject);
+			DontDestroyOnLoad(javaInterface);
 
 			once = true;
 			//读取表格文件

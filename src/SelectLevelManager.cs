@@ -62,7 +62,7 @@ public class SelectLevelManager : UI_BasePanel
             return;
         }
         gameObject.SetActive(true);
-        SheetManager.FoePointRow[] temp = SheetManager.FoePointSheet.GetAll();
+        SheetManager.FoePointRow[] temp = SheetManager.FoePoint.GetAll();
         // Coming back from a gift purchase only re-inits the levels with no unlock animation, and
         // skips layout, scrolling and popups.
         if (isFromBuyFlow)
@@ -77,9 +77,9 @@ public class SelectLevelManager : UI_BasePanel
         UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel).Show();
         // Assumes the last sheet row holds the highest ID and chapter. An empty sheet throws here.
         m_maxChapter = temp[temp.Length - 1].ID;
-        m_edage = temp[temp.Length - 1].ChapterNum;
+        m_edage = temp[temp.Length - 1].foeWeight;
         // ID of the most recently passed level, or 0 when none is passed.
-        this.m_passID = DataPool.Current.m_passedLevels.Count > 0 ? DataPool.Current.m_passedLevels[DataPool.Current.m_passedLevels.Count - 1].m_id : 0;
+        this.m_passID = DataPool.Player.m_passedLevels.Count > 0 ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id : 0;
         InitWidget();
         SetEdge();
         CreatLevelItem(temp);
@@ -173,8 +173,8 @@ public class SelectLevelManager : UI_BasePanel
 
     private void SetItemPosition(GameObject temp, SheetManager.FoePointRow foePointRow)
     {
-        int SID = foePointRow.ChapterNum;
-        Vector3 pos = new Vector3(foePointRow.PositionX + (SID - 1) * WIDTH, foePointRow.PositionY, 0);
+        int SID = foePointRow.foeWeight;
+        Vector3 pos = new Vector3(foePointRow.foeLocalX + (SID - 1) * WIDTH, foePointRow.weaponLocalY, 0);
         temp.transform.localPosition = pos;
     }
 
@@ -197,7 +197,7 @@ public class SelectLevelManager : UI_BasePanel
                     if (i == (m_passID - 1))
                     {
                         int currLevelID = m_passID + 1;
-                        bool going = (DataPool.Current.m_lastActiveLevel != currLevelID);
+                        bool going = (DataPool.Player.m_lastActiveLevel != currLevelID);
                         if (going)//2.解锁当前
                         {
                             m_levelItemsList[i].eventOpenDone = ItemOpenDone;
@@ -213,7 +213,7 @@ public class SelectLevelManager : UI_BasePanel
                         // Item m_passID is the next level. It unlocks with animation only when
                         // newer than the recorded last active level, and the flag is cleared so
                         // this happens once.
-                        if (m_passID + 1 > DataPool.Current.m_lastActiveLevel) //1.解锁下一关
+                        if (m_passID + 1 > DataPool.Player.m_lastActiveLevel) //1.解锁下一关
                         {
                             m_levelItemsList[i].Initlevel(foePointRows[i], m_levelItemsList[i + 1].gameObject.transform, false, true);
                             m_isShowNextLevel = false;
@@ -236,18 +236,18 @@ public class SelectLevelManager : UI_BasePanel
             InitRewordBox(m_levelItemsList[i], foePointRows[i]);
         }
         // Recorded so a later Show does not replay the unlock.
-        DataPool.Current.m_lastActiveLevel = m_passID + 1;
+        DataPool.Player.m_lastActiveLevel = m_passID + 1;
     }
 
     private void InitRewordBox(LevelItem lev, SheetManager.FoePointRow foePointRow)
     {
-        SheetManager.LevelRewordBoxRow row = SheetManager.LevelRewordBoxSheet.FindByID(foePointRow.ID);
+        SheetManager.LevelRewordBoxRow row = SheetManager.LevelRewordBox.FindByID(foePointRow.ID);
         // m_finishRewordBox stops repeated InitAllLevel calls from cloning a second box for the
         // same level.
         if (null != row && !lev.m_finishRewordBox)
         {
             GameObject go = CloneByBrother(m_rewordBoxGo);
-            CheckCompment<LevelRewordBox>(go).Init(row, DataPool.Current.GetHonorNum(), lev.gameObject, ClickRewordBox);
+            CheckCompment<LevelRewordBox>(go).Init(row, DataPool.Player.GetHonorNum(), lev.gameObject, ClickRewordBox);
             lev.m_finishRewordBox = true;
         }
     }
@@ -265,12 +265,12 @@ public class SelectLevelManager : UI_BasePanel
 
     private void SetBeginPosition()
     {
-        int passID = DataPool.Current.m_passedLevels.Count > 0 ? DataPool.Current.m_passedLevels[DataPool.Current.m_passedLevels.Count - 1].m_id : 0;
+        int passID = DataPool.Player.m_passedLevels.Count > 0 ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id : 0;
         // At the final level there is no next level to focus, so the passed one is used.
         int currLevelID = (passID == m_maxChapter) ? passID : passID + 1;
-        SheetManager.FoePointRow foePointRow = SheetManager.FoePointSheet.FindByID(currLevelID);
-        int SID = foePointRow.ChapterNum;
-        float temp = foePointRow.PositionX + (SID - 1) * WIDTH;
+        SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByID(currLevelID);
+        int SID = foePointRow.foeWeight;
+        float temp = foePointRow.foeLocalX + (SID - 1) * WIDTH;
         // The offset is clamped to between 0 and its chapter's page start. For example, chapter 2
         // with PositionX 300 gives 1580, which snaps to 1280.
         if (temp < 0)
@@ -331,7 +331,7 @@ public class SelectLevelManager : UI_BasePanel
     private void InitGiftRewordBox(bool isSetPos = true)
     {
         // The floating box is hidden when the cache state is 1 or no red packets remain.
-        if (SingletonEx<PopupGiftPakegeManage>.Instance.m_BigRedPacketCacheState == 1 || DataPool.Current.m_currentRedPacket <= 0)
+        if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableCloseFloatGift == 1 || DataPool.Player.m_currentRedPacket <= 0)
         {
             m_giftFloatingReward.gameObject.SetActive(false);
             return;
@@ -343,7 +343,7 @@ public class SelectLevelManager : UI_BasePanel
             mGiftRewordBoxBtn.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(-550, 550), UnityEngine.Random.Range(0, 250), 0);
         }
         // Loads gift data if empty, so OpenGift has candidates to pick from.
-        if (DataPool.Current.QuataNexStoreItemsData.Count == 0)
+        if (DataPool.Player.QuataNexStoreItemsData.Count == 0)
         {
             ItemView.RefreshGiftData();
         }
@@ -395,11 +395,11 @@ public class SelectLevelManager : UI_BasePanel
         // random candidate is chosen.
         int ID = 6;//默认打开牛蛙礼包
         List<int> list = new List<int>();
-        for (int i = 0; i < DataPool.Current.QuataNexStoreItemsData.Count; i++)
+        for (int i = 0; i < DataPool.Player.QuataNexStoreItemsData.Count; i++)
         {
-            if (0 == CommonFunc.IsGiftEmpty(DataPool.Current.QuataNexStoreItemsData[i].id))
+            if (0 == CommonFunc.IsGiftEmpty(DataPool.Player.QuataNexStoreItemsData[i].id))
             {
-                list.Add(DataPool.Current.QuataNexStoreItemsData[i].id);
+                list.Add(DataPool.Player.QuataNexStoreItemsData[i].id);
             }
         }
         // Returns before the open-state check, so nothing changes when there are no candidates.
@@ -407,13 +407,13 @@ public class SelectLevelManager : UI_BasePanel
         {
             return;
         }
-        if (SingletonEx<PopupGiftPakegeManage>.Instance.m_RedPacketOpenState != 1)//前置条件不满足
+        if (SingletonEx<PopupGiftPakegeManage>.Instance.EnableFloatGift != 1)//前置条件不满足
         {
             return;
         }
-        if (!DataPool.Current.m_isFirstGiftShow && 0 == CommonFunc.IsGiftEmpty(ID))
+        if (!DataPool.Player.m_isFirstGiftShow && 0 == CommonFunc.IsGiftEmpty(ID))
         {
-            DataPool.Current.m_isFirstGiftShow = true;
+            DataPool.Player.m_isFirstGiftShow = true;
         }
         else
         {
@@ -436,7 +436,7 @@ public class SelectLevelManager : UI_BasePanel
             GIFTPAKEGE id1 = GIFTPAKEGE.ONE;
             UI_Manager.ChangePanel(UI_Manager.PanelType.HaoHuaLiBaoPanel, false);
             // Makes the gift panel return to this panel when it closes.
-            UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).switchTo.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
+            UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).View.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
             UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).Show(id1);
         }
         else
@@ -444,7 +444,7 @@ public class SelectLevelManager : UI_BasePanel
             // IDs other than 6 map to GIFTPAKEGE by subtracting 3, e.g. ID 7 gives enum value 4.
             GIFTPAKEGE id1 = (GIFTPAKEGE)(ID - 3);
             UI_Manager.ChangePanel(UI_Manager.PanelType.HaoHuaLiBaoPanel, false);
-            UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).switchTo.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
+            UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).View.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
             UI_Manager.GetPanel<GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel).Show(id1);
         }
     }
@@ -460,7 +460,7 @@ public class SelectLevelManager : UI_BasePanel
         SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.LevelDetails;
         panel.InitPanel(levelId);
 
-        UI_Manager.curPanelType = UI_Manager.PanelType.LevelDetailPanel;
+        UI_Manager.CurPanelType = UI_Manager.PanelType.LevelDetailPanel;
     }
 
     private void ClickRewordBox(LevelRewordBox item)

@@ -71,46 +71,46 @@ public class ServerDataManager : MonoBehaviour
         DarkPacket dp = new DarkPacket();
 
         //---------------------------解析数据-----------------------------
-        dp.textShow = (bool)jd["textShow"];
+        dp.isButtonName = (bool)jd["textShow"];
 
         jdData = jd["isOpen"];
         for (int i = 0; i < jdData.Count; i++)
         {
             // Writes by index into existing arrays; a server array longer than the target throws
             // out of range.
-            dp.isOpen[i] = (bool)jdData[i];
+            dp.gift_open[i] = (bool)jdData[i];
         }
         jdData = jd["isLoginTip"];
         for (int i = 0; i < jdData.Count; i++)
         {
-            dp.isLoginTip[i] = (bool)jdData[i];
+            dp.login_popup[i] = (bool)jdData[i];
         }
         jdData = jd["chooseLVTip"];
         for (int i = 0; i < jdData.Count; i++)
         {
             JsonData jd1 = jdData[i];
-            dp.chooseLVTip[i] = (string)(jd1);
+            dp.level_popup_choice[i] = (string)(jd1);
         }
         jdData = jd["finishLVTip"];
         for (int i = 0; i < jdData.Count; i++)
         {
-            dp.finishLVTip[i] = (string)jdData[i];
+            dp.level_popup_leave[i] = (string)jdData[i];
         }
         jdData = jd["isWholeWndClick"];
         for (int i = 0; i < jdData.Count; i++)
         {
-            dp.isWholeWndClick[i] = (bool)jdData[i];
+            dp.fullscreen_click[i] = (bool)jdData[i];
         }
-        dp.isMoneyObvious = (bool)jd["isMoneyObvious"];
-        dp.is12Show = (bool)jd["is12Show"];
+        dp.silenceShow = (bool)jd["isMoneyObvious"];
+        dp.teHuiDayShow = (bool)jd["is12Show"];
 
         jdData = jd["firstPopGifts"];
         for (int i = 0; i < jdData.Count; i++)
         {
-            dp.firstPopGifts[i] = (bool)jdData[i];
+            dp.other_popup[i] = (bool)jdData[i];
         }
         //======大礼包的标志位
-        dp.firstMonthCard = (bool)jd["firstMonthCard"];
+        dp.monthCardPopup = (bool)jd["firstMonthCard"];
     }
 
     void SetLocalData(string json)

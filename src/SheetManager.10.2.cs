@@ -18,6 +18,10 @@ public partial class SheetManager {
         public bool PopDownReward;
         public bool SpecialGiveRole;
         public string SetSaleTime;
+        public int RMB;
+        public int GoldCount;
+        public int RMBCount;
+        public int BodyID;
     }
     
     /// <summary>
@@ -77,6 +81,10 @@ public partial class SheetManager {
                 mySheet[i].PopDownReward = SheetManager.ReadBool(sr);
                 mySheet[i].SpecialGiveRole = SheetManager.ReadBool(sr);
                 mySheet[i].SetSaleTime = SheetManager.ReadString(sr);
+                mySheet[i].RMB = SheetManager.ReadInt(sr);
+                mySheet[i].GoldCount = SheetManager.ReadInt(sr);
+                mySheet[i].RMBCount = SheetManager.ReadInt(sr);
+                mySheet[i].BodyID = SheetManager.ReadInt(sr);
                 
                 string ID_1_Index_idx = mySheet[i].id.ToString() + "_1";
                 // A duplicate id aborts before this row reaches the other two indexes. The indexes

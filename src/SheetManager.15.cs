@@ -99,6 +99,9 @@ public partial class SheetManager {
 		public string RewardList;
 		public string RewardText;
 		public string RewardDetail;
+		public string ItemID;
+		public string Type;
+		public string Count;
 	}
 
 	/// <summary>
@@ -139,6 +142,9 @@ public partial class SheetManager {
 				data[i].RewardList = ReadString(sr);
 				data[i].RewardText = ReadString(sr);
 				data[i].RewardDetail = ReadString(sr);
+				data[i].ItemID = ReadString(sr);
+				data[i].Type = ReadString(sr);
+				data[i].Count = ReadString(sr);
 				string tempIDRowsKey0 = data[i].ID.ToString()+"_1";
 				// A repeated ID logs and ends the load, leaving the rows after it unread.
 				if (IDData["ID_1"].ContainsKey(tempIDRowsKey0)){ 
@@ -597,6 +603,10 @@ public partial class SheetManager {
 		public int ScreenHelp;
 		public bool Force;
 		public string DetailPanelType;
+		public string BlockStartPosition;
+		public string BlockEndPosition;
+		public string JumpTo;
+		public bool IsOver;
 	}
 
 	/// <summary>
@@ -634,6 +644,10 @@ public partial class SheetManager {
 				data[i].ScreenHelp = ReadInt(sr);
 				data[i].Force = ReadBool(sr);
 				data[i].DetailPanelType = ReadString(sr);
+				data[i].BlockStartPosition = ReadString(sr);
+				data[i].BlockEndPosition = ReadString(sr);
+				data[i].JumpTo = ReadString(sr);
+				data[i].IsOver = ReadBool(sr);
 				// Only GroupIndex forms the key; Step is not part of it. All steps of a group
 				// therefore share one list, in file order.
 				string tempIDRowsKey0 = data[i].GroupIndex.ToString()+"_2";
@@ -682,6 +696,10 @@ public partial class SheetManager {
 		public int Trigger_Gain_Count;
 		public int bloodBottleDropId;
 		public int bloodBottleDropMaxLevel;
+		public float hit;
+		public float dog;
+		public float ct;
+		public float kb;
 	}
 
 	/// <summary>
@@ -736,6 +754,10 @@ public partial class SheetManager {
 				data[i].Trigger_Gain_Count = ReadInt(sr);
 				data[i].bloodBottleDropId = ReadInt(sr);
 				data[i].bloodBottleDropMaxLevel = ReadInt(sr);
+				data[i].hit = ReadFloat(sr);
+				data[i].dog = ReadFloat(sr);
+				data[i].ct = ReadFloat(sr);
+				data[i].kb = ReadFloat(sr);
 				string tempIDRowsKey0 = data[i].ID.ToString()+"_1";
 				// A repeated ID logs and ends the load.
 				if (IDData["ID_1"].ContainsKey(tempIDRowsKey0)){ 

@@ -275,6 +275,12 @@ public partial class SheetManager
         public float DelayTime;
         public string StoneSlotResSkillIDs;
         public string StoneSlotFctSkillIDs;
+        public int buySkillType;
+        public int buySkillNumber;
+        public int m_voiceID;
+        public string m_effectName;
+        public bool IsUpgradable;
+        public bool IsUnlock;
         public SkillPropRow()
         {
         }
@@ -344,6 +350,12 @@ public partial class SheetManager
                 this._All[rowIdx].DelayTime = SheetManager.ReadFloat(sr);
                 this._All[rowIdx].StoneSlotResSkillIDs = SheetManager.ReadString(sr);
                 this._All[rowIdx].StoneSlotFctSkillIDs = SheetManager.ReadString(sr);
+                this._All[rowIdx].buySkillType = SheetManager.ReadInt(sr);
+                this._All[rowIdx].buySkillNumber = SheetManager.ReadInt(sr);
+                this._All[rowIdx].m_voiceID = SheetManager.ReadInt(sr);
+                this._All[rowIdx].m_effectName = SheetManager.ReadString(sr);
+                this._All[rowIdx].IsUpgradable = SheetManager.ReadBool(sr);
+                this._All[rowIdx].IsUnlock = SheetManager.ReadBool(sr);
                 {
                     // SpellID must be unique across the whole sheet. This check runs before the
                     // composite one, so a repeated SpellID stops the load even when its AvatarID
@@ -649,6 +661,9 @@ public partial class SheetManager
         public int AvatarModifier;
         public int Quality;
         public string Desc;
+        public int UpgradeDiamondCost;
+        public int HurtValue;
+        public int HurtRate;
         public SkillUpgradeRow()
         {
         }
@@ -696,6 +711,9 @@ public partial class SheetManager
                 this._All[rowIdx].AvatarModifier = SheetManager.ReadInt(sr);
                 this._All[rowIdx].Quality = SheetManager.ReadInt(sr);
                 this._All[rowIdx].Desc = SheetManager.ReadString(sr);
+                this._All[rowIdx].UpgradeDiamondCost = SheetManager.ReadInt(sr);
+                this._All[rowIdx].HurtValue = SheetManager.ReadInt(sr);
+                this._All[rowIdx].HurtRate = SheetManager.ReadInt(sr);
                 {
                     // For example, SpellID 305 at Level 2 gives "305_2_1". Each spell may have
                     // only one row per level.

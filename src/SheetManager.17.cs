@@ -374,6 +374,18 @@ public partial class SheetManager
 		public int SkillTeam2Skill2;
 
 		public int CombinationTeam;
+
+		public int BuyType;
+
+		public int BuyPrice;
+
+		public int Evaluate;
+
+		public string Story;
+
+		public bool Active;
+
+		public string SkillPropID;
 	}
 
 	/// <summary>
@@ -437,6 +449,12 @@ public partial class SheetManager
 				Container [i].SkillTeam2Skill1 = ReadString (reader);
 				Container [i].SkillTeam2Skill2 = ReadInt (reader);
 				Container [i].CombinationTeam = ReadInt (reader);
+				Container [i].BuyType = ReadInt (reader);
+				Container [i].BuyPrice = ReadInt (reader);
+				Container [i].Evaluate = ReadInt (reader);
+				Container [i].Story = ReadString (reader);
+				Container [i].Active = ReadBool (reader);
+				Container [i].SkillPropID = ReadString (reader);
 				string ID_subkey;
 				ID_subkey = Container [i].ID.ToString () + "_1";
 				// A repeated ID stops the load, leaving every following row null.
@@ -493,6 +511,7 @@ public partial class SheetManager
 		public int EquipCount;
 		//float,1,爆伤扩展
 		public float ExplodeHurt;
+		public int CRT;
 	}
 
 	/// <summary>
@@ -545,6 +564,7 @@ public partial class SheetManager
 				Container [i].EquipID = ReadInt (reader);
 				Container [i].EquipCount = ReadInt (reader);
 				Container [i].ExplodeHurt = ReadFloat (reader);
+				Container [i].CRT = ReadInt (reader);
 				string ID_subkey;
 				ID_subkey = Container [i].ID.ToString () + "_2";
 				// Multi-row index: the first row with an ID creates its list, and later rows
@@ -607,6 +627,7 @@ public partial class SheetManager
 		public int Level;
 		//int,1,经验
 		public int Exp;
+		public int CumulativeExpirence;
 	}
 
 	/// <summary>
@@ -642,6 +663,7 @@ public partial class SheetManager
 				Container [i] = new AvatarLevelExpRow ();
 				Container [i].Level = ReadInt (reader);
 				Container [i].Exp = ReadInt (reader);
+				Container [i].CumulativeExpirence = ReadInt (reader);
 				string Level_subkey;
 				Level_subkey = Container [i].Level.ToString () + "_1";
 				// A repeated Level stops the load, so lookups for later levels return null.
@@ -682,6 +704,9 @@ public partial class SheetManager
 		public int AvatarID;
 		//int,1,等级
 		public int Level;
+		public int UpgradeCostType;
+		public int UpgradeCost;
+		public int OneKeyToMaxPrice;
 	}
 
 	/// <summary>
@@ -721,6 +746,9 @@ public partial class SheetManager
 				Container [i].UnlockSwitch = ReadInt (reader);
 				Container [i].AvatarID = ReadInt (reader);
 				Container [i].Level = ReadInt (reader);
+				Container [i].UpgradeCostType = ReadInt (reader);
+				Container [i].UpgradeCost = ReadInt (reader);
+				Container [i].OneKeyToMaxPrice = ReadInt (reader);
 				string AvatarID_Level_subkey;
 				// The key is AvatarID, then StarLevel, then "_1". For example, AvatarID 101 with
 				// StarLevel 2 gives "101_2_1".
@@ -893,6 +921,13 @@ public partial class SheetManager
 		public string AwordAttrib;
 		//int,1,排序列号
 		public int SortNum;
+		public string defaultItem;
+		public string defaultItemType;
+		public string defaultNumber;
+		public string chanceItem;
+		public string chanceItemType;
+		public string chanceNumber;
+		public string chance;
 	}
 
 	/// <summary>
@@ -936,6 +971,13 @@ public partial class SheetManager
 				Container [i].AttribAvatarLableList = ReadString (reader);
 				Container [i].AwordAttrib = ReadString (reader);
 				Container [i].SortNum = ReadInt (reader);
+				Container [i].defaultItem = ReadString (reader);
+				Container [i].defaultItemType = ReadString (reader);
+				Container [i].defaultNumber = ReadString (reader);
+				Container [i].chanceItem = ReadString (reader);
+				Container [i].chanceItemType = ReadString (reader);
+				Container [i].chanceNumber = ReadString (reader);
+				Container [i].chance = ReadString (reader);
 				string ID_subkey;
 				ID_subkey = Container [i].ID.ToString () + "_1";
 				// A repeated ID stops the load, leaving the rows after it null.

@@ -93,6 +93,7 @@ public partial class SheetManager  {
         public float Width;
         public float Height;
         public int OpenBagForSelectEId;
+        public string Des;
     }
     /// <summary>
     /// Holds tutorial steps, with a unique index on Step and a list index that returns every row
@@ -148,6 +149,7 @@ public partial class SheetManager  {
                 dataArr[i].Width = ReadFloat(reader_sheetAllText);
                 dataArr[i].Height = ReadFloat(reader_sheetAllText);
                 dataArr[i].OpenBagForSelectEId = ReadInt(reader_sheetAllText);
+                dataArr[i].Des = ReadString(reader_sheetAllText);
 
                 // For example Step 12 is stored as "12_1".
                 string chkStep = dataArr[i].Step.ToString()+"_1";
@@ -438,6 +440,14 @@ public partial class SheetManager  {
         public string NeedNum;
         public string NeedList;
         public int cost;
+        public int RMB;
+        public int PetalNum;
+        public string SpriteName;
+        public int HP;
+        public int Defence;
+        public int Power;
+        public int CriticalRate;
+        public int BillCost;
     }
     /// <summary>
     /// Weapon rows have two indexes. The id index allows repeats, and FindByid returns every row
@@ -492,6 +502,14 @@ public partial class SheetManager  {
                 dataArr[i].NeedNum = ReadString(reader_sheetAllText);
                 dataArr[i].NeedList = ReadString(reader_sheetAllText);
                 dataArr[i].cost = ReadInt(reader_sheetAllText);
+                dataArr[i].RMB = ReadInt(reader_sheetAllText);
+                dataArr[i].PetalNum = ReadInt(reader_sheetAllText);
+                dataArr[i].SpriteName = ReadString(reader_sheetAllText);
+                dataArr[i].HP = ReadInt(reader_sheetAllText);
+                dataArr[i].Defence = ReadInt(reader_sheetAllText);
+                dataArr[i].Power = ReadInt(reader_sheetAllText);
+                dataArr[i].CriticalRate = ReadInt(reader_sheetAllText);
+                dataArr[i].BillCost = ReadInt(reader_sheetAllText);
 
                 // The id list entry is added before the duplicate check on the combined key. If
                 // the load stops on a duplicate, this row is still listed under its id.
@@ -668,6 +686,14 @@ public partial class SheetManager  {
         public string Activityeffect;
         public string skip_Tutorial_Ids;
         public int ActivityLogType;
+        public int Price;
+        public string GoodsID;
+        public string GoodsType;
+        public string GoodsNumber;
+        public string ImageName;
+        public string recommendAvatarID;
+        public string recommendWingsId;
+        public string recommendWeaponId;
     }
     /// <summary>
     /// Events are indexed by unique ID only. The tutorial-id and other string fields are kept
@@ -721,6 +747,14 @@ public partial class SheetManager  {
                 dataArr[i].Activityeffect = ReadString(reader_sheetAllText);
                 dataArr[i].skip_Tutorial_Ids = ReadString(reader_sheetAllText);
                 dataArr[i].ActivityLogType = ReadInt(reader_sheetAllText);
+                dataArr[i].Price = ReadInt(reader_sheetAllText);
+                dataArr[i].GoodsID = ReadString(reader_sheetAllText);
+                dataArr[i].GoodsType = ReadString(reader_sheetAllText);
+                dataArr[i].GoodsNumber = ReadString(reader_sheetAllText);
+                dataArr[i].ImageName = ReadString(reader_sheetAllText);
+                dataArr[i].recommendAvatarID = ReadString(reader_sheetAllText);
+                dataArr[i].recommendWingsId = ReadString(reader_sheetAllText);
+                dataArr[i].recommendWeaponId = ReadString(reader_sheetAllText);
 
                 string chkID = dataArr[i].ID.ToString()+"_1";
                 if (uniqueIdxDict["ID_1"].ContainsKey(chkID))

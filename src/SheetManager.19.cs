@@ -636,6 +636,11 @@ public partial class SheetManager {
         public int iOneDayMinCount;
         public int iItem1ID;
         public int iItem1_Num;
+        public int countTime;
+        public int minGold;
+        public int maxGold;
+        public int deleSpeed;
+        public int lowDeleSpeed;
         public RedPacketConfigRow() {
         }
     }
@@ -676,6 +681,11 @@ public partial class SheetManager {
 				m_Rows[i].iOneDayMinCount = SheetManager.ReadInt(reader);
 				m_Rows[i].iItem1ID = SheetManager.ReadInt(reader);
 				m_Rows[i].iItem1_Num = SheetManager.ReadInt(reader);
+				m_Rows[i].countTime = SheetManager.ReadInt(reader);
+				m_Rows[i].minGold = SheetManager.ReadInt(reader);
+				m_Rows[i].maxGold = SheetManager.ReadInt(reader);
+				m_Rows[i].deleSpeed = SheetManager.ReadInt(reader);
+				m_Rows[i].lowDeleSpeed = SheetManager.ReadInt(reader);
                 // The index is named ownCount_1 but is keyed by iMoneyIndex alone; index 3 is
                 // stored as "3_1".
                 string idxStrownCount_1 = m_Rows[i].iMoneyIndex.ToString() + "_" + "1";
@@ -724,6 +734,10 @@ public partial class SheetManager {
         public float fEHP;
         public float fHitRate;
         public float fDodgeRate;
+        public int iCostType;
+        public int iRMB;
+        public int iMaxRMB;
+        public int iEvaluate;
         public WingsRow() {
         }
     }
@@ -787,6 +801,10 @@ public partial class SheetManager {
 				m_Rows[i].fEHP = SheetManager.ReadFloat(reader);
 				m_Rows[i].fHitRate = SheetManager.ReadFloat(reader);
 				m_Rows[i].fDodgeRate = SheetManager.ReadFloat(reader);
+				m_Rows[i].iCostType = SheetManager.ReadInt(reader);
+				m_Rows[i].iRMB = SheetManager.ReadInt(reader);
+				m_Rows[i].iMaxRMB = SheetManager.ReadInt(reader);
+				m_Rows[i].iEvaluate = SheetManager.ReadInt(reader);
                 // Several levels of one wing share an ID, so ID is a list index. ID 7 is stored as
                 // "7_2".
                 string idxStrID_2 = m_Rows[i].iID.ToString() + "_" + "2";

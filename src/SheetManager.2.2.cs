@@ -13,6 +13,11 @@ public partial class SheetManager {
         public string drama_csb;
         public string save_csb_key;
         public string trigger_condition;
+        public int craft_type;
+        public string npc_pic;
+        public string dial;
+        public string npc_name;
+        public int npc_task;
     }
     
     /// <summary>
@@ -66,6 +71,11 @@ public partial class SheetManager {
                 mySheet[i].drama_csb = SheetManager.ReadString(sr);
                 mySheet[i].save_csb_key = SheetManager.ReadString(sr);
                 mySheet[i].trigger_condition = SheetManager.ReadString(sr);
+                mySheet[i].craft_type = SheetManager.ReadInt(sr);
+                mySheet[i].npc_pic = SheetManager.ReadString(sr);
+                mySheet[i].dial = SheetManager.ReadString(sr);
+                mySheet[i].npc_name = SheetManager.ReadString(sr);
+                mySheet[i].npc_task = SheetManager.ReadInt(sr);
                 
                 string Index_1_Index_idx = mySheet[i].iid.ToString() + "_1";
                 // A repeated iid stops loading at once. Later rows stay null in the array and are

@@ -639,6 +639,7 @@ public class ChargingPointRow
 	public int PartialActivity;
 	public bool HintConfig;
 	public string Des;
+	public float price;
 	
 }
 public class _ChargingPoint
@@ -680,6 +681,7 @@ public class _ChargingPoint
 			// follow the column types exactly.
 			_table[_idx0].HintConfig=SheetManager.ReadBool(_tmpstream);
 			_table[_idx0].Des=SheetManager.ReadString(_tmpstream);
+			_table[_idx0].price=SheetManager.ReadFloat(_tmpstream);
 			string _id0=_table[_idx0].type.ToString()+"_"+_table[_idx0].id.ToString()+"_1";
 			if (bo_index0.ContainsKey(_id0)) {
 				GlobalDebug.LogError("repeat idx type_id_1:"+_id0);

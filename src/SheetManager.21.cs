@@ -355,6 +355,9 @@ public partial class SheetManager
 		public int Quality;
 		public int ClickType;
 		public int Param;
+		public bool IsCompose;
+		public int ComposeNeedNum;
+		public int ComposeID;
 
     }
 
@@ -414,6 +417,9 @@ public partial class SheetManager
 				Data[i].Quality = SheetManager.ReadInt(br);
 				Data[i].ClickType = SheetManager.ReadInt(br);
 				Data[i].Param = SheetManager.ReadInt(br);
+				Data[i].IsCompose = SheetManager.ReadBool(br);
+				Data[i].ComposeNeedNum = SheetManager.ReadInt(br);
+				Data[i].ComposeID = SheetManager.ReadInt(br);
 
 				var key_ID_1 = Data[i].ID.ToString() + "_1"; 
 				if (Index["ID_1"].ContainsKey(key_ID_1))
@@ -446,6 +452,7 @@ public partial class SheetManager
 		public string Name;
 		public int Type;
 		public bool Loop;
+		public int Volume;
 
     }
 
@@ -491,6 +498,7 @@ public partial class SheetManager
 				Data[i].Name = SheetManager.ReadString(br);
 				Data[i].Type = SheetManager.ReadInt(br);
 				Data[i].Loop = SheetManager.ReadBool(br);
+				Data[i].Volume = SheetManager.ReadInt(br);
 
 				var key_ID_1 = Data[i].ID.ToString() + "_1"; 
 				if (Index["ID_1"].ContainsKey(key_ID_1))

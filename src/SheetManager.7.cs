@@ -12,6 +12,9 @@ public partial class SheetManager{
 		public string action;
 		public string point;
 		public string img;
+		public string itemID;
+		public string type;
+		public string count;
 		public LevelRewordBoxRow()
 		{
 
@@ -65,7 +68,7 @@ public partial class SheetManager{
 			_array = new LevelRewordBoxRow[row_count];
 			
 	
-			// Columns are read as ID, boxLevel, then action, point and img strings. The order must
+			// Columns are read as ID, boxLevel, then action, point, img, itemID, type and count strings. The order must
 			// match the file.
 			for(int index = 0; index < _array.Length; index++){
 				var row = new LevelRewordBoxRow();
@@ -74,6 +77,9 @@ public partial class SheetManager{
 				row.action = ReadString(sr);
 				row.point = ReadString(sr);
 				row.img = ReadString(sr);
+				row.itemID = ReadString(sr);
+				row.type = ReadString(sr);
+				row.count = ReadString(sr);
 
 				_array[index] = row;
 	

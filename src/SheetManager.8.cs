@@ -21,6 +21,7 @@ public partial class SheetManager{
 		public string admissionBuff;
 		public string fly;
 		public string foe;
+		public int bgMusic;
 		public LevelsRow()
 		{
 
@@ -94,6 +95,7 @@ public partial class SheetManager{
 				row.admissionBuff = ReadString(sr);
 				row.fly = ReadString(sr);
 				row.foe = ReadString(sr);
+				row.bgMusic = ReadInt(sr);
 
 				_array[index] = row;
 	

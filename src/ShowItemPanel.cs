@@ -214,7 +214,7 @@ public class ShowItemPanel : MonoBehaviour
 	/// </summary>
 	private void SetAvatarItemState(int avatarId)
 	{
-		AvatarData avatar = DataPool.GetInstance().GetAvatar(avatarId);
+		AvatarData avatar = DataPool.Player.GetAvatar(avatarId);
 		if (avatar == null || avatar.isTryAvatar)
 		{
 			m_currentItem.showType = ShowItemType.AvatarUnlock;
@@ -237,12 +237,12 @@ public class ShowItemPanel : MonoBehaviour
 	/// </summary>
 	private int GetAvatarRealLevel(int avatarId)
 	{
-		CacheTryData cacheTryData = DataPool.GetInstance().m_cacheTryData;
-		if (cacheTryData.avatarID == avatarId)
+		CacheTryData cacheTryData = DataPool.Player.m_cacheTryData;
+		if (cacheTryData.m_avatarID == avatarId)
 		{
-			return cacheTryData.avatarLevel;
+			return cacheTryData.TryPlayerLevel;
 		}
-		AvatarData avatar = DataPool.GetInstance().GetAvatar(avatarId);
+		AvatarData avatar = DataPool.Player.GetAvatar(avatarId);
 		if (avatar != null)
 		{
 			return avatar.Level;
@@ -260,12 +260,12 @@ public class ShowItemPanel : MonoBehaviour
 	{
 		m_itemList.Clear();
 		// usedAvatar must hold at least one id, because index 0 is read without a check.
-		List<int> usedAvatar = SingletonBehaviour<DataPool>.GetInstance().playerUnit.m_usedAvatar;
+		List<int> usedAvatar = SingletonBehaviour<DataPool>.Instance.playerUnit.m_usedAvatar;
 		int avatarId;
 		if (usedAvatar.Count > 1)
 		{
-			AvatarData firstAvatar = DataPool.GetInstance().GetAvatar(usedAvatar[0]);
-			AvatarData secondAvatar = DataPool.GetInstance().GetAvatar(usedAvatar[1]);
+			AvatarData firstAvatar = DataPool.Player.GetAvatar(usedAvatar[0]);
+			AvatarData secondAvatar = DataPool.Player.GetAvatar(usedAvatar[1]);
 			// On equal combat power the second hero is chosen.
 			avatarId = ((!(firstAvatar.GetCombatPower() > secondAvatar.GetCombatPower())) ? secondAvatar.ID : firstAvatar.ID);
 		}
@@ -539,7 +539,7 @@ public class ShowItemPanel : MonoBehaviour
 			// throws here.
 			avatars[m_currentItem.id - 1].gameObject.SetActive(true);
 			itemTypeSprite.spriteName = "LabelXiYouBuJiang";
-			int evaluate = SheetManager.AvatarConfig.FindByID(m_currentItem.id).Evaluate;
+			int evaluate = SheetManager.AvatarBasic.FindByID(m_currentItem.id).Evaluate;
 			rankSprite.spriteName = CommonFunc.GetEvaluateSpriteName(evaluate);
 			rankBackgroundSprite.gameObject.SetActive(true);
 		}
@@ -550,7 +550,7 @@ public class ShowItemPanel : MonoBehaviour
 			itemTypeSprite.spriteName = "LabelJieSuanZhanChi";
 			// The rank always comes from the max-level wing row, not from the wing's current
 			// level.
-			int evaluate2 = SheetManager.WingsConfig.FindByAvatarID_Level(m_currentItem.id, DataPool.wingMaxLevel).Evaluate;
+			int evaluate2 = SheetManager.Wings.FindByAvatarID_Level(m_currentItem.id, DataPool.wingMaxLevel).iEvaluate;
 			rankSprite.spriteName = CommonFunc.GetEvaluateSpriteName(evaluate2);
 			rankBackgroundSprite.gameObject.SetActive(true);
 		}
@@ -652,26 +652,26 @@ public class ShowItemPanel : MonoBehaviour
 		switch (m_currentItem.showType)
 		{
 		case ShowItemType.AvatarUnlock:
-			Singleton<BattleManager>.GetInstance().SaveUnlockedTryAvatar(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveUnlockedTryAvatar(m_currentItem.id);
 			// Recomputes the showType from the saved hero, so the view moves on to upgrade or max.
 			SetAvatarItemState(m_currentItem.id);
 			break;
 		case ShowItemType.WingUnlock:
-			Singleton<BattleManager>.GetInstance().SaveTryWing(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveTryWing(m_currentItem.id);
 			m_currentItem.showType = ShowItemType.WingUpgrade;
 			break;
 		case ShowItemType.WeaponUnlock:
-			Singleton<BattleManager>.GetInstance().SaveTryWeapon(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveTryWeapon(m_currentItem.id);
 			m_currentItem.showType = ShowItemType.WeaponUpgrade;
 			break;
 		case ShowItemType.WeaponUpgrade:
 		{
-			Singleton<BattleManager>.GetInstance().SaveTryWeapon(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveTryWeapon(m_currentItem.id);
 			normalLevelupEffect.gameObject.SetActive(true);
 			// Stop before Play restarts the effect from the beginning if it is already running.
 			normalLevelupEffect.Stop();
 			normalLevelupEffect.Play();
-			int num = DataPool.GetInstance().m_moneyWeaponLevel[m_currentItem.id - 1];
+			int num = DataPool.Player.m_moneyWeaponLevel[m_currentItem.id - 1];
 			// The panel stays on weapon upgrade while the level is below max; at max it locks into
 			// the finished view.
 			if (num < DataPool.weaponMaxLevel)
@@ -686,7 +686,7 @@ public class ShowItemPanel : MonoBehaviour
 			break;
 		}
 		case ShowItemType.AvatarUpgrade:
-			Singleton<BattleManager>.GetInstance().SaveTryAvatar(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveTryAvatar(m_currentItem.id);
 			LevelUpEffShow.Show(true);
 			avatarLevelupEffect.gameObject.SetActive(true);
 			avatarLevelupEffect.Stop();
@@ -694,7 +694,7 @@ public class ShowItemPanel : MonoBehaviour
 			flag = true;
 			break;
 		case ShowItemType.WingUpgrade:
-			Singleton<BattleManager>.GetInstance().SaveTryWing(m_currentItem.id);
+			Singleton<BattleManager>.Instance.SaveTryWing(m_currentItem.id);
 			normalLevelupEffect.gameObject.SetActive(true);
 			normalLevelupEffect.Stop();
 			normalLevelupEffect.Play();
@@ -738,41 +738,41 @@ public class ShowItemPanel : MonoBehaviour
 		switch (m_currentItem.showType)
 		{
 		case ShowItemType.AvatarUnlock:
-			num = SheetManager.AvatarConfig.FindByID(m_currentItem.id).PriceDeal;
-			num2 = SheetManager.AvatarConfig.FindByID(m_currentItem.id).BillType;
+			num = SheetManager.AvatarBasic.FindByID(m_currentItem.id).BuyPrice;
+			num2 = SheetManager.AvatarBasic.FindByID(m_currentItem.id).BuyType;
 			flag = true;
 			break;
 		case ShowItemType.AvatarUpgrade:
 			num3 = GetAvatarRealLevel(m_currentItem.id);
 			// A level of zero or less is looked up as level 1, so an unowned item still finds a
 			// price row. For example, level 0 reads the level-1 price.
-			num = SheetManager.AvatarUpgrade.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).Price;
+			num = SheetManager.AvatarUpgrade.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).OneKeyToMaxPrice;
 			num2 = 2;
 			// The price stays visible only while a further level exists; a max-level item hides
 			// all three price widgets.
 			flag = num3 < AvatarData.GetMaxLevel();
 			break;
 		case ShowItemType.WingUnlock:
-			num3 = DataPool.GetInstance().m_wingsLevel[m_currentItem.id - 1];
-			num = SheetManager.WingsConfig.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).PriceDiamonds;
+			num3 = DataPool.Player.m_wingsLevel[m_currentItem.id - 1];
+			num = SheetManager.Wings.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).iRMB;
 			num2 = 2;
 			flag = true;
 			break;
 		case ShowItemType.WingUpgrade:
-			num3 = DataPool.GetInstance().m_wingsLevel[m_currentItem.id - 1];
-			num = SheetManager.WingsConfig.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).Promoprice;
+			num3 = DataPool.Player.m_wingsLevel[m_currentItem.id - 1];
+			num = SheetManager.Wings.FindByAvatarID_Level(m_currentItem.id, (num3 <= 0) ? 1 : num3).iMaxRMB;
 			num2 = 2;
 			flag = num3 < DataPool.wingMaxLevel;
 			break;
 		case ShowItemType.WeaponUnlock:
-			num3 = DataPool.GetInstance().m_moneyWeaponLevel[m_currentItem.id - 1];
-			num = SheetManager.WeaponConfig.FindByroleId_level_weaponType(m_currentItem.id, (num3 <= 0) ? 1 : num3, 2).UnlockCost;
+			num3 = DataPool.Player.m_moneyWeaponLevel[m_currentItem.id - 1];
+			num = SheetManager.WeaponConfig.FindByroleId_level_weaponType(m_currentItem.id, (num3 <= 0) ? 1 : num3, 2).RMB;
 			num2 = 2;
 			flag = true;
 			break;
 		case ShowItemType.WeaponUpgrade:
-			num3 = DataPool.GetInstance().m_moneyWeaponLevel[m_currentItem.id - 1];
-			num = SheetManager.WeaponConfig.FindByroleId_level_weaponType(m_currentItem.id, (num3 <= 0) ? 1 : num3, 2).GoldenCost;
+			num3 = DataPool.Player.m_moneyWeaponLevel[m_currentItem.id - 1];
+			num = SheetManager.WeaponConfig.FindByroleId_level_weaponType(m_currentItem.id, (num3 <= 0) ? 1 : num3, 2).PetalNum;
 			num2 = 1;
 			flag = num3 < DataPool.weaponMaxLevel;
 			break;

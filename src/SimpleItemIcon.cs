@@ -36,8 +36,8 @@ public class SimpleItemIcon : MonoBehaviour
         reward.m_id = rewardId;
         reward.m_type = (WealthData.Type)rewardType;
         reward.m_number = rewardNum;
-        itemIcon.inputStr = CommonFunc.GetWealthIconName(reward.m_type, reward.m_id);
-        itemIcon.belowInfo = reward.m_number.ToString();
+        itemIcon.IconName = CommonFunc.GetWealthIconName(reward.m_type, reward.m_id);
+        itemIcon.CountText = reward.m_number.ToString();
         itemIcon.UseItemTips(reward.m_type, reward.m_id);
 
         // Only replaces the item icon's press handler when one is set, so a null onPress keeps the
@@ -53,8 +53,8 @@ public class SimpleItemIcon : MonoBehaviour
         // Keeps the caller's reward object; the three-argument overload then writes into that same
         // object.
         reward = rewardData;
-        itemIcon.inputStr = CommonFunc.GetWealthIconName(reward.m_type, reward.m_id);
-        itemIcon.belowInfo = reward.m_number.ToString();
+        itemIcon.IconName = CommonFunc.GetWealthIconName(reward.m_type, reward.m_id);
+        itemIcon.CountText = reward.m_number.ToString();
         itemIcon.UseItemTips(reward.m_type, reward.m_id);
 
         if (onPress != null)

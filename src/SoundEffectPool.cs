@@ -130,7 +130,7 @@ public class SoundEffectPool
             source.transform.position = pos;
             // The source is still taken and placed when sound is off; it stays silent, so the next
             // GetInstance returns it to the pool.
-            if (GameGlobalInfo.canPlaySound)
+            if (!AudioManager.effectMute)
             {
                 source.Play();
             }
@@ -145,7 +145,7 @@ public class SoundEffectPool
         if (source)
         {
             source.transform.position = pSourceParent.position;
-            if (GameGlobalInfo.canPlaySound)
+            if (!AudioManager.effectMute)
             {
                 source.Play();
             }

@@ -108,10 +108,10 @@ public class StartInit : MonoBehaviour {
 
                 // These globals end up pointing at the last hero spawned. ChangePlayer reassigns
                 // them to the chosen hero on the first Update.
-                GameGlobalInfo.g_CurPlayerGO = currPlayerGO;
-                GameGlobalInfo.PlayerTransform = currPlayerGO.transform;
+                GameGlobalInfo.character = currPlayerGO;
+                GameGlobalInfo.character_topos = currPlayerGO.transform;
                 PlayerMoveController_Actions tmpPlayerCtrl = m_PlayerMoveController_ActionsFunc;
-                GameGlobalInfo.PlayerMoveCtrlScript = tmpPlayerCtrl;
+                GameGlobalInfo.character_script = tmpPlayerCtrl;
 
                 //////// particle ///////////
                 ParticleSystem tmpPlayerSwapParticle = null;
@@ -332,9 +332,9 @@ public class StartInit : MonoBehaviour {
             m_EnemyMgrFunc = m_EnemyMgrObj.GetComponent<EnemyMgr>();
             m_EnemyMgr_Boss01Func = m_EnemyMgrObj.GetComponent<EnemyMgr_Boss01>();
 
-            GameGlobalInfo.g_EnemyMgr = m_EnemyMgrObj;
-            GameGlobalInfo.g_EnemyMgrFunc = m_EnemyMgrFunc;
-            GameGlobalInfo.g_EnemyMgr_Boss01Func = m_EnemyMgr_Boss01Func;
+            GameGlobalInfo.m_EnemyMgrObj = m_EnemyMgrObj;
+            GameGlobalInfo.m_EnemyMgrFunc = m_EnemyMgrFunc;
+            GameGlobalInfo.m_EnemyMgr_Boss01 = m_EnemyMgr_Boss01Func;
         }
 
         // These components must attach to an object.  
@@ -354,9 +354,9 @@ public class StartInit : MonoBehaviour {
 			
 			////////////////////////////////////      
 			
-			GameGlobalInfo.g_GUIGL = tmpGUIGL;  
-			GameGlobalInfo.g_GUIprogressbar = tmpBar;  	
-			GameGlobalInfo.g_MotionBlur = tmpMotionBlur; 
+			GameGlobalInfo.m_MyGUIGL = tmpGUIGL;  
+			GameGlobalInfo.m_MyGUI_ProgressBar = tmpBar;  	
+			GameGlobalInfo.m_MotionBlur = tmpMotionBlur; 
         }
         
         ////////////////////////////////////////////////////   
@@ -376,14 +376,14 @@ public class StartInit : MonoBehaviour {
 		
 		///////////////////////////////////        
 		
-		GameGlobalInfo.g_mJoystickLeft = mJoystickLeft;
-		GameGlobalInfo.g_mJoystickLeftScript = GameObject.Find("Joystick Left").GetComponent<JoystickPad1>();	
-		GameGlobalInfo.g_mJoystickRightScript = GameObject.Find("Joystick Right").GetComponent<JoystickPad1>();
-		GameGlobalInfo.g_mJoystickBtnScript = GameObject.Find("Joystick Button").GetComponent<JoystickButtons>();	
+		GameGlobalInfo.JoystickPad1_Obj = mJoystickLeft;
+		GameGlobalInfo.m_JoystickPad1 = GameObject.Find("Joystick Left").GetComponent<JoystickPad1>();	
+		GameGlobalInfo.m_JoystickPad2 = GameObject.Find("Joystick Right").GetComponent<JoystickPad1>();
+		GameGlobalInfo.m_JoystickButtons = GameObject.Find("Joystick Button").GetComponent<JoystickButtons>();	
 
 		// The right stick and button start disabled. Only the left stick is used at first.
-		GameGlobalInfo.g_mJoystickRightScript.active = false;
-		GameGlobalInfo.g_mJoystickBtnScript.active = false;
+		GameGlobalInfo.m_JoystickPad2.active = false;
+		GameGlobalInfo.m_JoystickButtons.active = false;
 		
 		///////////////////////////////         
 		
@@ -410,7 +410,7 @@ public class StartInit : MonoBehaviour {
 
 
         // All five changjing05 maps share this background colour.
-        if (GameGlobalInfo.g_MapName == "changjing05_1" || GameGlobalInfo.g_MapName == "changjing05_2" || GameGlobalInfo.g_MapName == "changjing05_3" || GameGlobalInfo.g_MapName == "changjing05_4" || GameGlobalInfo.g_MapName == "changjing05_5") {
+        if (GameGlobalInfo.m_scene1 == "changjing05_1" || GameGlobalInfo.m_scene1 == "changjing05_2" || GameGlobalInfo.m_scene1 == "changjing05_3" || GameGlobalInfo.m_scene1 == "changjing05_4" || GameGlobalInfo.m_scene1 == "changjing05_5") {
             Color tmpColor;
             tmpColor.r = 0.435f;
             tmpColor.g = 0.043f;
@@ -419,7 +419,7 @@ public class StartInit : MonoBehaviour {
             mainCamera.backgroundColor = tmpColor;
         }
 
-        if (GameGlobalInfo.g_MapName == "changjing04_3") {
+        if (GameGlobalInfo.m_scene1 == "changjing04_3") {
             Color tmpColor;
             tmpColor.r = 0.18f;
             tmpColor.g = 0.47f;
@@ -435,7 +435,7 @@ public class StartInit : MonoBehaviour {
             RenderSettings.fogColor = tmpColor;
         }
 
-        if (GameGlobalInfo.g_MapName == "changjing04_4") {
+        if (GameGlobalInfo.m_scene1 == "changjing04_4") {
             Color tmpColor;
             tmpColor.r = 169.0f / 255.0f;
             tmpColor.g = 76.0f / 255.0f;
@@ -453,12 +453,12 @@ public class StartInit : MonoBehaviour {
         // Heat distortion is toggled only when the camera has the component. Maps not listed get
         // it switched off.
         if (tmpHeatDistortion != null) {
-            if (GameGlobalInfo.g_MapName == "changjing01_2" || GameGlobalInfo.g_MapName == "changjing01_3" 
-                || GameGlobalInfo.g_MapName == "changjing01_4"
-                || GameGlobalInfo.g_MapName == "changjing03_1" 
-                || GameGlobalInfo.g_MapName == "changjing03_2" 
-                || GameGlobalInfo.g_MapName == "changjing03_3" || GameGlobalInfo.g_MapName == "changjing03_4"
-                || GameGlobalInfo.g_MapName == "changjing05_1" || GameGlobalInfo.g_MapName == "changjing05_2" || GameGlobalInfo.g_MapName == "changjing05_3" || GameGlobalInfo.g_MapName == "changjing05_4" || GameGlobalInfo.g_MapName == "changjing05_5") {
+            if (GameGlobalInfo.m_scene1 == "changjing01_2" || GameGlobalInfo.m_scene1 == "changjing01_3" 
+                || GameGlobalInfo.m_scene1 == "changjing01_4"
+                || GameGlobalInfo.m_scene1 == "changjing03_1" 
+                || GameGlobalInfo.m_scene1 == "changjing03_2" 
+                || GameGlobalInfo.m_scene1 == "changjing03_3" || GameGlobalInfo.m_scene1 == "changjing03_4"
+                || GameGlobalInfo.m_scene1 == "changjing05_1" || GameGlobalInfo.m_scene1 == "changjing05_2" || GameGlobalInfo.m_scene1 == "changjing05_3" || GameGlobalInfo.m_scene1 == "changjing05_4" || GameGlobalInfo.m_scene1 == "changjing05_5") {
                 tmpHeatDistortion.enabled = true;
             }
             else {
@@ -468,93 +468,93 @@ public class StartInit : MonoBehaviour {
         ///////////////////////////////
 
         //金币 0
-        GameGlobalInfo.WupinPoolArray[0] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[0].Init("Art/wupin/jinbi", 30, true);
+        GameGlobalInfo.g_WupinPool[0] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[0].Init("Art/wupin/jinbi", 30, true);
 
         //变身精石 1
-        GameGlobalInfo.WupinPoolArray[1] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[1].Init("Art/wupin/bianshenjingshi", 30, true);
+        GameGlobalInfo.g_WupinPool[1] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[1].Init("Art/wupin/bianshenjingshi", 30, true);
 
         //精盒 2
-        GameGlobalInfo.WupinPoolArray[2] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[2].Init("Art/wupin/jinghe", 30, true);
+        GameGlobalInfo.g_WupinPool[2] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[2].Init("Art/wupin/jinghe", 30, true);
 
         // 3
-        GameGlobalInfo.WupinPoolArray[3] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[3].Init("Art/wupin/kaishoujingshi", 30, true);
+        GameGlobalInfo.g_WupinPool[3] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[3].Init("Art/wupin/kaishoujingshi", 30, true);
 
         // 4
-        GameGlobalInfo.WupinPoolArray[4] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[4].Init("Art/wupin/shouyiinjingshi", 30, true);
+        GameGlobalInfo.g_WupinPool[4] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[4].Init("Art/wupin/shouyiinjingshi", 30, true);
         
         // 5
-        GameGlobalInfo.WupinPoolArray[5] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[5].Init("Art/wupin/wuqijingshi", 30, true);
+        GameGlobalInfo.g_WupinPool[5] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[5].Init("Art/wupin/wuqijingshi", 30, true);
         
         // 6
-        GameGlobalInfo.WupinPoolArray[6] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[6].Init("Art/wupin/zhuangbeisuipian", 30, true);
+        GameGlobalInfo.g_WupinPool[6] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[6].Init("Art/wupin/zhuangbeisuipian", 30, true);
 
         // 7
-        GameGlobalInfo.WupinPoolArray[7] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[7].Init("Art/wupin/diaoluo_wuqi_8", 30, true);
+        GameGlobalInfo.g_WupinPool[7] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[7].Init("Art/wupin/diaoluo_wuqi_8", 30, true);
         
         // 8
-        GameGlobalInfo.WupinPoolArray[8] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[8].Init("Art/wupin/diaoluo_fangju_9", 30, true);
+        GameGlobalInfo.g_WupinPool[8] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[8].Init("Art/wupin/diaoluo_fangju_9", 30, true);
 
 		
         // 9
-        GameGlobalInfo.WupinPoolArray[9] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[9].Init("Art/wupin/diaoluo_xianglian_10", 30, true);
+        GameGlobalInfo.g_WupinPool[9] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[9].Init("Art/wupin/diaoluo_xianglian_10", 30, true);
 
         // 10
-        GameGlobalInfo.WupinPoolArray[10] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[10].Init("Art/wupin/chibanghexin_11", 30, true);
+        GameGlobalInfo.g_WupinPool[10] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[10].Init("Art/wupin/chibanghexin_11", 30, true);
 				
         // 11
-        GameGlobalInfo.WupinPoolArray[11] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[11].Init("Art/wupin/chibanghexin_12", 30, true);
+        GameGlobalInfo.g_WupinPool[11] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[11].Init("Art/wupin/chibanghexin_12", 30, true);
 				
         // 12
-        GameGlobalInfo.WupinPoolArray[12] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[12].Init("Art/wupin/chibanghexin_13", 30, true);
+        GameGlobalInfo.g_WupinPool[12] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[12].Init("Art/wupin/chibanghexin_13", 30, true);
 				
         // 13
-        GameGlobalInfo.WupinPoolArray[13] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[13].Init("Art/wupin/chibanghexin_14", 30, true);
+        GameGlobalInfo.g_WupinPool[13] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[13].Init("Art/wupin/chibanghexin_14", 30, true);
 
         // 14
-        GameGlobalInfo.WupinPoolArray[14] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[14].Init("Art/wupin/jinbi_xiao_tong", 30, true);
+        GameGlobalInfo.g_WupinPool[14] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[14].Init("Art/wupin/jinbi_xiao_tong", 30, true);
 
         // 15
-        GameGlobalInfo.WupinPoolArray[15] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[15].Init("Art/wupin/jinbi_da_tong", 30, true);
+        GameGlobalInfo.g_WupinPool[15] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[15].Init("Art/wupin/jinbi_da_tong", 30, true);
 
         // 16
-        GameGlobalInfo.WupinPoolArray[16] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[16].Init("Art/wupin/jinbi_xiao_yin", 30, true);
+        GameGlobalInfo.g_WupinPool[16] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[16].Init("Art/wupin/jinbi_xiao_yin", 30, true);
 
         // 17
-        GameGlobalInfo.WupinPoolArray[17] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[17].Init("Art/wupin/jinbi_da_yin", 30, true);
+        GameGlobalInfo.g_WupinPool[17] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[17].Init("Art/wupin/jinbi_da_yin", 30, true);
 
         // 18
-        GameGlobalInfo.WupinPoolArray[18] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[18].Init("Art/wupin/jinbi_xiao_jin", 30, true);
+        GameGlobalInfo.g_WupinPool[18] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[18].Init("Art/wupin/jinbi_xiao_jin", 30, true);
 
         // 19
-        GameGlobalInfo.WupinPoolArray[19] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[19].Init("Art/wupin/jinbi_da_jin", 30, true);
+        GameGlobalInfo.g_WupinPool[19] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[19].Init("Art/wupin/jinbi_da_jin", 30, true);
 
         // 20
-        GameGlobalInfo.WupinPoolArray[20] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[20].Init("Art/wupin/zuanshi_21", 30, true);
+        GameGlobalInfo.g_WupinPool[20] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[20].Init("Art/wupin/zuanshi_21", 30, true);
 
         // 21
-        GameGlobalInfo.WupinPoolArray[21] = new WupinPool();
-        GameGlobalInfo.WupinPoolArray[21].Init("Art/wupin/zuanshi_21", 30, true);
+        GameGlobalInfo.g_WupinPool[21] = new WupinPool();
+        GameGlobalInfo.g_WupinPool[21].Init("Art/wupin/zuanshi_21", 30, true);
 		
 
         // Update ticks only pools whose index is below this value.
@@ -603,10 +603,10 @@ public class StartInit : MonoBehaviour {
 
             currPlayerGO.active = true;
 
-            GameGlobalInfo.g_CurPlayerGO = currPlayerGO;
-            GameGlobalInfo.PlayerTransform = currPlayerGO.transform;
+            GameGlobalInfo.character = currPlayerGO;
+            GameGlobalInfo.character_topos = currPlayerGO.transform;
             PlayerMoveController_Actions tmpPlayerCtrl = m_PlayerMoveController_ActionsFunc;
-            GameGlobalInfo.PlayerMoveCtrlScript = tmpPlayerCtrl;
+            GameGlobalInfo.character_script = tmpPlayerCtrl;
 
             //////// particle ///////////
             ParticleSystem tmpPlayerSwapParticle = null;
@@ -821,18 +821,18 @@ public class StartInit : MonoBehaviour {
         GameObject fightingUIObj = GameObject.Find("Panel_Fighting");
         if (fightingUIObj != null) {
             UIpanel_Fighting tmpUIFighting = fightingUIObj.GetComponent<UIpanel_Fighting>();
-            GameGlobalInfo.g_UIFighting = tmpUIFighting;
+            GameGlobalInfo.m_UIpanel_Fighting = tmpUIFighting;
         }
 
-        GameGlobalInfo.g_UIFightingObj = fightingUIObj;
+        GameGlobalInfo.pUIpanel_Fighting = fightingUIObj;
 
         GameObject guideUIObj = GameObject.Find("Panel_xinshouzhiyin");
         if (guideUIObj != null){
             UI_XinShouZhiYin tmpUIGuide = guideUIObj.GetComponent<UI_XinShouZhiYin>();
-            GameGlobalInfo.g_UIGuide = tmpUIGuide;
+            GameGlobalInfo.m_UI_XinShouZhiYin1 = tmpUIGuide;
         }
 
-		GameGlobalInfo.g_UIGuideObj = guideUIObj;
+		GameGlobalInfo.m_UI_XinShouZhiYin = guideUIObj;
 		
 		if(guideUIObj!=null)
 			guideUIObj.active = false;
@@ -840,7 +840,7 @@ public class StartInit : MonoBehaviour {
         GameGlobalInfo.g_PlayerSelectIndex = 0;
 
         // Loads the spawn table for this scene. The born position below comes from it.
-        m_BattleSceneNPCRefreshTable.Init(GameGlobalInfo.g_BattleSceneName, 2);
+        m_BattleSceneNPCRefreshTable.Init(GameGlobalInfo.m_scene1, 2);
 
         mStartPosObj.transform.position = m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_SceneBornPos;
 
@@ -873,7 +873,7 @@ public class StartInit : MonoBehaviour {
         PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].UpdateEveryFrame();
 
 
-        GameGlobalInfo.g_UIFighting.SetAvartarsData(m_iSelectAvatarIDArray);
+        GameGlobalInfo.m_UIpanel_Fighting.SetAvartarsData(m_iSelectAvatarIDArray);
 
         GameGlobalInfo.g_TimeFromLastInput = 0;
     }
@@ -895,12 +895,12 @@ public class StartInit : MonoBehaviour {
 
         // The UI raises this flag to add a hero mid-battle. It is cleared only after the new hero
         // is spawned.
-        if (GameGlobalInfo.g_UIFighting.bRefreshAvartarsData) {
+        if (GameGlobalInfo.m_UIpanel_Fighting.bRefreshAvartarsData) {
             BuyNewPlayer();
-            GameGlobalInfo.g_UIFighting.bRefreshAvartarsData = false;
+            GameGlobalInfo.m_UIpanel_Fighting.bRefreshAvartarsData = false;
         }
 
-        if (GameGlobalInfo.g_mJoystickLeft.active) {
+        if (GameGlobalInfo.JoystickPad1_Obj.active) {
             if (mJoystickLightScript.position.x != 0 || mJoystickLightScript.position.y != 0) {
                 GameGlobalInfo.g_TimeFromLastInput = 0.0f;
             }
@@ -928,12 +928,12 @@ public class StartInit : MonoBehaviour {
 		}
 		
         if (BattleManager.Instance.m_iCurrBattleState == 1){
-            GameGlobalInfo.g_UIFightingObj.GetComponent<UIpanel_Fighting>().ClearButtonState();
+            GameGlobalInfo.pUIpanel_Fighting.GetComponent<UIpanel_Fighting>().ClearButtonState();
         }
 		
         if (BattleManager.Instance.m_iCurrBattleState == 2)
         {
-            GameGlobalInfo.g_UIFightingObj.GetComponent<UIpanel_Fighting>().SetBattleZhiYin(1);
+            GameGlobalInfo.pUIpanel_Fighting.GetComponent<UIpanel_Fighting>().SetBattleZhiYin(1);
         }
 
         // The first movement from the stick or the W key starts the guide at step 1. Later steps
@@ -945,11 +945,11 @@ public class StartInit : MonoBehaviour {
         }
 
         if (GameGlobalInfo.g_BattleZhiYin == 1){
-            GameGlobalInfo.g_UIFightingObj.GetComponent<UIpanel_Fighting>().HideBattleZhiYin(1);
+            GameGlobalInfo.pUIpanel_Fighting.GetComponent<UIpanel_Fighting>().HideBattleZhiYin(1);
         }
 
         if (GameGlobalInfo.g_BattleZhiYin > 1){
-            GameGlobalInfo.g_UIFightingObj.GetComponent<UIpanel_Fighting>().SetBattleZhiYin(GameGlobalInfo.g_BattleZhiYin);
+            GameGlobalInfo.pUIpanel_Fighting.GetComponent<UIpanel_Fighting>().SetBattleZhiYin(GameGlobalInfo.g_BattleZhiYin);
         }
 		
 		/////////////////////////
@@ -963,15 +963,15 @@ public class StartInit : MonoBehaviour {
         if (m_VipNPCData != null) {
             // HP ratio is current over max, e.g. 250 / 1000 = 0.25. It is set before the table's
             // Update so this frame's spawn logic sees it.
-            m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fGuideNPCHPRate = m_VipNPCData.m_NpcProp.m_HP.GetValue() / m_VipNPCData.m_fMaxHP;
+            m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fGuideNPCHPRate = m_VipNPCData.m_npcPropertyUpdate.m_props.HP / m_VipNPCData.m_maxhp;
             Debug.Log("Type:" + m_VipNPCData.m_iMonsterID + ", %" + m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fGuideNPCHPRate);
         }
 
         m_BattleSceneNPCRefreshTable.Update();
 
         for (int k = 0; k < GameGlobalInfo.g_WupinClassType; k++) {
-            if (GameGlobalInfo.WupinPoolArray[k] != null) {
-                GameGlobalInfo.WupinPoolArray[k].UpdateWupin();
+            if (GameGlobalInfo.g_WupinPool[k] != null) {
+                GameGlobalInfo.g_WupinPool[k].UpdateWupin();
             }
         }
 	
@@ -989,17 +989,17 @@ public class StartInit : MonoBehaviour {
                    m_tmpPos.z = tmpNpcData_Out.m_NpcBornPos.z + tmpNpcData_Out.m_NpcBornSize.y * (Random.value - 0.5f);                            
                    m_tmpPos.y = tmpNpcData_Out.m_NpcBornPos.y;
 				
-                   EnemyData tmpEnemyData = GameGlobalInfo.g_EnemyMgrFunc.AddEnemyNPC(tmpNpcData_Out.m_strNpcModelName, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_iWaveID, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcType, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID, m_tmpPos,
+                   EnemyData tmpEnemyData = GameGlobalInfo.m_EnemyMgrFunc.AddEnemyNPC(tmpNpcData_Out.m_strNpcModelName, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_iWaveID, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcType, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID, m_tmpPos,
                                                     Quaternion.identity,
                                                     tmpNpcData_Out.m_NpcWalkLeftRightXYZ.x, tmpNpcData_Out.m_NpcWalkLeftRightXYZ.z, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.x, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.y, tmpNpcData_Out.m_NpcRunLeftRightXYZ.x, tmpNpcData_Out.m_NpcRunLeftRightXYZ.z, tmpNpcData_Out.m_NpcRunFrontBackXYZ.x, tmpNpcData_Out.m_NpcRunFrontBackXYZ.y, tmpNpcData_Out.m_iQuality, tmpNpcData_Out.m_fScale, 1.0f);
 				
                     // Each spawned enemy gets its own property updater, initialised with its NPC
                     // ID.
-                    tmpEnemyData.m_hppUpdate = new NPCPropertyUpdate();
+                    tmpEnemyData.m_npcPropertyUpdate = new NPCPropertyUpdate();
                     CDataIn_Init tmpDataIn_Init = new CDataIn_Init();
-                    tmpDataIn_Init.m_iOutIndex = m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID;
+                    tmpDataIn_Init.NPCID = m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID;
                     CDataOut_Init tmpDataOut_Init;
-                    tmpEnemyData.m_hppUpdate.Init(tmpDataIn_Init, out tmpDataOut_Init);	
+                    tmpEnemyData.m_npcPropertyUpdate.Init(tmpDataIn_Init, out tmpDataOut_Init);	
 
                     // Every enemy starts at 2.5, and that value is copied into the controller's
                     // run and max speed before the per-model overrides below. Those overrides
@@ -1119,7 +1119,7 @@ public class StartInit : MonoBehaviour {
 
                         tmpEnemyData.m_EnemyScript.m_fSkill3Range = 2.33f;
                         tmpEnemyData.m_EnemyScript.m_fAttackRange = 1.73f;
-                        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_1");												
+                        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_1");												
                         if (tmpEnemyData.m_Obj_hadOfWeayon_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon_p.active = false;
                         }						
@@ -1130,7 +1130,7 @@ public class StartInit : MonoBehaviour {
 
                         tmpEnemyData.m_EnemyScript.m_fSkill3Range = 2.62f;
 				        tmpEnemyData.m_EnemyScript.m_fAttackRange = 2.85f;  
-				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone_weapon/wild_1");
+				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone_weapon/wild_1");
                         if (tmpEnemyData.m_Obj_hadOfWeayon_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon_p.active = false;
                         }
@@ -1141,11 +1141,11 @@ public class StartInit : MonoBehaviour {
                         tmpEnemyData.m_EnemyScript.m_fSkill3Range = 3.5f;
 
 				        tmpEnemyData.m_EnemyScript.m_fAttackRange = 4.0f;  
-				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 L Clavicle/Bip01 L UpperArm/Bip01 L Forearm/Bip01 L Hand/wild_1");
+				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 L Clavicle/Bip01 L UpperArm/Bip01 L Forearm/Bip01 L Hand/wild_1");
                         if (tmpEnemyData.m_Obj_hadOfWeayon_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon_p.active = false;
                         }							  	
-                        tmpEnemyData.m_Obj_hadOfWeayon2_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/wild_2");
+                        tmpEnemyData.m_Obj_hadOfWeayon2_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/wild_2");
                         if (tmpEnemyData.m_Obj_hadOfWeayon2_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon2_p.active = false;
                         }	
@@ -1155,7 +1155,7 @@ public class StartInit : MonoBehaviour {
 
                         tmpEnemyData.m_EnemyScript.m_fSkill3Range = 1.83f;
 				        tmpEnemyData.m_EnemyScript.m_fAttackRange = 3.83f;  
-				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_1");
+				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_1");
                         if (tmpEnemyData.m_Obj_hadOfWeayon_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon_p.active = false;
                         }							  		
@@ -1166,11 +1166,11 @@ public class StartInit : MonoBehaviour {
 
                         tmpEnemyData.m_EnemyScript.m_fSkill3Range = 2.25f;
 				        tmpEnemyData.m_EnemyScript.m_fAttackRange = 4.66f;
-				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/wuqi/wild_1");						
+				        tmpEnemyData.m_Obj_hadOfWeayon_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/wuqi/wild_1");						
                         if (tmpEnemyData.m_Obj_hadOfWeayon_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon_p.active = false;
                         }	
-                        tmpEnemyData.m_Obj_hadOfWeayon2_p = tmpEnemyData.m_EnemyObject.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_2");
+                        tmpEnemyData.m_Obj_hadOfWeayon2_p = tmpEnemyData.m_Object.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/wild_2");
                         if (tmpEnemyData.m_Obj_hadOfWeayon2_p != null) {
                             tmpEnemyData.m_Obj_hadOfWeayon2_p.active = false;
                         }	
@@ -1179,7 +1179,7 @@ public class StartInit : MonoBehaviour {
                     // The warning is shown once per boss spawned, so a wave with two bosses
                     // triggers it twice.
                     if (tmpEnemyData.m_bIsBoss) {						
-                        GameGlobalInfo.g_UIFighting.ShowBossWarning();
+                        GameGlobalInfo.m_UIpanel_Fighting.ShowBossWarning();
                     }
                 }
             }
@@ -1187,19 +1187,19 @@ public class StartInit : MonoBehaviour {
 		
         if (GameGlobalInfo.m_bEndless)
         {
-            GameGlobalInfo.g_UIFightingObj.GetComponent<UIpanel_Fighting>().SetDefen(BattleManager.Instance.m_iHelpPlayerAmount);
+            GameGlobalInfo.pUIpanel_Fighting.GetComponent<UIpanel_Fighting>().SetDefen(BattleManager.Instance.m_iHelpPlayerAmount);
 
             // The countdown uses the first active wave. The wave number is shown 1-based, e.g.
             // wave ID 0 shows as 1.
             if (m_BattleSceneNPCRefreshTable.m_ActiveWaveData.Count > 0){
-                GameGlobalInfo.g_UIFighting.SetNextDaojishi(m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_fLimitTime,
+                GameGlobalInfo.m_UIpanel_Fighting.SetNextDaojishi(m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_fLimitTime,
                                                            m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_iWaveID + 1,
                                                            m_BattleSceneNPCRefreshTable.m_BattleSceneInfoArray[0].m_OrderType);
 
                 GameGlobalInfo.g_WaveOfEndless = m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_iWaveID + 1;
             }
             else if (BattleManager.Instance.m_iCurrBattleType != BattleManager.CombatType.BossCombat) {
-				GameGlobalInfo.g_UIFighting.SetNextDaojishi(-1, 0, 0);
+				GameGlobalInfo.m_UIpanel_Fighting.SetNextDaojishi(-1, 0, 0);
 			}
 		}
 
@@ -1226,23 +1226,23 @@ public class StartInit : MonoBehaviour {
 
         GameGlobalInfo.g_PlayerSelectIndex = tmpSelID;
 
-        if (GameGlobalInfo.g_UIFighting != null) {
-            GameGlobalInfo.g_UIFighting.SetPropValue(true);
+        if (GameGlobalInfo.m_UIpanel_Fighting != null) {
+            GameGlobalInfo.m_UIpanel_Fighting.SetPropValue(true);
         }
 		
         // Each assignment overrides the one before it, so order matters. A normal pause gives 0, a
         // guide pause gives 0.00001 and mNeedPause gives 0.001. Further down, the slow-motion
         // latch forces 0.3, and the result menu or a first pass forces 1.
-        if (GameGlobalInfo.g_UIFighting.isPause || GameGlobalInfo.g_UIFighting.mNeedPause || GameGlobalInfo.g_UIFighting.bGuidePause || GameGlobalInfo.g_UIFighting.mBuySkillPause || GameGlobalInfo.g_UIFighting.mBuyHeroPause || BattleManager.Instance.m_bBattlePause)
+        if (GameGlobalInfo.m_UIpanel_Fighting.isPause || GameGlobalInfo.m_UIpanel_Fighting.mNeedPause || GameGlobalInfo.m_UIpanel_Fighting.bGuidePause || GameGlobalInfo.m_UIpanel_Fighting.mBuySkillPause || GameGlobalInfo.m_UIpanel_Fighting.mBuyHeroPause || BattleManager.Instance.m_bBattlePause)
         {
-            if (!GameGlobalInfo.g_UIFighting.bGuidePause) {
+            if (!GameGlobalInfo.m_UIpanel_Fighting.bGuidePause) {
                 Time.timeScale = 0.0f;
             }
             else {
                 Time.timeScale = 0.00001f;
             }
 				
-            if (GameGlobalInfo.g_UIFighting.mNeedPause) {
+            if (GameGlobalInfo.m_UIpanel_Fighting.mNeedPause) {
                 Time.timeScale = 0.001f;
             }
         }
@@ -1254,17 +1254,17 @@ public class StartInit : MonoBehaviour {
         // While BattleManager pauses, the fight UI and left stick are hidden. The flag remembers
         // the pause so skills are refreshed exactly once on resume.
         if (BattleManager.Instance.m_bBattlePause) {
-            GameGlobalInfo.g_UIFightingObj.active = false;
-            GameGlobalInfo.g_mJoystickLeft.active = false;
+            GameGlobalInfo.pUIpanel_Fighting.active = false;
+            GameGlobalInfo.JoystickPad1_Obj.active = false;
             m_bIsPlayerModelChange = true;
         }
         else {
-            GameGlobalInfo.g_UIFightingObj.active = true;
-            GameGlobalInfo.g_mJoystickLeft.active = true;
+            GameGlobalInfo.pUIpanel_Fighting.active = true;
+            GameGlobalInfo.JoystickPad1_Obj.active = true;
 
             if (m_bIsPlayerModelChange) {
                 m_bIsPlayerModelChange = false;
-                GameGlobalInfo.g_UIFighting.RefreshSkill();
+                GameGlobalInfo.m_UIpanel_Fighting.RefreshSkill();
             }
         }
 
@@ -1273,14 +1273,14 @@ public class StartInit : MonoBehaviour {
         if (BattleManager.Instance.m_iPassBattle == 0 && BattleManager.Instance.BG_GetCallFunctionType() == BattleManager.BG_FunctionType.EndBattle) {
             m_iBuyHeroCD_hp = 1;
 
-            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.g_UIFighting.fConsumeTime;
+            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.m_UIpanel_Fighting.fConsumeTime;
 
         }
 		
         if (GameGlobalInfo.m_bEndless) {
             // In endless and boss battles this overwrites the value set above with the current
             // wave's time, every frame.
-            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.g_UIFighting.mCurBoConsumeTime;
+            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.m_UIpanel_Fighting.mCurBoConsumeTime;
         }
 
         // Latched slow motion overrides any pause set above for the rest of the battle.
@@ -1294,8 +1294,8 @@ public class StartInit : MonoBehaviour {
         // The result menu always runs at full speed, with the fight UI and stick hidden.
         if (BattleManager.Instance.BG_GetCallFunctionType() == BattleManager.BG_FunctionType.ShowBattleResultMenu) {
             Time.timeScale = 1.0f;
-            GameGlobalInfo.g_UIFightingObj.active = false;
-            GameGlobalInfo.g_mJoystickLeft.active = false;
+            GameGlobalInfo.pUIpanel_Fighting.active = false;
+            GameGlobalInfo.JoystickPad1_Obj.active = false;
         }
 
         // Time scale is forced to 1 once on pass, then the state moves to 2 so this runs a single
@@ -1307,13 +1307,13 @@ public class StartInit : MonoBehaviour {
         }
 
         bool isChangeUseSkillPS = false;
-        int sendCurPlayerIndex = GameGlobalInfo.g_UIFighting.mChangingHeroIndex;
+        int sendCurPlayerIndex = GameGlobalInfo.m_UIpanel_Fighting.mChangingHeroIndex;
 
         // mChangingHeroIndex is -1 when the UI has no pending swap. The request is consumed only
         // when it names a different hero.
         if (sendCurPlayerIndex != -1 && GameGlobalInfo.g_PlayerSelectIndex != sendCurPlayerIndex) {
             ChangePlayer(sendCurPlayerIndex);
-            GameGlobalInfo.g_UIFighting.mChangingHeroIndex = -1;
+            GameGlobalInfo.m_UIpanel_Fighting.mChangingHeroIndex = -1;
             // particle
             if (m_PlayerSwapParticleArray[sendCurPlayerIndex] != null) {
                 m_PlayerSwapParticleArray[sendCurPlayerIndex].active = true;
@@ -1377,7 +1377,7 @@ public class StartInit : MonoBehaviour {
             m_RenewParticle.transform.position = m_PlayerGOArray[tmpSelID].transform.position;
             m_RenewParticle.Stop();
             m_RenewParticle.Play();
-            GameGlobalInfo.PlayerMoveCtrlScript.m_RenewTime = 2.0f;
+            GameGlobalInfo.character_script.m_RenewTime = 2.0f;
         }
 
         m_fSetPosTime = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP;
@@ -1397,11 +1397,11 @@ public class StartInit : MonoBehaviour {
             if (m_UseItemParticleArray[i] != null) {                 
                 // mUseItem 1..3 triggers item effect slots 0..2. The request is cleared only when
                 // that slot has a particle; otherwise it stays set.
-                if (GameGlobalInfo.g_UIFighting.mUseItem == i + 1) {
+                if (GameGlobalInfo.m_UIpanel_Fighting.mUseItem == i + 1) {
                     m_UseItemParticleArray[i].active = true;
                     m_UseItemParticleArray[i].Stop();
                     m_UseItemParticleArray[i].Play();
-                    GameGlobalInfo.g_UIFighting.mUseItem = 0;
+                    GameGlobalInfo.m_UIpanel_Fighting.mUseItem = 0;
                     m_UseItemParticleArray[i].transform.position = m_PlayerGOArray[tmpSelID].transform.position;
                 }
 
@@ -1427,23 +1427,23 @@ public class StartInit : MonoBehaviour {
             // sentinel.
             if (GameGlobalInfo.TargetEnemyDist < 100000000.0f && GameGlobalInfo.TargetEnemyDist > 25.0f) {
                 GameGlobalInfo.g_mJoystick.active = true;
-                GameGlobalInfo.g_mJoystick.transform.position = GameGlobalInfo.g_CurPlayerGO.transform.position;           
+                GameGlobalInfo.g_mJoystick.transform.position = GameGlobalInfo.character.transform.position;           
                 GameGlobalInfo.g_mJoystick.transform.LookAt(GameGlobalInfo.TargetPosition);
                 // Once the player has given no input for m_fNoTouchJoyTimeMax seconds, the nav
                 // agent is enabled and walks the hero toward the target every frame.
                 if (GameGlobalInfo.g_TimeFromLastInput >= m_fNoTouchJoyTimeMax) {
-                    if (!GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled){
-                        GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled = true;
+                    if (!GameGlobalInfo.character_script.m_NavObj.enabled){
+                        GameGlobalInfo.character_script.m_NavObj.enabled = true;
                     }
-                    GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.destination = GameGlobalInfo.TargetPosition;
+                    GameGlobalInfo.character_script.m_NavObj.destination = GameGlobalInfo.TargetPosition;
 
                 }
             }
             else {
                 GameGlobalInfo.g_mJoystick.active = false;
 
-                if (GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled) {
-                    GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled = false;
+                if (GameGlobalInfo.character_script.m_NavObj.enabled) {
+                    GameGlobalInfo.character_script.m_NavObj.enabled = false;
                 }
             }
 
@@ -1455,8 +1455,8 @@ public class StartInit : MonoBehaviour {
         // Any input within the idle window cancels auto-navigation, even when no arrow object
         // exists.
         if (GameGlobalInfo.g_TimeFromLastInput < m_fNoTouchJoyTimeMax) {
-            if (GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled) {
-                GameGlobalInfo.PlayerMoveCtrlScript.m_NavObj.enabled = false;
+            if (GameGlobalInfo.character_script.m_NavObj.enabled) {
+                GameGlobalInfo.character_script.m_NavObj.enabled = false;
             }
         }
     }
@@ -1487,22 +1487,22 @@ public class StartInit : MonoBehaviour {
 				if(i == iIndex){
 					if(m_PlayerGOArray[i]!=null){
 						m_PlayerGOArray[i].active = true;
-						GameGlobalInfo.g_CurPlayerGO = m_PlayerGOArray[i];
-						GameGlobalInfo.PlayerTransform = m_PlayerGOArray[i].transform;
+						GameGlobalInfo.character = m_PlayerGOArray[i];
+						GameGlobalInfo.character_topos = m_PlayerGOArray[i].transform;
 						
 						// The old control script's sound must be stopped before
 						// PlayerMoveCtrlScript is pointed at the new hero. After that, the old
 						// script is no longer reachable here.
-						if (GameGlobalInfo.PlayerMoveCtrlScript.m_NowPlaySound != null) {
-							GameGlobalInfo.PlayerMoveCtrlScript.m_NowPlaySound.Stop();	
+						if (GameGlobalInfo.character_script.m_NowPlaySound != null) {
+							GameGlobalInfo.character_script.m_NowPlaySound.Stop();	
 						}
 						
 						// GetComponent works on the hero just activated, and the hero's own
 						// controller becomes the global one.
-						GameGlobalInfo.PlayerMoveCtrlScript = m_PlayerGOArray[i].GetComponent<PlayerMoveController_Actions>();
+						GameGlobalInfo.character_script = m_PlayerGOArray[i].GetComponent<PlayerMoveController_Actions>();
 
-                        if (GameGlobalInfo.g_UIFighting != null) {
-                            GameGlobalInfo.g_UIFighting.HeroAdvance();
+                        if (GameGlobalInfo.m_UIpanel_Fighting != null) {
+                            GameGlobalInfo.m_UIpanel_Fighting.HeroAdvance();
                         }
 					}
 				}
@@ -1528,7 +1528,7 @@ public class StartInit : MonoBehaviour {
             GameGlobalInfo.g_PlayerSelectIndex = iIndex;
             // BattleManager and the HUD are told only when the hero really changed.
             BattleManager.Instance.ChangeBattleAvatar(iIndex);
-            GameGlobalInfo.g_UIFighting.UpdateHeroInfo();
+            GameGlobalInfo.m_UIpanel_Fighting.UpdateHeroInfo();
 			return true;
 		}
         return false;

@@ -56,7 +56,7 @@ public class StatisticsManager : Singleton<StatisticsManager> {
         // The payload is "<type as int>,0", for example QQ-style type 2 gives "2,0";
         // TencentLoginDone parses this format, so both sides must change together.
         string gameData = (int)type + ",0";
-        DataPool.instance.TencentLoginDone(gameData);
+        DataPool.Instance.TencentLoginDone(gameData);
     }
 
     public static void TencentLoginOut()
@@ -131,23 +131,23 @@ public class StatisticsManager : Singleton<StatisticsManager> {
         //先得到死亡英雄的等级
         for (int i = 0; i < list.Count; i++)
         {
-            AvatarData curAvatar = DataPool.instance.GetAvatar(list[i]);
+            AvatarData curAvatar = DataPool.Player.GetAvatar(list[i]);
             //ID+级数
             result += curAvatar.ID;
             result += "_" + curAvatar.Level;
             //这里Wings的索引从0开始
-            result += "_" + DataPool.instance.m_wingsLevel[curAvatar.ID - 1];
+            result += "_" + DataPool.Player.m_wingsLevel[curAvatar.ID - 1];
             //这里NomalWeapon的ID从0开始
-            result += "_" + DataPool.instance.m_nomalWeaponLevel[curAvatar.ID - 1];
+            result += "_" + DataPool.Player.m_nomalWeaponLevel[curAvatar.ID - 1];
             //这里moneyWeapon的ID从0开始
-            result += "_" + DataPool.instance.m_moneyWeaponLevel[curAvatar.ID - 1];
+            result += "_" + DataPool.Player.m_moneyWeaponLevel[curAvatar.ID - 1];
             //角色ID,人物等级，战翅等级，，武器等级,战翅等级
-            result += "[" + SheetManager.avatarSheet.FindByID(curAvatar.ID).m_name + "_角色等级";
+            result += "[" + SheetManager.AvatarBasic.FindByID(curAvatar.ID).Name + "_角色等级";
             // The descriptive names are always looked up at level 1, not the avatar's real level;
             // only the numeric fields above reflect current levels.
-            result += "_" + SheetManager.avatarLevelSheet.FindByAvatarID_Level(curAvatar.ID, 1).m_levelName + "等级";
-            result += "_" + SheetManager.weaponLevelSheet.FindByroleId_level_weaponType(curAvatar.ID, 1, 1).m_levelName + "等级";
-            result += "_" + SheetManager.weaponLevelSheet.FindByroleId_level_weaponType(curAvatar.ID, 1, 2).m_levelName + "等级]";
+            result += "_" + SheetManager.Wings.FindByAvatarID_Level(curAvatar.ID, 1).sName + "等级";
+            result += "_" + SheetManager.WeaponConfig.FindByroleId_level_weaponType(curAvatar.ID, 1, 1).SpriteName + "等级";
+            result += "_" + SheetManager.WeaponConfig.FindByroleId_level_weaponType(curAvatar.ID, 1, 2).SpriteName + "等级]";
         }
         return result;
     }
@@ -189,9 +189,9 @@ public class StatisticsManager : Singleton<StatisticsManager> {
         int isPassed;
         // Uses the ID of the last entry in m_passedLevels as the furthest cleared level; with no
         // entries it reports 0.
-        if(DataPool.instance.m_passedLevels.Count>0)
+        if(DataPool.Player.m_passedLevels.Count>0)
         {
-            isPassed = DataPool.instance.m_passedLevels[DataPool.instance.m_passedLevels.Count - 1].m_id;
+            isPassed = DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id;
         }
         else
         {
@@ -226,45 +226,45 @@ public class StatisticsManager : Singleton<StatisticsManager> {
                 if (data[1] < 1000)
                 {
                     result+="觉醒_";
-                    result += SheetManager.avatarLevelSheet.FindByID(data[1])[0].m_levelName;
+                    result += SheetManager.Wings.FindByID(data[1])[0].sName;
                 }
                 else
                 {
                     result+="一键进化（买武器）_";
-                    result +=  SheetManager.weaponLevelSheet.FindByid(data[1])[0].m_levelName;
+                    result +=  SheetManager.WeaponConfig.FindByid(data[1])[0].SpriteName;
                 }
                 break;
             case 2:
                 result+="购买人物_";
-                result+= SheetManager.avatarSheet.FindByID(data[1]).m_name;
+                result+= SheetManager.AvatarBasic.FindByID(data[1]).Name;
                 //购买人物
                 break;
             case 3:
                 result += "解锁技能_";
-                result+= SheetManager.skillSheet.FindByID(data[1]).m_name;
+                result+= SheetManager.SkillProp.FindByID(data[1]).SkillName;
                 //技能解锁
                 break;
             case 4:
                 if (data[1] < 1000)
                 {
                     result += "升级战翅_";
-                    result += SheetManager.avatarLevelSheet.FindByID(data[1])[0].m_levelName;
+                    result += SheetManager.Wings.FindByID(data[1])[0].sName;
                 }
                 else
                 {
                     result += "一键强化（升级武器）_";
-                    result += SheetManager.weaponLevelSheet.FindByid(data[1])[0].m_levelName;
+                    result += SheetManager.WeaponConfig.FindByid(data[1])[0].SpriteName;
                 }
                 //升级战翅 
                 break;
             case 5:
                 result += "升级人物_";
-                result += SheetManager.avatarSheet.FindByID(data[1]).m_name;
+                result += SheetManager.AvatarBasic.FindByID(data[1]).Name;
                 //升级人物 
                 break;
             case 6:
                 result += "升级技能_";
-                result+= SheetManager.skillSheet.FindByID(data[1]).m_name;
+                result+= SheetManager.SkillProp.FindByID(data[1]).SkillName;
                 //升级技能
                 break;
 		}
@@ -281,9 +281,9 @@ public class StatisticsManager : Singleton<StatisticsManager> {
         // Same last-passed-level rule as use(): the ID of the final entry, or 0 when nothing has
         // been passed.
         int isPassed;
-        if (DataPool.instance.m_passedLevels.Count > 0)
+        if (DataPool.Player.m_passedLevels.Count > 0)
         {
-            isPassed = DataPool.instance.m_passedLevels[DataPool.instance.m_passedLevels.Count - 1].m_id;
+            isPassed = DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id;
         }
         else
         {
@@ -308,9 +308,9 @@ public class StatisticsManager : Singleton<StatisticsManager> {
             return;
         }
         int isPassed;
-        if (DataPool.instance.m_passedLevels.Count > 0)
+        if (DataPool.Player.m_passedLevels.Count > 0)
         {
-            isPassed = DataPool.instance.m_passedLevels[DataPool.instance.m_passedLevels.Count - 1].m_id;
+            isPassed = DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id;
         }
         else
         {
@@ -326,7 +326,7 @@ public class StatisticsManager : Singleton<StatisticsManager> {
         string result = string.Empty;
         // NodeType.Nothing as the target means a single currency, so only its description is used;
         // otherwise the result reads "从<from>到<to>".
-        if (currencyTypeTo == NodeType.Nothing)
+        if (currencyTypeTo == NodeType.None)
         {
             result += EnumUtility.GetDescription(currencyTypeFrom);
         }

@@ -67,13 +67,13 @@ public class StoreBoxConfig : MonoBehaviour
 		InitGameObject();
 
 		if (type == WealthData.Type.Gold) {
-			SheetManager.StoreRow _storeTable = SheetManager.StoreTable.FindByID(id);
+			SheetManager.StoreRow _storeTable = SheetManager.Store.FindByID(id);
 			GoldBox(_storeTable);
 		} else if(type == WealthData.Type.Diamond){
-			SheetManager.StoreRow _storeTable = SheetManager.StoreTable.FindByID(id);
+			SheetManager.StoreRow _storeTable = SheetManager.Store.FindByID(id);
 			DiamondBox(_storeTable);
 		} else if(type == WealthData.Type.Gift){
-			SheetManager.ActivityRow _storeTable = SheetManager.ActivityTable.FindByID(id);
+			SheetManager.ActivityRow _storeTable = SheetManager.Activity.FindByID(id);
 			GiftBox(_storeTable);
            
 		}else{
@@ -96,17 +96,17 @@ public class StoreBoxConfig : MonoBehaviour
 		moneyView.SetActive (true);
 		rewardSingle.SetActive (true);
 		titleText.spriteName = row.Name;
-		itemIcon.spriteName = row.Picname;
+		itemIcon.spriteName = row.Resource;
 		rewardIcon.spriteName = "IconGold";
-		rewardMoney.text = row.Gold.ToString ();
+		rewardMoney.text = row.GoldCount.ToString ();
 		// Prices under 10 use a per-digit sprite, e.g. 6 gives "Label_6"; larger prices go through
 		// ReturnNumberIcon.
-		if (row.CurrencyCount < 10) {
+		if (row.RMB < 10) {
 			sixYuan.gameObject.SetActive (true);
-			sixYuan.spriteName = string.Format ("Label_{0}", row.CurrencyCount);
+			sixYuan.spriteName = string.Format ("Label_{0}", row.RMB);
 		} else {
 			othersYuan.gameObject.SetActive (true);
-			othersYuan.spriteName = ReturnNumberIcon (row.CurrencyCount);
+			othersYuan.spriteName = ReturnNumberIcon (row.RMB);
 		}
 	}
 
@@ -116,25 +116,25 @@ public class StoreBoxConfig : MonoBehaviour
 		moneyView.SetActive (true);
 		// A nonzero Gold means the pack gives both currencies, so both amounts are shown instead
 		// of the single diamond reward.
-		if (row.Gold != 0) {
+		if (row.GoldCount != 0) {
 			rewardBoth.SetActive (true);
-			goldText.text = row.Gold.ToString ();
-			diamondText.text = row.Diamonds.ToString ();
+			goldText.text = row.GoldCount.ToString ();
+			diamondText.text = row.RMBCount.ToString ();
 		} else {
 			rewardSingle.SetActive (true);
 			rewardIcon.spriteName = "IconDiamond";
-			rewardMoney.text = row.Diamonds.ToString ();
+			rewardMoney.text = row.RMBCount.ToString ();
 		}
 
 		titleText.spriteName = row.Name;
-		itemIcon.spriteName = row.Picname;
+		itemIcon.spriteName = row.Resource;
 		
-		if (row.CurrencyCount < 10) {
+		if (row.RMB < 10) {
 			sixYuan.gameObject.SetActive (true);
-			sixYuan.spriteName = string.Format ("Label_{0}", row.CurrencyCount);
+			sixYuan.spriteName = string.Format ("Label_{0}", row.RMB);
 		} else {
 			othersYuan.gameObject.SetActive (true);
-			othersYuan.spriteName = ReturnNumberIcon (row.CurrencyCount);
+			othersYuan.spriteName = ReturnNumberIcon (row.RMB);
 		}
 	}
 
@@ -150,14 +150,14 @@ public class StoreBoxConfig : MonoBehaviour
 		
 		// Gift prices below 6 use the digit sprite unless Currency_Type is 6, which always takes
 		// the other sprite.
-		if (row.Currency_Count<6 && row.Currency_Type!=6) {
+		if (row.Price<6 && row.ID!=6) {
 			sixYuan.gameObject.SetActive (true);
-			sixYuan.spriteName = string.Format ("Label_{0}", row.Currency_Count);
+			sixYuan.spriteName = string.Format ("Label_{0}", row.Price);
 		} else {
 			othersYuan.gameObject.SetActive (true);
-			othersYuan.spriteName = ReturnNumberIcon (row.Currency_Count);
+			othersYuan.spriteName = ReturnNumberIcon (row.Price);
 			
-			if(row.Currency_Type == 6)
+			if(row.ID == 6)
 			{
 				// Overrides the sprite just chosen by ReturnNumberIcon whenever Currency_Type is
 				// 6.
@@ -187,22 +187,22 @@ public class StoreBoxConfig : MonoBehaviour
 
 	void  BuyGold()
 	{
-		SheetManager.StoreRow _storeRow = SheetManager.StoreTable.FindByID (_id);
+		SheetManager.StoreRow _storeRow = SheetManager.Store.FindByID (_id);
 		// The first argument tells RechargeBegin the pack kind: 2 for gold here, 1 for diamonds, 4
 		// for gifts.
-		SingletonBehaviour<DataPool>.Instance.RechargeBegin (2, _storeRow.Currency_Type, _storeRow.CurrencyCount, 0);
+		SingletonBehaviour<DataPool>.Instance.RechargeBegin (2, _storeRow.commodity_idx, _storeRow.RMB, 0);
 	}
 	
 	void BuyDiamond()
 	{
-		SheetManager.StoreRow _storeRow = SheetManager.StoreTable.FindByID (_id);
-		SingletonBehaviour<DataPool>.Instance.RechargeBegin (1, _storeRow.Currency_Type, _storeRow.CurrencyCount, 0);
+		SheetManager.StoreRow _storeRow = SheetManager.Store.FindByID (_id);
+		SingletonBehaviour<DataPool>.Instance.RechargeBegin (1, _storeRow.commodity_idx, _storeRow.RMB, 0);
 	}
 	
 	void BuyGift(int id)
 	{
-		SheetManager.ActivityRow _giftRow = SheetManager.ActivityTable.FindByID (id);
-		SingletonBehaviour<DataPool>.Instance.RechargeBegin (4, _giftRow.Currency_Type, _giftRow.Currency_Count, 0);
+		SheetManager.ActivityRow _giftRow = SheetManager.Activity.FindByID (id);
+		SingletonBehaviour<DataPool>.Instance.RechargeBegin (4, _giftRow.ID, _giftRow.Price, 0);
 	}
 
     //整数价格转成图标

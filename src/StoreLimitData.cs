@@ -96,7 +96,7 @@ public class StoreLimitDataBase : PropertiesBase
                 case Type.Gold:
                     return "金币";
                 case Type.Item:
-                    return SheetManager.itemSheet.FindByID(id).m_name;
+                    return SheetManager.Item.FindByID(id).Name;
                 case Type.BirdEgg:
                     return string.Empty;
                 case Type.Equipment:

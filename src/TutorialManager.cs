@@ -46,12 +46,12 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         {
             // The current step is stored in DataPool, and every write sends a statistics event for
             // the new step.
-            return DataPool.Instance.m_step;
+            return DataPool.Player.m_step;
         }
         set
         {
-            DataPool.Instance.m_step = value;
-            StatisticsManager.onEvent("Turotial_" + DataPool.Instance.m_step);
+            DataPool.Player.m_step = value;
+            StatisticsManager.onEvent("Turotial_" + DataPool.Player.m_step);
         }
     }
 
@@ -140,14 +140,14 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         }
 
         // 关卡1-5需要中断新手教学
-        if (m_step == 5 && DataPool.Instance.GetMaxPassedFoePointID(1) < 101)
+        if (m_step == 5 && DataPool.Player.GetMaxPassedFoePointID(1) < 101)
         {
             // Resuming at step 5 before foe point 101 is passed moves the step back by one.
             m_step--;
         }
         if (m_step == 8 || m_step == 9 || m_step == 10)
         {
-            if (DataPool.Instance.GetMaxPassedFoePointID(1) < 102)
+            if (DataPool.Player.GetMaxPassedFoePointID(1) < 102)
             {
                 // Steps 8 to 10 need foe point 102; otherwise the step returns to 7 and then to
                 // its group's first step.
@@ -162,10 +162,10 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         {
             RestoreToHead();
 
-            SheetManager.TutorialRow _startTutorialRow = SheetManager.tutorialSheet.FindByStep(m_step);
-            if (_startTutorialRow.m_auto_run_step != 0)
+            SheetManager.TutorialRow _startTutorialRow = SheetManager.Tutorial.FindByStep(m_step);
+            if (_startTutorialRow.PreStep != 0)
             {
-                m_step = _startTutorialRow.m_auto_run_step;
+                m_step = _startTutorialRow.PreStep;
             }
         }
     }
@@ -175,10 +175,10 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
     /// </summary>
     public void RestoreToHead()
     {
-        SheetManager.TutorialRow r = SheetManager.tutorialSheet.FindByStep(m_step);
+        SheetManager.TutorialRow r = SheetManager.Tutorial.FindByStep(m_step);
         // The first row returned for the group is taken as the group head, so the sheet order
         // decides where the step restarts.
-        m_step = SheetManager.tutorialSheet.FindByGroup(r.m_group)[0].m_step;
+        m_step = SheetManager.Tutorial.FindByGroup(r.Group)[0].Step;
     }
 
     private void OnTriggerClick()
@@ -201,7 +201,7 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
     {
         // The go-next type is read from the current row before the increment, so it decides how
         // that row is left.
-        GoType _type = (GoType)(SheetManager.tutorialSheet.FindByStep(m_step).m_go_next_type);
+        GoType _type = (GoType)(SheetManager.Tutorial.FindByStep(m_step).NextStepDelay);
         switch (_type)
         {
             case GoType.NextAndUpdate:
@@ -232,10 +232,10 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         m_tutorialTransform.gameObject.SetActive(true);
 
         // current row step
-        SheetManager.TutorialRow _row = SheetManager.tutorialSheet.FindByStep(m_step);
+        SheetManager.TutorialRow _row = SheetManager.Tutorial.FindByStep(m_step);
 
         // Type
-        Type currentType = (Type)_row.m_type;
+        Type currentType = (Type)_row.TutorialType;
 
         // init param
         Vector2 offset, scale;
@@ -243,10 +243,10 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         switch (currentType)
         {
             case Type.Click:
-                offset = new Vector2(_row.m_offsetX, _row.m_offsetY);
+                offset = new Vector2(_row.highlightX, _row.highlightY);
                 // Click rows use the sheet's texture size as the clickable trigger area, centred
                 // at the sheet offset.
-                scale = new Vector2(_row.m_texX, _row.m_texY);
+                scale = new Vector2(_row.Width, _row.Height);
 
                 // UI_Hand
                 m_guideHand.gameObject.SetActive(true);
@@ -258,12 +258,12 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
                 break;
 
             case Type.Talk:
-                m_guideTalking.Set(_row.m_des);
+                m_guideTalking.Set(_row.Des);
 
                 offset = Vector2.zero;
                 // Talk rows make the trigger cover the whole manual UI root size, so a tap
                 // anywhere advances.
-                scale = new Vector2(UI_Manager.ActiveUIRoot.manualWidth, UI_Manager.ActiveUIRoot.manualHeight);
+                scale = new Vector2(UI_Manager.BaseUIRoot.manualWidth, UI_Manager.BaseUIRoot.manualHeight);
 
                 // UI_Hand
                 m_guideHand.gameObject.SetActive(false);

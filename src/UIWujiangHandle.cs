@@ -142,9 +142,9 @@ public class UIWujiangHandle : MonoBehaviour {
         }
         //重新布局
         uigrid.Reposition();
-        // Assumes Card_Parent's direct parent carries UIScrollViewForLargeList; this scrolls back
+        // Assumes Card_Parent's direct parent carries a UIScrollView; this scrolls back
         // to the top after the list changes.
-        Card_Parent.transform.parent.GetComponent<UIScrollViewForLargeList>().ResetPosition();
+        Card_Parent.transform.parent.GetComponent<UIScrollView>().ResetPosition();
     }
 
     

@@ -22,7 +22,7 @@ public class UI_AchievementHint : MonoBehaviour
 			// The popup is created lazily on first Show and then reused, so later calls only
 			// refresh its icon and restart the timer.
 			Instance = Object.Instantiate(SingletonBehaviour<UI_Manager>.Instance.m_achievementHintSource).GetComponent<UI_AchievementHint>();
-			UI_Manager.AddTo(Instance.transform, UI_Manager.m_rootObject.transform);
+			UI_Manager.AddTo(Instance.transform, UI_Manager.UIRoot.transform);
 		}
 
 		Instance.m_icon.spriteName	= CommonFunc.GetAchIconName(type);

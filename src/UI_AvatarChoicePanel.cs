@@ -92,6 +92,10 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 	/// <value><c>true</c> if is init avatar; otherwise, <c>false</c>.</value>
 	public bool isInitAvatar { get { return -1 == this.m_selectAvatarID ? false : true; } }
 	/// <summary>
+	/// 当前界面层级：0 主界面，1 某个子界面（角色、翅膀、武器、技能、推荐）
+	/// </summary>
+	public int m_curLayer { get { return SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu ? 0 : 1; } }
+	/// <summary>
 	/// 头像List集合
 	/// </summary>
 	/// <value>The avatar order.</value>
@@ -168,7 +172,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 		{
 			playerLevelUpPrefab = Resources.Load("UI/Prefab/NewXiaoBao/PlayerLevelUpPrefab/PlayerLevelUpPre") as GameObject;
 		}
-		Singleton<BattleManager>.instance.RemoveTryAvatar();
+		Singleton<BattleManager>.Instance.RemoveTryAvatar();
         InitAvatarModePrefabIDs();
 
         EventDelegate.Add(m_monthCardButton.onClick, OnMonthCardButtonClick);
@@ -178,7 +182,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
     void Update()
     {
-        if (m_avatarDragging.m_isSwiping || m_avatarDragging.isRotateToDefault)
+        if (m_avatarDragging.IsDragging || m_avatarDragging.AutoRotateEnable)
         {
             trailTrans.rotation = m_avatarDragging.transform.rotation;
         }
@@ -215,34 +219,34 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 		}
 		ShowBigMask1(false);
 		InitWeaponEffect();
-        SingletonBehaviour<DataPool>.instance.m_currentNode = NodeType.MainMenu;
+        SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.MainMenu;
 		// The stored selection is used before level 1 is recorded, or when all five avatars are
 		// owned. Otherwise there may be a locked avatar to show at random.
-		if (DataPool.instance.GetLevelData(1) == null || DataPool.instance.AvatarList.Count == 5)        //如果第一关没胜利，必须显示小可
+		if (DataPool.Player.GetLevelData(1) == null || DataPool.Player.AvatarList.Count == 5)        //如果第一关没胜利，必须显示小可
         {
-			this.SelectAvatar(SingletonBehaviour<DataPool>.instance.selectAvatarID);        //开始游戏默认为小可
+			this.SelectAvatar(SingletonBehaviour<DataPool>.Instance.selectAvatarID);        //开始游戏默认为小可
 		}
         else 
 		{
             RandomSelectLockAvatar();
         }
 		ShowWings();
-        for(int i = 0; i < DataPool.instance.m_wingsLevel.Count; i++)
+        for(int i = 0; i < DataPool.Player.m_wingsLevel.Count; i++)
 		{
             // m_wingsLevel is indexed by avatar ID-1, so slot i belongs to ID i+1.
-            if (i+1 == this.m_selectAvatarID && DataPool.instance.m_wingsLevel[i] <= 0)
+            if (i+1 == this.m_selectAvatarID && DataPool.Player.m_wingsLevel[i] <= 0)
 			{
 				this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
 			}
         }
 		//更新相关内容
-        SetBottomBtnAudioTriggers(DataPool.instance.avatarOrder.IndexOf(this.m_selectAvatarID));
+        SetBottomBtnAudioTriggers(DataPool.Player.avatarOrder.IndexOf(this.m_selectAvatarID));
         AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
 
 		PlayChuchangAnimator();
-        SingletonBehaviour<DataPool>.instance.m_isChangingScene = false;		
+        SingletonBehaviour<DataPool>.Instance.m_isChangingScene = false;		
 
-        m_mainMenuRightTP.GetComponent<MainMenuRight>().SetAudioTriggers(SingletonBehaviour<DataPool>.instance.selectAvatarIndex);
+        m_mainMenuRightTP.GetComponent<MainMenuRight>().SetAudioTriggers(SingletonBehaviour<DataPool>.Instance.selectAvatarIndex);
 
         //以前方式很容易加载到错误场景的控件，主角飞出暂时的解决方式,改用这种
         NodeClone(playerLevelUpPrefab, new Vector2(542,34));
@@ -263,7 +267,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
     void OnEnable()
 	{
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
 		{
 			// The fixed position and stopped random motion put the gift buttons back in their
 			// main-menu spot after the recommend view moved them.
@@ -278,14 +282,14 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         // The list always holds six slots: 0 and 1 for IDs 1 and 2, 2 and 3 for ID 3 (which has
         // two weapon particles), 4 for ID 4 and 5 for ID 5. Every ID-to-slot branch in this class
         // depends on this layout.
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[0].GetComponentInChildren<ParticleSystem>().gameObject);
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[1].GetComponentInChildren<ParticleSystem>().gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[0].GetComponentInChildren<ParticleSystem>().gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[1].GetComponentInChildren<ParticleSystem>().gameObject);
         // ID 3 contributes its first and fourth particle systems. Its model must keep at least
         // four ParticleSystem children, or this indexing throws.
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[2].GetComponentsInChildren<ParticleSystem>()[0].gameObject);
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[2].GetComponentsInChildren<ParticleSystem>()[3].gameObject);
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[3].GetComponentInChildren<ParticleSystem>().gameObject);
-        weaponEffectList.Add(SingletonBehaviour<DataPool>.instance.m_initialAvatarsObj[4].GetComponentInChildren<ParticleSystem>().gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[2].GetComponentsInChildren<ParticleSystem>()[0].gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[2].GetComponentsInChildren<ParticleSystem>()[3].gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[3].GetComponentInChildren<ParticleSystem>().gameObject);
+        weaponEffectList.Add(SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[4].GetComponentInChildren<ParticleSystem>().gameObject);
 
 		// Both side lists are built with the same six-slot layout. _Temp keeps the original
 		// effects so they can be restored, and _NoSpecialSkin starts as nulls that are filled in
@@ -323,14 +327,14 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         // In the recommend view all weapon effects stay on, even for avatars without a paid
         // weapon.
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.RecommendMenu)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu)
         {
             // Weapon level index i is avatar ID-1, but list slots shift by one after ID 3. That is
             // why i==2 clears slots 2 and 3, and i of 3 or more clears slot i+1. For example, ID 4
             // (i=3) clears slot 4.
-            for (int i = 0; i < DataPool.instance.m_moneyWeaponLevel.Length; i++)
+            for (int i = 0; i < DataPool.Player.m_moneyWeaponLevel.Length; i++)
             {
-                if (DataPool.instance.m_moneyWeaponLevel[i] == 0)
+                if (DataPool.Player.m_moneyWeaponLevel[i] == 0)
                 {
                     if (i < 2)
                     {
@@ -411,7 +415,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel).Show();
 
-		if (SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.WeaponMenu)
+		if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.WeaponMenu)
 		{
         	this.isAvatarModeActive = true;
 		}
@@ -419,7 +423,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         m_giftButtons.Refresh();
 
 		//特殊刷一下
-		if (SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.RecommendMenu)
+		if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu)
 		{
 			RefreshWeaponEffect();
 		}
@@ -429,13 +433,13 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         SetAvatarHeadVoiceMainMenu();
 
         // The index uses ID-1, so this is guarded by ID above 0 before m_wingsLevel is read.
-        if (this.m_selectAvatarID > 0 && SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.WingsMenu && SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.RecommendMenu &&
-            SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
+        if (this.m_selectAvatarID > 0 && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.WingsMenu && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu &&
+            SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
         {
             this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
         }
 
-		if (UI_Manager.currentPanelType== UI_Manager.PanelType.LevelChoicePanel)
+		if (UI_Manager.CurPanelType== UI_Manager.PanelType.LevelChoicePanel)
 		{
 			for (int i = 0; i < this.m_goRecommendViewTPs.Count; i++)
 			{
@@ -462,17 +466,17 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 			RefreshBottomPrice();
         }
 
-        if (trailTrans != null && SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.RecommendMenu && UI_Manager.currentPanelType != UI_Manager.PanelType.QuataNexStorePanel && UI_Manager.currentPanelType != UI_Manager.PanelType.HaoHuaLiBaoPanel)
+        if (trailTrans != null && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu && UI_Manager.CurPanelType != UI_Manager.PanelType.QuataNexStorePanel && UI_Manager.CurPanelType != UI_Manager.PanelType.HaoHuaLiBaoPanel)
         {
 			// The random locked-avatar pick runs only when level 1 is recorded, not all five are
 			// owned, and the panel is not returning from level choice.
-			if (UI_Manager.currentPanelType != UI_Manager.PanelType.LevelChoicePanel && 
-                DataPool.instance.GetLevelData(1) != null && DataPool.instance.AvatarList.Count < 5)
+			if (UI_Manager.CurPanelType != UI_Manager.PanelType.LevelChoicePanel && 
+                DataPool.Player.GetLevelData(1) != null && DataPool.Player.AvatarList.Count < 5)
             {
                 RandomSelectLockAvatar();
             }
 
-            SetBottomBtnAudioTriggers(DataPool.instance.avatarOrder.IndexOf(this.m_selectAvatarID));
+            SetBottomBtnAudioTriggers(DataPool.Player.avatarOrder.IndexOf(this.m_selectAvatarID));
 			AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
 			PlayChuchangAnimator();	
 		}
@@ -483,7 +487,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 	/// </summary>
 	public static void ShowGuide()
 	{
-		if(GuideManager.IsExist)
+		if(GuideManager.isGuideOn)
 			GuideManager.AvatarChoicePanelChcek();
 	}
 
@@ -492,7 +496,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public override void Hide()
 	{
-        if (DataPool.instance.HaveMajorAvatar())
+        if (DataPool.Player.HaveMajorAvatar())
             UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel).Hide();
         gameObject.SetActive(false);
         HideChuChangEffect(this.m_effectsParent);
@@ -512,7 +516,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void RefreshVIPIcon()
 	{
-        this.m_vipRedPoint.gameObject.SetActive(DataPool.instance.IsVIP() && !DataPool.instance.VIPHasGot);
+        this.m_vipRedPoint.gameObject.SetActive(DataPool.Player.IsVIP() && !DataPool.Player.VIPHasGot);
     }
 
     /// <summary>
@@ -548,7 +552,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         }
         this.m_avatarModes[this.m_selectAvatarID].SetActive(true);
 
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu && DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu && DataPool.Player.ContainAvatar(this.m_selectAvatarID))
         {
             if(this.m_avatarModeParent.GetChild(this.currentAvatarIndex).childCount > 1)
             {
@@ -580,8 +584,8 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     public void ActiveCurrentAvatar()
     {
 		UI_Hint.Show(CommonFunc.getCN("AvatarActiveSucceed"), UI_Hint.IconType.Hook);
-        SingletonBehaviour<DataPool>.instance.playerUnit.AddNewAvatar(this.m_selectAvatarID);
-		DataPool.instance.ReadyToBattleID = this.m_selectAvatarID;
+        SingletonBehaviour<DataPool>.Instance.playerUnit.AddNewAvatar(this.m_selectAvatarID);
+		DataPool.Player.ReadyToBattleID = this.m_selectAvatarID;
         Refresh();
         RefreshIcons();
     }
@@ -600,7 +604,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 	/// </summary>
 	public static bool CheckCanToActive(int id)
 	{
-		return SheetManager.avatars.FindByID(id).Active;
+		return SheetManager.AvatarBasic.FindByID(id).Active;
 	}
 
     /// <summary>
@@ -620,19 +624,19 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 			return;
 		}
         this.m_selectAvatarID = id;
-        SingletonBehaviour<DataPool>.instance.selectAvatarID = this.m_selectAvatarID;
-		DataPool.instance.ReadyToBattleID = id;
+        SingletonBehaviour<DataPool>.Instance.selectAvatarID = this.m_selectAvatarID;
+		DataPool.Player.ReadyToBattleID = id;
 		this.avatarInfoBar.Refresh();
 		this.m_avatarDragging.StopRotation();
         RefreshIcons();       
         RefreshAvatarMode();
 		RefreshAvatarBottomBtn();
-        NodeType type = SingletonBehaviour<DataPool>.instance.m_currentNode;
+        NodeType type = SingletonBehaviour<DataPool>.Instance.m_currentNode;
         switch(type)
         { 
             case NodeType.MainMenu:            
               // Wing levels are indexed by ID-1. Wings are shown only once bought (level above 0).
-              if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
+              if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
               {
                   this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().ShowWings(this.m_selectAvatarID, true);
               }
@@ -641,14 +645,14 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             case NodeType.ActorMenu:
 				this.m_playerLevelUpView.SetAvatarID();
 				this.m_playerLevelUpView.InitPropertyView(PropertyEnum.PanelType.PLAYERLEVELUP,true);
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
                 {
                     this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().ShowWings(this.m_selectAvatarID, true);
                 }
 				RefreshBottomPrice();
                 break;
             case NodeType.SkillMenu:
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
                 {
                     this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().ShowWings(this.m_selectAvatarID, true);
                 }
@@ -701,7 +705,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             if (this.m_aigeshiShield != null)
             {
                 // The shield shows only once the paid weapon level is above 0.
-                if (DataPool.instance.m_moneyWeaponLevel[this.m_selectAvatarID-1] == 0)
+                if (DataPool.Player.m_moneyWeaponLevel[this.m_selectAvatarID-1] == 0)
                 {
                     this.m_aigeshiShield.SetActive(false);
                 }
@@ -806,15 +810,15 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 	/// <param name="index"></param>
 	public void OnIconsClick(int index)
     {
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging == true)
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging == true)
         {
-            SingletonBehaviour<AudioManager>.instance.isBtnAudioEnable = true;
+            SingletonBehaviour<AudioManager>.Instance.isBtnAudioEnable = true;
             return;
         }
 
 		// An active preview is cancelled before switching, so the outgoing avatar gets its normal
 		// model and effects back.
-		if (PopupGiftPakegeManage.instance.m_showType==1 && SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu && DataPool.instance.mainMenuAvatarModeIDs[SingletonBehaviour<DataPool>.instance.selectAvatarIndex] <= 1005)
+		if (PopupGiftPakegeManage.Instance.EnableGoldenArmour==1 && SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu && DataPool.Player.mainMenuAvatarModeIDs[SingletonBehaviour<DataPool>.Instance.selectAvatarIndex] <= 1005)
 		{
 			this.OnCancelPreviewBtnClick();
 		}
@@ -827,13 +831,13 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             UI_Hint.Show(CommonFunc.getCN("ComingSoon"), UI_Hint.IconType.Exclamation);
             return;
         }
-		SingletonBehaviour<DataPool>.instance.selectAvatarIndex = index;
+		SingletonBehaviour<DataPool>.Instance.selectAvatarIndex = index;
 		this.SelectAvatar(this.avatarOrder[index]);
 		this.m_mainMenuRightTP.GetComponent<MainMenuRight>().SetAudioTriggers(index);
-		if (PopupGiftPakegeManage.instance.m_showType == 1 && SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu && DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005 && DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+		if (PopupGiftPakegeManage.Instance.EnableGoldenArmour == 1 && SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu && DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005 && DataPool.Player.ContainAvatar(this.m_selectAvatarID))
 		{
 			this.OnPreviewBtnClick();//点击按钮触发抠图
-            if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
+            if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)
             {
 				this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(1).GetComponent<AvatarWings>().ShowWings(this.m_selectAvatarID, true);
             }
@@ -846,22 +850,22 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             EventTimer.Delete(m_mulTouchTimer, false);
         }
 
-		if (id != this.avatarOrder[index] || GuideManager.step == 5)
+		if (id != this.avatarOrder[index] || GuideManager.guideStep == 5)
 		{
             // An owned avatar that already has the gold look plays its animation on the gold model
             // (child 1).
-            if (this.m_avatarModeParent.GetChild(this.currentAvatarIndex).childCount > 1 && DataPool.instance.ContainAvatar(this.m_selectAvatarID) && DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005)
+            if (this.m_avatarModeParent.GetChild(this.currentAvatarIndex).childCount > 1 && DataPool.Player.ContainAvatar(this.m_selectAvatarID) && DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005)
 			{
 				this.tempGoldAvatar = this.m_avatarModeParent.GetChild(this.currentAvatarIndex).GetChild(1).gameObject;
 			}
-			this.SetBottomBtnAudioTriggers (DataPool.instance.avatarOrder.IndexOf (this.m_selectAvatarID));
+			this.SetBottomBtnAudioTriggers (DataPool.Player.avatarOrder.IndexOf (this.m_selectAvatarID));
         	AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
-			if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu)
+			if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu)
 			{
                 int skillId = GetSkillidOfAvatar(1);
 				this.PlaySkillAnimator(skillId);
 			}
-			else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.SkillMenu)
+			else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.SkillMenu)
 			{
 				int skillId = 0;
 				// Avatar 1 uses local skill 3 in the skill menu and local skill 2 in the wings
@@ -876,7 +880,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 				}
 				this.PlaySkillAnimator(skillId);
 			}
-			else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.WingsMenu)
+			else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.WingsMenu)
 			{
                 int skillId = 0;
                 if (m_selectAvatarID != 1)
@@ -983,7 +987,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         this.m_mainMenuLeftTP.from = this.m_mainMenuLeftTP.to;
         this.m_mainMenuLeftTP.to = temp;
 
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.MainMenu)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.MainMenu)
 		{
 			this.m_mainMenuLeftTP.gameObject.SetActive(false);
 		}
@@ -996,7 +1000,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 		this.m_mainMenuRightTP.from = this.m_mainMenuRightTP.to;
 		this.m_mainMenuRightTP.to = temp;
 
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode != NodeType.MainMenu)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.MainMenu)
         {
             m_mainMenuRightTP.gameObject.SetActive(false);
         }
@@ -1012,7 +1016,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
 		//打开相应面板
 		this.ShowBigMask1(false);
-        switch (SingletonBehaviour<DataPool>.instance.m_currentNode)
+        switch (SingletonBehaviour<DataPool>.Instance.m_currentNode)
         {
 		    case NodeType.ActorMenu: 
 				m_playerLevelUpView.Show();                               
@@ -1042,7 +1046,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         // The arguments are the source and target nodes. BackToAvatarChoicePanel passes them the
         // other way round, with 2 as the main-menu side.
-        UI_Manager.PopupGiftPakege(2, (int)SingletonBehaviour<DataPool>.instance.m_currentNode, UI_Manager.PanelType.ChoiceAvatarPanel);
+        UI_Manager.PopupGiftPakege(2, (int)SingletonBehaviour<DataPool>.Instance.m_currentNode, UI_Manager.PanelType.ChoiceAvatarPanel);
     }
     public void PlayerLevelUpNodeMoveFinish()
 	{
@@ -1110,14 +1114,14 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void AvatarBottomBtnCallBack()
 	{
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging==true)
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging==true)
         {
             return;
         }
 
-		if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu)
+		if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
 		{
-            if (DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
                 this.m_mainMenuRightTP.gameObject.GetComponent<MainMenuRight>().OnActorBtnClick();
             }
@@ -1140,16 +1144,16 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             // second time.
             AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
 		}
-		else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu)
+		else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu)
 		{
-            if (DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
 				// When preview gifts are on (m_showType 1) and the avatar still has the normal
 				// look, the button starts a recharge for the gold weapon instead of a level-up.
-				if(PopupGiftPakegeManage.instance.m_showType==1 && DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005)
+				if(PopupGiftPakegeManage.Instance.EnableGoldenArmour==1 && DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005)
 				{
-					int weaponID = SheetManager.weaponConfigs.FindByroleId_level_weaponType(this.m_selectAvatarID, 1, 2).r_Unlock;
-					SingletonBehaviour<DataPool>.instance.RechargeBegin(5, this.m_selectAvatarID, weaponID, 0);
+					int weaponID = SheetManager.WeaponConfig.FindByroleId_level_weaponType(this.m_selectAvatarID, 1, 2).RMB;
+					SingletonBehaviour<DataPool>.Instance.RechargeBegin(5, this.m_selectAvatarID, weaponID, 0);
 				}
 				else
 				{
@@ -1161,10 +1165,10 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 				this.m_playerLevelUpView.gameObject.GetComponent<PlayerLevelUpView>().ClickToBuyAvatar(true);				
             }
 		}
-		else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.WingsMenu)
+		else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.WingsMenu)
         {
             UI_NewWingPanel wings = this.m_wingPanel.gameObject.GetComponent<UI_NewWingPanel>();
-            int level = SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
+            int level = SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
             // Wing level 0 means not owned, so the press buys. Otherwise it upgrades.
             if (level == 0)
             {
@@ -1177,7 +1181,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 wings.OnLevelupClick();
             }
 		}
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.SkillMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.SkillMenu)
         {
             if (CommonFunc.BuyAvatar(this.m_selectAvatarID, new UnityAction(this.AvatarBottomBtnCallBack), 4) == 1)
 			{
@@ -1200,16 +1204,16 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         m_bottoBtnTP.enabled = true;
         m_bottoBtnEff.SetActive(true);
         NodeType storeNode = NodeType.None;
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.Store)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.Store)
         {
             // In the store, the node the store was opened from decides the button layout.
-            storeNode=UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).m_storeNodeType;
+            storeNode=UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).fromUI;
         }
-        // The static s_fromNodeType fields let this layout apply while a popup covers the menu.
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu || SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu || 
-            PointOutScript.s_fromNodeType == NodeType.ActorMenu || BuyAvatarTipScript.s_fromNodeType == NodeType.MainMenu || storeNode == NodeType.ActorMenu)
+        // The static lastNodeType and m_node fields let this layout apply while a popup covers the menu.
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu || SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu || 
+            PointOutScript.lastNodeType == NodeType.ActorMenu || BuyAvatarTipScript.m_node == NodeType.MainMenu || storeNode == NodeType.ActorMenu)
         {
-            if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu)
+            if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu)
             {
                 m_bottoBtnTP.transform.localPosition = m_bottoBtnTP.from;
                 m_bottoBtnTP.enabled = false;
@@ -1220,16 +1224,16 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 				m_previewButtons.SetActive(false);//p2 不会进入主界面预览
 
             }
-            if (DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
                 m_previewButtons.SetActive(false);
 
                 // The level-up or full-level layout is used unless a preview gift is pending for a
                 // normal-look avatar outside the main menu and the buy tip.
-                if (PopupGiftPakegeManage.instance.m_showType == 0 || DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005 || SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu ||
-                    SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.BuyAvatarTip)
+                if (PopupGiftPakegeManage.Instance.EnableGoldenArmour == 0 || DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005 || SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu ||
+                    SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.BuyAvatarTip)
                 {
-                    if ((int)DataPool.instance.GetAvatar(this.m_selectAvatarID).Level >= AvatarData.GetMaxLevel())
+                    if ((int)DataPool.Player.GetAvatar(this.m_selectAvatarID).Level >= AvatarData.GetMaxLevel())
                     {
                         m_bottomBtn.gameObject.SetActive(false);
                         m_costNode.gameObject.SetActive(false);
@@ -1247,7 +1251,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                         m_bottoBtnEff.SetActive(false);
                     }
                 }
-                else if(SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu || storeNode == NodeType.ActorMenu)
+                else if(SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu || storeNode == NodeType.ActorMenu)
                 {
                     //主界面 浩劫礼物回来  飞行角色界面，点击人物选择界面主界面角色按钮可以升级  pp2，主界面不需要升级按钮
                     m_bottomBtn.gameObject.SetActive(true);
@@ -1272,7 +1276,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             {
                 m_bottomBtn.gameObject.SetActive(true);
                 m_bottomFullLv.SetActive(false);
-                if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu)
+                if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
                 {
 					if(CommonFunc.GetBillButtonType() == 1)
 					{
@@ -1283,7 +1287,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 						m_bottomBtnLabel.spriteName = "ButtonBuy";
 					}
                 }
-                else if(SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu)
+                else if(SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu)
 				{
 					if(CommonFunc.GetBillButtonType() == 1)
 					{
@@ -1293,7 +1297,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 					{
 						m_bottomBtnLabel.spriteName = "ButtonBuy";
 					}
-					if (PopupGiftPakegeManage.instance.m_showType == 1)
+					if (PopupGiftPakegeManage.Instance.EnableGoldenArmour == 1)
 					{
 						m_previewButtons.SetActive(true);
                         //此处判断防止不启动模板创建此时没有第二个孩子
@@ -1313,16 +1317,16 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 m_bottomBtnLabel.MakePixelPerfect();
             }
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.WingsMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.WingsMenu)
         {
             m_bottoBtnTP.transform.localPosition = m_bottoBtnTP.from;
             m_bottoBtnTP.enabled = false;
             m_bottoBtnEff.SetActive(false);
 
-            int level = SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
+            int level = SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
             // The maximum wing level is the number of wing rows for this avatar, so a level equal
             // to that count means full.
-            int maxLevel = SheetManager.wings.FindByAvatarID(this.m_selectAvatarID).Count;
+            int maxLevel = SheetManager.Wings.FindByAvatarID(this.m_selectAvatarID).Count;
             if (level == 0)
             {
                 m_bottomBtn.gameObject.SetActive(true);
@@ -1357,9 +1361,9 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 m_bottomWingsBtnLabel.gameObject.SetActive(false);
             }
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.SkillMenu || PointOutScript.s_fromNodeType == NodeType.MainMenu)//皇冠只有未激活的人物有
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.SkillMenu || PointOutScript.lastNodeType == NodeType.MainMenu)//皇冠只有未激活的人物有
         {
-            if (!DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (!DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
                 m_bottomBtn.gameObject.SetActive(true);
                 m_bottomBtnLabel.spriteName = "ButtonBuy";
@@ -1375,7 +1379,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             }
             m_bottomFullLv.SetActive(false);
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.RecommendMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.RecommendMenu)
         {
 			m_bottomBtn.gameObject.SetActive(false);
 		  	m_costNode.gameObject.SetActive(false);
@@ -1389,7 +1393,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void RefreshBottomRecommendBtn()
     {
-		if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.RecommendMenu || PointOutScript.s_fromNodeType == NodeType.RecommendMenu)
+		if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.RecommendMenu || PointOutScript.lastNodeType == NodeType.RecommendMenu)
 		{
 			if (m_recommendView.isWeapon)
 			{
@@ -1480,7 +1484,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void OnBottomRecommendBtnClick()
     {
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging == true)
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging == true)
         {
             return;
         }
@@ -1495,61 +1499,61 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         m_bottomRecommendFullLv.SetActive(false);
         m_bottomRecommendCostNode.SetActive(false);
         NodeType storeNode = NodeType.None;
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.Store)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.Store)
         {
-            storeNode = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).m_storeNodeType;
+            storeNode = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).fromUI;
         }
-        if ((SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.SkillMenu || PointOutScript.s_fromNodeType == NodeType.SkillMenu) )
+        if ((SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.SkillMenu || PointOutScript.lastNodeType == NodeType.SkillMenu) )
         {
-            if (!DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (!DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
                 int count = 0;
                 int id = 0;
                 m_costNode.SetActive(true);
 
-                count = SheetManager.avatars.FindByID(this.m_selectAvatarID).CostValue;
-                id = SheetManager.avatars.FindByID(this.m_selectAvatarID).Cost;
+                count = SheetManager.AvatarBasic.FindByID(this.m_selectAvatarID).BuyPrice;
+                id = SheetManager.AvatarBasic.FindByID(this.m_selectAvatarID).BuyType;
                 RefreshCostNode(m_costNode, id, count);
             }
         }
-        if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu || SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.ActorMenu || PointOutScript.s_fromNodeType == NodeType.ActorMenu || storeNode == NodeType.ActorMenu)
+        if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu || SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu || PointOutScript.lastNodeType == NodeType.ActorMenu || storeNode == NodeType.ActorMenu)
         {
             m_costNode.SetActive(true);
             int count = 0;
             int id = 0;
-            if (DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
-                if (PopupGiftPakegeManage.instance.m_showType == 0 || DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005 || SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu)
+                if (PopupGiftPakegeManage.Instance.EnableGoldenArmour == 0 || DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005 || SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
                 {
                     // The row is still looked up when the cost node is hidden, so an upgrade row
                     // must exist even at the maximum level.
-                    if ((int)DataPool.instance.GetAvatar(this.m_selectAvatarID).Level >= AvatarData.GetMaxLevel() || SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.MainMenu)
+                    if ((int)DataPool.Player.GetAvatar(this.m_selectAvatarID).Level >= AvatarData.GetMaxLevel() || SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.MainMenu)
                     {//角色此时满级则隐藏掉所有的价格  主界面价格隐藏
                         m_costNode.SetActive(false);
                     }
-                    int level = (int)DataPool.instance.GetAvatar(this.m_selectAvatarID).Level;
-                    SheetManager.AvatarUpgradeRow row = SheetManager.avataUpgrade.FindByAvatarID_Level(this.m_selectAvatarID, level);
-                    id = row.CostType;
-                    count = row.CostValue;
+                    int level = (int)DataPool.Player.GetAvatar(this.m_selectAvatarID).Level;
+                    SheetManager.AvatarUpgradeRow row = SheetManager.AvatarUpgrade.FindByAvatarID_Level(this.m_selectAvatarID, level);
+                    id = row.UpgradeCostType;
+                    count = row.UpgradeCost;
                 }
                 else
                 {
-                    SheetManager.WeaponConfigRow row = SheetManager.weaponConfigs.FindByroleId_level_weaponType(this.m_selectAvatarID,1,2);
+                    SheetManager.WeaponConfigRow row = SheetManager.WeaponConfig.FindByroleId_level_weaponType(this.m_selectAvatarID,1,2);
 					id = row.BillCost;
-                    count = row.r_Unlock;
+                    count = row.RMB;
                 }
             }
             else
             {
-                id = SheetManager.avatars.FindByID(this.m_selectAvatarID).Cost;
-                count = SheetManager.avatars.FindByID(this.m_selectAvatarID).CostValue;
+                id = SheetManager.AvatarBasic.FindByID(this.m_selectAvatarID).BuyType;
+                count = SheetManager.AvatarBasic.FindByID(this.m_selectAvatarID).BuyPrice;
             }
             RefreshCostNode(m_costNode, id, count);
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.WingsMenu || PointOutScript.s_fromNodeType == NodeType.WingsMenu ||storeNode == NodeType.WingsMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.WingsMenu || PointOutScript.lastNodeType == NodeType.WingsMenu ||storeNode == NodeType.WingsMenu)
         {
-            int level = SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
-            int maxLevel = SheetManager.wings.FindByAvatarID(this.m_selectAvatarID).Count;
+            int level = SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
+            int maxLevel = SheetManager.Wings.FindByAvatarID(this.m_selectAvatarID).Count;
             // The wing price follows the full-level marker that RefreshAvatarBottomBtn set, so
             // that method must run first.
             if (!this.m_bottomFullLv.activeSelf)
@@ -1567,39 +1571,39 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 // Currency 2 is shown by RefreshCostNode as a priced amount with "元". The first
                 // wing purchase always uses it, with the level-1 NeedBillCost.
                 id = 2;
-                count = SheetManager.wings.FindByAvatarID_Level(this.m_selectAvatarID,1).NeedBillCost;
+                count = SheetManager.Wings.FindByAvatarID_Level(this.m_selectAvatarID,1).iRMB;
             }
             else if (level < maxLevel)
             {
-                id = SheetManager.wings.FindByAvatarID_Level(this.m_selectAvatarID, level).CostType;
-                count = SheetManager.wings.FindByAvatarID_Level(this.m_selectAvatarID, level).CostValue;
+                id = SheetManager.Wings.FindByAvatarID_Level(this.m_selectAvatarID, level).iCostType;
+                count = SheetManager.Wings.FindByAvatarID_Level(this.m_selectAvatarID, level).iUsingCost;
             }
             RefreshCostNode(m_costNode, id, count);
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.WeaponMenu || PointOutScript.s_fromNodeType == NodeType.WeaponMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.WeaponMenu || PointOutScript.lastNodeType == NodeType.WeaponMenu)
         {
             m_costNode.SetActive(false);
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.BuyAvatarTip)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.BuyAvatarTip)
         {
-            if (DataPool.instance.ContainAvatar(this.m_selectAvatarID))
+            if (DataPool.Player.ContainAvatar(this.m_selectAvatarID))
             {
                 m_costNode.SetActive(false);
             }
         }
-        else if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.RecommendMenu || PointOutScript.s_fromNodeType == NodeType.RecommendMenu)
+        else if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.RecommendMenu || PointOutScript.lastNodeType == NodeType.RecommendMenu)
         {
 			m_costNode.SetActive(false);
 			m_bottomFullLv.SetActive(false);
 			if (m_recommendView.isWeapon)
 			{
-				int level = SingletonBehaviour<DataPool>.instance.playerUnit.m_moneyWeaponLevel[this.m_selectAvatarID - 1];
+				int level = SingletonBehaviour<DataPool>.Instance.playerUnit.m_moneyWeaponLevel[this.m_selectAvatarID - 1];
 				// Here the recommend view compares against fixed caps from DataPool, not against
 				// sheet row counts.
-				int maxLevel = DataPool.Week1_Level_Weapon_Max;
+				int maxLevel = DataPool.Player.MoneyWeaponLevelMax();
 				if (level >= maxLevel)
 				{
-					if(SingletonBehaviour<DataPool>.instance.m_currentNode==NodeType.RecommendMenu)
+					if(SingletonBehaviour<DataPool>.Instance.m_currentNode==NodeType.RecommendMenu)
 					{
 						m_bottomRecommendFullLv.SetActive(false);
 					}
@@ -1619,19 +1623,19 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 				if (level == 0)
 				{
 					id = 2;
-					count = SheetManager.weaponConfigs.FindByroleId_level_weaponType(this.m_selectAvatarID, 1, 2).r_Unlock;
+					count = SheetManager.WeaponConfig.FindByroleId_level_weaponType(this.m_selectAvatarID, 1, 2).RMB;
 				}
 				else if (level < maxLevel)
 				{
 					id = 1;
-					count = SheetManager.weaponConfigs.FindByroleId_level_weaponType(this.m_selectAvatarID,level,2).r_Upgrade;
+					count = SheetManager.WeaponConfig.FindByroleId_level_weaponType(this.m_selectAvatarID,level,2).PetalNum;
 				}
                 RefreshCostNode(m_bottomRecommendCostNode, id, count);
 			}
 			else
 			{
-				int level = SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
-				int maxLevel = DataPool.Week1And2_Level_Wing_Max;
+				int level = SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1];
+				int maxLevel = DataPool.wingMaxLevel;
 				if (level >= maxLevel)
 				{
 					m_bottomRecommendFullLv.SetActive(true);
@@ -1647,12 +1651,12 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 				if (level == 0)
 				{
                     id = 2;
-                    count = SheetManager.wings.FindByAvatarID_Level(this.m_selectAvatarID, 1).NeedBillCost;
+                    count = SheetManager.Wings.FindByAvatarID_Level(this.m_selectAvatarID, 1).iRMB;
                 }
                 else if (level < maxLevel)
                 {
                     id = 2;
-                    count = SheetManager.wings.FindByAvatarID_Level(this.m_selectAvatarID, level).UpgradeCost;
+                    count = SheetManager.Wings.FindByAvatarID_Level(this.m_selectAvatarID, level).iMaxRMB;
                 }
                 RefreshCostNode(m_bottomRecommendCostNode, id, count);
 			}
@@ -1669,7 +1673,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         // Currency IDs: 0 is gold, 2 is the "元" price node, and any other value shows a diamond.
         if (id != 2)
         {
-            if (SingletonBehaviour<DataPool>.instance.m_currentNode == NodeType.RecommendMenu)
+            if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.RecommendMenu)
             {
                 a.transform.FindChild("NotRmbNode").gameObject.SetActive(false);
             }
@@ -1696,7 +1700,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         else
         {
             a.transform.FindChild("NotRmbNode").gameObject.SetActive(false);
-			if(SingletonBehaviour<DataPool>.instance.m_currentNode==NodeType.RecommendMenu)
+			if(SingletonBehaviour<DataPool>.Instance.m_currentNode==NodeType.RecommendMenu)
 			{
 				if (m_recommendView.isWeapon)//推荐界面的武器不显示勾
 				{
@@ -1737,7 +1741,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         TweenPosition tp = null;
 
-        switch (SingletonBehaviour<DataPool>.instance.m_currentNode)
+        switch (SingletonBehaviour<DataPool>.Instance.m_currentNode)
         {
             case NodeType.MainMenu:
                 // Only some cases restart the left tween. Its from and to were already swapped by
@@ -1753,7 +1757,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 break;
             case NodeType.WingsMenu:
                 tp = null;
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
                 {
                     if (this.m_avatarModes[this.m_selectAvatarID].transform.childCount > 1)
                     {
@@ -1782,7 +1786,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 this.m_mainMenuLeftTP.GetComponent<TweenPosition>().enabled = true;
                 this.m_mainMenuLeftTP.ResetToBeginning();
                 tp = null;
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
                 {
                     if (this.m_avatarModes[this.m_selectAvatarID].transform.childCount > 1)
                     {
@@ -1809,8 +1813,8 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
 		// The old node is kept for the popup call, and the node is switched before the refreshes,
 		// because each refresh branches on m_currentNode.
-		NodeType curType = SingletonBehaviour<DataPool>.instance.m_currentNode;
-		SingletonBehaviour<DataPool>.instance.m_currentNode = NodeType.MainMenu;
+		NodeType curType = SingletonBehaviour<DataPool>.Instance.m_currentNode;
+		SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.MainMenu;
 		this.RefreshAvatarBottomBtn();
 		this.RefreshBottomPrice();
 		this.RefreshBottomRecommendBtn();
@@ -1819,7 +1823,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         m_mainMenuRightTP.GetComponent<MainMenuRight>().RefreshRedPoint();
 
-		SetBottomBtnAudioTriggers(DataPool.instance.avatarOrder.IndexOf(this.m_selectAvatarID));
+		SetBottomBtnAudioTriggers(DataPool.Player.avatarOrder.IndexOf(this.m_selectAvatarID));
     	AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
 		PlayChuchangAnimator();		
         UI_Manager.PopupGiftPakege((int)curType, 2, UI_Manager.PanelType.ChoiceAvatarPanel);
@@ -1830,7 +1834,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void OnBackBtnClick()
 	{
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging == true)
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging == true)
         {
             return;
         }
@@ -1839,21 +1843,21 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         {
             return;
         }
-        switch (SingletonBehaviour<DataPool>.instance.m_currentNode)
+        switch (SingletonBehaviour<DataPool>.Instance.m_currentNode)
         {
 			case NodeType.MainMenu:
                 GameObject ao = GameObject.Find("AudioObject");
                 if (ao != null)
                     ao.GetComponent<AudioSource>().enabled = false;
-				SingletonBehaviour<SceneSwitch>.instance.ChangeScene(new PreloadSceneData(0, null, false, 0), false);
+				SingletonBehaviour<SceneSwitch>.Instance.ChangeScene(new PreloadSceneData(0, null, false, 0), false);
                 // The scene change is requested before FromUI is set. This ordering only works if
                 // ChangeScene does not read FromUI synchronously.
-                SingletonBehaviour<DataPool>.instance.FromUI = SingletonBehaviour<UI_Manager>.instance.ConvertSceneType(4);
+                SingletonBehaviour<DataPool>.Instance.FromUI = SingletonBehaviour<UI_Manager>.Instance.ConvertSceneType(4);
 				break;
             case NodeType.ActorMenu:
                 this.m_playerLevelUpView.Hide(true);
 				this.StopSkillAnimator();
-				if (PopupGiftPakegeManage.instance.m_showType == 1 && DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005)
+				if (PopupGiftPakegeManage.Instance.EnableGoldenArmour == 1 && DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] <= 1005)
 				{
 					this.OnCancelPreviewBtnClick();
 				}
@@ -1870,7 +1874,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                 this.m_weaponPanel.Hide();
 				this.CheckAiGeShiShowShield ();
 				this.m_avatarDragging.gameObject.SetActive(true);
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
                 {
                     this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
                 }
@@ -1883,7 +1887,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
                     this.m_recommendView.Hide();
                     this.CheckAiGeShiShowShield();
                 this.GoRecommendViewTPs();
-                if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
+                if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] == 0)
                 {
                     this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
                 }
@@ -1914,7 +1918,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 	public void ShowWings()
     {
         // This indexes by the previous ID, so it throws while m_preSelectAvatarID is still -1.
-        if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_preSelectAvatarID - 1] == 0)
+        if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_preSelectAvatarID - 1] == 0)
         {
             this.m_avatarModes[this.m_preSelectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
             if (this.m_avatarModes[this.m_preSelectAvatarID].transform.childCount > 1)
@@ -1994,12 +1998,12 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     public void RandomClickIcon()
     {
         List<int> ava = new List<int>();
-        List<AvatarData> avatar = DataPool.instance.AvatarList;
+        List<AvatarData> avatar = DataPool.Player.AvatarList;
         for (int i = 0; i < avatar.Count; i++)
         {
             ava.Add((int)avatar[i].ID);
         }
-        int iii = DataPool.instance.avatarOrder.IndexOf(CommonFunc.ListRandom(ava)[0]);
+        int iii = DataPool.Player.avatarOrder.IndexOf(CommonFunc.ListRandom(ava)[0]);
         OnIconsClick(iii);
     }
 
@@ -2008,19 +2012,19 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     void RandomSelectLockAvatar()
     {
-        // Range with int arguments returns 0..99. When the roll exceeds m_startRandom the stored
+        // Range with int arguments returns 0..99. When the roll exceeds EnableSelActor the stored
         // selection is kept, so a locked avatar is picked with a chance of about
-        // (m_startRandom+1)/100.
+        // (EnableSelActor+1)/100.
         int a = UnityEngine.Random.Range(0, 100);
-        if (a > PopupGiftPakegeManage.instance.m_startRandom)
+        if (a > PopupGiftPakegeManage.Instance.EnableSelActor)
         {
-            this.SelectAvatar(SingletonBehaviour<DataPool>.instance.selectAvatarID);
+            this.SelectAvatar(SingletonBehaviour<DataPool>.Instance.selectAvatarID);
             return;
         }
-        List<int> ava = new List<int>(DataPool.instance.avatarOrder);
+        List<int> ava = new List<int>(DataPool.Player.avatarOrder);
         for (int i = 0; i < ava.Count; i++)
         {
-            if (DataPool.instance.ContainAvatar(ava[i]))//如果拥有角色，则删除该角色id
+            if (DataPool.Player.ContainAvatar(ava[i]))//如果拥有角色，则删除该角色id
             {
                 // The list shrinks after a removal, so i is stepped back to recheck the element
                 // that moved into the same place.
@@ -2032,7 +2036,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         // selection, or m_selectAvatarID stays -1.
         if (ava.Count > 0)
         {
-            int iii = DataPool.instance.avatarOrder.IndexOf(CommonFunc.ListRandom(ava)[0]);
+            int iii = DataPool.Player.avatarOrder.IndexOf(CommonFunc.ListRandom(ava)[0]);
             this.OnIconsClick(iii);
         }
     }
@@ -2042,17 +2046,17 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     void InitAvatarModePrefabIDs()
     {
-        if (DataPool.instance.mainMenuAvatarModeIDs == null)
+        if (DataPool.Player.mainMenuAvatarModeIDs == null)
         {
             // These are default model prefab IDs in avatarOrder order. Values 1001..1005 are the
             // normal looks and values above 1005 mark a gold look. The checks against 1005
             // elsewhere depend on this.
-            DataPool.instance.mainMenuAvatarModeIDs = new int[] { 1004, 1002, 1003, 1001, 1005 };
+            DataPool.Player.mainMenuAvatarModeIDs = new int[] { 1004, 1002, 1003, 1001, 1005 };
         }
 
-        for (int i = 0; i < DataPool.instance.mainMenuAvatarModeIDs.Length; i++)
+        for (int i = 0; i < DataPool.Player.mainMenuAvatarModeIDs.Length; i++)
         {
-            this.m_avatarModeParent.GetChild(i).GetComponent<ResourceUtilityPrefab>().m_prefabID = DataPool.instance.mainMenuAvatarModeIDs[i];
+            this.m_avatarModeParent.GetChild(i).GetComponent<ResourceUtilityPrefab>().m_prefabID = DataPool.Player.mainMenuAvatarModeIDs[i];
         }
     }
     /// <summary>
@@ -2060,20 +2064,20 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     /// </summary>
     public void CreatGoldAvatarMode()
     {
-        if (DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005)
+        if (DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] > 1005)
         {
             return;
         }
         // The gold look is the normal prefab ID plus 5. For example, slot 0 goes from 1004 to
         // 1009. The early return above keeps this from being applied twice.
-        DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex] += 5;
+        DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex] += 5;
         // When only the normal model exists, the gold clone is created first, and then child 0
         // (the normal model) is destroyed below. Destroy is deferred to the end of the frame, so
         // the child indices stay unchanged until then.
         if (this.m_avatarModeParent.GetChild(this.currentAvatarIndex).childCount == 1)
         {
             ResourceUtilityPrefab prefab = this.m_avatarModeParent.GetChild(this.currentAvatarIndex).GetComponent<ResourceUtilityPrefab>();
-            prefab.m_prefabID = DataPool.instance.mainMenuAvatarModeIDs[this.currentAvatarIndex];
+            prefab.m_prefabID = DataPool.Player.mainMenuAvatarModeIDs[this.currentAvatarIndex];
             GameObject ob = prefab.Clone(0);
 
             AddGoldWeaponEffect(ob);
@@ -2144,7 +2148,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             this.m_aigeshiShield = null;
             base.Invoke("CheckAiGeShiShowShield", 0.02f);
         }
-        if (SingletonBehaviour<DataPool>.instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)//预览超级形象 显示角色现有翅膀
+        if (SingletonBehaviour<DataPool>.Instance.playerUnit.m_wingsLevel[this.m_selectAvatarID - 1] != 0)//预览超级形象 显示角色现有翅膀
         {
 			this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().ShowWings(this.m_selectAvatarID, true);
 			// Reaching this line assumes the avatar node has a second child. The preview branches

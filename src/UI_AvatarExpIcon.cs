@@ -21,7 +21,7 @@ public class UI_AvatarExpIcon : MonoBehaviour
 
 	public void Set(int avatarID, int exp, int expAddition)
 	{
-		AvatarData	avatarData		= DataPool.Instance.GetAvatar(avatarID);
+		AvatarData	avatarData		= DataPool.Player.GetAvatar(avatarID);
 
 		// 角色图标设置
 		m_icon.spriteName			= CommonFunc.GetAvatarIconName(avatarID);
@@ -48,7 +48,7 @@ public class UI_AvatarExpIcon : MonoBehaviour
 
 		// 经验值相关换算
 		float	expSum					= exp + expAddition;
-		int		expTotalToUpgrade		= SheetManager.GetAvatarLevel().FindByLevel(expNow).CumulativeExpirence;
+		int		expTotalToUpgrade		= SheetManager.AvatarLevelExp.FindByLevel(expNow).CumulativeExpirence;
 		// Level-up is assumed when the gain exceeds the stored exp, i.e. the stored value already
 		// counts the new exp after the gain.
 		bool	upgradeFlag				= ((int)avatarData.Exp - expSum) < 0;
@@ -58,10 +58,10 @@ public class UI_AvatarExpIcon : MonoBehaviour
 
 		// Without a level-up the bar starts at the exp before the gain, e.g. stored 80, gain 30,
 		// threshold 200 goes from 0.25 to 0.4.
-		m_expSilderTween.From			= upgradeFlag ? 0 : (((int)avatarData.Exp - expSum) / (float)expTotalToUpgrade);
-		m_expSilderTween.To				= beginValue;
+		m_expSilderTween.fromValue			= upgradeFlag ? 0 : (((int)avatarData.Exp - expSum) / (float)expTotalToUpgrade);
+		m_expSilderTween.toValue				= beginValue;
 
-		m_expSilder.value				= m_expSilderTween.From;
+		m_expSilder.value				= m_expSilderTween.fromValue;
 	}
 
 	public void PlayAnim()

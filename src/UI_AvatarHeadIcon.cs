@@ -16,10 +16,10 @@ public class UI_AvatarHeadIcon : UI_MarkButton
 		UI_Manager.GraySprite(m_icon.GetComponent<UI_GrayElement>(), !unlocked);
 
 		// 获取状态且存在于数据库中，显示等级
-		if (unlocked && DataPool.Instance.ContainAvatar(avatarID))
+		if (unlocked && DataPool.Player.ContainAvatar(avatarID))
 		{
 			m_levelObject.gameObject.SetActive(true);
-			m_level.text				= DataPool.Instance.GetAvatar(avatarID).Level.ToString();
+			m_level.text				= DataPool.Player.GetAvatar(avatarID).Level.ToString();
 			m_levelLockedObject.SetActive(false);
 		}
 		// 未获取

@@ -10,16 +10,16 @@ public class UI_AvatarIcon : UI_MarkButton
 
 	public void Set(int avatarID, bool unlocked)
 	{
-		m_sprite.showSecondSprite	= unlocked;
+		m_sprite.switchItem	= unlocked;
 		// Unlocked heroes with data show the normal effect; unlocked heroes without data show the
 		// become-hero effect instead.
-		if (DataPool.Instance.ContainAvatar(avatarID) && unlocked)
+		if (DataPool.Player.ContainAvatar(avatarID) && unlocked)
 		{
 			m_NormalEffect.SetActive(true);
 			m_BecomeAvatarEffect.SetActive(false);
 			m_LockedEffect.SetActive(true);
 		}
-		else if (!DataPool.Instance.ContainAvatar(avatarID) && unlocked)
+		else if (!DataPool.Player.ContainAvatar(avatarID) && unlocked)
 		{
 			m_NormalEffect.SetActive(false);
 			m_BecomeAvatarEffect.SetActive(true);
@@ -40,6 +40,6 @@ public class UI_AvatarIcon : UI_MarkButton
 	{
 		m_sprite					= GetComponent<UI_SwitchSprite>();
 		m_gray						= GetComponent<UI_GrayElement>();
-		disabledSprite				= GetComponent<UIButton>();
+		uibutton				= GetComponent<UIButton>();
 	}
 }

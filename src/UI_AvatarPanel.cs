@@ -42,22 +42,22 @@ public class AvatarChallenge : MonoBehaviour
             // Only the first card starts revealed and shows the player's total combat power.
             // Indices outside 0 to 4 leave the price label unchanged.
             case 0:
-                m_price.text = row.LockPower.ToString();
+                m_price.text = row.BuyPrice.ToString();
                 m_MaskMode.SetActive(false);
                 m_FightPower.SetActive(true);
-                m_power.text = DataPool.Instance.GetTotalAvatarCombatPower().ToString();
+                m_power.text = DataPool.Player.GetTotalAvatarCombatPower().ToString();
                 break;
             case 1:
-                m_price.text = row.LockPower.ToString();
+                m_price.text = row.BuyPrice.ToString();
                 break;
             case 2:
-                m_price.text = row.LockPower.ToString();
+                m_price.text = row.BuyPrice.ToString();
                 break;
             case 3:
-                m_price.text = row.LockPower.ToString();
+                m_price.text = row.BuyPrice.ToString();
                 break;
             case 4:
-                m_price.text = row.LockPower.ToString();
+                m_price.text = row.BuyPrice.ToString();
                 break;
         }
     }
@@ -141,9 +141,9 @@ public class UI_AvatarProperty : MonoBehaviour
     public void Set(int id)
     {
         int level = 0;
-        if (DataPool.Instance.ContainAvatar(id))
+        if (DataPool.Player.ContainAvatar(id))
         {
-            level = DataPool.Instance.GetAvatar(id).Level;
+            level = DataPool.Player.GetAvatar(id).Level;
         }
         else
         {
@@ -151,10 +151,10 @@ public class UI_AvatarProperty : MonoBehaviour
         }
 
         var row = SheetManager.AvatarLevelProp.FindByID_Level(id, level);
-        float att = row.Attack;
-        float def = row.Defence;
-        float hea = row.Hp;
-        float cri = row.Crit;
+        float att = row.AP;
+        float def = row.CP;
+        float hea = row.HP;
+        float cri = row.CRT;
 
         // 刷新基础数值
         m_attBase.text = att.ToString();
@@ -163,9 +163,9 @@ public class UI_AvatarProperty : MonoBehaviour
         // Crit is stored in hundredths of a percent; for example, 1500 shows as 15%.
         m_criBase.text = string.Format("{0}%", cri / 100);
 
-        if (DataPool.Instance.ContainAvatar(id))
+        if (DataPool.Player.ContainAvatar(id))
         {
-            var addition = DataPool.Instance.GetAvatar(id).GetTotalAttribute();
+            var addition = DataPool.Player.GetAvatar(id).GetTotalAttribute();
             // The bonus is the total attribute minus the level base; for example, total 120
             // against base 100 shows "+20". A zero bonus leaves the label blank.
             att = addition.Attack - att;

@@ -12,7 +12,7 @@ public class UI_AvatarPropertyBar : MonoBehaviour
 		{
 			// Value counts lit segments from the start; zero lights none and values above the
 			// length light all.
-			m_sprites[i].showSecondSprite	= i < value;
+			m_sprites[i].switchItem	= i < value;
 		}
 	}
 }

@@ -38,9 +38,9 @@ public class UI_BattleFail : MonoBehaviour
     {
         // A mask is shown while its feature is still locked; the click handlers below repeat the
         // same check, so the mask is only visual.
-        m_skillUpgradeMask.SetActive(!DataPool.Instance.HadPopupSkillOpen);
-        m_equipmentUpgradeMask.SetActive(!DataPool.Instance.HadPopupEquipmentOpen);
-        m_wingsUpgradeMask.SetActive(!DataPool.Instance.HadWingsOpen);
+        m_skillUpgradeMask.SetActive(!DataPool.Player.HadPopupSkillOpen);
+        m_equipmentUpgradeMask.SetActive(!DataPool.Player.HadPopupEquipmentOpen);
+        m_wingsUpgradeMask.SetActive(!DataPool.Player.HadWingsOpen);
 
         // The name upgrade has no lock flag, so its mask is always hidden and its handler never
         // refuses.
@@ -60,10 +60,10 @@ public class UI_BattleFail : MonoBehaviour
     /// </summary>
     void OnTryAgainButton()
     {
-        switch (BattleManager.Instance.CurrentCombatType)
+        switch (BattleManager.Instance.Battle_type)
         {
             case BattleManager.CombatType.DrameCombat:
-                BattleManager.Instance.EnterDramaBattle(BattleManager.Instance.CurrentRegionNumber,BattleManager.Instance.CurrentLevelNumber,BattleManager.Instance.CurrentDifficulty);
+                BattleManager.Instance.EnterDramaBattle(BattleManager.Instance.m_battleAvatarID,BattleManager.Instance.m_curLevelID,BattleManager.Instance.m_curFoePointDiff);
                 break;
             case BattleManager.CombatType.EndlessCombat:
 
@@ -78,7 +78,7 @@ public class UI_BattleFail : MonoBehaviour
     /// </summary>
     void OnSkillUpgradeButton()
     {
-        if (!DataPool.Instance.HadPopupSkillOpen)
+        if (!DataPool.Player.HadPopupSkillOpen)
         {
             UI_Hint.Show(CommonFunc.getCN("IsNoUnlock"), UI_Hint.IconType.None);
             return;
@@ -88,7 +88,7 @@ public class UI_BattleFail : MonoBehaviour
     }
     void OnEquipmentUpgradeButton()
     {
-        if (!DataPool.Instance.HadPopupEquipmentOpen)
+        if (!DataPool.Player.HadPopupEquipmentOpen)
         {
             UI_Hint.Show(CommonFunc.getCN("IsNoUnlock"), UI_Hint.IconType.None);
             return;
@@ -104,7 +104,7 @@ public class UI_BattleFail : MonoBehaviour
     }
     void OnWingsUpgradeButton()
     {
-        if (!DataPool.Instance.HadWingsOpen)
+        if (!DataPool.Player.HadWingsOpen)
         {
             UI_Hint.Show(CommonFunc.getCN("IsNoUnlock"), UI_Hint.IconType.None);
             return;

@@ -11,13 +11,13 @@ public class UI_BattlePanel : UI_BasePanel
     public override void Show()
     {
         gameObject.SetActive(true);
-        UI_Manager.CreatePanelAlphaFade(gameObject, 0.0f, 1.0f, 0.45f, 0.0f, UI_Manager.instance.m_fadeInMask);
+        UI_Manager.CreatePanelAlphaFade(gameObject, 0.0f, 1.0f, 0.45f, 0.0f, UI_Manager.Instance.m_panelIn_0);
     }
 
     public override void Hide()
     {
         // The object is deactivated only in the fade-out callback so the fade can finish playing.
-        UI_Manager.CreatePanelAlphaFade(gameObject, 1.0f, 0.0f, 0.45f, 0.0f, UI_Manager.instance.m_fadeOutMask, delegate()
+        UI_Manager.CreatePanelAlphaFade(gameObject, 1.0f, 0.0f, 0.45f, 0.0f, UI_Manager.Instance.m_panelOut_0, delegate()
         {
             gameObject.SetActive(false);
         }
@@ -45,16 +45,16 @@ public class UI_BattlePanel : UI_BasePanel
     public void OnOkButtonClick()
     {
         // Result code 1 is set first and only overwritten with 2 when the battle was not won.
-        BattleManager.instance.battleResoult = 1;
+        BattleManager.Instance.battleResoult = 1;
 
-        if (!BattleManager.instance.battleResult)
+        if (!BattleManager.Instance.battleResult)
         {
-            BattleManager.instance.battleResoult = 2;
+            BattleManager.Instance.battleResoult = 2;
         }
 
         // Combat types not listed here never leave the panel, so the OK button does nothing for
         // them.
-        switch (BattleManager.instance.combatType)
+        switch (BattleManager.Instance.combatType)
         {
             case BattleManager.CombatType.BossCombat:
                 BackToMenu(DataPool.BackToMenuType.BOSS);
@@ -76,15 +76,15 @@ public class UI_BattlePanel : UI_BasePanel
         // still running.
         if (m_isBackToMenu) return;
 
-        DataPool.instance.m_backToMenuType = backType;
+        DataPool.Instance.m_backToMenuType = backType;
         m_isBackToMenu = true;
 
         //退出本关
-        ScreenFadeController.instance.FadeScene(true, delegate
+        ScreenFadeController.Instance.FadeScene(true, delegate
         {
             // Scene 4 is loaded; the menu reads m_backToMenuType set above to pick which screen to
             // open.
-            SceneSwitch.instance.ChangeScene(new PreloadSceneData(4, null, false, 0), false);
+            SceneSwitch.Instance.ChangeScene(new PreloadSceneData(4, null, false, 0), false);
         });
     }
 

@@ -88,12 +88,12 @@ public class UI_BattleStatisticsPanel : UI_BasePanel
         if (m_isBackToMenu) return;
 
         // This panel always returns to the endless screen whatever the battle type was.
-        DataPool.instance.m_backToMenuType = DataPool.BackToMenuType.Endless;
+        DataPool.Instance.m_backToMenuType = DataPool.BackToMenuType.Endless;
         m_isBackToMenu = true;
 
-        ScreenFadeController.instance.FadeScene(true, delegate
+        ScreenFadeController.Instance.FadeScene(true, delegate
         {
-            SceneSwitch.instance.ChangeScene(new PreloadSceneData(4, null, false, 0), false);
+            SceneSwitch.Instance.ChangeScene(new PreloadSceneData(4, null, false, 0), false);
         });
     }
 }

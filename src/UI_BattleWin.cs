@@ -139,7 +139,7 @@ public class UI_BattleWin : MonoBehaviour
 
             for (int j = 0; j < starInfoLevels.Count; j++)
             {
-                if (starInfoLevels[j] == starDatas[i].m_ID)
+                if (starInfoLevels[j] == starDatas[i].levelID)
                 {
                     show = true;
                     count++;
@@ -147,7 +147,7 @@ public class UI_BattleWin : MonoBehaviour
                 }
             }
 
-            m_starInfoTexts[i].text = starDatas[i].m_condition;
+            m_starInfoTexts[i].text = starDatas[i].reword;
             m_startInfoIcons[i].isSelect = show;
         }
         //firstTime deal
@@ -280,8 +280,8 @@ public class UI_BattleWin : MonoBehaviour
         panel.Hide();
 
         // The current level number is passed as the level for the replay.
-        int actorId = BattleManager.Instance.CurrentLevelNumber;
+        int actorId = BattleManager.Instance.m_curLevelID;
 
-        BattleManager.Instance.EnterDramaBattle(BattleManager.Instance.CurrentRegionNumber, actorId, BattleManager.Instance.CurrentDifficulty);
+        BattleManager.Instance.EnterDramaBattle(BattleManager.Instance.m_battleAvatarID, actorId, BattleManager.Instance.m_curFoePointDiff);
     }
 }

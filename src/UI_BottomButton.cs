@@ -7,4 +7,8 @@ public class UI_BottomButton : UI_MarkButton
 	/// </summary>
 	public UI_BottomMenuPanel.Type	type;
 	public GameObject			m_selectedEffect;
+	/// <summary>
+	/// The red dot that marks something to do behind this button.
+	/// </summary>
+	public GameObject			m_redPointImage;
 }

@@ -101,26 +101,26 @@ public class UI_BottomMenuPanel : UI_BasePanel
     public void CheckLock()
     {
         // Passing true greys the button, so each mode stays grey while its unlock flag is false.
-        UI_Manager.GraySprite(buttonB.GetComponent<UI_GrayElement>(), !DataPool.instance.HadPopupEndlessOpen);
+        UI_Manager.GraySprite(buttonB.GetComponent<UI_GrayElement>(), !DataPool.Instance.playerUnit.HadPopupEndlessOpen);
 
-        UI_Manager.GraySprite(buttonC.GetComponent<UI_GrayElement>(), !DataPool.instance.HadBossLevelOpen);
+        UI_Manager.GraySprite(buttonC.GetComponent<UI_GrayElement>(), !DataPool.Instance.playerUnit.HadBossLevelOpen);
 
-        UI_Manager.GraySprite(btnArena.GetComponent<UI_GrayElement>(), !DataPool.instance.HadArenaOpen);
+        UI_Manager.GraySprite(btnArena.GetComponent<UI_GrayElement>(), !DataPool.Instance.playerUnit.HadArenaOpen);
 
         // Lock overlays are only hidden here and never shown again, so once a feature unlocks its
         // overlay stays off.
-        if (DataPool.instance.HadPopupSkillOpen)
+        if (DataPool.Instance.playerUnit.HadPopupSkillOpen)
             equipmentKongfu.SetActive(false);
 
-        if (DataPool.instance.HadPopupEquipmentOpen)
+        if (DataPool.Instance.playerUnit.HadPopupEquipmentOpen)
         {
             equipmentEquipment.SetActive(false);
             ick.SetActive(false);
         }
-        if (DataPool.instance.HadWingsOpen)
+        if (DataPool.Instance.playerUnit.HadWingsOpen)
             equipmentWings.SetActive(false);
 
-        if (DataPool.instance.HadTreasureOpen)
+        if (DataPool.Instance.playerUnit.HadTreasureOpen)
             ickk.SetActive(false);
 
         cry.SetActive(false);
@@ -133,29 +133,29 @@ public class UI_BottomMenuPanel : UI_BasePanel
         {
             bool check = false;
 
-            Type type = (Type)m_bottomButtons[i].m_type;
+            Type type = (Type)m_bottomButtons[i].type;
             switch (type)
             {
                 case Type.Equipment:
-                    if (DataPool.instance.HadPopupEquipmentOpen == false)
+                    if (DataPool.Instance.playerUnit.HadPopupEquipmentOpen == false)
                         break;
                     break;
                 case Type.Achievement:
 
                     break;
                 case Type.Skill:
-                    if (DataPool.instance.HadPopupSkillOpen == false)
+                    if (DataPool.Instance.playerUnit.HadPopupSkillOpen == false)
                         break;
                     // Hint dots follow the avatar shown in the choice panel. An id below 1 falls
                     // back to avatar 1.
-                    int id = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_currentShowId;
+                    int id = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId;
                     if (id <= 0)
                         id = 1;
 
-                    List<SheetManager.SkillPropRow> items = SheetManager.Instance.FindByAvatarID(id);
-                    AvatarData info = DataPool.instance.GetAvatar(id);
+                    List<SheetManager.SkillPropRow> items = SheetManager.SkillProp.FindByAvatarID(id);
+                    AvatarData info = DataPool.Instance.playerUnit.GetAvatar(id);
                     if (info == null) break;
-                    if (DataPool.instance.ContainAvatar(id) == false)
+                    if (DataPool.Instance.playerUnit.ContainAvatar(id) == false)
                     {
                         break;
                     }
@@ -167,20 +167,20 @@ public class UI_BottomMenuPanel : UI_BasePanel
 
                         // This looks up the row for the next level: skill level 3 asks for level
                         // 4. No row means no further upgrade, so no dot.
-                        int skillLevel = GetSkillLevelByID(itema.SkillID) + 1;
-                        SheetManager.SkillUpgradeRow item = SheetManager.Instance.FindByID_Level(itema.SkillID, skillLevel);
+                        int skillLevel = GetSkillLevelByID(itema.SpellID) + 1;
+                        SheetManager.SkillUpgradeRow item = SheetManager.SkillUpgrade.FindByID_Level(itema.SpellID, skillLevel);
                         if (item == null)
                             continue;
                         // A skill whose level equals the avatar level gets no dot. With avatar 5
                         // and skill 5, the skill is skipped.
-                        if (avatarLevel == GetSkillLevelByID(itema.SkillID))
+                        if (avatarLevel == GetSkillLevelByID(itema.SpellID))
                             continue;
 
                         if (itema.IsUpgradable == false)
                             continue;
 
                         // Money is truncated to int before it is compared with the cost.
-                        if ((int)DataPool.instance.playerUnit.Money < item.Cost)
+                        if ((int)DataPool.Instance.playerUnit.Money < item.UpgradeCopperCost)
                             continue;
                         // One affordable upgrade is enough to show the dot.
                         check = true;
@@ -205,9 +205,9 @@ public class UI_BottomMenuPanel : UI_BasePanel
     /// </summary>
     int GetSkillLevelByID(int ID)
     {
-        int id = DataPool.instance.ReadyToBattleID;
+        int id = DataPool.Instance.playerUnit.ReadyToBattleID;
         if (id < 1) id = 1;
-        List<SkillData> skills = DataPool.instance.GetAvatar(id).SkillDatas;
+        List<SkillData> skills = DataPool.Instance.playerUnit.GetAvatar(id).SkillDatas;
         for (int i = 0; i < skills.Count; i++)
         {
             if (skills[i].skillID == ID)
@@ -231,7 +231,7 @@ public class UI_BottomMenuPanel : UI_BasePanel
             case Type.Equipment:
                 // Equipment, Skill and Winds open only for an owned avatar. Otherwise a hint shows
                 // and the current panel stays.
-                if (DataPool.instance.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_currentShowId) == false)
+                if (DataPool.Instance.playerUnit.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId) == false)
                 {
                     UI_Hint.Show(CommonFunc.getCN("该捕将未激活"), UI_Hint.IconType.None);
                     break;
@@ -240,7 +240,7 @@ public class UI_BottomMenuPanel : UI_BasePanel
                 break;
             case Type.Skill:
 
-                if (DataPool.instance.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_currentShowId))
+                if (DataPool.Instance.playerUnit.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId))
                 {
                     UI_Manager.ChangePanel(UI_Manager.PanelType.SkillPanel);
                 }
@@ -251,7 +251,7 @@ public class UI_BottomMenuPanel : UI_BasePanel
                 UI_Manager.ChangePanel(UI_Manager.PanelType.NewStorePanel);
                 break;
             case Type.Winds:
-                if (DataPool.instance.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_currentShowId) == false)
+                if (DataPool.Instance.playerUnit.ContainAvatar(UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).currentAvatarId) == false)
                 {
                     UI_Hint.Show("该捕将尚未激活", UI_Hint.IconType.None);
                     break;

@@ -87,7 +87,7 @@ public class UI_BottomWealthPanel : UI_BasePanel
     {
         m_buyKey.SetActive(true);
         m_buyKeyGot.text = GetBuyKeyGot().ToString();
-        m_buyKeyCount.text = DataPool.instance.BuyKeyTime.ToString();
+        m_buyKeyCount.text = DataPool.Instance.playerUnit.BuyKeyTime.ToString();
 
     }
 
@@ -108,7 +108,7 @@ public class UI_BottomWealthPanel : UI_BasePanel
 
     int GetBuyKeyGot()
     {
-        return SingletonBehaviour<DataPool>.instance.KeyMax;
+        return SingletonBehaviour<DataPool>.Instance.KeyMax;
     }
 
     void buttonBuyKeyOK()
@@ -116,8 +116,8 @@ public class UI_BottomWealthPanel : UI_BasePanel
         // The purchase count goes up only after the keys are added; Refresh then shows the new
         // totals.
         HideBuyKey();
-        DataPool.instance.AddKey(GetBuyKeyGot(), AnalyzeType.BuyKey);
-        DataPool.instance.BuyKeyTime += 1;
+        DataPool.Instance.playerUnit.AddKey(GetBuyKeyGot(), AnalyzeType.BuyKey);
+        DataPool.Instance.playerUnit.BuyKeyTime += 1;
         StatisticsManager.onEvent("BT_BuyKeyOK");
 
         if (UI_Manager.IsPanelActive(UI_Manager.PanelType.EndlessLevelPanel))
@@ -135,9 +135,9 @@ public class UI_BottomWealthPanel : UI_BasePanel
         m_buyPower.SetActive(true);
         // Puts the dialog at the UI manager's origin so it is centred whatever the bar position
         // is.
-        m_buyPower.transform.position = UI_Manager.instance.transform.TransformPoint(new Vector3(0, 0, 0));
+        m_buyPower.transform.position = UI_Manager.Instance.transform.TransformPoint(new Vector3(0, 0, 0));
         m_buyPowerGot.text = GetBuyPowerGot().ToString();
-        m_buyPowerCount.text = DataPool.instance.BuyPowerTime.ToString();
+        m_buyPowerCount.text = DataPool.Instance.playerUnit.BuyPowerTime.ToString();
     }
 
     void HideBuyPower()
@@ -157,14 +157,14 @@ public class UI_BottomWealthPanel : UI_BasePanel
 
     int GetBuyPowerGot()
     {
-        return SingletonBehaviour<DataPool>.instance.PowerMax;
+        return SingletonBehaviour<DataPool>.Instance.PowerMax;
     }
 
     void buttonBuyPowerOK()
     {
         HideBuyPower();
-        DataPool.instance.AddPower(GetBuyPowerGot(), AnalyzeType.BuyPower);
-        DataPool.instance.BuyPowerTime += 1;
+        DataPool.Instance.playerUnit.AddPower(GetBuyPowerGot(), AnalyzeType.BuyPower);
+        DataPool.Instance.playerUnit.BuyPowerTime += 1;
         StatisticsManager.onEvent("BT_BuyPowerOK");
         Refresh();
     }
@@ -190,10 +190,10 @@ public class UI_BottomWealthPanel : UI_BasePanel
     public override void Refresh()
     {
 
-        int curPower = (int)SingletonBehaviour<DataPool>.instance.playerUnit.Power;
-        int currGold = (int)SingletonBehaviour<DataPool>.instance.playerUnit.Money;
-        int currDiam = (int)SingletonBehaviour<DataPool>.instance.playerUnit.RMB;
-        int currKey = DataPool.instance.KeyCount;
+        int curPower = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.Power;
+        int currGold = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.Money;
+        int currDiam = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.RMB;
+        int currKey = DataPool.Instance.playerUnit.KeyCount;
         // Values above 99999999 are shortened by OmitThousand to fit the label; smaller values
         // show in full.
         m_diamondValue.text = currDiam > 99999999 ? CommonFunc.OmitThousand(currDiam) : currDiam.ToString(); ;
@@ -202,15 +202,15 @@ public class UI_BottomWealthPanel : UI_BasePanel
         m_KeyValue.text = currKey.ToString();
         // Blue marks a count above the maximum, which purchases can cause because they add a full
         // maximum.
-        m_KeyValue.color = currKey > SingletonBehaviour<DataPool>.instance.KeyMax ? Color.blue : Color.white;
-        m_maxKey.text = "/" + SingletonBehaviour<DataPool>.instance.KeyMax.ToString();
+        m_KeyValue.color = currKey > SingletonBehaviour<DataPool>.Instance.KeyMax ? Color.blue : Color.white;
+        m_maxKey.text = "/" + SingletonBehaviour<DataPool>.Instance.KeyMax.ToString();
 
         m_powerValue.text = curPower.ToString();
-        m_powerValue.color = curPower > SingletonBehaviour<DataPool>.instance.PowerMax ? Color.blue : Color.white;
-        m_maxPower.text = "/" + SingletonBehaviour<DataPool>.instance.PowerMax.ToString();
-        powerBuyCount.text = SingletonBehaviour<DataPool>.instance.playerUnit.BuyPowerTime.ToString();
+        m_powerValue.color = curPower > SingletonBehaviour<DataPool>.Instance.PowerMax ? Color.blue : Color.white;
+        m_maxPower.text = "/" + SingletonBehaviour<DataPool>.Instance.PowerMax.ToString();
+        powerBuyCount.text = SingletonBehaviour<DataPool>.Instance.playerUnit.BuyPowerTime.ToString();
 
-        keyBuyCount.text = SingletonBehaviour<DataPool>.instance.playerUnit.BuyKeyTime.ToString();
+        keyBuyCount.text = SingletonBehaviour<DataPool>.Instance.playerUnit.BuyKeyTime.ToString();
     }
     #endregion
 
@@ -256,19 +256,19 @@ public class UI_BottomWealthPanel : UI_BasePanel
         if (m_isMoving) return;
 
         // No store is opened while a recharge is in progress.
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging) return;
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging) return;
 
         // Only the analytics event depends on the current panel; navigation is the same for all
         // panels.
-        if (UI_Manager.g_curPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
         {
             StatisticsManager.onEvent("Main_BTAddMoney");
         }
-        else if (UI_Manager.g_curPanelType == UI_Manager.PanelType.EquipmentPanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.EquipmentPanel)
         {
             StatisticsManager.onEvent("AddEng_BTAddMoney");
         }
-        else if (UI_Manager.g_curPanelType == UI_Manager.PanelType.EquipmentUpgradePanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.EquipmentUpgradePanel)
         {
             StatisticsManager.onEvent("UpStar_BTAddMoney");
         }
@@ -282,17 +282,17 @@ public class UI_BottomWealthPanel : UI_BasePanel
     {
         if (m_isMoving) return;
 
-        if (SingletonBehaviour<DataPool>.instance.m_isRecharging) return;
+        if (SingletonBehaviour<DataPool>.Instance.m_isRecharging) return;
 
-        if (UI_Manager.g_curPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
         {
             StatisticsManager.onEvent("Main_BTAddRMB");
         }
-        else if (UI_Manager.g_curPanelType == UI_Manager.PanelType.EquipmentPanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.EquipmentPanel)
         {
             StatisticsManager.onEvent("AddEng_BTAddRMB");
         }
-        else if (UI_Manager.g_curPanelType == UI_Manager.PanelType.EquipmentUpgradePanel)
+        else if (UI_Manager.CurPanelType == UI_Manager.PanelType.EquipmentUpgradePanel)
         {
             StatisticsManager.onEvent("UpStar_BTAddRMB");
         }

@@ -34,8 +34,8 @@ public class UI_CheapBuyPanel : UI_BasePanel
         EventDelegate.Add(m_buyButton.onClick, OnBuyButtonClick);
 
         //首先，需要加载数据表的物品情况
-        SheetManager.ActivityRow acRow = SheetManager.instance.FindByID(cheapBuyInfoActivityId);
-        WealthData[] wd = SheetUtility.TranslateStringToItemsData(acRow.cTypeList, acRow.cIDList, acRow.cguantityList);
+        SheetManager.ActivityRow acRow = SheetManager.Activity.FindByID(cheapBuyInfoActivityId);
+        WealthData[] wd = SheetUtility.TranslateStringToItemsData(acRow.GoodsID, acRow.GoodsType, acRow.GoodsNumber);
 
         int length = Mathf.Min(m_wealthTypeTirgger.Length, wd.Length);
         for (int i = 0; i < length; ++i)
@@ -78,11 +78,11 @@ public class UI_CheapBuyPanel : UI_BasePanel
     private void OnBuyButtonClick()
     {
         // Already granted packs are never charged again; the id stays in ThlbColled for good.
-        if (!DataPool.instance.ThlbColled.Contains(cheapBuyInfoActivityId))
+        if (!DataPool.Player.ThlbColled.Contains(cheapBuyInfoActivityId))
         {
-            SheetManager.ActivityRow acRow = SheetManager.instance.FindByID(cheapBuyInfoActivityId);
+            SheetManager.ActivityRow acRow = SheetManager.Activity.FindByID(cheapBuyInfoActivityId);
             // 第四个参数是支付接口的开关，当前暂定没有。
-            SingletonBehaviour<DataPool>.instance.RechargeBegin(4, cheapBuyInfoActivityId, acRow.cPrice, 0);
+            SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, cheapBuyInfoActivityId, acRow.Price, 0);
         }
     }
 
@@ -90,30 +90,30 @@ public class UI_CheapBuyPanel : UI_BasePanel
     //入口
     public void BuyFinished()
     {
-        SheetManager.ActivityRow acRow = SheetManager.instance.FindByID(cheapBuyInfoActivityId);
+        SheetManager.ActivityRow acRow = SheetManager.Activity.FindByID(cheapBuyInfoActivityId);
         // Rewards come from the same sheet row as the tip triggers, so both always match.
-        WealthData[] wd = SheetUtility.TranslateStringToItemsData(acRow.cTypeList, acRow.cIDList, acRow.cguantityList);
+        WealthData[] wd = SheetUtility.TranslateStringToItemsData(acRow.GoodsID, acRow.GoodsType, acRow.GoodsNumber);
         List<WealthData> award = new List<WealthData>(wd);
         for (int i = 0; i < wd.Length; ++i)
         {
             // If any item fails to be added, the method returns before marking the pack collected
             // or closing; items added before it stay granted.
-            if (!DataPool.instance.AddWealth(wd[i], AnalyzeType.CollAchievementAword, 0))
+            if (!DataPool.Player.AddWealth(wd[i], AnalyzeType.CollAchievementAword, 0))
             {
                 return;
             }
         }
         // 这句话的功能是记录已经领过，领一个余生不再领。
-        DataPool.instance.ThlbColled.Add(cheapBuyInfoActivityId);
-        UI_CongratulationsToGet.PopUp(award);
+        DataPool.Player.ThlbColled.Add(cheapBuyInfoActivityId);
+        UI_CongratulationsToGet.Popup(award);
 
-        if (UI_Manager.g_curPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
         {
 
         }
 
 
-        if (UI_Manager.g_curPanelType == UI_Manager.PanelType.SkillPanel)
+        if (UI_Manager.CurPanelType == UI_Manager.PanelType.SkillPanel)
         {
 
         }

@@ -43,12 +43,12 @@ public class UI_CheapBuyPopupPanel : UI_BasePanel
 
 	public override void Refresh()
 	{
-		SheetManager.ActivityRow row = SheetManager.ActivitySheet.FindByID(PRICE_ID_LITTLE_GIFT);
-		// The three comma lists are read in parallel by index, so WCVSId, Count and WealthTypes
+		SheetManager.ActivityRow row = SheetManager.Activity.FindByID(PRICE_ID_LITTLE_GIFT);
+		// The three comma lists are read in parallel by index, so GoodsID, GoodsNumber and GoodsType
 		// must have the same length in the sheet row.
-		int[] nums = SheetUtility.SplitByComma(row.WCVSId);
-		int[] array = SheetUtility.SplitByComma(row.Count);
-		int[] array2 = SheetUtility.SplitByComma(row.WealthTypes);
+		int[] nums = SheetUtility.SplitByComma(row.GoodsID);
+		int[] array = SheetUtility.SplitByComma(row.GoodsNumber);
+		int[] array2 = SheetUtility.SplitByComma(row.GoodsType);
 		// The grid is sized by the id list; cells beyond that count are hidden rather than
 		// destroyed, so they can be reused on the next refresh.
 		CommonFunc.GridElementSupplement<UI_ItemIcon>(nums.Length, m_goodsGrid, m_icoPrefab, ref this.m_irBuyGoods, delegate(int index)
@@ -59,11 +59,11 @@ public class UI_CheapBuyPopupPanel : UI_BasePanel
 			if (type == WealthData.Type.Gem)
 			{
 				this.m_irBuyGoods[index].StarLevel = 0;
-				this.m_irBuyGoods[index].Scale = 1f;
+				this.m_irBuyGoods[index].IconScale = 1f;
 			}
-			this.m_irBuyGoods[index].ProfessionalIconSprite = string.Empty;
-			this.m_irBuyGoods[index].NumberText = array[index].ToString();
-			this.m_irBuyGoods[index].LevelText = string.Empty;
+			this.m_irBuyGoods[index].BaseIconName = string.Empty;
+			this.m_irBuyGoods[index].CountText = array[index].ToString();
+			this.m_irBuyGoods[index].ExtraText = string.Empty;
 			this.m_irBuyGoods[index].UseItemTips(type, nums[index]);
 			this.m_irBuyGoods[index].gameObject.SetActive(true);
 		}, delegate(int index)
@@ -80,31 +80,31 @@ public class UI_CheapBuyPopupPanel : UI_BasePanel
 	private void OnBuyButtonClick()
 	{
 		// Once the pack id is in ThlbColled, the purchase is never started again.
-		if (!DataPool.Instance.ThlbColled.Contains(PRICE_ID_LITTLE_GIFT))
+		if (!DataPool.Player.ThlbColled.Contains(PRICE_ID_LITTLE_GIFT))
 		{
-			SheetManager.ActivityRow row = SheetManager.ActivitySheet.FindByID(PRICE_ID_LITTLE_GIFT);
-			DataPool.Instance.RechargeBegin(4, PRICE_ID_LITTLE_GIFT, row.RechargeBonus, 0);
+			SheetManager.ActivityRow row = SheetManager.Activity.FindByID(PRICE_ID_LITTLE_GIFT);
+			DataPool.Instance.RechargeBegin(4, PRICE_ID_LITTLE_GIFT, row.Price, 0);
 		}
 	}
 
 	public void BuyFinished()
 	{
-		SheetManager.ActivityRow row = SheetManager.ActivitySheet.FindByID(PRICE_ID_LITTLE_GIFT);
-		WealthData[] array = SheetUtility.TranslateStringToItemsData(row.WealthTypes, row.Count, row.WCVSId);
+		SheetManager.ActivityRow row = SheetManager.Activity.FindByID(PRICE_ID_LITTLE_GIFT);
+		WealthData[] array = SheetUtility.TranslateStringToItemsData(row.GoodsID, row.GoodsType, row.GoodsNumber);
 		List<WealthData> list = new List<WealthData>(array);
 		for (int i = 0; i < array.Length; i++)
 		{
 			// If any reward fails to be added, the method stops before marking the pack collected,
 			// so no popup is shown and the panel stays open.
-			if (!DataPool.Instance.AddWealth(array[i], AnalyzeType.CollAchievementAword))
+			if (!DataPool.Player.AddWealth(array[i], AnalyzeType.CollAchievementAword))
 			{
 				return;
 			}
 		}
 		// The pack is recorded as collected only after every reward has been added, which blocks
 		// any further purchase of it.
-		DataPool.Instance.ThlbColled.Add(PRICE_ID_LITTLE_GIFT);
-		UI_CongratulationsToGet.PopUp(list);
+		DataPool.Player.ThlbColled.Add(PRICE_ID_LITTLE_GIFT);
+		UI_CongratulationsToGet.Popup(list);
 		this.OnCloseButtonClick();
 	}
 }

@@ -25,6 +25,6 @@ public class UI_CombatPowerRoller : MonoBehaviour
 		}
 
 		// Only the base number is updated; the addition number and effect are left unchanged.
-		s_instance.m_baseNumber.Number					= newPower;
+		s_instance.m_baseNumber.showNumber					= newPower;
 	}
 }

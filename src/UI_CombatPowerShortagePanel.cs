@@ -32,13 +32,13 @@ public class UI_CombatPowerShortagePanel : UI_BasePanel
 	public override void Show()
 	{
 		this.gameObject.SetActive(true);
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.45f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_openThei, null);
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.45f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelIn_0, null);
 		this.Refresh();
 	}
 
 	public override void Hide()
 	{
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.45f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_closeThei, delegate
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.45f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelOut_0, delegate
 		{
 			this.gameObject.SetActive(false);
 		});
@@ -48,15 +48,15 @@ public class UI_CombatPowerShortagePanel : UI_BasePanel
 	{
 		// The mask covers a shortcut whose screen has not opened yet; the name shortcut is never
 		// masked.
-		this.m_skillUpgradeButton.transform.FindChild("Mask").gameObject.SetActive(!DataPool.Instance.HadPopupSkillOpen);
-		this.m_equipMentButton.transform.FindChild("Mask").gameObject.SetActive(!DataPool.Instance.HadPopupEquipmentOpen);
+		this.m_skillUpgradeButton.transform.FindChild("Mask").gameObject.SetActive(!DataPool.Player.HadPopupSkillOpen);
+		this.m_equipMentButton.transform.FindChild("Mask").gameObject.SetActive(!DataPool.Player.HadPopupEquipmentOpen);
 		this.m_nameUpgradeButton.transform.FindChild("Mask").gameObject.SetActive(false);
 	}
 
 	private void OnSkillUpgradeButton()
 	{
 		// A locked shortcut only shows a hint and leaves the popup open.
-		if (!DataPool.Instance.HadPopupSkillOpen)
+		if (!DataPool.Player.HadPopupSkillOpen)
 		{
 			UI_Hint.Show(CommonFunc.getCN("IsNoUnlock"), UI_Hint.IconType.None);
 			return;
@@ -67,7 +67,7 @@ public class UI_CombatPowerShortagePanel : UI_BasePanel
 
 	private void OnEquipmentButton()
 	{
-		if (!DataPool.Instance.HadPopupEquipmentOpen)
+		if (!DataPool.Player.HadPopupEquipmentOpen)
 		{
 			UI_Hint.Show(CommonFunc.getCN("IsNoUnlock"), UI_Hint.IconType.None);
 			return;

@@ -67,7 +67,7 @@ public class UI_CongratulationsToGet : MonoBehaviour
         }
 
 		// The bottom menu is refreshed only while the hero-choice panel is current.
-		if (UI_Manager.CurrentPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
+		if (UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
 		{
 			UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel).Refresh();
 		}
@@ -82,20 +82,31 @@ public class UI_CongratulationsToGet : MonoBehaviour
     }
 
     /// <summary>
-    /// Requires items to be filled with at least as many entries as the list; it is never filled
-    /// here, and entries beyond the list count keep their previous state.
+    /// Shows the popup with one icon per reward; icons are made from m_itemIconPrefab under the
+    /// grid when more are needed, and entries beyond the list count keep their previous state.
     /// </summary>
     public static void Popup(List<WealthData> itemAndNumbers)
     {
+        CreateInstance.gameObject.SetActive(true);
+        if (null == CreateInstance.items)
+        {
+            CreateInstance.items = new List<UI_ItemIcon>();
+        }
+        while (CreateInstance.items.Count < itemAndNumbers.Count)
+        {
+            GameObject icon = Object.Instantiate(CreateInstance.m_itemIconPrefab) as GameObject;
+            icon.transform.parent = CreateInstance.m_itemsGrid.transform;
+            CreateInstance.items.Add(icon.GetComponent<UI_ItemIcon>());
+        }
         for (int i = 0; i < itemAndNumbers.Count; i++)
         {
 			// Set item icon
             CreateInstance.items[i].OtherFill(itemAndNumbers[i]);
-            CreateInstance.items[i].m_spriteName        = CommonFunc.GetWealthIconName(itemAndNumbers[i].m_type, itemAndNumbers[i].m_id);
+            CreateInstance.items[i].IconName        = CommonFunc.GetWealthIconName(itemAndNumbers[i].m_type, itemAndNumbers[i].m_id);
             CreateInstance.items[i].isButton            = false;
 			// The top-left label is cleared so no leftover text from a reused icon remains.
-			CreateInstance.items[i].m_topLeftLabelArg	= string.Empty;
-			CreateInstance.items[i].m_bottomRightLabel	= itemAndNumbers[i].m_number.ToString();
+			CreateInstance.items[i].CornerText	= string.Empty;
+			CreateInstance.items[i].CountText	= itemAndNumbers[i].m_number.ToString();
             CreateInstance.items[i].UseItemTips(itemAndNumbers[i].m_type, itemAndNumbers[i].m_id);
             CreateInstance.items[i].gameObject.SetActive(true);
         }

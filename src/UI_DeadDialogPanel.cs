@@ -25,7 +25,7 @@ public class UI_DeadDialogPanel : UI_BasePanel
 
 	private int GetVipReliveFreeTime()
 	{
-		return SheetManager.Instance.FindByName("VIPRebornAddCount").Value;
+		return SheetManager.Others.FindByName("VIPRebornAddCount").BaseValueNum;
 	}
 
 	public override void Show()
@@ -33,7 +33,7 @@ public class UI_DeadDialogPanel : UI_BasePanel
 		// Refresh runs before activation, so the labels are already filled when the fade starts.
 		this.Refresh();
 		this.gameObject.SetActive(true);
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.35f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_openThei, null);
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.35f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelIn_0, null);
 		this.m_vipFreeTimeNumber.gameObject.SetActive(false);
 		this.m_vipReliveTimeGo.gameObject.SetActive(false);
 		this.m_goldCost.SetActive(false);
@@ -45,7 +45,7 @@ public class UI_DeadDialogPanel : UI_BasePanel
 			this.m_vipFreeTimeNumber.gameObject.SetActive(true);
 			// Remaining free revives equals the limit minus the revives used; with a limit of 3
 			// and 1 used, it shows 2.
-			this.m_vipFreeTimeNumber.text = string.Format(CommonFunc.getCN("VipReliveFreeTime"), this.GetVipReliveFreeTime() - DataPool.Instance.ReliveFreeCount);
+			this.m_vipFreeTimeNumber.text = string.Format(CommonFunc.getCN("VipReliveFreeTime"), this.GetVipReliveFreeTime() - DataPool.Player.ReliveFreeCount);
 		}
 		else
 		{
@@ -56,7 +56,7 @@ public class UI_DeadDialogPanel : UI_BasePanel
 
 	public override void Hide()
 	{
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.35f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_closeThei, delegate
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.35f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelOut_0, delegate
 		{
 			this.gameObject.SetActive(false);
 		});
@@ -82,11 +82,11 @@ public class UI_DeadDialogPanel : UI_BasePanel
 	{
 		// Non-VIP players, and VIP players who have used up the limit, get no response from this
 		// button.
-		if (DataPool.Instance.IsVIP() && DataPool.Instance.ReliveFreeCount < this.GetVipReliveFreeTime())
+		if (DataPool.Player.IsVIP() && DataPool.Player.ReliveFreeCount < this.GetVipReliveFreeTime())
 		{
 			// The counter is increased before the revive call, so a revive counts as used even if
 			// the revive itself stops early.
-			DataPool.Instance.ReliveFreeCount++;
+			DataPool.Player.ReliveFreeCount++;
 			this.OnYesButtonClickBuyFinish();
 		}
 	}
@@ -101,11 +101,11 @@ public class UI_DeadDialogPanel : UI_BasePanel
 		this.Hide();
 		// Only dream and endless combats get an outcome here; any other combat type just closes
 		// the dialog.
-		if (BattleManager.Instance.CurrentCombatType == BattleManager.CombatType.DrameCombat)
+		if (BattleManager.Instance.Battle_type == BattleManager.CombatType.DrameCombat)
 		{
 			BattleManager.Instance.TellCombatResult(BattleManager.CombatResult.Lose);
 		}
-		else if (BattleManager.Instance.CurrentCombatType == BattleManager.CombatType.EndlessCombat)
+		else if (BattleManager.Instance.Battle_type == BattleManager.CombatType.EndlessCombat)
 		{
 			BattleManager.Instance.EndlessBattleFinishAll();
 		}

@@ -200,12 +200,12 @@ public class UI_Dialog : MonoBehaviour
     /// </summary>
     public static UI_Dialog UnlockLevelPrompt(int promptType, int needStar, int levelStar, int costDataType, int levelCost = 0)
     {
-        if (null == UI_Manager.Me.popMessage_UIPreAsset)
+        if (null == UI_Manager.Instance.popMessage_UIPreAsset)
         {
             return null;
         }
 
-        UI_Dialog rt = (Instantiate(UI_Manager.Me.popMessage_UIPreAsset) as GameObject).GetComponent<UI_Dialog>();
+        UI_Dialog rt = (Instantiate(UI_Manager.Instance.popMessage_UIPreAsset) as GameObject).GetComponent<UI_Dialog>();
         UI_Manager.AddToTopRoot(rt.transform);
 
         // The background is reset explicitly because the skin and skill branches of Show switch it
@@ -367,12 +367,12 @@ public class UI_Dialog : MonoBehaviour
     /// <param name="autoDestroy">点击按钮以后是否保留窗口</param>
     public static UI_Dialog Show(string content, ButtonType buttonType, bool autoDestroy = false, int avatarID = 0)
     {
-        if (null == UI_Manager.Me.popMessage_UIPreAsset)
+        if (null == UI_Manager.Instance.popMessage_UIPreAsset)
         {
             return null;
         }
 
-        UI_Dialog rt = (Instantiate(UI_Manager.Me.popMessage_UIPreAsset) as GameObject).GetComponent<UI_Dialog>();
+        UI_Dialog rt = (Instantiate(UI_Manager.Instance.popMessage_UIPreAsset) as GameObject).GetComponent<UI_Dialog>();
         UI_Manager.AddToTopRoot(rt.transform);
 
         rt.tipsBgImg.spriteName = "PromptBG2";
@@ -440,21 +440,21 @@ public class UI_Dialog : MonoBehaviour
             rt.tipsBgImg.spriteName = "WeaponFrame";
 
             // The row is used without a null check, so an id missing from the sheet fails here.
-            var avaRow = SheetManager.ME_AvatarBasicRow.FindByID(avatarID);
+            var avaRow = SheetManager.AvatarBasic.FindByID(avatarID);
 
-            rt.avatarIcon.spriteName = avaRow.imageID;
-            rt.avatarDis.text = avaRow.descr;
+            rt.avatarIcon.spriteName = avaRow.ResName;
+            rt.avatarDis.text = avaRow.Story;
 
             string uintStr;
-            if (avaRow.moneyType == 0) //gold
+            if (avaRow.BuyType == 0) //gold
             {
                 uintStr = "金币";
             }
-            else if (avaRow.moneyType == 1)
+            else if (avaRow.BuyType == 1)
             { //diamond
                 uintStr = "钻石";
             }
-            else if (avaRow.moneyType == 2)
+            else if (avaRow.BuyType == 2)
             { //rmb
                 uintStr = "元";
             }
@@ -465,15 +465,15 @@ public class UI_Dialog : MonoBehaviour
 
             // For money type 2 the price goes into the top label, and the gap in the bottom
             // sentence leaves room for it.
-            if (avaRow.moneyType == 2)
+            if (avaRow.BuyType == 2)
             {
                 rt.avatarBottomText.text = "当前角色未购买 是否花费               购买";
-                rt.avatarTopText.text = avaRow.price.ToString() + uintStr;
+                rt.avatarTopText.text = avaRow.BuyPrice.ToString() + uintStr;
             }
             else
             {
                 rt.avatarTopText.gameObject.SetActive(false);
-                rt.avatarBottomText.text = string.Format("当前角色未购买 是否花费{0}{1}购买", avaRow.price, uintStr);
+                rt.avatarBottomText.text = string.Format("当前角色未购买 是否花费{0}{1}购买", avaRow.BuyPrice, uintStr);
             }
 
             // The skin and skill branches return early, so keep-after-click stays false and the
@@ -491,23 +491,23 @@ public class UI_Dialog : MonoBehaviour
             rt.avatarBottomText.gameObject.SetActive(true);
             rt.tipsBgImg.spriteName = "WeaponFrame";
 
-            var skillRow = SheetManager.ME_SkillPropRow.FindByID(avatarID);
+            var skillRow = SheetManager.SkillProp.FindByID(avatarID);
 
-            rt.avatarIcon.spriteName = skillRow.imageID;
-            rt.avatarDis.text = skillRow.descr;
+            rt.avatarIcon.spriteName = skillRow.SkillName;
+            rt.avatarDis.text = skillRow.SkillName;
 
             rt.avatarTopText.gameObject.SetActive(false);           //没有上部显示信息
 
             string uintStr;
-            if (skillRow.needMoneyType == 0) //gold
+            if (skillRow.buySkillType == 0) //gold
             {
                 uintStr = "金币";
             }
-            else if (skillRow.needMoneyType == 1)
+            else if (skillRow.buySkillType == 1)
             { //diamond
                 uintStr = "钻石";
             }
-            else if (skillRow.needMoneyType == 2)
+            else if (skillRow.buySkillType == 2)
             { //rmb
                 uintStr = "元";
             }
@@ -516,8 +516,8 @@ public class UI_Dialog : MonoBehaviour
                 uintStr = "其他";
             }
 
-            // The amount shown here comes from the skill's level field, not from a price field.
-            rt.avatarBottomText.text = string.Format("当前技能未购买 是否花费{0}{1}购买", skillRow.level, uintStr);
+            // The amount shown is the skill's unlock price.
+            rt.avatarBottomText.text = string.Format("当前技能未购买 是否花费{0}{1}购买", skillRow.buySkillNumber, uintStr);
 
 
             ms_currentMe = rt;
@@ -551,7 +551,7 @@ public class UI_Dialog : MonoBehaviour
         defView.m_tweenGroup.PlayReverse();
         // Only the first tweener's finish is awaited. Other tweens in the group that run longer
         // are cut off by the Destroy.
-        EventDelegate.Add(defView.m_tweenGroup.GetTweener(0).OnFinished, delegate
+        EventDelegate.Add(defView.m_tweenGroup.GetTweener(0).onFinished, delegate
         {
             Destroy(defView.gameObject);
         });

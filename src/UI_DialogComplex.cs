@@ -144,12 +144,12 @@ public class UI_DialogComplex : MonoBehaviour
 
         // The null check tests the plain dialog prefab, but the complex dialog prefab is what gets
         // instantiated.
-        if (null == UI_Manager.Me.popMessage_UIPreAsset)
+        if (null == UI_Manager.Instance.popMessage_UIPreAsset)
         {
             return null;
         }
 
-        UI_DialogComplex rt = (Instantiate(UI_Manager.Me.popDialogComplex_UIPreAsset) as GameObject).GetComponent<UI_DialogComplex>();
+        UI_DialogComplex rt = (Instantiate(UI_Manager.Instance.popDialogComplex_UIPreAsset) as GameObject).GetComponent<UI_DialogComplex>();
         UI_Manager.AddToBaseRoot(rt.transform);
 
         rt.m_title.text = title;
@@ -208,7 +208,7 @@ public class UI_DialogComplex : MonoBehaviour
         }
 
         defView.m_tweenGroup.PlayReverse();
-        EventDelegate.Add(defView.m_tweenGroup.GetTweener(0).OnFinished, delegate
+        EventDelegate.Add(defView.m_tweenGroup.GetTweener(0).onFinished, delegate
         {
             Destroy(defView.gameObject);
         });

@@ -58,7 +58,7 @@ public class UI_DramaSystem : UI_BasePanel
     private void RefreshData(int ChapterNo, int Difficulty, int Round)
     {
         m_CurrentDramaNo = 0;
-        m_DramaTempList = SheetManager.DramaTableHelper.FindByBarrierId_BarrierDiff_ChapterProgressFlag(ChapterNo, Difficulty, Round);
+        m_DramaTempList = SheetManager.Drama.FindByBarrierId_BarrierDiff_ChapterProgressFlag(ChapterNo, Difficulty, Round);
         m_DramaTempListCount = m_DramaTempList.Count;
 
         // Only the first row's craft_type is checked, so it picks dialog or NPC mode for the whole
@@ -261,11 +261,11 @@ public class UI_DramaSystem : UI_BasePanel
         if (name == "NpcHead_Dynamic")
         {
             int mNo = 0;
-            switch (BattleManager.Instance.CurrentCombatType)
+            switch (BattleManager.Instance.Battle_type)
             {
-                case BattleManager.CombatType.BossCombat: mNo = DataPool.Instance.ChoiceBossAvatarIDs[0]; break;
-                case BattleManager.CombatType.DrameCombat: mNo = DataPool.Instance.ChoicePlayAvatarIDs[0]; break;
-                case BattleManager.CombatType.EndlessCombat: mNo = DataPool.Instance.ChoiceLimitAvatarIDs[0]; break;
+                case BattleManager.CombatType.BossCombat: mNo = DataPool.Player.ChoiceBossAvatarIDs[0]; break;
+                case BattleManager.CombatType.DrameCombat: mNo = DataPool.Player.ChoicePlayAvatarIDs[0]; break;
+                case BattleManager.CombatType.EndlessCombat: mNo = DataPool.Player.ChoiceLimitAvatarIDs[0]; break;
             }
 
             if (mNo == 1)
@@ -306,11 +306,11 @@ public class UI_DramaSystem : UI_BasePanel
         if (name == "NpcName_Dynamic")
         {
             int mNo = 0;
-            switch (BattleManager.Instance.CurrentCombatType)
+            switch (BattleManager.Instance.Battle_type)
             {
-                case BattleManager.CombatType.BossCombat: mNo = DataPool.Instance.ChoiceBossAvatarIDs[0]; break;
-                case BattleManager.CombatType.DrameCombat: mNo = DataPool.Instance.ChoicePlayAvatarIDs[0]; break;
-                case BattleManager.CombatType.EndlessCombat: mNo = DataPool.Instance.ChoiceLimitAvatarIDs[0]; break;
+                case BattleManager.CombatType.BossCombat: mNo = DataPool.Player.ChoiceBossAvatarIDs[0]; break;
+                case BattleManager.CombatType.DrameCombat: mNo = DataPool.Player.ChoicePlayAvatarIDs[0]; break;
+                case BattleManager.CombatType.EndlessCombat: mNo = DataPool.Player.ChoiceLimitAvatarIDs[0]; break;
             }
 
             if (mNo == 1)

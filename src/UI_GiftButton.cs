@@ -14,7 +14,7 @@ public class UI_GiftButton : UI_MarkButton
 	{
 		set
 		{
-			m_label.dwa = value;
+			m_label.text = value;
 		}
 	}
 }

@@ -20,9 +20,9 @@ public class UI_GiftDefendePanel : UI_BasePanel {
         EventDelegate.Add(closeButton.onClick, OnCloseButtonClick);
         EventDelegate.Add(getButton.onClick, OnGetButtonClick);
 
-        var actData = SheetManager.ActivityByID.FindByID(m_goodsId);
+        var actData = SheetManager.Activity.FindByID(m_goodsId);
 
-        WealthData[] reward = SheetUtility.TranslateStringToItemsData(actData.RewardIDs, actData.RewardTypes, actData.RewardNums);
+        WealthData[] reward = SheetUtility.TranslateStringToItemsData(actData.GoodsID, actData.GoodsType, actData.GoodsNumber);
         // Only as many slots as both the UI and the reward list have are filled; extra rewards are
         // not shown.
         for (int i = 0, imax = Mathf.Min(UI_ThlbRewardItems.Length, reward.Length); i < imax; i++)
@@ -39,21 +39,21 @@ public class UI_GiftDefendePanel : UI_BasePanel {
     private void OnGetButtonClick()
     {
         // Once the id is in ThlbColled, the purchase will not start again.
-        if (!DataPool.PlayerData.ThlbColled.Contains(m_goodsId))
+        if (!DataPool.Player.ThlbColled.Contains(m_goodsId))
         {
-            var actData = SheetManager.ActivityByID.FindByID(m_goodsId);
-            SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, m_goodsId, actData.Product, 0);
+            var actData = SheetManager.Activity.FindByID(m_goodsId);
+            SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, m_goodsId, actData.Price, 0);
         }
     }
 
     public void BuyFinished()
     {
-        var actData = SheetManager.ActivityByID.FindByID(m_goodsId);
-        WealthData[] reward = SheetUtility.TranslateStringToItemsData(actData.RewardIDs, actData.RewardTypes, actData.RewardNums);
+        var actData = SheetManager.Activity.FindByID(m_goodsId);
+        WealthData[] reward = SheetUtility.TranslateStringToItemsData(actData.GoodsID, actData.GoodsType, actData.GoodsNumber);
         List<WealthData> data = new List<WealthData>(reward);
         for (int i = 0; i < reward.Length; i++)
         {
-            if (!DataPool.PlayerData.AddWealth(reward[i], AnalyzeType.CollAchievementAword, 0))
+            if (!DataPool.Player.AddWealth(reward[i], AnalyzeType.CollAchievementAword, 0))
             {
                 // If any grant fails, the method stops with earlier rewards already granted and
                 // the pack not marked collected.
@@ -62,9 +62,9 @@ public class UI_GiftDefendePanel : UI_BasePanel {
         }
 
         // Marked only after every reward was granted, which blocks a repeat purchase.
-        DataPool.PlayerData.ThlbColled.Add(m_goodsId);
+        DataPool.Player.ThlbColled.Add(m_goodsId);
 
-        UI_CongratulationsToGet.PopUp(data);
+        UI_CongratulationsToGet.Popup(data);
 
         OnCloseButtonClick();
     }

@@ -19,7 +19,7 @@ public class UI_GiftWeaponPanel : UI_BasePanel
         EventDelegate.Add(m_button.onClick, OnGetButtonClick);
 
         var row = SheetManager.Activity.FindByID(m_id);
-        var items = SheetUtility.TranslateStringToItemsData(row.GoodsNumber, row.GoodsID, row.GoodsType);
+        var items = SheetUtility.TranslateStringToItemsData(row.GoodsID, row.GoodsType, row.GoodsNumber);
         // Only as many items as there are triggers are shown; extra items or extra triggers are
         // left untouched.
         for (int i = 0, count = Mathf.Min(m_triggers.Length, items.Length); i < count; ++i)
@@ -37,7 +37,7 @@ public class UI_GiftWeaponPanel : UI_BasePanel
     {
         // A bundle already recorded in ThlbColled never starts another purchase, so it can only be
         // bought once.
-        if (!DataPool.Instance.ThlbColled.Contains(m_id))
+        if (!DataPool.Player.ThlbColled.Contains(m_id))
         {
             SheetManager.ActivityRow row = SheetManager.Activity.FindByID(m_id);
             SingletonBehaviour<DataPool>.Instance.RechargeBegin(4, m_id, row.Price, 0);
@@ -51,21 +51,21 @@ public class UI_GiftWeaponPanel : UI_BasePanel
     public void BuyFinished()
     {
         var row = SheetManager.Activity.FindByID(m_id);
-        var items = SheetUtility.TranslateStringToItemsData(row.GoodsNumber, row.GoodsID, row.GoodsType);
+        var items = SheetUtility.TranslateStringToItemsData(row.GoodsID, row.GoodsType, row.GoodsNumber);
         // The list is built from the same items that are granted, so the popup shows exactly what
         // was added.
         var items_list = new System.Collections.Generic.List<WealthData>(items);
         
         for (int i = 0; i < items.Length; ++i)
         {
-            if (!DataPool.Instance.AddWealth(items[i], AnalyzeType.CollAchievementAword, 0))
+            if (!DataPool.Player.AddWealth(items[i], AnalyzeType.CollAchievementAword, 0))
             {
                 return;
             }
         }
-        DataPool.Instance.ThlbColled.Add(m_id);
+        DataPool.Player.ThlbColled.Add(m_id);
         
-        UI_CongratulationsToGet.PopUp(items_list);
+        UI_CongratulationsToGet.Popup(items_list);
         
         OnCloseButtonClick();
     }

@@ -13,7 +13,7 @@ public class UI_GuideHand : MonoBehaviour
     {
         Vector2 _pos = UICamera.mainCamera.WorldToScreenPoint(transform.position);
 
-        Rect _rect = UI_Manager.safeRegion;
+        Rect _rect = UI_Manager.VisibleRect;
 
         var _handScale = m_hand.localScale;
 

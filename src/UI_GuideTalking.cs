@@ -14,10 +14,19 @@ public class UI_GuideTalking : MonoBehaviour
     /// </summary>
     public void Set(int _index)
     {
-        var _sheetRow = SheetManager.singleton.FindByIndex(_index);
+        var _sheetRow = SheetManager.Drama.FindByIndex(_index);
 
-        m_name.text = _sheetRow.AvatarName;
-        m_content.text = _sheetRow.TextContent;
-        m_headIcon.spriteName = _sheetRow.AvatarImage;
+        m_name.text = _sheetRow.npc_name;
+        m_content.text = _sheetRow.dial;
+        m_headIcon.spriteName = _sheetRow.npc_pic;
+    }
+
+    /// <summary>
+    /// A guide or tutorial row that carries its own text shows it as the content; name and head
+    /// stay as they are.
+    /// </summary>
+    public void Set(string _content)
+    {
+        m_content.text = _content;
     }
 }

@@ -16,7 +16,7 @@ public class UI_HelpGroupButton : UI_MarkButton
 	{
 		set
 		{
-			m_switchSprite.ecy = value;
+			m_switchSprite.switchItem = value;
 			m_selectedMark.SetActive(value);
 		}
 	}

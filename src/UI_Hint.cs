@@ -22,19 +22,19 @@ public class UI_Hint : MonoBehaviour
 	{
 		// Without the prefab there is nothing to build, so the call logs and returns and nothing
 		// is shown.
-		if (null == SingletonBehaviour<UI_Manager>.ebd.cmy)
+		if (null == SingletonBehaviour<UI_Manager>.Instance.HintPrefab)
 		{
 			GlobalDebug.LogError("没有找到可用预设 HintPrefab");
 			return;
 		}
 		if (null == s_instance)
 		{
-			s_instance = (Object.Instantiate(SingletonBehaviour<UI_Manager>.ebd.cmy) as GameObject).GetComponent<UI_Hint>();
+			s_instance = (Object.Instantiate(SingletonBehaviour<UI_Manager>.Instance.HintPrefab) as GameObject).GetComponent<UI_Hint>();
 			UI_Manager.AddToTopRoot(s_instance.transform);
 		}
 		// Converts literal backslash-n sequences, as they arrive from text data, into real line
 		// breaks.
-		s_instance.m_text.dwa = text.Replace("\\n", "\n");
+		s_instance.m_text.text = text.Replace("\\n", "\n");
 		// Any unmapped icon type gives an empty sprite name.
 		string iconName = iconType switch
 		{
@@ -43,7 +43,7 @@ public class UI_Hint : MonoBehaviour
 			IconType.Gold => "StoreGold_0",
 			_ => string.Empty,
 		};
-		s_instance.m_icon.dxi = iconName;
+		s_instance.m_icon.spriteName = iconName;
 		s_instance.m_tweenScale.ResetToBeginning();
 		// The tweens start from where the popup is now, so a hint shown again mid-animation
 		// continues smoothly.

@@ -30,14 +30,14 @@ public class UI_HintTimer : MonoBehaviour
 	public static UI_HintTimer Show(float timeout, TimerTick tick, UnityAction end)
 	{
 		// With no prefab the method returns null, so callers must check the result.
-		if (null == SingletonBehaviour<UI_Manager>.ebd.ࣄ)
+		if (null == SingletonBehaviour<UI_Manager>.Instance.HintTimerPrefab)
 		{
 			GlobalDebug.LogError("没有找到可用预设 HintTimerPrefab");
 			return null;
 		}
 		if (null == s_instance)
 		{
-			s_instance = (Object.Instantiate(SingletonBehaviour<UI_Manager>.ebd.ࣄ) as GameObject).GetComponent<UI_HintTimer>();
+			s_instance = (Object.Instantiate(SingletonBehaviour<UI_Manager>.Instance.HintTimerPrefab) as GameObject).GetComponent<UI_HintTimer>();
 			UI_Manager.AddToBaseRoot(s_instance.transform);
 		}
 		s_instance.m_running = true;
@@ -81,7 +81,7 @@ public class UI_HintTimer : MonoBehaviour
 		// The tick also runs on the final frame, so the label can show the zero value.
 		if (m_timerTick != null)
 		{
-			m_timeNumber.dwa = m_timerTick(m_remaining);
+			m_timeNumber.text = m_timerTick(m_remaining);
 		}
 	}
 

@@ -17,11 +17,11 @@ public class UI_IconButton : UI_MarkButton
 	{
 		get
 		{
-			return m_label.dwa;
+			return m_label.text;
 		}
 		set
 		{
-			m_label.dwa = value;
+			m_label.text = value;
 		}
 	}
 
@@ -29,11 +29,11 @@ public class UI_IconButton : UI_MarkButton
 	{
 		get
 		{
-			return m_icon.dxi;
+			return m_icon.spriteName;
 		}
 		set
 		{
-			m_icon.dxi = value;
+			m_icon.spriteName = value;
 		}
 	}
 
@@ -46,7 +46,7 @@ public class UI_IconButton : UI_MarkButton
 	{
 		// Picks up the first label and sprite found among its own and child components when added
 		// in the editor.
-		cor = GetComponent<UIButton>();
+		uibutton = GetComponent<UIButton>();
 		m_icon = GetComponentInChildren<UISprite>();
 		m_label = GetComponentInChildren<UILabel>();
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Name-entry panel shown before the game starts; it offers a random name and moves to the next
 /// scene once a valid name is confirmed.
 /// </summary>
-public class UI_InputPlayerNamePanel : MonoBehaviour
+public class UI_InputPlayerNamePanel : UI_BasePanel
 {
 	public UIButton m_randButton;
 	public UIButton m_okButton;
@@ -27,11 +27,11 @@ public class UI_InputPlayerNamePanel : MonoBehaviour
 
 	private void OnRandClick()
 	{
-		SheetManager.RandNameXinRow[] all = SheetManager.RandNameXinSheet.GetAll();
-		SheetManager.RandNameMingRow[] all2 = SheetManager.RandNameMingSheet.GetAll();
+		SheetManager.RandNameXinRow[] all = SheetManager.RandNameXin.GetAll();
+		SheetManager.RandNameMingRow[] all2 = SheetManager.RandNameMing.GetAll();
 		// The name is a random surname row joined to a random given-name row; either sheet being
 		// empty would throw here.
-		string value = all[UnityEngine.Random.Range(0, all.Length)].PlayerName + all2[UnityEngine.Random.Range(0, all2.Length)].Name;
+		string value = all[UnityEngine.Random.Range(0, all.Length)].names + all2[UnityEngine.Random.Range(0, all2.Length)].names;
 		this.m_lbName.value = value;
 	}
 
@@ -50,26 +50,26 @@ public class UI_InputPlayerNamePanel : MonoBehaviour
 		}
 		else
 		{
-			DataPool.Instance.SetPlayerName(value);
+			DataPool.Player.SetPlayerName(value);
 			StatisticsManager.onEvent("ClickInputPlayerName");
 			// The name is stored before the scene changes.
 			SingletonBehaviour<SceneSwitch>.Instance.ChangeScene(new PreloadSceneData(4, null, false, 0), false);
 		}
 	}
 
-	public void Show()
+	public override void Show()
 	{
 		this.Refresh();
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.25f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_openThei, null);
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 0f, 1f, 0.25f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelIn_0, null);
 		this.gameObject.SetActive(true);
 	}
 
-	public void Hide()
+	public override void Hide()
 	{
-		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.25f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_closeThei, null);
+		UI_Manager.CreatePanelAlphaFade(this.gameObject, 1f, 0f, 0.25f, 0f, SingletonBehaviour<UI_Manager>.Instance.m_panelOut_0, null);
 	}
 
-	public void Refresh()
+	public override void Refresh()
 	{
 	}
 }

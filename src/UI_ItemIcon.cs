@@ -161,7 +161,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_qualityFrame.dtv = value;
+			m_qualityFrame.color = value;
 		}
 	}
 
@@ -170,11 +170,11 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		get
 		{
-			return m_icon.dtv;
+			return m_icon.color;
 		}
 		set
 		{
-			m_icon.dtv = value;
+			m_icon.color = value;
 		}
 	}
 
@@ -193,7 +193,7 @@ public class UI_ItemIcon : MonoBehaviour
 		// An empty or null name hides the icon instead of drawing a missing sprite.
 		set
 		{
-			m_icon.dxi = value;
+			m_icon.spriteName = value;
 			((Component)m_icon).gameObject.SetActive(!string.IsNullOrEmpty(value));
 		}
 	}
@@ -207,10 +207,10 @@ public class UI_ItemIcon : MonoBehaviour
 			switch (value)
 			{
 			case WealthData.Type.Equipment:
-				m_icon.ࢩ = m_equipmentAtlas;
+				m_icon.atlas = m_equipmentAtlas;
 				break;
 			default:
-				m_icon.ࢩ = m_defaultAtlas;
+				m_icon.atlas = m_defaultAtlas;
 				break;
 			}
 		}
@@ -221,7 +221,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_baseIcon.dxi = value;
+			m_baseIcon.spriteName = value;
 			((Component)m_baseIcon).gameObject.SetActive(!string.IsNullOrEmpty(value));
 		}
 	}
@@ -231,7 +231,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_baseIcon.dtv = value;
+			m_baseIcon.color = value;
 		}
 	}
 
@@ -253,7 +253,7 @@ public class UI_ItemIcon : MonoBehaviour
 			//大于0就显示装备碎片
 			if (value > 0)
 			{
-				m_fragmentCount.dwa = string.Format("x{0}", value);
+				m_fragmentCount.text = string.Format("x{0}", value);
 				m_fragmentObject.SetActive(true);
 			}
 			else
@@ -277,7 +277,7 @@ public class UI_ItemIcon : MonoBehaviour
 		// A count of "1" or "0" is hidden, as is empty text, so single items show no number.
 		set
 		{
-			m_countLabel.dwa = value;
+			m_countLabel.text = value;
 			((Component)m_countLabel).gameObject.SetActive(!string.IsNullOrEmpty(value) && value != "1" && value != "0");
 		}
 	}
@@ -287,7 +287,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_cornerLabel.dwa = value;
+			m_cornerLabel.text = value;
 			((Component)m_cornerLabel).gameObject.SetActive(!string.IsNullOrEmpty(value));
 		}
 	}
@@ -297,7 +297,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_topLabel.dwa = value;
+			m_topLabel.text = value;
 			((Component)m_topLabel).gameObject.SetActive(!string.IsNullOrEmpty(value));
 		}
 	}
@@ -307,7 +307,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_extraLabel.dwa = value;
+			m_extraLabel.text = value;
 			((Component)m_extraLabel).gameObject.SetActive(!string.IsNullOrEmpty(value));
 		}
 	}
@@ -317,7 +317,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_cornerLabel.dtv = value;
+			m_cornerLabel.color = value;
 		}
 	}
 
@@ -326,7 +326,7 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_topLabel.dtv = value;
+			m_topLabel.color = value;
 		}
 	}
 
@@ -335,7 +335,20 @@ public class UI_ItemIcon : MonoBehaviour
 	{
 		set
 		{
-			m_extraLabel.dtv = value;
+			m_extraLabel.color = value;
+		}
+	}
+
+	//是否可以点击（关闭时不响应点击和按下）
+	public bool isButton
+	{
+		set
+		{
+			Collider collider = base.gameObject.GetComponent<Collider>();
+			if (null != collider)
+			{
+				collider.enabled = value;
+			}
 		}
 	}
 
@@ -399,7 +412,7 @@ public class UI_ItemIcon : MonoBehaviour
 		m_tipsId = id;
 		if (null == s_itemTips)
 		{
-			s_itemTips = (Object.Instantiate(SingletonBehaviour<ResourceManager>.ebd.GetPrefab("ItemsTip")) as GameObject).GetComponent<ItemsTips>();
+			s_itemTips = (Object.Instantiate(SingletonBehaviour<ResourceManager>.Instance.GetPrefab("ItemsTip")) as GameObject).GetComponent<ItemsTips>();
 			UI_Manager.AddToTopRoot(((Component)s_itemTips).transform);
 			((Component)s_itemTips).gameObject.SetActive(false);
 		}
@@ -413,10 +426,10 @@ public class UI_ItemIcon : MonoBehaviour
 	private void UpdateItemTipsPosition()
 	{
 		((Component)s_itemTips).transform.position = base.transform.position;
-		Vector2 tipsSize = ((Component)((Component)s_itemTips).transform.GetChild(0)).GetComponent<UISprite>().ࢡ;
+		Vector2 tipsSize = ((Component)((Component)s_itemTips).transform.GetChild(0)).GetComponent<UISprite>().localSize;
 		Vector3 localScale = ((Component)s_itemTips).transform.GetChild(0).localScale;
 		tipsSize = new Vector2(tipsSize.x * localScale.x, tipsSize.y * localScale.y);
-		Vector2 selfSize = base.gameObject.GetComponent<UIWidget>().ࢡ;
+		Vector2 selfSize = base.gameObject.GetComponent<UIWidget>().localSize;
 		Vector2 vector = base.gameObject.transform.localScale;
 		selfSize = new Vector2(selfSize.x * vector.x, selfSize.y * vector.y);
 		Vector2 screenSize = new Vector2(1280f, 720f);
@@ -443,7 +456,7 @@ public class UI_ItemIcon : MonoBehaviour
 		// types choose their atlas directly.
 		if (data.m_type == WealthData.Type.Item)
 		{
-			IconAtlasType = (WealthData.Type)SheetManager.eag.FindByID(data.m_id).ࡗ;
+			IconAtlasType = (WealthData.Type)SheetManager.Item.FindByID(data.m_id).Type1;
 		}
 		else
 		{
@@ -461,7 +474,7 @@ public class UI_ItemIcon : MonoBehaviour
 			break;
 		case WealthData.Type.Item:
 			FragmentCount = 0;
-			quality = SheetManager.eag.FindByID(data.m_id).blz;
+			quality = SheetManager.Item.FindByID(data.m_id).Quality;
 			QualityColor = CommonFunc.GetEquipmentInnerGlowColor(quality);
 			// Quality 0 has no coloured frame; 3 shows the quality-4 glow and 4 the quality-5
 			// glow.

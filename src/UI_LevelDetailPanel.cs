@@ -24,6 +24,8 @@ public class UI_LevelDetailPanel : UI_BasePanel
     public UseAvatarComponent[] usedAvatars;
     public UIButton startBtn;
     public UIButton closeBtn;
+    public UIButton sweepBtn;
+    public UI_SweepReadyBoard sweepReadyBoard;
 
     private bool isInit;
     private int curLevelID;
@@ -43,6 +45,22 @@ public class UI_LevelDetailPanel : UI_BasePanel
     {
         EventDelegate.Add(startBtn.onClick, OnStartBattleClick);
         EventDelegate.Add(closeBtn.onClick, OnCloseClick);
+        EventDelegate.Add(sweepBtn.onClick, OnSweepClick);
+    }
+
+    /// <summary>
+    /// Only a cleared level (one with stars) can be swept; the board then sweeps this level.
+    /// </summary>
+    private void OnSweepClick()
+    {
+        LevelData levelData = DataPool.Player.GetLevelData(curLevelID);
+        if (levelData == null || levelData.m_starsID.Count == 0)
+        {
+            UI_Hint.Show("通关后才能快速闯关", UI_Hint.IconType.None);
+            return;
+        }
+        sweepReadyBoard.gameObject.SetActive(true);
+        sweepReadyBoard.Set(curLevelID);
     }
 
     public override void Show()
@@ -72,7 +90,7 @@ public class UI_LevelDetailPanel : UI_BasePanel
         Show();
         isInit = true;
         curLevelID = levelId;
-        LevelData levelData = DataPool.Current.GetLevelData(curLevelID);
+        LevelData levelData = DataPool.Player.GetLevelData(curLevelID);
 
         // isStarIcon is passed but not used by InitReward.
         InitReward(curLevelID, levelData != null);
@@ -92,10 +110,10 @@ public class UI_LevelDetailPanel : UI_BasePanel
         string rewardValues = null;
         String rewardNumbers = null;
 
-        var foePointRow = SheetManager.FoePointTable.FindByID(levelID);
-        rewardTypes = foePointRow.BonusType;
-        rewardValues = foePointRow.BonusValue;
-        rewardNumbers = foePointRow.BonusNum;
+        var foePointRow = SheetManager.FoePoint.FindByID(levelID);
+        rewardTypes = foePointRow.flySmokeLocalX;
+        rewardValues = foePointRow.conveySmokeA;
+        rewardNumbers = foePointRow.boom;
 
         // Empty entries are dropped, so the three lists must line up after splitting; the loop
         // counts by values, and a shorter type or number list, or more values than reward slots,
@@ -124,10 +142,10 @@ public class UI_LevelDetailPanel : UI_BasePanel
 
     private void InitAvatar(int levelID)
     {
-        var foePointRow = SheetManager.FoePointTable.FindByID(levelID);
-        var recommnedAvatarStrs = foePointRow.RecommnedAvatar.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        var foePointRow = SheetManager.FoePoint.FindByID(levelID);
+        var recommnedAvatarStrs = foePointRow.audioSource.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-        List<int> avatarOrder = DataPool.Current.avatarOrder;
+        List<int> avatarOrder = DataPool.Player.avatarOrder;
         // Cards are filled in the player's avatarOrder; only as many as there are recommended
         // levels, cards and ordered ids, and extra cards keep their old state.
         int count = Mathf.Min(Mathf.Min(recommnedAvatarStrs.Length, avatarPhotos.Count), avatarOrder.Count);
@@ -139,12 +157,12 @@ public class UI_LevelDetailPanel : UI_BasePanel
 
     private void InitStarGoal(int levelID)
     {
-        var levelStarRows = SheetManager.LevelStarTable.FindByLevelID(levelID);
+        var levelStarRows = SheetManager.LevelsStar.FindByLevelID(levelID);
         // Star labels beyond the table rows keep their previous text.
         int count = Mathf.Min(levelStarRows.Count, starGoals.Length);
         for (int i = 0; i < count; i++)
         {
-            starGoals[i].text = levelStarRows[i].StarConditionString;
+            starGoals[i].text = levelStarRows[i].reword;
         }
     }
 
@@ -327,14 +345,14 @@ public class UI_LevelDetailPanel : UI_BasePanel
                 UI_Dialog dialog = UI_Dialog.Show(string.Empty, UI_Dialog.ButtonType.Buy, false, tempAvatarId);
                 isShowingBuyDialog = true;
                 PlayAvatarSound(tempAvatarId);
-                dialog.OnBuyEvent = () =>
+                dialog.AvatarBuyCallBack = () =>
                 {
                     BuyAvatar(tempAvatarId);
                     isShowingBuyDialog = false;
                     buttonDisabled = false;
                 };
 
-                dialog.OnBuyCancelEvent = () =>
+                dialog.CloseCallback = () =>
                 {
                     buttonDisabled = false;
                     ShowOrHideRecommendTag(true);
@@ -403,7 +421,7 @@ public class UI_LevelDetailPanel : UI_BasePanel
         }
         else
         {
-            var avatarOrder = DataPool.Current.avatarOrder;
+            var avatarOrder = DataPool.Player.avatarOrder;
             // With every character owned, picks positions 2..4 of avatarOrder (Range % 3 + 2), so
             // the list needs at least 5 entries.
             recommendAvatarId = avatarOrder[UnityEngine.Random.Range(0, 100) % 3 + 2];
@@ -487,7 +505,7 @@ public class UI_LevelDetailPanel : UI_BasePanel
         {
             ShowOrHideRecommendTag(false);
             var dialog = UI_Dialog.Show(CommonFunc.getCN("当前出战队列未满，是否确定现在开始战斗?"), UI_Dialog.ButtonType.YesNo, false, 0);
-            dialog.OnOkEvent = () =>
+            dialog.YesCallback = () =>
             {
                 buttonDisabled = false;
 
@@ -495,7 +513,7 @@ public class UI_LevelDetailPanel : UI_BasePanel
 
                 EnterGame();
             };
-            dialog.OnCancelEvent = () =>
+            dialog.NoCallback = () =>
             {
                 buttonDisabled = false;
                 ShowOrHideRecommendTag(true);
@@ -541,7 +559,7 @@ public class UI_LevelDetailPanel : UI_BasePanel
         DataPool.Instance.m_currentNode = NodeType.SelectLevel;
         Hide();
 
-        UI_Manager.currentPanel = UI_Manager.PanelType.LevelChoicePanel;
+        UI_Manager.CurPanelType = UI_Manager.PanelType.LevelChoicePanel;
 
         if (UI_Manager.PopupGiftPakege(11, 8, UI_Manager.PanelType.LevelChoicePanel))
         {

@@ -108,7 +108,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
         {
             // For chapters 1 to 3 the buy buttons are hidden while the avatar package state is 0;
             // in later chapters they are always shown.
-            if (SingletonEx<PopupGiftPakegeManage>.Instance.m_getAvatarPackageState == 0)
+            if (SingletonEx<PopupGiftPakegeManage>.Instance.OpenOneYuanGift == 0)
             {
                 //没有的时候显示
                 m_buyBtns.SetActive(false);
@@ -131,12 +131,12 @@ public class UI_LevelFailPanel : UI_BasePanel {
         {
             if (!PlayerGuideControler.IsStepDone(eGuideStep.STEP_6))
             {
-                AvatarData avatar = DataPool.Current.GetAvatar(1);//可鄙碎星怪兽Fufu
+                AvatarData avatar = DataPool.Player.GetAvatar(1);//可鄙碎星怪兽Fufu
                 // The guide runs only when avatar 1 is not owned, or is owned only as a trial.
                 if (avatar == null || avatar.isTryAvatar)
                 {
                     bool guild = true;
-                    CacheTryData ctd = DataPool.Current.m_cacheTryData;
+                    CacheTryData ctd = DataPool.Player.m_cacheTryData;
                     //继续操作时需根据试用怪兽的规则对是否试用的判断条件进行增加
                     if (ctd.m_cacheMonsterID == 1)
                         guild = ctd.m_monsterSurplusCount <= 0;
@@ -148,7 +148,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
                         {
                             // This repeats the buy-button rule from above, because the return
                             // below leaves Init before any later code runs.
-                            if (SingletonEx<PopupGiftPakegeManage>.Instance.m_getAvatarPackageState == 0)
+                            if (SingletonEx<PopupGiftPakegeManage>.Instance.OpenOneYuanGift == 0)
                             {
                                 //没有的时候显示
                                 m_buyBtns.SetActive(false);
@@ -235,7 +235,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
         // A trial is offered only when the level row names a trial monster (id above zero) and the
         // player has not passed this level yet.
         bool isForceTry = combatRow.beta_trial_monster > 0;
-        bool isPassedThisLevel = DataPool.Current.CheckLevelIsPassed(combatLevelID);
+        bool isPassedThisLevel = DataPool.Player.CheckLevelIsPassed(combatLevelID);
         return (isForceTry && !isPassedThisLevel);
     }
 

@@ -89,7 +89,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 		this.HideAllTips();
 		if (Singleton<BattleManager>.Instance.Mode < BattleMode.L4_Beg)
 		{
-			if (SingletonEx<PopupGiftPakegeManage>.Instance.stateCount == 0)
+			if (SingletonEx<PopupGiftPakegeManage>.Instance.OpenOneYuanGift == 0)
 			{
 				this.m_bottomBtns.gameObject.SetActive(false);
 			}
@@ -107,11 +107,11 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 		// choice.
 		if (this.m_currentLevel == 2 && !PlayerGuideControler.IsStepDone(eGuideStep.STEP_6))
 		{
-			AvatarData avatar = DataPool.Current.GetAvatar(1);
+			AvatarData avatar = DataPool.Player.GetAvatar(1);
 			if (avatar == null || avatar.isTryAvatar)
 			{
 				bool flag = true;
-				CacheTryData cacheTryData = DataPool.Current.m_cacheTryData;
+				CacheTryData cacheTryData = DataPool.Player.m_cacheTryData;
 				if (cacheTryData.mTimes == 1)
 				{
 					flag = (cacheTryData.mDuration <= 0);
@@ -194,13 +194,13 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 	private void SetStars()
 	{
 		int num = 0;
-		List<SheetManager.LevelsStarRow> list = SheetManager.LevelsStarSheet.FindByLevelID(this.m_currentLevel);
+		List<SheetManager.LevelsStarRow> list = SheetManager.LevelsStar.FindByLevelID(this.m_currentLevel);
 		for (int i = 0; i < list.Count; i++)
 		{
 			bool flag = false;
 			for (int j = 0; j < this.m_pickUpItemList.Count; j++)
 			{
-				if (this.m_pickUpItemList[j] == list[i].ID)
+				if (this.m_pickUpItemList[j] == list[i].levelID)
 				{
 					flag = true;
 					num++;
@@ -209,7 +209,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 			}
 			// Stars map to sheet rows by index, so there must be at least as many stars as rows. A
 			// star is earned when its row ID was picked up.
-			this.stars[i].SetStar(flag, list[i].Title);
+			this.stars[i].SetStar(flag, list[i].reword);
 		}
 		this.PlayStarAni();
 	}
@@ -351,12 +351,12 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 
 	private void SaveReward()
 	{
-		List<int> pickUpItemAvatarID = Singleton<BattleManager>.Instance.PickUpItemAvatarID;
+		List<int> pickUpItemAvatarID = Singleton<BattleManager>.Instance.m_battleAvatarID;
 		for (int i = 0; i < this.m_rewardList.Count; i++)
 		{
 			if (this.m_rewardList[i].m_type != WealthData.Type.Exp)
 			{
-				DataPool.Current.AddWealth(this.m_rewardList[i], AnalyzeType.Unknow, 0);
+				DataPool.Player.AddWealth(this.m_rewardList[i], AnalyzeType.Unknow, 0);
 			}
 			else
 			{
@@ -364,7 +364,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 				// saved.
 				for (int j = 0; j < pickUpItemAvatarID.Count; j++)
 				{
-					DataPool.Current.AddWealth(this.m_rewardList[i], AnalyzeType.Unknow, pickUpItemAvatarID[j]);
+					DataPool.Player.AddWealth(this.m_rewardList[i], AnalyzeType.Unknow, pickUpItemAvatarID[j]);
 				}
 			}
 		}
@@ -436,7 +436,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 	private void ForceShowWingItem()
 	{
 		ShowItemPanel.ShowItemStruck showItemStruck = new ShowItemPanel.ShowItemStruck();
-		List<int> pickUpItemAvatarID = Singleton<BattleManager>.Instance.PickUpItemAvatarID;
+		List<int> pickUpItemAvatarID = Singleton<BattleManager>.Instance.m_battleAvatarID;
 		for (int i = 0; i < pickUpItemAvatarID.Count; i++)
 		{
 			// The first picked-up avatar without its wing becomes the offer. The tip flag is

@@ -58,12 +58,12 @@ public class UI_LoadingPanel : UI_BasePanel
     //随机拿一条tips显示
     private void RandomTip()
     {
-        SheetManager.LoadingTipsRow[] arrRow = SheetManager.Instance.GetAll();
+        SheetManager.LoadingTipsRow[] arrRow = SheetManager.LoadingTips.GetAll();
         // Level 1 is used when there is no main character.
         int major_level = 1;
-        if (DataPool.Instance.HaveMajorAvatar())
+        if (DataPool.Instance.playerUnit.HaveMajorAvatar())
         {
-            major_level = (int)DataPool.Instance.GetAvatar(DataPool.Instance.MajorAvatarID).Level;
+            major_level = (int)DataPool.Instance.playerUnit.GetAvatar(DataPool.Instance.playerUnit.MajorAvatarID).Level;
         }
         int cnt = arrRow.Length;
         int level_seg = 1;
@@ -71,16 +71,16 @@ public class UI_LoadingPanel : UI_BasePanel
         // segment; if no row qualifies, the segment stays 1.
         for (int i = 0; i < cnt; ++i)
         {
-            if (major_level <= arrRow[i].Level_limit)
+            if (major_level <= arrRow[i].LevelLimit)
             {
-                level_seg = arrRow[i].Level_limit;
+                level_seg = arrRow[i].LevelLimit;
                 break;
             }
         }
         //找到该等级段的所有tips
         List<SheetManager.LoadingTipsRow> FindedTips = 
-            SheetManager.Instance.FindByLevelLimit(level_seg);
+            SheetManager.LoadingTips.FindByLevelLimit(level_seg);
         // Integer Random.Range excludes its upper bound, so the index stays within 0..Count-1.
-        label0.text = FindedTips[UnityEngine.Random.Range(0, FindedTips.Count)].Text;
+        label0.text = FindedTips[UnityEngine.Random.Range(0, FindedTips.Count)].LoadingTipsText;
     }
 }

@@ -96,14 +96,14 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         get
         {
-            if (null == _instance.m_uiRoot)
+            if (null == Instance.m_uiRoot)
             {
                 // The top root is created lazily from its prefab. The UI camera is taken from its
                 // children, and it overwrites any camera found earlier under BaseUIRoot.
-                _instance.m_uiRoot = (Instantiate(_instance.m_UIRootPrefab) as GameObject).GetComponent<UIRoot>();
-                _instance.m_uiCamera = _instance.m_uiRoot.transform.GetComponentInChildren<Camera>();
+                Instance.m_uiRoot = (Instantiate(Instance.m_UIRootPrefab) as GameObject).GetComponent<UIRoot>();
+                Instance.m_uiCamera = Instance.m_uiRoot.transform.GetComponentInChildren<Camera>();
             }
-            return _instance.m_uiRoot;
+            return Instance.m_uiRoot;
         }
     }
    
@@ -114,14 +114,14 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         get
         {
-            if (null == _instance.m_baseUIRoot)
+            if (null == Instance.m_baseUIRoot)
             {
                 // The base root is also created lazily. Whichever root is created last decides
                 // m_uiCamera.
-                _instance.m_baseUIRoot = (Instantiate(_instance.m_BaseUIRootPrefab) as GameObject).GetComponent<UIRoot>();
-                _instance.m_uiCamera = _instance.m_baseUIRoot.transform.GetComponentInChildren<Camera>();
+                Instance.m_baseUIRoot = (Instantiate(Instance.m_BaseUIRootPrefab) as GameObject).GetComponent<UIRoot>();
+                Instance.m_uiCamera = Instance.m_baseUIRoot.transform.GetComponentInChildren<Camera>();
             }
-            return _instance.m_baseUIRoot;
+            return Instance.m_baseUIRoot;
         }
     }
 
@@ -132,17 +132,17 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         get
         {
-            if (null == _instance.m_TopPanel)
+            if (null == Instance.m_TopPanel)
             {
                 // The panel is parented under the top root at depth 100, so NGUI draws it above
                 // panels of lower depth. Flying currency icons go here so they render over every
                 // screen.
-                _instance.m_TopPanel = new GameObject("TopPanel").AddComponent<UIPanel>();
-                AddToTopRoot(_instance.m_TopPanel.transform);
-                _instance.m_TopPanel.gameObject.layer = GlobalDefine.LAYER_UI;
-                _instance.m_TopPanel.depth = 100;
+                Instance.m_TopPanel = new GameObject("TopPanel").AddComponent<UIPanel>();
+                AddToTopRoot(Instance.m_TopPanel.transform);
+                Instance.m_TopPanel.gameObject.layer = GlobalDefine.uiLayer;
+                Instance.m_TopPanel.depth = 100;
             }
-            return _instance.m_TopPanel;
+            return Instance.m_TopPanel;
         }
     }
 
@@ -208,22 +208,22 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         // This guard means the check can be made safely before the manager exists, or after it is
         // gone. Unlike GetPanel, it never creates a panel.
-        if (_instance == null)
+        if (Instance == null)
         {
             return false;
         }
 
-        if (!_instance.m_dicCurPanel.ContainsKey(pt))
+        if (!Instance.m_dicCurPanel.ContainsKey(pt))
         {
             return false;
         }
 
-        if (null == _instance.m_dicCurPanel[pt])
+        if (null == Instance.m_dicCurPanel[pt])
         {
             return false;
         }
 
-        return _instance.m_dicCurPanel[pt].gameObject.activeSelf;
+        return Instance.m_dicCurPanel[pt].gameObject.activeSelf;
     }
 
     //获取界面逻辑脚本
@@ -231,17 +231,17 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         // A key is added with a null value first, so that a panel whose creation fails leaves a
         // null entry rather than a missing key. Later calls then retry the creation.
-        if (!_instance.m_dicCurPanel.ContainsKey(pt))
+        if (!Instance.m_dicCurPanel.ContainsKey(pt))
         {
-            _instance.m_dicCurPanel.Add(pt, null);
+            Instance.m_dicCurPanel.Add(pt, null);
         }
-        if (_instance.m_dicCurPanel[pt] == null)
+        if (Instance.m_dicCurPanel[pt] == null)
         {
-            _instance.m_dicCurPanel[pt] = _instance.CreatePanel(pt);
+            Instance.m_dicCurPanel[pt] = Instance.CreatePanel(pt);
         }
         // If the type has no prefab case or no assigned prefab, this returns null. It also returns
         // null when the instance is not a T, so callers that dereference the result fail.
-        return _instance.m_dicCurPanel[pt] as T;
+        return Instance.m_dicCurPanel[pt] as T;
     }
 
     /// <summary>
@@ -447,7 +447,7 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
         get
         {
             // Despite the name, this is the single previous screen, not a stack.
-            return _instance.m_historyPanelType;
+            return Instance.m_historyPanelType;
         }
     }
 
@@ -458,11 +458,11 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         get
         {
-            return _instance.m_curPanelType;
+            return Instance.m_curPanelType;
         }
         set
         {
-            _instance.m_curPanelType = value;
+            Instance.m_curPanelType = value;
         }
     }
 
@@ -496,7 +496,7 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
 			VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel gp = UI_Manager.GetPanel<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>(PanelType.HaoHuaLiBaoPanel);
 			// Tells the gift screen which screen to open after it, before the switch to it
 			// happens.
-			gp.m_builder.TargetPanel = nextPageType;
+			gp.View.TargetPanel = nextPageType;
 			UI_Manager.ChangePanel(PanelType.HaoHuaLiBaoPanel);
 			UI_Manager.GetPanel<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>(PanelType.HaoHuaLiBaoPanel).Show(popupGiftPakegeId);
 		}
@@ -527,30 +527,30 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         // Asking for None, or for the screen already shown, does nothing. This also keeps the
         // history from being overwritten with the current screen.
-        if (panelType == PanelType.None || _instance.m_curPanelType == panelType)
+        if (panelType == PanelType.None || Instance.m_curPanelType == panelType)
             return;
 
         //隐藏之前的界面
-        if (panelType != PanelType.QuataNexStorePanel && _instance.m_curPanelType != PanelType.None && null != _instance.m_dicCurPanel[_instance.m_curPanelType])
+        if (panelType != PanelType.QuataNexStorePanel && Instance.m_curPanelType != PanelType.None && null != Instance.m_dicCurPanel[Instance.m_curPanelType])
         {
-            GetPanel<UI_BasePanel>(_instance.m_curPanelType).Hide();
+            GetPanel<UI_BasePanel>(Instance.m_curPanelType).Hide();
         }
 
         // If the screen being left was also the previous one, the history is reset to 0 (None), so
         // back does not bounce between two screens. For example, going A to B sets the history to
         // A. Going B to A then sets it to B. Going A to B again sets it to A.
-        _instance.m_historyPanelType = (_instance.m_curPanelType == _instance.m_historyPanelType ? 0 : _instance.m_curPanelType);
-        _instance.m_curPanelType = panelType;
+        Instance.m_historyPanelType = (Instance.m_curPanelType == Instance.m_historyPanelType ? 0 : Instance.m_curPanelType);
+        Instance.m_curPanelType = panelType;
         
         // Makes sure the top root and camera exist before any screen that is parented to it is
         // created.
-        if (null == _instance.m_uiRoot)
+        if (null == Instance.m_uiRoot)
         {
-            _instance.m_uiRoot = (Instantiate(_instance.m_UIRootPrefab) as GameObject).GetComponent<UIRoot>();
-            _instance.m_uiCamera = _instance.m_uiRoot.transform.GetComponentInChildren<Camera>();
+            Instance.m_uiRoot = (Instantiate(Instance.m_UIRootPrefab) as GameObject).GetComponent<UIRoot>();
+            Instance.m_uiCamera = Instance.m_uiRoot.transform.GetComponentInChildren<Camera>();
         }
         //显示当前界面
-        GetPanel<UI_BasePanel>(_instance.m_curPanelType).Show();
+        GetPanel<UI_BasePanel>(Instance.m_curPanelType).Show();
     }
 
 
@@ -602,11 +602,11 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     public static void CreatePanelMask()
     {
         // With no mask prefab assigned, this silently does nothing.
-        if (null == _instance.m_TweenAlphaPrefab)
+        if (null == Instance.m_TweenAlphaPrefab)
         {
             return;
         }
-        TweenAlpha ta = (Instantiate(_instance.m_TweenAlphaPrefab) as GameObject).GetComponent<TweenAlpha>();
+        TweenAlpha ta = (Instantiate(Instance.m_TweenAlphaPrefab) as GameObject).GetComponent<TweenAlpha>();
         ta.transform.SetParent(BaseUIRoot.transform);
         // The mask destroys itself once its alpha tween finishes. The prefab's tween therefore has
         // to play and finish, or the object stays.
@@ -626,7 +626,7 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
     {
         // Every tween in the group waits the same delay. This lets several icons be staggered by
         // their callers.
-        UI_TweenGroup tg = (Instantiate(_instance.m_floatingWealthPrefab) as GameObject).GetComponent<UI_TweenGroup>();
+        UI_TweenGroup tg = (Instantiate(Instance.m_floatingWealthPrefab) as GameObject).GetComponent<UI_TweenGroup>();
         tg.SetAllDelay(delay);
 
         UISprite s = tg.GetComponent<UISprite>();
@@ -667,14 +667,14 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
             // Fading in moves the panel up 50 units from below over 0.5 s, while the alpha rises
             // from 0 to 1 over 0.45 s after a 0.05 s delay. Only the position tween gets the
             // callback, so the callback fires after 0.5 s.
-            CreatePanelAlphaFade(go, 0, 1, 0.45f, 0.05f, _instance.m_panelIn_0, null);
-            CreatePanelPositionFade(go, new Vector3(0, 50, 0), Vector3.zero, 0.5f, 0, _instance.m_panelIn_0, callback);
+            CreatePanelAlphaFade(go, 0, 1, 0.45f, 0.05f, Instance.m_panelIn_0, null);
+            CreatePanelPositionFade(go, new Vector3(0, 50, 0), Vector3.zero, 0.5f, 0, Instance.m_panelIn_0, callback);
         }
         else
         {
             // Fading out takes 0.25 s for both tweens and moves the panel down by 50 units.
-            CreatePanelAlphaFade(go, 1, 0, 0.25f, 0, _instance.m_panelOut_0, null);
-            CreatePanelPositionFade(go, Vector3.zero, new Vector3(0, -50, 0), 0.25f, 0, _instance.m_panelOut_0, callback);
+            CreatePanelAlphaFade(go, 1, 0, 0.25f, 0, Instance.m_panelOut_0, null);
+            CreatePanelPositionFade(go, Vector3.zero, new Vector3(0, -50, 0), 0.25f, 0, Instance.m_panelOut_0, callback);
         }
     }
 
@@ -847,6 +847,19 @@ public class UI_Manager : SingletonBehaviour<UI_Manager>
 	public GameObject m_extraPrefab_2;
 	public GameObject m_extraPrefab_3;
 	public GameObject m_extraPrefab_4;
+
+	[HeaderAttribute("Popup Prefabs")]
+	public GameObject popMessage_UIPreAsset;
+	public GameObject popDialogComplex_UIPreAsset;
+	public GameObject HintPrefab;
+	public GameObject HintTimerPrefab;
+	public GameObject PointOutPrefab;
+	public GameObject m_BuyAvatarTip;
+	public GameObject m_ADimeGiftPanlePerfab;
+	public GameObject m_achievementHintSource;
+	public GameObject m_congratulationToGetSource;
+	public GameObject levelUpPrefab;
+	public GameObject guide_hand;
 	#endregion
 
 	#region Curve

@@ -25,14 +25,14 @@ public class UI_MissionNode : MonoBehaviour
         {
             m_itemIcon = (Instantiate(m_itemIconPrefab) as GameObject).GetComponent<UI_ItemIcon>();
             UI_Manager.AddTo(m_itemIcon.transform, m_itemParent.transform);
-            m_itemIcon.centerLabelContent = string.Empty;
-            m_itemIcon.topLabelContent = string.Empty;
+            m_itemIcon.ExtraText = string.Empty;
+            m_itemIcon.TopText = string.Empty;
         }
         #endregion
         #region 简析附加参数设置
         m_itemIcon.OtherFill(t);
-        m_itemIcon.spriteName = CommonFunc.GetWealthIconName(t.m_type, t.m_id);
-        m_itemIcon.bottomLabelContent = t.m_number.ToString();
+        m_itemIcon.IconName = CommonFunc.GetWealthIconName(t.m_type, t.m_id);
+        m_itemIcon.CountText = t.m_number.ToString();
         #endregion
         #region 领取进度设置
         if (can_get_prize)

@@ -28,18 +28,18 @@ public class UI_PlayerIconsSelection : MonoBehaviour
 			m_iconButtons[i].m_onClickIndex = OnIconButtonClick;
 		}
 
-		m_cost.text = SheetManager.Instance.FindByName("ChangeIconCost").value + "钻石";
+		m_cost.text = SheetManager.Others.FindByName("ChangeIconCost").BaseValueNum + "钻石";
 	}
 
 	public void Show()
 	{
 		gameObject.SetActive(true);
 
-		string useIcon = DataPool.Instance.PlayerIconName;
+		string useIcon = DataPool.Player.PlayerIconName;
 
 		for(int i = 0; i < m_iconButtons.Length; i++)
 		{
-			if(m_iconButtons[i].m_icon.SpriteName == useIcon)
+			if(m_iconButtons[i].btn.normalSprite == useIcon)
 			{
 				mCurIcon = i;
 			}
@@ -67,7 +67,7 @@ public class UI_PlayerIconsSelection : MonoBehaviour
 	void OnCancelClick()
 	{
 		if (UI_Manager.IsPanelActive (UI_Manager.PanelType.StorePanel)) {
-			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).m_onCancelEvent = null;
+			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).onClickBackButtonEvent = null;
 			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).Hide ();
 		}
 
@@ -76,26 +76,26 @@ public class UI_PlayerIconsSelection : MonoBehaviour
 
 	public void OnChangeClick()
 	{
-		int needMoney = SheetManager.Instance.FindByName("ChangeIconCost").value;
-		if(needMoney > DataPool.Instance.RMB)
+		int needMoney = SheetManager.Others.FindByName("ChangeIconCost").BaseValueNum;
+		if(needMoney > DataPool.Player.RMB)
 		{
 			// Short of currency, a Gold top-up for the shortfall is started and the icon stays
 			// unchanged; with a cost of 50 and 20 held, the tier is looked up for 30.
-			int shelfLevel = DataPool.Instance.GetNearestBilling((int)BillingType.Gold, needMoney - DataPool.Instance.RMB);
-			int cash = SheetManager.Instance.FindByType_Idx((int)BillingType.Gold, shelfLevel).price;
+			int shelfLevel = DataPool.Instance.GetNearestBilling((int)BillingType.Gold, needMoney - DataPool.Player.RMB);
+			int cash = SheetManager.Store.FindByType_Idx((int)BillingType.Gold, shelfLevel).RMB;
 			DataPool.Instance.RechargeBegin((int)BillingType.Gold, shelfLevel, cash, 0);
 			return;
 		}
 
 		if (UI_Manager.IsPanelActive (UI_Manager.PanelType.StorePanel)) {
-			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).m_onCancelEvent = null;
+			UI_Manager.GetPanel<UI_StorePanel>(UI_Manager.PanelType.StorePanel).onClickBackButtonEvent = null;
 		}
 
 		Hide();
-		DataPool.Instance.AddRMB(-needMoney, AnalyzeType.ChangeIcon);
+		DataPool.Player.AddRMB(-needMoney, AnalyzeType.ChangeIcon);
 		// The icon is stored by sprite name, which Show matches against each button to restore the
 		// selection.
-		DataPool.Instance.PlayerIconName = m_iconButtons[mCurIcon].m_icon.SpriteName;
+		DataPool.Player.PlayerIconName = m_iconButtons[mCurIcon].btn.normalSprite;
 		if(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel))
 		{
 			UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).RefreshPlayerIcon();
@@ -105,6 +105,6 @@ public class UI_PlayerIconsSelection : MonoBehaviour
 			m_onChangeButtonClick();
 
 		// Submitted last, after the new icon name is stored.
-		DataPool.Instance.SubmitRankAllData();
+		DataPool.Player.SubmitRankAllData();
 	}
 }

@@ -27,11 +27,11 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	{
 		// Capture the previous node before overwriting it, because ReturnClick restores
 		// m_currentNode from fromUI.
-		fromUI = DataPool.ins.m_currentNode;
-		DataPool.ins.m_currentNode = NodeType.Store;
+		fromUI = DataPool.Instance.m_currentNode;
+		DataPool.Instance.m_currentNode = NodeType.Store;
 
-		PopupGiftPakegeManage.ins.FromUI = NodeType.Store;
-		PopupGiftPakegeManage.ins.DestinationUI = NodeType.Store;
+		PopupGiftPakegeManage.Instance.FromUI = NodeType.Store;
+		PopupGiftPakegeManage.Instance.DestinationUI = NodeType.Store;
 		
 		HideMenuEffShow(false);
 		gameObject.SetActive(true);
@@ -44,7 +44,7 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	{
 		if(isHide)
 		{
-			if(UI_Manager.nextUIType == UI_Manager.PanelType.ChoiceAvatarPanel)
+			if(UI_Manager.CurPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
 			{
 				GameObject[] eff = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_effectsPrefab;
 				for(int i = 0; i < eff.Length; i++)
@@ -57,7 +57,7 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 		{
 			// Both branches switch the avatar effects off, testing the next panel when hiding and
 			// the last one when showing.
-			if(UI_Manager.lastUIType == UI_Manager.PanelType.ChoiceAvatarPanel)
+			if(UI_Manager.GetStackTopPanelType == UI_Manager.PanelType.ChoiceAvatarPanel)
 			{
 				GameObject[] eff = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).m_effectsPrefab;
 				for(int i = 0; i < eff.Length; i++)
@@ -91,17 +91,17 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	{
 		// Returning is ignored while a recharge is in progress, so the purchase flow keeps this
 		// panel.
-		if(DataPool.ins.m_isRecharging)
+		if(DataPool.Instance.m_isRecharging)
 		{
 			return;
 		}
 
 		// Restore the node first, then clear fromUI so a later return cannot reuse a stale origin.
-		DataPool.ins.m_currentNode = fromUI;
+		DataPool.Instance.m_currentNode = fromUI;
 		fromUI = NodeType.None;
 
 		// In battle the shop only hides itself, because it has no panel history to go back to.
-		if(DataPool.ins.m_isOnBattleScene)
+		if(DataPool.Instance.m_isOnBattleScene)
 		{
 			this.Hide();
 		}
@@ -120,7 +120,7 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	public void ShowGoldView()
 	{
 		// Tab switches are ignored during a recharge.
-		if(DataPool.ins.m_isRecharging)
+		if(DataPool.Instance.m_isRecharging)
 		{
 			return;
 		}
@@ -132,7 +132,7 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	//显示礼包界面
 	public void ShowGiftView()
 	{
-		if(DataPool.ins.m_isRecharging)
+		if(DataPool.Instance.m_isRecharging)
 		{
 			return;
 		}
@@ -144,8 +144,8 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 	//购买礼包
 	public void BuyGiftByID(int goodId)
 	{
-		SheetManager.ActivityRow data = SheetManager.ins.FindByID(goodId);
-		DataPool.ins.RechargeBegin(4,data.mID,data.mPrice,0);
+		SheetManager.ActivityRow data = SheetManager.Activity.FindByID(goodId);
+		DataPool.Instance.RechargeBegin(4,data.ID,data.Price,0);
 	}
 	
 	public void BuyGiftSucceed(int goodid)
@@ -157,12 +157,12 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 
 	public void BuyGiftCallback(int goodId)
 	{
-		int data_count = DataPool.ins.QuataNexStoreItemsData.Count;
+		int data_count = DataPool.Player.QuataNexStoreItemsData.Count;
 		int index = -1;
 		// Only the first item with a matching id is marked empty.
 		for(int i = 0; i < data_count; ++i)
 		{
-			if(DataPool.ins.QuataNexStoreItemsData[i].id == goodId)
+			if(DataPool.Player.QuataNexStoreItemsData[i].id == goodId)
 			{
 				index = i;
 				break;
@@ -176,7 +176,7 @@ public class UI_QuataNexStorePanel : UI_BasePanel
 			return;
 		}
 
-		DataPool.ins.QuataNexStoreItemsData[index].isEmpty = true;
+		DataPool.Player.QuataNexStoreItemsData[index].isEmpty = true;
 	}
 
 	public static void PanelNavigatePage()

@@ -9,7 +9,7 @@ public class UI_StarBox : UI_MarkButton
     /// </summary>
     public void Set(int _index, bool _isActive)
     {
-        buttonSprite.spriteName = string.Format("Cube{0}", _index);
+        uibutton.normalSprite = string.Format("Cube{0}", _index);
         m_starObject.SetActive(_isActive);
     }
 }

@@ -32,20 +32,20 @@ public class UI_StoreItemBox : UI_MarkButton
     {
         SheetManager.StoreRow _row =
 
-           SheetManager.instance.FindByID(_id);
+           SheetManager.Store.FindByID(_id);
 
-        UI_StorePanel.StoreType type = (UI_StorePanel.StoreType)_row.Type;
+        UI_StorePanel.StoreType type = (UI_StorePanel.StoreType)_row.commodity_type;
 
-        BuyCountLabel.text = _row.BuyText;
+        BuyCountLabel.text = _row.Name;
 
-        VipObj.SetActive(_row.IsVip);
+        VipObj.SetActive(_row.SpecialGiveRole);
 
         //设置是否是首次售卖。
 
-        if (!_row.FirstPayDouble || DataPool.instance.CheckStoreHaveFirstPay(_id)
+        if (!_row.PopDownReward || DataPool.Player.CheckStoreHaveFirstPay(_id)
                 || (type == UI_StorePanel.StoreType.MonthCard))
         {
-            FirstPayLabel.text = _row.FirstPayText;
+            FirstPayLabel.text = _row.Descirbe;
             FirstBuyObj.SetActive(false);
         }
         else
@@ -56,20 +56,20 @@ public class UI_StoreItemBox : UI_MarkButton
 
         // A nonzero IAP price switches to the new cost layout and shows that price. Zero falls
         // back to the old layout and the Price field.
-        bool isIAP = (_row.IapPrice == 0) ? false : true;
+        bool isIAP = (_row.RMB == 0) ? false : true;
         if (isIAP)
         {
             m_CostCenterObj.SetActive(true);
             m_oldCostCenter.SetActive(false);
-            CendCountLabel.text = _row.IapPrice.ToString();
+            CendCountLabel.text = _row.RMB.ToString();
         }
         else
         {
             m_CostCenterObj.SetActive(false);
             m_oldCostCenter.SetActive(true);
-            CendCountLabel.text = _row.Price.ToString();
+            CendCountLabel.text = _row.MoneyPrice.ToString();
         }
-        ItemSprite.spriteName = _row.Icon;
+        ItemSprite.spriteName = _row.Resource;
 
 
         // Every currency marker is reset first so a reused tile keeps none from its last item. A
@@ -84,13 +84,13 @@ public class UI_StoreItemBox : UI_MarkButton
             case UI_StorePanel.StoreType.Gold:
                 goldObj.SetActive(true);
                 // Integer division drops the remainder, e.g. 125000 gold shows as 12.
-                GoldCountLabel.text = (_row.Gold / 10000).ToString();// 以万为单位显示
+                GoldCountLabel.text = (_row.GoldCount / 10000).ToString();// 以万为单位显示
                 goldBg.SetActive(true);
                 break;
 
             case UI_StorePanel.StoreType.Diamond:
                 diamondObj.SetActive(true);
-                DiamondCountLabel.text = _row.Diamond.ToString();
+                DiamondCountLabel.text = _row.RMBCount.ToString();
                 diamondBg.SetActive(true);
                 break;
                 

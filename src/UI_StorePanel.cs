@@ -45,7 +45,7 @@ public class UI_StorePanel : UI_BasePanel
 		UI_StorePanel.IsBuying = false;
 		// Store rows are loaded once at awake; rows added to the sheet later will not appear until
 		// the panel is rebuilt.
-		this.m_itemsArray = SheetManager.StoreSheet.GetAll();
+		this.m_itemsArray = SheetManager.Store.GetAll();
 		EventDelegate.Add(this.m_backButton.onClick, new EventDelegate.Callback(this.OnCloseButtonClick));
 		EventDelegate.Add(this.m_switchButton.onClick, new EventDelegate.Callback(this.OnOpenInfoButtonClick));
 		EventDelegate.Add(this.m_switchButton2.onClick, new EventDelegate.Callback(this.OnOpenItemsButtonClick));
@@ -86,7 +86,7 @@ public class UI_StorePanel : UI_BasePanel
 		int num = 0;
 		for (int i = 0; i < m_itemsArray.Length; i++)
 		{
-			if (m_itemsArray[i].type == (int)type)
+			if (m_itemsArray[i].commodity_type == (int)type)
 			{
 				num = i;
 				break;
@@ -163,8 +163,8 @@ public class UI_StorePanel : UI_BasePanel
 			{
 				// Each box receives the row's MarkValue, and its click handler is given an index
 				// to pass to BuyStoreItem.
-				this.m_lsiItems[index].Set(m_itemsArray[index].MarkValue);
-				this.m_lsiItems[index].m_mark = m_itemsArray[index].MarkValue;
+				this.m_lsiItems[index].Set(m_itemsArray[index].id);
+				this.m_lsiItems[index].m_mark = m_itemsArray[index].id;
 				this.m_lsiItems[index].m_onClickIndex = new UnityAction<int>(this.OnStoreItemClick);
 				this.m_lsiItems[index].gameObject.SetActive(true);
 			}, delegate(int index)
@@ -176,7 +176,7 @@ public class UI_StorePanel : UI_BasePanel
 
 	private void OnStoreItemClick(int index)
 	{
-		DataPool.Instance.BuyStoreItem(index);
+		DataPool.Player.BuyStoreItem(index);
 	}
 
 	public void BuyFaild()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,9 +19,13 @@ public class UI_SweepReadyBoard : MonoBehaviour
 	
 	[Space(10)]
 	public UI_SweepRewardBoard m_sweepRewardBoard;
+	public UI_SweepTipsBoard m_sweepTipsBoard;
 	
 	public bool oneSweeping;
 	public bool fiveSweeping;
+
+	// The cleared level this board sweeps.
+	int m_levelID;
 	
 	void Awake()
 	{
@@ -31,19 +36,20 @@ public class UI_SweepReadyBoard : MonoBehaviour
 	
 	public void Set(int index)
 	{
+		m_levelID = index;
 		Refresh();
 	}
 	
 	public void Refresh()
 	{
-		int oneDayHaveFreeSweepTimes = SheetManager.OthersSheet.FindByName("EachDayFreeSweepTimes").Value;
-		m_todayFreeTimes.text = string.Format("{0}/{1}", DataPool.Instance.m_todayHaveFreeSweepTimes, oneDayHaveFreeSweepTimes);
-		m_todayTimes.text = string.Format("{0}/{1}", DataPool.Instance.m_todayHaveSweepTimes, SheetManager.OthersSheet.FindByName("EachDaySweepTimes").Value);
+		int oneDayHaveFreeSweepTimes = SheetManager.Others.FindByName("EachDayFreeSweepTimes").BaseValueNum;
+		m_todayFreeTimes.text = string.Format("{0}/{1}", DataPool.Player.m_todayHaveFreeSweepTimes, oneDayHaveFreeSweepTimes);
+		m_todayTimes.text = string.Format("{0}/{1}", DataPool.Player.m_todayHaveSweepTimes, SheetManager.Others.FindByName("EachDaySweepTimes").BaseValueNum);
 		
 		// Is 1 only when no free attempts remain, which is when a single clear costs diamonds.
-		int needFreeTimes1 = Mathf.Max(0,1 - DataPool.Instance.m_todayHaveFreeSweepTimes);
+		int needFreeTimes1 = Mathf.Max(0,1 - DataPool.Player.m_todayHaveFreeSweepTimes);
 		
-		int oneTimesCost = SheetManager.OthersSheet.FindByName("SweepOneceDiamond").Value;
+		int oneTimesCost = SheetManager.Others.FindByName("SweepOneceDiamond").BaseValueNum;
 		if (needFreeTimes1 > 0)
 		{
 			m_oneTimesCost.gameObject.SetActive(true);
@@ -57,7 +63,7 @@ public class UI_SweepReadyBoard : MonoBehaviour
 			
 			// Diamonds are charged only for clears the free attempts do not cover; for example 2
 			// free left gives 3 x cost for five clears.
-			int needFreeTimes2= Mathf.Max(0,5 - DataPool.Instance.m_todayHaveFreeSweepTimes);
+			int needFreeTimes2= Mathf.Max(0,5 - DataPool.Player.m_todayHaveFreeSweepTimes);
 			if (needFreeTimes2 > 0)
 			{
 				m_tenTimesCost.gameObject.SetActive(true);
@@ -73,25 +79,31 @@ public class UI_SweepReadyBoard : MonoBehaviour
 	
 	bool ChecHaveFreeTimes(int needCount)
 	{
-		int newFreeCount = needCount - DataPool.Instance.m_todayHaveFreeSweepTimes;
+		int newFreeCount = needCount - DataPool.Player.m_todayHaveFreeSweepTimes;
 		return newFreeCount <= 0;
 	}
 	
 	public void OnSweepOneClick()
 	{
-		if (DataPool.Instance.CheckHaveEnoughSweepTimes(1) == false)
+		if (DataPool.Player.CheckHaveEnoughSweepTimes(1) == false)
 		{
 			UI_Hint.Show("今天快速闯关次数达到上限", UI_Hint.IconType.None);
 			return;
 		}
 		
-		int needFreeTimes = Mathf.Max(0,1 - DataPool.Instance.m_todayHaveFreeSweepTimes);
-		int needDiamond = needFreeTimes * (int)SheetManager.OthersSheet.FindByName("SweepOneceDiamond").Value;
+		int needFreeTimes = Mathf.Max(0,1 - DataPool.Player.m_todayHaveFreeSweepTimes);
+		int needDiamond = needFreeTimes * (int)SheetManager.Others.FindByName("SweepOneceDiamond").BaseValueNum;
 		
 		// A zero cost skips the balance check, so free clears always go ahead.
-		if (needDiamond == 0 || (int)DataPool.Instance.RMB >= needDiamond)
+		if (needDiamond == 0 || (int)DataPool.Player.RMB >= needDiamond)
 		{
-			DataPool.Instance.AddRMB(-needDiamond, AnalyzeType.Sweep);
+			// Diamonds are spent only once the tips board confirms them.
+			if (needDiamond > 0)
+			{
+				AskDiamondSweep(1);
+				return;
+			}
+			DataPool.Player.AddRMB(-needDiamond, AnalyzeType.Sweep);
 			Sweep(1);
 		}
 		else
@@ -99,40 +111,72 @@ public class UI_SweepReadyBoard : MonoBehaviour
 			// The flag records which clear to resume after the recharge; a recharge is started for
 			// at least the shortfall.
 			oneSweeping = true;
-			int selectBillingType = (int)SingletonBehaviour<DataPool>.Instance.GetNearestBilling(1, needDiamond - (int)DataPool.Instance.RMB);
-			int billingID = SheetManager.RechargeSheet.FindByType_Idx(1, selectBillingType).cd_billing_id;
+			int selectBillingType = (int)SingletonBehaviour<DataPool>.Instance.GetNearestBilling(1, needDiamond - (int)DataPool.Player.RMB);
+			int billingID = SheetManager.Store.FindByType_Idx(1, selectBillingType).RMB;
 			SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, selectBillingType, billingID, 0);
 		}
 	}
 	
 	public void OnSweepFiveClick()
 	{
-		if (DataPool.Instance.CheckHaveEnoughSweepTimes(5) == false)
+		if (DataPool.Player.CheckHaveEnoughSweepTimes(5) == false)
 		{
 			UI_Hint.Show("今天快速闯关次数不足5次", UI_Hint.IconType.None);
 			return;
 		}
 		
-		int needFreeTimes = Mathf.Max(0,5 - DataPool.Instance.m_todayHaveFreeSweepTimes);
-		int needDiamond = needFreeTimes * (int)SheetManager.OthersSheet.FindByName("SweepOneceDiamond").Value;
+		int needFreeTimes = Mathf.Max(0,5 - DataPool.Player.m_todayHaveFreeSweepTimes);
+		int needDiamond = needFreeTimes * (int)SheetManager.Others.FindByName("SweepOneceDiamond").BaseValueNum;
 		
-		if (needDiamond == 0 || (int)DataPool.Instance.RMB >= needDiamond)
+		if (needDiamond == 0 || (int)DataPool.Player.RMB >= needDiamond)
 		{
-			DataPool.Instance.AddRMB(-needDiamond, AnalyzeType.Sweep);
+			// Diamonds are spent only once the tips board confirms them.
+			if (needDiamond > 0)
+			{
+				AskDiamondSweep(5);
+				return;
+			}
+			DataPool.Player.AddRMB(-needDiamond, AnalyzeType.Sweep);
 			Sweep(5);
 		}
 		else
 		{
 			fiveSweeping = true;
-			int selectBillingType = (int)SingletonBehaviour<DataPool>.Instance.GetNearestBilling(1, needDiamond - (int)DataPool.Instance.RMB);
-			int billingID = SheetManager.RechargeSheet.FindByType_Idx(1, selectBillingType).cd_billing_id;
+			int selectBillingType = (int)SingletonBehaviour<DataPool>.Instance.GetNearestBilling(1, needDiamond - (int)DataPool.Player.RMB);
+			int billingID = SheetManager.Store.FindByType_Idx(1, selectBillingType).RMB;
 			SingletonBehaviour<DataPool>.Instance.RechargeBegin(1, selectBillingType, billingID, 0);
 		}
 	}
 	
+	void AskDiamondSweep(int times)
+	{
+		m_sweepTipsBoard.gameObject.SetActive(true);
+		m_sweepTipsBoard.Set(DataPool.Player.m_todayHaveFreeSweepTimes, times);
+		m_sweepTipsBoard.onOk = Sweep;
+	}
+
 	void Sweep(int times)
 	{
+		// Each clear takes one of today's sweeps, the free ones first, and rolls the level's drop
+		// once; the rewards are granted and listed on the reward board.
+		DataPool.Player.m_todayHaveFreeSweepTimes -= Mathf.Min(times, DataPool.Player.m_todayHaveFreeSweepTimes);
+		DataPool.Player.m_todayHaveSweepTimes -= times;
+		List<WealthData> rewards = new List<WealthData>();
+		int dropID = SheetManager.FoePoint.FindByID(m_levelID).dropSmokeLocalX;
+		for (int i = 0; i < times; i++)
+		{
+			List<WealthData> drop = CommonFunc.RandomDrop(dropID);
+			if (drop != null)
+			{
+				rewards.AddRange(drop);
+			}
+		}
+		for (int i = 0; i < rewards.Count; i++)
+		{
+			DataPool.Player.AddWealth(rewards[i], AnalyzeType.Sweep);
+		}
 		m_sweepRewardBoard.gameObject.SetActive(true);
+		m_sweepRewardBoard.Set(rewards);
 		Refresh();
 	}
 	

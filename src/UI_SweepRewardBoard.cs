@@ -26,14 +26,14 @@ public class UI_SweepRewardBoard : MonoBehaviour
         CommonFunc.WealthDatasSort(ref datas);
         CommonFunc.GridElementSupplement(datas.Count, m_itemGrid, m_itemIconPrefab, ref m_itemIcons, (int i) =>
         {
-            m_itemIcons[i].num = datas[i].m_number.ToString();
-            m_itemIcons[i].brandIconName = CommonFunc.GetWealthIconName(datas[i].m_type, datas[i].m_id);
-            m_itemIcons[i].topText = m_itemIcons[i].bottomText = string.Empty;
+            m_itemIcons[i].CountText = datas[i].m_number.ToString();
+            m_itemIcons[i].IconName = CommonFunc.GetWealthIconName(datas[i].m_type, datas[i].m_id);
+            m_itemIcons[i].TopText = m_itemIcons[i].ExtraText = string.Empty;
             m_itemIcons[i].OtherFill(datas[i]);
             m_itemIcons[i].gameObject.SetActive(true);
             // Runs after OtherFill, so this tag is the bottom text that stays for entries with id
             // -1000.
-            m_itemIcons[i].bottomText = datas[i].m_id == -1000 ? "福利" : string.Empty;
+            m_itemIcons[i].ExtraText = datas[i].m_id == -1000 ? "福利" : string.Empty;
             m_itemIcons[i].UseItemTips(datas[i].m_type, datas[i].m_id);
             m_itemIcons[i].gameObject.AddComponent<UIDragScrollView>();
         },

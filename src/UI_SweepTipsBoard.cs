@@ -26,12 +26,11 @@ public class UI_SweepTipsBoard : MonoBehaviour
 	
 	public void Set(int freeTimes, int needTimes)
 	{
-		// The two parameters are stored crosswise: needTimes sets the diamond count and freeTimes
-		// is what onOk receives.
-		m_needTimes = freeTimes;
-		m_needDiamondNum = needTimes;
+		// onOk receives the clears asked for; diamonds pay for those the free ones left do not cover.
+		m_needTimes = needTimes;
+		m_needDiamondNum = Mathf.Max(0, needTimes - freeTimes);
 		
-		m_useDiamondNum.text = ((int)SheetManager.OthersSheet.FindByName("SweepOneceDiamond").Value * m_needDiamondNum).ToString();
+		m_useDiamondNum.text = ((int)SheetManager.Others.FindByName("SweepOneceDiamond").BaseValueNum * m_needDiamondNum).ToString();
 		m_tip.text = string.Format("剩余免费快速闯关次数不足，是否花费钻石进行 {0} 次快速闯关？", m_needDiamondNum);
 	}
 	
@@ -44,9 +43,9 @@ public class UI_SweepTipsBoard : MonoBehaviour
 	
 	void OnUseDiamondClick()
 	{
-		int needDiamond = m_needDiamondNum * (int)SheetManager.OthersSheet.FindByName("SweepOneceDiamond").Value;
+		int needDiamond = m_needDiamondNum * (int)SheetManager.Others.FindByName("SweepOneceDiamond").BaseValueNum;
 		// The board closes and onOk runs only if AddWealth reports success.
-		if (DataPool.Instance.AddWealth(new WealthData(WealthData.Type.Diamond, -needDiamond, 0), AnalyzeType.Sweep, 0))
+		if (DataPool.Player.AddWealth(new WealthData(WealthData.Type.Diamond, -needDiamond, 0), AnalyzeType.Sweep, 0))
 		{
 			gameObject.SetActive(false);
 			if (onOk != null)

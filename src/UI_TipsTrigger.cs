@@ -19,7 +19,7 @@ public class UI_TipsTrigger : MonoBehaviour
 
         if (null == m_tipsPanel)
         {
-            m_tipsPanel = (Instantiate(ResourceManager.instance.GetPrefab("ItemsTip")) as GameObject).GetComponent<ItemsTips>();
+            m_tipsPanel = (Instantiate(ResourceManager.Instance.GetPrefab("ItemsTip")) as GameObject).GetComponent<ItemsTips>();
             UI_Manager.AddToBaseRoot(m_tipsPanel.transform);
             m_tipsPanel.gameObject.SetActive(false);
         }

@@ -48,7 +48,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     {
         // Must run before the channel check below, which compares channelStr read here.
         GetChannel();
-        if (DataPool.inst.isFirstEnterGame)
+        if (DataPool.Instance.isFirstEnterGame)
         {
             popup_YongHuXuZhi.SetActive(true);
         }
@@ -58,7 +58,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         }
         // The free gift popup shows only on the "LT_360" channel and only until CallBack360 sets
         // hadEnter360.
-        if (DataPool.inst.channelStr == "LT_360" && !DataPool.inst.hadEnter360)
+        if (DataPool.Instance.channelStr == "LT_360" && !DataPool.Instance.hadEnter360)
         {
             WelcomeFreeGift.gameObject.SetActive(true);
         }
@@ -69,8 +69,8 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         
         // Marks the current node as the login menu and clears the scene-change flag, so later
         // scene logic treats this screen as settled.
-        DataPool.inst.m_currentNode = NodeType.LoginMenu;
-        DataPool.inst.m_isChangingScene = false;
+        DataPool.Instance.m_currentNode = NodeType.LoginMenu;
+        DataPool.Instance.m_isChangingScene = false;
         topPanel.SetActive(true);
 
         EventDelegate.Add(button_QQ.onClick, OnQQButtonClick);
@@ -119,7 +119,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         button_Disenablelogin.gameObject.SetActive(false);
 
         // Login type is forced to guest here, whatever the QQ and WeiXin buttons report.
-        DataPool.inst.m_TencentLoginType = DataPool.TencentLoginType.Youke;
+        DataPool.Instance.m_TencentLoginType = DataPool.TencentLoginType.Youke;
 
         PopupGiftPakegeManage.Instance.Init();
     }
@@ -137,10 +137,10 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     {
         // Re-applies saved audio flags each time the screen is enabled, so the mute icon and mixer
         // match cachedData.
-        AudioManager.muteEffect = !DataPool.inst.cachedData.isEffectOpen;
-        AudioManager.muteVoice = !DataPool.inst.cachedData.isVoiceOpen;
+        AudioManager.effectMute = !DataPool.Instance.cachedData.isEffectOpen;
+        AudioManager.muteVoice = !DataPool.Instance.cachedData.isVoiceOpen;
 
-        button_MuteGame.normalSprite = DataPool.inst.cachedData.isEffectOpen ? "LittleVoiceOpenIcon" : "LittleVoiceOffIcon";
+        button_MuteGame.normalSprite = DataPool.Instance.cachedData.isEffectOpen ? "LittleVoiceOpenIcon" : "LittleVoiceOffIcon";
     }
 
     #region Message Box Handle
@@ -177,7 +177,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     }
     private void OnQuitLoginClick()
     {
-        DataPool.inst.hadAssembleIP = false;
+        DataPool.Instance.hadAssembleIP = false;
         StatisticsManager.TencentLoginOut();
         panel_Login.SetActive(true);
         button_Disenablelogin.gameObject.SetActive(false);
@@ -199,7 +199,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
             commonText = Instantiate(commonTextPrefab) as UnityEngine.GameObject;
         }
         CommonTextViewModel item = commonText.GetComponent<CommonTextViewModel>();
-        item.WelcomeType = COMMONTEXTTYPE.ABOUT;
+        item.CommontextType = COMMONTEXTTYPE.ABOUT;
         item.Show();
     }
 
@@ -210,7 +210,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
             commonText = Instantiate(commonTextPrefab) as UnityEngine.GameObject;
         }
         CommonTextViewModel item = commonText.GetComponent<CommonTextViewModel>();
-        item.WelcomeType = COMMONTEXTTYPE.HELP;
+        item.CommontextType = COMMONTEXTTYPE.HELP;
         item.Show();
     }
 
@@ -227,12 +227,12 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     {
         // Effects and voice are toggled together; the new value of both comes from isEffectOpen
         // alone.
-        DataPool.inst.cachedData.isEffectOpen = DataPool.inst.cachedData.isVoiceOpen = !DataPool.inst.cachedData.isEffectOpen;
-        AudioManager.muteEffect = !DataPool.inst.cachedData.isEffectOpen;
-        AudioManager.muteVoice = !DataPool.inst.cachedData.isVoiceOpen;
-        AudioManager.inst.MuteVoice(!DataPool.inst.cachedData.isVoiceOpen);
+        DataPool.Instance.cachedData.isEffectOpen = DataPool.Instance.cachedData.isVoiceOpen = !DataPool.Instance.cachedData.isEffectOpen;
+        AudioManager.effectMute = !DataPool.Instance.cachedData.isEffectOpen;
+        AudioManager.muteVoice = !DataPool.Instance.cachedData.isVoiceOpen;
+        AudioManager.Instance.MuteVoice(!DataPool.Instance.cachedData.isVoiceOpen);
 
-        button_MuteGame.normalSprite = DataPool.inst.cachedData.isEffectOpen ? "LittleVoiceOpenIcon" : "LittleVoiceOffIcon";
+        button_MuteGame.normalSprite = DataPool.Instance.cachedData.isEffectOpen ? "LittleVoiceOpenIcon" : "LittleVoiceOffIcon";
     }
 
     private void RealQuitApp()
@@ -271,16 +271,16 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     public void EnterGameDone()
     {
         // Avatar 4 is granted before entering the city if the player lacks it.
-        if (!DataPool.Instance.ContainAvatar(4))
+        if (!DataPool.Instance.playerUnit.ContainAvatar(4))
         {
-            DataPool.Instance.AddNewAvatar(4);
+            DataPool.Instance.playerUnit.AddNewAvatar(4);
         }
-        SceneSwitch.inst.ChangeScene(new PreloadSceneData(GameScene.MAIN_CITY, null, false), true);
+        SceneSwitch.Instance.ChangeScene(new PreloadSceneData((int)GameScene.MAIN_CITY, null, false), true);
 
-        DataPool.inst.FromUI = UI_Manager.inst.ConvertSceneType(SceneType.NONE);
+        DataPool.Instance.FromUI = UI_Manager.Instance.ConvertSceneType((int)SceneType.NONE);
 
         // Clearing this flag keeps the user notice popup from showing in Awake next time.
-        DataPool.inst.isFirstEnterGame = false;
+        DataPool.Instance.isFirstEnterGame = false;
         UnityEngine.GameObject gb = UnityEngine.GameObject.Find("AudioObject");
         if (gb != null)
         {
@@ -326,7 +326,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         AudioManager.PlayAvatarVoice(801);
 
         // The gift package pops up only when the player came back here from the main menu.
-        if (DataPool.inst.FromUI == NodeType.MainMenu)
+        if (DataPool.Instance.FromUI == NodeType.MainMenu)
         {
             UI_Manager.PopupGiftPakege(2, 1, UI_Manager.PanelType.None);
         }
@@ -357,14 +357,14 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     {
         // m_hadMFLQ makes the reward one-time; amounts come from the sheet rows "OnlineDiamondNum"
         // and "OnlineGoldNum".
-        if (!DataPool.Instance.m_hadMFLQ)
+        if (!DataPool.Instance.playerUnit.m_hadMFLQ)
         {
-            int num = SheetManager.Instance.FindByName("OnlineDiamondNum").num;
-            int gold = SheetManager.Instance.FindByName("OnlineGoldNum").num;
-            DataPool.Instance.AddRMB(num, AnalyzeType.Unknow);
-            DataPool.Instance.AddMoney(gold, AnalyzeType.Unknow);
+            int num = SheetManager.Others.FindByName("OnlineDiamondNum").BaseValueNum;
+            int gold = SheetManager.Others.FindByName("OnlineGoldNum").BaseValueNum;
+            DataPool.Instance.playerUnit.AddRMB(num, AnalyzeType.Unknow);
+            DataPool.Instance.playerUnit.AddMoney(gold, AnalyzeType.Unknow);
             MianFeiLingQuObj.SetActive(false);
-            DataPool.Instance.m_hadMFLQ = true;
+            DataPool.Instance.playerUnit.m_hadMFLQ = true;
             UI_Hint.Show("奖励领取成功", UI_Hint.IconType.None);
         }
         else
@@ -417,7 +417,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                DataPool.inst.channelStr = jo.Call<string>("getChannel");
+                DataPool.Instance.channelStr = jo.Call<string>("getChannel");
             }
         }
     }
@@ -443,26 +443,26 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         // gives "1001_0_3,". Money and RMB put their value in the middle field, e.g.
         // "10000_500_0,". The last entry has no trailing comma.
         var s = string.Empty; 
-        s += "1001_0_" + DataPool.Instance.m_nomalWeaponLevel[0] + ",";
-        s += "1002_0_" + DataPool.Instance.m_moneyWeaponLevel[0] + ",";
-        s += "1011_0_" + DataPool.Instance.m_nomalWeaponLevel[1] + ",";
-        s += "1012_0_" + DataPool.Instance.m_moneyWeaponLevel[1] + ",";
-        s += "1021_0_" + DataPool.Instance.m_nomalWeaponLevel[2] + ",";
-        s += "1022_0_" + DataPool.Instance.m_moneyWeaponLevel[2] + ",";
-        s += "1031_0_" + DataPool.Instance.m_nomalWeaponLevel[3] + ",";
-        s += "1032_0_" + DataPool.Instance.m_moneyWeaponLevel[3] + ",";
-        s += "1041_0_" + DataPool.Instance.m_nomalWeaponLevel[4] + ",";
-        s += "1042_0_" + DataPool.Instance.m_moneyWeaponLevel[4] + ",";
-        s += "24_0_" + DataPool.Instance.m_wingsLevel[0] + ",";
-        s += "19_0_" + DataPool.Instance.m_wingsLevel[1] + ",";
-        s += "14_0_" + DataPool.Instance.m_wingsLevel[2] + ",";
-        s += "29_0_" + DataPool.Instance.m_wingsLevel[3] + ",";
-        s += "34_0_" + DataPool.Instance.m_wingsLevel[4] + ",";
+        s += "1001_0_" + DataPool.Instance.playerUnit.m_nomalWeaponLevel[0] + ",";
+        s += "1002_0_" + DataPool.Instance.playerUnit.m_moneyWeaponLevel[0] + ",";
+        s += "1011_0_" + DataPool.Instance.playerUnit.m_nomalWeaponLevel[1] + ",";
+        s += "1012_0_" + DataPool.Instance.playerUnit.m_moneyWeaponLevel[1] + ",";
+        s += "1021_0_" + DataPool.Instance.playerUnit.m_nomalWeaponLevel[2] + ",";
+        s += "1022_0_" + DataPool.Instance.playerUnit.m_moneyWeaponLevel[2] + ",";
+        s += "1031_0_" + DataPool.Instance.playerUnit.m_nomalWeaponLevel[3] + ",";
+        s += "1032_0_" + DataPool.Instance.playerUnit.m_moneyWeaponLevel[3] + ",";
+        s += "1041_0_" + DataPool.Instance.playerUnit.m_nomalWeaponLevel[4] + ",";
+        s += "1042_0_" + DataPool.Instance.playerUnit.m_moneyWeaponLevel[4] + ",";
+        s += "24_0_" + DataPool.Instance.playerUnit.m_wingsLevel[0] + ",";
+        s += "19_0_" + DataPool.Instance.playerUnit.m_wingsLevel[1] + ",";
+        s += "14_0_" + DataPool.Instance.playerUnit.m_wingsLevel[2] + ",";
+        s += "29_0_" + DataPool.Instance.playerUnit.m_wingsLevel[3] + ",";
+        s += "34_0_" + DataPool.Instance.playerUnit.m_wingsLevel[4] + ",";
         AvatarData ad = null;
         // Avatars 1 to 5; any the player lacks are reported at level 0.
         for (int i = 0; i < 5; i++)
         {
-            ad = DataPool.Instance.GetAvatar(i + 1);
+            ad = DataPool.Instance.playerUnit.GetAvatar(i + 1);
             int level = 0;
             if(ad!=null)
             {
@@ -470,16 +470,16 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
             }
             s += ((i+1).ToString() + "_0_" + level + ",");
         }
-        s += "10000_" + DataPool.Instance.Money + "_0,";
-        s += "20000_" + DataPool.Instance.RMB +"_0";
-        SheetManager.FoePointRow[] foePointRow = SheetManager.foePointSheet.GetAll();
+        s += "10000_" + DataPool.Instance.playerUnit.Money + "_0,";
+        s += "20000_" + DataPool.Instance.playerUnit.RMB +"_0";
+        SheetManager.FoePointRow[] foePointRow = SheetManager.FoePoint.GetAll();
         // Assumes foePointSheet has at least one row; an empty sheet makes this index -1 and
         // throws.
-        int lastFoePointStageID = foePointRow[foePointRow.Length - 1].stageID;
+        int lastFoePointStageID = foePointRow[foePointRow.Length - 1].ID;
         int lastOpenID = 0;
-        if (DataPool.Instance.m_passedLevels.Count > 0)
+        if (DataPool.Instance.playerUnit.m_passedLevels.Count > 0)
         {
-            lastOpenID = DataPool.Instance.m_passedLevels[DataPool.Instance.m_passedLevels.Count - 1].m_id;
+            lastOpenID = DataPool.Instance.playerUnit.m_passedLevels[DataPool.Instance.playerUnit.m_passedLevels.Count - 1].m_id;
         }
         int lastOpenStageID = lastOpenID;
         
@@ -507,7 +507,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
     public void CallBack360()
     {
         WelcomeFreeGift.SetActive(false);
-        DataPool.inst.hadEnter360 = true;
+        DataPool.Instance.hadEnter360 = true;
     }
 
     //360平台的用户协议

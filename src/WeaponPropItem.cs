@@ -20,8 +20,8 @@ public class WeaponPropItem : MonoBehaviour {
         m_IconCount.gameObject.SetActive(true);
         this.GetComponent<BoxCollider>().enabled = true;
 
-        SheetManager.ItemRow itemRow = SheetManager.Instance.FindByID(itemID);
-        m_IconIcon.spriteName = itemRow.m_Icon;
+        SheetManager.ItemRow itemRow = SheetManager.Item.FindByID(itemID);
+        m_IconIcon.spriteName = itemRow.ImagePath;
         // Shows owned over required, e.g. 3 owned of 10 gives "3/10".
         m_IconCount.text = string.Format("{0}/{1}", haveNum, allNum);
         

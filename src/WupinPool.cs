@@ -11,6 +11,8 @@ public class WupinData
     public int count;
     public Color color;
     public int quality;
+    public WealthData.Type droptype;    //掉落物品的类型，拾取时按它发放
+    public int dropindex;               //在这次掉落中的序号
 }
 
 /// <summary>
@@ -255,22 +257,22 @@ public class WupinPool
                     seconds = 1;
                 }
 
-                data.gameObject.transform.position = Vector3.Lerp(data.gameObject.transform.position, GameGlobalInfo.playerPosTran.position, seconds);
+                data.gameObject.transform.position = Vector3.Lerp(data.gameObject.transform.position, GameGlobalInfo.character_topos.position, seconds);
 
                 // At 2 s or later the flight is forced to end, so the reward notice is shown even
                 // if the pickup never gets close.
                 if (seconds == 1)
                 {
                     data.gameObject.active = false;
-                    GameGlobalInfo.reward.SetRewardTip(data.name, data.count, data.color);
+                    GameGlobalInfo.m_UIpanel_Fighting.SetRewardTip(data.droptype, data.count, data.color);
                 }
 
                 // An earlier arrival, within 0.08 units, also ends the flight. After this frame
                 // the inactive object is skipped, so the notice is shown only once.
-                if (Vector3.Distance(data.gameObject.transform.position, GameGlobalInfo.playerPosTran.position) < 0.08f)
+                if (Vector3.Distance(data.gameObject.transform.position, GameGlobalInfo.character_topos.position) < 0.08f)
                 {
                     data.gameObject.active = false;
-                    GameGlobalInfo.reward.SetRewardTip(data.name, data.count, data.color);
+                    GameGlobalInfo.m_UIpanel_Fighting.SetRewardTip(data.droptype, data.count, data.color);
                 }
             }
 

@@ -15,6 +15,7 @@ public class TableTests
     [Fact]
     public void ATableIsReadFromItsTextAndARowFoundByItsKey()
     {
+        TestEngine.Fresh();
         SheetManager.initDataWWW("Buff.dat", BuffText(7, 9));
         var buff = new SheetManager._Buff();
         buff.ReadData();
@@ -27,11 +28,33 @@ public class TableTests
     [Fact]
     public void ARepeatedKeyStopsTheTablesLoad()
     {
+        TestEngine.Fresh();
         SheetManager.initDataWWW("Buff.dat", BuffText(7, 7, 9));
         var buff = new SheetManager._Buff();
         buff.ReadData();
         Assert.NotNull(buff.FindByID(7));
         Assert.Null(buff.FindByID(9));
+    }
+
+    [Fact]
+    public void TheShippedTablesLoadAtStartAndEachJobFamilyFindsItsRows()
+    {
+        TestEngine.Fresh();
+        TestEngine.LoadTables();
+        Assert.Equal("Lu Bu", SheetManager.AvatarBasic.FindByID(4).Name);
+        Assert.NotNull(SheetManager.Others.FindByName("PowerMax"));
+        Assert.NotNull(SheetManager.FoePoint.FindByID(1));
+        Assert.Equal(1000, SheetManager.Store.FindByID(1).GoldCount);
+        Assert.NotEmpty(SheetManager.LoadingTips.GetAll());
+    }
+
+    [Fact]
+    public void AnSDataRowIsReadById()
+    {
+        TestEngine.Fresh();
+        SData_PlayerProp prop = SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 200001);
+        Assert.Equal("zhaoyun", prop.modelfile);
+        Assert.Null(SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 1));
     }
 
     [Fact]

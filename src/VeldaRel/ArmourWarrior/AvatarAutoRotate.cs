@@ -45,7 +45,7 @@ namespace VeldaRel.ArmourWarrior
 
                 // The drag rest angle is set to the tween's start angle, so dragging and tweening
                 // share the same origin.
-                m_avatarDragging.dragDefault = m_tweenRotation.from.y;
+                m_avatarDragging.AutoRotateAngle = m_tweenRotation.from.y;
 
                 // These subscriptions are made on every enable and removed in OnDisable, so they
                 // do not pile up.
@@ -79,7 +79,7 @@ namespace VeldaRel.ArmourWarrior
         /// </summary>
         private void OnEnterRecommendView(object _sender, EventArgs _args)
         {
-            m_avatarDragging.dragEnable = false;
+            m_avatarDragging.enabled = false;
             // While the recommend view is open, the tween controls the rotation instead of the
             // user's drag.
             m_avatarDragging.ForceControl = true;
@@ -88,11 +88,11 @@ namespace VeldaRel.ArmourWarrior
         private void OnReturnMainView(object _sender, EventArgs _args)
         {
             PlayReverse();
-            m_avatarDragging.dragEnable = true;
+            m_avatarDragging.enabled = true;
             m_avatarDragging.ForceControl = false;
             // The drag value is reset to the start angle so the model does not jump back to where
             // it was before the tween.
-            m_avatarDragging.dragValue = m_tweenRotation.from.y;
+            m_avatarDragging.CurrentAngle = m_tweenRotation.from.y;
             m_tweenRotation.enabled = false;
         }
     }

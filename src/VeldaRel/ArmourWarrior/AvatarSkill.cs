@@ -33,7 +33,7 @@ namespace VeldaRel.ArmourWarrior
                 m_editSkillEffect.SetActive(false);
             }
 
-            SheetManager.SkillPropRow r = SheetManager.skillPropSheet.FindByID(skillPropID);
+            SheetManager.SkillPropRow r = SheetManager.SkillProp.FindByID(skillPropID);
             GameObject cur_effect = null;
             if (m_skillsMap.ContainsKey(r.m_effectName))
             {
@@ -76,7 +76,7 @@ namespace VeldaRel.ArmourWarrior
         {
             // The parameter is used as a skill prop ID, and the voice plays only when that row's
             // voice ID is not zero.
-            SheetManager.SkillPropRow row = SheetManager.skillPropSheet.FindByID(audioID);
+            SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByID(audioID);
             if (row.m_voiceID != 0)
             {
                 AudioManager.PlayAvatarVoice(row.m_voiceID);

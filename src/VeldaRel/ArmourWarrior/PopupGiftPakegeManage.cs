@@ -126,7 +126,7 @@ namespace VeldaRel.ArmourWarrior
                     return originalGiftButtonStyle;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("ChangeGiftButtonWord").Value;
+                return SheetManager.Others.FindByName("ChangeGiftButtonWord").BaseValueNum;
             }
 
             set
@@ -156,7 +156,7 @@ namespace VeldaRel.ArmourWarrior
                     return floatGiftPopup;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("FloatOpenGift").Value;
+                return SheetManager.Others.FindByName("FloatOpenGift").BaseValueNum;
             }
 
             set         
@@ -184,7 +184,7 @@ namespace VeldaRel.ArmourWarrior
                     return closeFloatGift;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("CloseFloatGift").Value;
+                return SheetManager.Others.FindByName("CloseFloatGift").BaseValueNum;
             }
 
             set
@@ -205,7 +205,7 @@ namespace VeldaRel.ArmourWarrior
                     return closeBillPop;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("ClosePromptInterface").Value;
+                return SheetManager.Others.FindByName("ClosePromptInterface").BaseValueNum;
             }
 
             set
@@ -226,7 +226,7 @@ namespace VeldaRel.ArmourWarrior
                     return onlineGiftPopup;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("OnlineOpenGift").Value;
+                return SheetManager.Others.FindByName("OnlineOpenGift").BaseValueNum;
             }
 
             set
@@ -254,7 +254,7 @@ namespace VeldaRel.ArmourWarrior
                     return randomRole;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("SelectLockAvatar").Value;
+                return SheetManager.Others.FindByName("SelectLockAvatar").BaseValueNum;
             }
 
             set
@@ -275,7 +275,7 @@ namespace VeldaRel.ArmourWarrior
                     return oringinalBillButtonStyle;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("ChangePayButtonWord").Value;
+                return SheetManager.Others.FindByName("ChangePayButtonWord").BaseValueNum;
             }
 
             set
@@ -300,7 +300,7 @@ namespace VeldaRel.ArmourWarrior
                     return levelUnlock;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("LevelUnlock").Value;
+                return SheetManager.Others.FindByName("LevelUnlock").BaseValueNum;
             }
             set
             {
@@ -320,7 +320,7 @@ namespace VeldaRel.ArmourWarrior
                     return openGoldenArmour;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("OpenGoldenArmour").Value;
+                return SheetManager.Others.FindByName("OpenGoldenArmour").BaseValueNum;
             }
 
             set
@@ -341,7 +341,7 @@ namespace VeldaRel.ArmourWarrior
                     return openOneYuanGift;
                 }
 
-                return SheetManager.GlobalVariableByName.FindByName("OpenButton").Value;
+                return SheetManager.Others.FindByName("OpenButton").BaseValueNum;
             }
 
             set
@@ -369,7 +369,7 @@ namespace VeldaRel.ArmourWarrior
             }
 
             // A table value of 0 enables the remote config; any other value keeps local data only.
-            OpenBackControl = SheetManager.GlobalVariableByName.FindByName("OpenBackControl").Value == 0;
+            OpenBackControl = SheetManager.Others.FindByName("OpenBackControl").BaseValueNum == 0;
 
             if (!GiftInit)
             {
@@ -384,17 +384,17 @@ namespace VeldaRel.ArmourWarrior
 
                 LocalPopupDatas.Clear();
 
-                SheetManager.PopupGiftRow[] popupGiftRows = SheetManager.PopupGiftByID.GetAll();
+                SheetManager.PopupGiftRow[] popupGiftRows = SheetManager.PopupGift.GetAll();
                 for (int i = 0; i < popupGiftRows.Length; i++)
                 {
                     PopupData data = new PopupData();
 
-                    data.id = popupGiftRows[i].ID;
-                    data.srcUi = popupGiftRows[i].PageFrom;
-                    data.dstUi = popupGiftRows[i].PageArrive;
-                    data.prob = popupGiftRows[i].Probability;
-                    data.giftId = popupGiftRows[i].ActivityID;
-                    data.count = popupGiftRows[i].Count;
+                    data.id = popupGiftRows[i].PopupGiftID;
+                    data.srcUi = popupGiftRows[i].LoginDay;
+                    data.dstUi = popupGiftRows[i].ChangeMoney;
+                    data.prob = popupGiftRows[i].giftType;
+                    data.giftId = popupGiftRows[i].ChangeMoneyType;
+                    data.count = popupGiftRows[i].SetTime;
 
                     LocalPopupDatas.Add(data);
                 }

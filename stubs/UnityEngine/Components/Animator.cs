@@ -21,7 +21,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No controller runs here: a state is entered only by Play/CrossFade, and its clip is taken as one second long.</summary>
+    /// <summary>The part of a controller asset that runs here: an int parameter's value enters a state, and a state whose
+    /// clip ends goes on to the next. The host fills it, as the editor would give the asset.</summary>
+    public sealed class AnimatorController
+    {
+        internal readonly Dictionary<(string, int), string> m_enter = new Dictionary<(string, int), string>();
+        internal readonly Dictionary<int, string> m_exit = new Dictionary<int, string>();
+    }
+
+    /// <summary>A state is entered by Play/CrossFade or by the controller's transitions; its clip is taken as one second long.</summary>
     public class Animator : Behaviour
     {
         internal const string BaseLayer = "Base Layer.";
@@ -30,6 +38,7 @@ namespace UnityEngine
         [SerializeField] float m_speed = 1f;
         [SerializeField] AnimatorUpdateMode m_updateMode;
         [SerializeField] Avatar m_avatar;
+        [SerializeField] AnimatorController m_controller;
         readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
         readonly Dictionary<string, int> m_integers = new Dictionary<string, int>();
         readonly HashSet<string> m_triggers = new HashSet<string>();
@@ -73,7 +82,16 @@ namespace UnityEngine
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(0, 0f); }
 
         public void SetFloat(string name, float value) { m_floats[name] = value; }
-        public void SetInteger(string name, int value) { m_integers[name] = value; }
+        public void SetInteger(string name, int value)
+        {
+            m_integers[name] = value;
+            if (m_controller != null && m_controller.m_enter.TryGetValue((name, value), out string state) && StateHash(state) != m_state) Play(state);
+        }
+        /// <summary>The host's part: SetInteger(intParam, value) enters stateName.</summary>
+        public void AddTransition(string intParam, int value, string stateName) { Controller.m_enter[(intParam, value)] = stateName; }
+        /// <summary>The host's part: when stateName's clip ends, nextState is entered.</summary>
+        public void AddExit(string stateName, string nextState) { Controller.m_exit[StateHash(stateName)] = nextState; }
+        AnimatorController Controller { get { return m_controller ?? (m_controller = new AnimatorController()); } }
         public int GetInteger(string name) { return m_integers.TryGetValue(name, out int value) ? value : 0; }
         public void SetTrigger(string name) { m_triggers.Add(name); }
 
@@ -81,6 +99,7 @@ namespace UnityEngine
         {
             float dt = m_updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
             if (m_state != 0) m_time += dt * m_speed / ClipLength;
+            if (m_time >= 1f && m_controller != null && m_controller.m_exit.TryGetValue(m_state, out string next)) Play(next);
         }
     }
 }

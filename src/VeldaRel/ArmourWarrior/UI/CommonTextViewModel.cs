@@ -44,12 +44,12 @@ namespace VeldaRel.ArmourWarrior.UI
             // Any type other than ABOUT or HELP leaves the previous title and text in place.
             if (CommontextType == COMMONTEXTTYPE.ABOUT)
             {            
-                    View.Title.key = "LabelGuanYu";
+                    View.Title.spriteName = "LabelGuanYu";
                     View.ContentLable.text = Model.GuanyuStr;                
             }
             else if (CommontextType == COMMONTEXTTYPE.HELP)
             {
-                View.Title.key = "LabelBangZhu";
+                View.Title.spriteName = "LabelBangZhu";
                 View.ContentLable.text = Model.HelpStr;
             }            
             View.Show();

@@ -82,7 +82,7 @@ namespace VeldaRel.ArmourWarrior.UI
             Record("超强铠甲礼包");
             PopupGiftPakegeManage.Instance.FromUI = DataPool.Instance.m_currentNode;
             PopupGiftPakegeManage.Instance.DestinationUI = NodeType.None;            
-            giftpanel.gift.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
+            giftpanel.View.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
             UI_Manager.ChangePanel(UI_Manager.PanelType.HaoHuaLiBaoPanel, false);
             giftpanel.Show(GIFTPAKEGE.KAPO);
         }
@@ -104,11 +104,11 @@ namespace VeldaRel.ArmourWarrior.UI
             // to avatar choice.
             if (DataPool.Instance.m_currentNode == NodeType.SelectLevel)
             {
-                giftpanel.gift.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
+                giftpanel.View.TargetPanel = UI_Manager.PanelType.LevelChoicePanel;
             }
             else
             {
-                giftpanel.gift.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
+                giftpanel.View.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
             }
             giftpanel.Show(GIFTPAKEGE.WING);
         }
@@ -124,7 +124,7 @@ namespace VeldaRel.ArmourWarrior.UI
             PopupGiftPakegeManage.Instance.FromUI = DataPool.Instance.m_currentNode;
             PopupGiftPakegeManage.Instance.DestinationUI = NodeType.None;                   
             UI_Manager.ChangePanel(UI_Manager.PanelType.HaoHuaLiBaoPanel, false);          
-            giftpanel.gift.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
+            giftpanel.View.TargetPanel = UI_Manager.PanelType.ChoiceAvatarPanel;
             giftpanel.Show(GIFTPAKEGE.ROLE);
         }
 

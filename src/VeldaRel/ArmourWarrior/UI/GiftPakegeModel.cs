@@ -13,8 +13,8 @@ namespace VeldaRel.ArmourWarrior.UI
         /// </summary>
         public int GetCurrency(int id)
         {
-            var row = SheetManager.Activitys.FindByID(id);
-            return row.m_Currency;
+            var row = SheetManager.Activity.FindByID(id);
+            return row.Price;
         }
     }
 }

@@ -137,7 +137,7 @@ namespace VeldaRel.ArmourWarrior.UI
 
         public void SetCurrency(int num)
         {
-            if (GiftPakegeViewModel.CurrentPakegeType == GIFTPAKEGE.ONE)
+            if (GiftPakegeViewModel.RecordGiftPakegeType == GIFTPAKEGE.ONE)
             {
                 // The ONE bundle always shows a fixed price and ignores num.
                 Currency.text = "0.1元";

@@ -152,8 +152,8 @@ namespace VeldaRel.ArmourWarrior.UI
 
             // The activity row is used without a null check, so giftId must exist in the activity
             // table.
-            var activityRow = SheetManager.ActivityByID.FindByID(giftId);
-            StatisticsManager.navigatePage(2, "礼包界面", "立即购买", "购买礼包: " + activityRow.Name);
+            var activityRow = SheetManager.Activity.FindByID(giftId);
+            StatisticsManager.navigatePage(2, "礼包界面", "立即购买", "购买礼包: " + activityRow.Activityname);
 
             CommonFunc.BuyGiftSucceed(giftId);
 

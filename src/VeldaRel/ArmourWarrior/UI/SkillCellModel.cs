@@ -15,6 +15,8 @@ namespace VeldaRel.ArmourWarrior.UI
 
 		private int m_cellIndex;
 
+		private int m_skillMaxLevel;
+
 		public SkillCellModel()
 		{
 		}
@@ -47,7 +49,7 @@ namespace VeldaRel.ArmourWarrior.UI
 				// SkillUpgradeData for the new level stays in sync.
 				this.m_skillData.skillLevel = value;
 				// Needs Init to have run first, since m_skillProp is read here.
-				this.m_skillUpgrade = SheetManager.SkillUpgradeSheet.FindByID_Level(this.m_skillProp.SkillID, this.m_skillData.skillLevel);
+				this.m_skillUpgrade = SheetManager.SkillUpgrade.FindByID_Level(this.m_skillProp.SpellID, this.m_skillData.skillLevel);
 			}
 		}
 
@@ -60,6 +62,21 @@ namespace VeldaRel.ArmourWarrior.UI
 			set
 			{
 				this.m_skillData.IsUnlock = value;
+			}
+		}
+
+		/// <summary>
+		/// The level cap the cell was shown with (the SkillMaxLevel value of the Others table).
+		/// </summary>
+		public int skillMaxlevel
+		{
+			get
+			{
+				return this.m_skillMaxLevel;
+			}
+			set
+			{
+				this.m_skillMaxLevel = value;
 			}
 		}
 
@@ -80,8 +97,8 @@ namespace VeldaRel.ArmourWarrior.UI
 			// The SkillData is stored as given, so level and unlock writes through this model go
 			// to that same object.
 			this.m_skillData = data;
-			this.m_skillProp = SheetManager.SkillPropSheet.FindByID(data.skillID);
-			this.m_skillUpgrade = SheetManager.SkillUpgradeSheet.FindByID_Level(this.m_skillProp.SkillID, this.m_skillData.skillLevel);
+			this.m_skillProp = SheetManager.SkillProp.FindByID(data.skillID);
+			this.m_skillUpgrade = SheetManager.SkillUpgrade.FindByID_Level(this.m_skillProp.SpellID, this.m_skillData.skillLevel);
 		}
 	}
 }

@@ -39,22 +39,22 @@ public class SkillCellViewModel : MonoBehaviour
 		View.Init();
 		View.Reset();
 	
-		View.SetSkillIcon(Model.SkillIcon.iconName);
+		View.SetSkillIcon(Model.SkillPropertyData.SkillName);
 
 		//skill is select skill
-		if(Model.SkillIcon.isSelectSkill)
+		if(Model.SkillPropertyData.IsSpell)
 		{
 			View.ShowSkillAttribute(true);
-			SheetManager.OthersRow maxLevel = SheetManager.OthersSheet.FindByName("SkillMaxLevel");
-			View.SetSkillAttribute(Model.currentLevel,maxLevel.Value,Model.SkillProp.hurtValue,Model.SkillProp.hurtRate);
+			SheetManager.OthersRow maxLevel = SheetManager.Others.FindByName("SkillMaxLevel");
+			View.SetSkillAttribute(Model.SkillLevel,maxLevel.BaseValueNum,Model.SkillUpgradeData.HurtValue,Model.SkillUpgradeData.HurtRate);
 			// Cached here so SkillUpgrade and SkillUnlock can re-check the cap without reading the
 			// sheet again; it is only set for select skills.
-			Model.skillMaxlevel = maxLevel.Value;
+			Model.skillMaxlevel = maxLevel.BaseValueNum;
 			
 			//hadunlock and is not max level
-			if(Model.isUnlock)
+			if(Model.IsUnlock)
 			{
-				ShowUpgradeOrMaxlevel(maxLevel.Value);
+				ShowUpgradeOrMaxlevel(maxLevel.BaseValueNum);
 			}
 			else
 			{
@@ -64,7 +64,7 @@ public class SkillCellViewModel : MonoBehaviour
 		}
 		else
 		{
-			View.SetSkillDescription(Model.SkillIcon.description);
+			View.SetSkillDescription(Model.SkillUpgradeData.Desc);
 
 		}
 		
@@ -79,7 +79,7 @@ public class SkillCellViewModel : MonoBehaviour
 	private void ShowUpgradeOrMaxlevel(int maxLevelValue)
 	{
 		//level >= max
-		if(Model.currentLevel >= maxLevelValue)
+		if(Model.SkillLevel >= maxLevelValue)
 		{
 			HideUpgrade();
 			View.ShowMaxLevel(true);
@@ -99,7 +99,7 @@ public class SkillCellViewModel : MonoBehaviour
 		View.ClickSkillUnlockEvent += OnClickSKillUnlock;
 		
 		View.ShowCurrency(true);
-		View.SetCurrency((WealthData.Type)(Model.SkillIcon).unlockType,Model.SkillIcon.unlockCurrency);
+		View.SetCurrency((WealthData.Type)(Model.SkillPropertyData).buySkillType,Model.SkillPropertyData.buySkillNumber);
 	}
 
 	private void HideUnlock()
@@ -120,8 +120,8 @@ public class SkillCellViewModel : MonoBehaviour
 		View.ShowCurrency(true);
 		// When currencyDiamond is above zero the cost is shown as Gold and taken from money;
 		// otherwise price is shown as Diamond. OnClickSkillUpgrade spends the same way.
-		View.SetCurrency(Model.SkillProp.currencyDiamond>0? WealthData.Type.Gold:WealthData.Type.Diamond,
-				Model.SkillProp.currencyDiamond>0?Model.SkillProp.currencyDiamond: Model.SkillProp.price);
+		View.SetCurrency(Model.SkillUpgradeData.UpgradeCopperCost>0? WealthData.Type.Gold:WealthData.Type.Diamond,
+				Model.SkillUpgradeData.UpgradeCopperCost>0?Model.SkillUpgradeData.UpgradeCopperCost: Model.SkillUpgradeData.UpgradeDiamondCost);
 	}
 
 	private void HideUpgrade()
@@ -140,37 +140,37 @@ public class SkillCellViewModel : MonoBehaviour
 		// purchase goes through.
 		View.SkillToggle.isChecked = true;
 
-		if(Model.SkillProp.currencyDiamond > 0)
+		if(Model.SkillUpgradeData.UpgradeCopperCost > 0)
 		{
-			int needMoney = Model.SkillProp.currencyDiamond;
+			int needMoney = Model.SkillUpgradeData.UpgradeCopperCost;
 			// SimAddMoney tests the deduction before AddMoney applies it, so a failed check spends
 			// nothing.
-			if(DataPool.Instance.SimAddMoney(-needMoney))
+			if(DataPool.Player.SimAddMoney(-needMoney))
 			{
-				DataPool.Instance.AddMoney(-needMoney, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),2,(int)needMoney,4,6 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddMoney(-needMoney, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),2,(int)needMoney,4,6 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUpgrade();
 			}
 			else
 			{
 				// Only one recharge callback is held; setting it here replaces any callback
 				// another screen registered earlier.
-				DataPool.m_action_ChargeSuccess = OnChargeSkillUpgradeSuccess; 
-				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillProp.currencyDiamond, 0);
+				DataPool.OnBuySucess = OnChargeSkillUpgradeSuccess; 
+				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillUpgradeData.UpgradeCopperCost, 0);
 			}
 		}
-		else if(Model.SkillProp.price > 0)
+		else if(Model.SkillUpgradeData.UpgradeDiamondCost > 0)
 		{
-			if(DataPool.Instance.SimAddRMB(-Model.SkillProp.price))
+			if(DataPool.Player.SimAddRMB(-Model.SkillUpgradeData.UpgradeDiamondCost))
 			{
-				DataPool.Instance.AddRMB(-Model.SkillProp.price, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),1,Model.SkillProp.price,4,6 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddRMB(-Model.SkillUpgradeData.UpgradeDiamondCost, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),1,Model.SkillUpgradeData.UpgradeDiamondCost,4,6 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUpgrade();
 			}
 			else
 			{
-				DataPool.m_action_ChargeSuccess = OnChargeSkillUpgradeSuccess; 
-				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillProp.price, 0);
+				DataPool.OnBuySucess = OnChargeSkillUpgradeSuccess; 
+				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillUpgradeData.UpgradeDiamondCost, 0);
 			}
 		}
 	}
@@ -180,34 +180,34 @@ public class SkillCellViewModel : MonoBehaviour
 		View.SkillToggle.isChecked = true;
 
 		// An unlockType that is neither Gold nor Diamond does nothing at all.
-		if(Model.SkillIcon.unlockType == (int)WealthData.Type.Gold)
+		if(Model.SkillPropertyData.buySkillType == (int)WealthData.Type.Gold)
 		{
-			if(DataPool.Instance.SimAddMoney(-Model.SkillIcon.unlockCurrency))
+			if(DataPool.Player.SimAddMoney(-Model.SkillPropertyData.buySkillNumber))
 			{
-				DataPool.Instance.AddMoney(-Model.SkillIcon.unlockCurrency, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),2,Model.SkillIcon.unlockCurrency,4,3 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddMoney(-Model.SkillPropertyData.buySkillNumber, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),2,Model.SkillPropertyData.buySkillNumber,4,3 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUnlock(); 
 			}
 			else
 			{
 				//充值黄金
-				DataPool.m_action_ChargeSuccess = OnChargeUnLockSuccess;
-				PointOutScript.ShowHint(WealthData.Type.Gold, -Model.SkillIcon.unlockCurrency, 2);
+				DataPool.OnBuySucess = OnChargeUnLockSuccess;
+				PointOutScript.ShowHint(WealthData.Type.Gold, -Model.SkillPropertyData.buySkillNumber, 2);
 			}
 		}
-		else if(Model.SkillIcon.unlockType == (int)WealthData.Type.Diamond)
+		else if(Model.SkillPropertyData.buySkillType == (int)WealthData.Type.Diamond)
 		{
-			if(DataPool.Instance.SimAddRMB(-Model.SkillIcon.unlockCurrency))
+			if(DataPool.Player.SimAddRMB(-Model.SkillPropertyData.buySkillNumber))
 			{
-				DataPool.Instance.AddRMB(-Model.SkillIcon.unlockCurrency, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),1,Model.SkillIcon.unlockCurrency,4,3 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddRMB(-Model.SkillPropertyData.buySkillNumber, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),1,Model.SkillPropertyData.buySkillNumber,4,3 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUnlock();
 			}
 			else
 			{
 				//充值钻石
-				DataPool.m_action_ChargeSuccess = OnChargeUnLockSuccess;
-				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillIcon.unlockCurrency, 2);
+				DataPool.OnBuySucess = OnChargeUnLockSuccess;
+				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillPropertyData.buySkillNumber, 2);
 			}
 		}
 	}
@@ -215,33 +215,33 @@ public class SkillCellViewModel : MonoBehaviour
 	//充值升级技能
 	private void OnChargeSkillUpgradeSuccess()
 	{
-		if(Model.SkillProp.currencyDiamond > 0)
+		if(Model.SkillUpgradeData.UpgradeCopperCost > 0)
 		{
-			int needMoney = Model.SkillProp.currencyDiamond;
-			if(DataPool.Instance.SimAddMoney(-needMoney))
+			int needMoney = Model.SkillUpgradeData.UpgradeCopperCost;
+			if(DataPool.Player.SimAddMoney(-needMoney))
 			{
-				DataPool.Instance.AddMoney(-needMoney, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),2,(int)needMoney,4,6 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddMoney(-needMoney, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),2,(int)needMoney,4,6 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUpgrade();
 			}
 			else
 			{
-				DataPool.m_action_ChargeSuccess = OnChargeSkillUpgradeSuccess; 
-				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillProp.currencyDiamond, 2);
+				DataPool.OnBuySucess = OnChargeSkillUpgradeSuccess; 
+				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillUpgradeData.UpgradeCopperCost, 2);
 			}
 		}
-		else if(Model.SkillProp.price > 0)
+		else if(Model.SkillUpgradeData.UpgradeDiamondCost > 0)
 		{
-			if(DataPool.Instance.SimAddRMB(-Model.SkillProp.price))
+			if(DataPool.Player.SimAddRMB(-Model.SkillUpgradeData.UpgradeDiamondCost))
 			{
-				DataPool.Instance.AddRMB(-Model.SkillProp.price, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),1,Model.SkillProp.price,4,6 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddRMB(-Model.SkillUpgradeData.UpgradeDiamondCost, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),1,Model.SkillUpgradeData.UpgradeDiamondCost,4,6 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUpgrade();
 			}
 			else
 			{
-				DataPool.m_action_ChargeSuccess = OnChargeSkillUpgradeSuccess; 
-				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillProp.price, 2);
+				DataPool.OnBuySucess = OnChargeSkillUpgradeSuccess; 
+				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillUpgradeData.UpgradeDiamondCost, 2);
 			}
 		}
 	}
@@ -249,11 +249,11 @@ public class SkillCellViewModel : MonoBehaviour
 	private void SkillUpgrade()
 	{
 		//adjust data
-		Model.currentLevel++;
+		Model.SkillLevel++;
 
 		//统计信息
-		int ShowSkillID = Model.SkillIcon.cd_skill_id - (Model.SkillIcon.cd_avatar_id-1)*4;
-		string navigateName = SheetManager.AvatarSheet.FindByID(Model.SkillIcon.cd_avatar_id).strName
+		int ShowSkillID = Model.SkillPropertyData.SpellID - (Model.SkillPropertyData.AvatarID-1)*4;
+		string navigateName = SheetManager.AvatarBasic.FindByID(Model.SkillPropertyData.AvatarID).Name
 			+ "升级技能" + ShowSkillID;
 		StatisticsManager.navigatePage(2,"技能界面","升级",navigateName);
 
@@ -264,7 +264,7 @@ public class SkillCellViewModel : MonoBehaviour
 		ShowUpgradeOrMaxlevel(Model.skillMaxlevel);
 		
 		//show  change
-		View.SetSkillAttribute(Model.currentLevel, Model.skillMaxlevel, Model.SkillProp.hurtValue, Model.SkillProp.hurtRate);
+		View.SetSkillAttribute(Model.SkillLevel, Model.skillMaxlevel, Model.SkillUpgradeData.HurtValue, Model.SkillUpgradeData.HurtRate);
 
 		UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).avatarInfoBar.Refresh();
 		UI_Hint.Show(CommonFunc.getCN("技能升级成功"), UI_Hint.IconType.None);
@@ -272,32 +272,32 @@ public class SkillCellViewModel : MonoBehaviour
 
 	private void OnChargeUnLockSuccess()
 	{
-		if(Model.SkillIcon.unlockType == (int)WealthData.Type.Gold)
+		if(Model.SkillPropertyData.buySkillType == (int)WealthData.Type.Gold)
 		{
-			if(DataPool.Instance.SimAddMoney(-Model.SkillIcon.unlockCurrency))
+			if(DataPool.Player.SimAddMoney(-Model.SkillPropertyData.buySkillNumber))
 			{
-				DataPool.Instance.AddMoney(-Model.SkillIcon.unlockCurrency, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),2,Model.SkillIcon.unlockCurrency,4,3 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddMoney(-Model.SkillPropertyData.buySkillNumber, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),2,Model.SkillPropertyData.buySkillNumber,4,3 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUnlock(); 
 			}
 			else
 			{
-				DataPool.m_action_ChargeSuccess = OnChargeUnLockSuccess;
-				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillIcon.unlockCurrency, 0);
+				DataPool.OnBuySucess = OnChargeUnLockSuccess;
+				PointOutScript.ShowHint (WealthData.Type.Gold, -Model.SkillPropertyData.buySkillNumber, 0);
 			}
 		}
-		else if(Model.SkillIcon.unlockType == (int)WealthData.Type.Diamond)
+		else if(Model.SkillPropertyData.buySkillType == (int)WealthData.Type.Diamond)
 		{
-			if(DataPool.Instance.SimAddRMB(-Model.SkillIcon.unlockCurrency))
+			if(DataPool.Player.SimAddRMB(-Model.SkillPropertyData.buySkillNumber))
 			{
-				DataPool.Instance.AddRMB(-Model.SkillIcon.unlockCurrency, AnalyzeType.Unknow);
-				StatisticsManager.use(Model.SkillIcon.cd_skill_id,-9999,DataPool.Instance.GetMaxPassedFoePointID(1),1,Model.SkillIcon.unlockCurrency,4,3 + "_" + Model.SkillIcon.cd_skill_id);
+				DataPool.Player.AddRMB(-Model.SkillPropertyData.buySkillNumber, AnalyzeType.Unknow);
+				StatisticsManager.use(Model.SkillPropertyData.SpellID,-9999,DataPool.Player.GetMaxPassedFoePointID(1),1,Model.SkillPropertyData.buySkillNumber,4,3 + "_" + Model.SkillPropertyData.SpellID);
 				SkillUnlock();
 			}
 			else
 			{
-				DataPool.m_action_ChargeSuccess = OnChargeUnLockSuccess;
-				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillIcon.unlockCurrency, 0);
+				DataPool.OnBuySucess = OnChargeUnLockSuccess;
+				PointOutScript.ShowHint (WealthData.Type.Diamond, -Model.SkillPropertyData.buySkillNumber, 0);
 			}
 		}
 	
@@ -310,13 +310,13 @@ public class SkillCellViewModel : MonoBehaviour
 	public void SkillUnlock( bool isNavigate = true)
 	{
 		//adjust data
-		Model.isUnlock = true;
+		Model.IsUnlock = true;
 
 		//统计信息
 		if(isNavigate == true)
 		{
-			int ShowSkillID = Model.SkillIcon.cd_skill_id - (Model.SkillIcon.cd_avatar_id-1)*4;
-			string navigateName = SheetManager.AvatarSheet.FindByID(Model.SkillIcon.cd_avatar_id).strName
+			int ShowSkillID = Model.SkillPropertyData.SpellID - (Model.SkillPropertyData.AvatarID-1)*4;
+			string navigateName = SheetManager.AvatarBasic.FindByID(Model.SkillPropertyData.AvatarID).Name
 			+ "解锁技能" + ShowSkillID;
 			StatisticsManager.navigatePage(2,"技能界面","解锁",navigateName);
 		}
@@ -331,7 +331,7 @@ public class SkillCellViewModel : MonoBehaviour
 		//通知外部
 		if( SkillUnlockEvent != null)
 		{
-			SkillUnlockEvent(Model.SkillIcon.cd_skill_id);
+			SkillUnlockEvent(Model.SkillPropertyData.SpellID);
 		}
 
 		UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel).avatarInfoBar.Refresh();

@@ -89,11 +89,11 @@ public class SkillView : MonoBehaviour
 		SkillCellViewModel viewModel = skillCell;
 		UI_Dialog ui_dialog = UI_Dialog.Show(string.Empty, UI_Dialog.ButtonType.UnLockSkill, false, skillID);
 		CPlayerPropValues playerProp = new CPlayerPropValues();
-		playerProp.avatarID = SheetManager.SkillPropSheet.FindByID(skillID).cd_avatar_id;
+		playerProp.ID = SheetManager.SkillProp.FindByID(skillID).AvatarID;
 		viewModel.View.SkillToggle.isChecked = true;
 		// If funds are short, the recharge callback buys the skill again and then unlocks it; on a
 		// direct success it unlocks at once.
-		ui_dialog.m_Action_YellowButtonOnClick = () =>
+		ui_dialog.AvatarBuyCallBack = () =>
 		{
 			bool isSuccess = CommonFunc.BuySkill (playerProp, skillID, -9999, ()=>{CommonFunc.BuySkill (playerProp, skillID, -9999, null); viewModel.SkillUnlock(false);});
 			if(isSuccess)
@@ -101,7 +101,7 @@ public class SkillView : MonoBehaviour
 				viewModel.SkillUnlock(false);
 			}
 		};
-		ui_dialog.m_Action_GrayButtonOnClick = () =>
+		ui_dialog.CloseCallback = () =>
 		{
 		};
 	}

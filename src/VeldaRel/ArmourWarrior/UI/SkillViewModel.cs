@@ -49,23 +49,23 @@ public class SkillViewModel : MonoBehaviour
 		// Cleared lists are required so the random hint icons only come from this avatar's skills.
 		View.Reset();
 		
-		List<SheetManager.SkillPropRow> skillList = SheetManager.SkillPropSheet.FindByAvatarID(avatarID);
+		List<SheetManager.SkillPropRow> skillList = SheetManager.SkillProp.FindByAvatarID(avatarID);
 		//init skill data
 		for(int i=0; i < skillList.Count;i++)
 		{
 			// Assumes the sheet lists no more skills than there are cells.
 			SkillCellViewModel skillCell = m_cellSkillIconSet[i].GetComponent<SkillCellViewModel>();
-			skillCell.Init(SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find(skill=>skill.skillID == skillList[i].cd_skill_id));
+			skillCell.Init(SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find(skill=>skill.skillID == skillList[i].SpellID));
 			// This adds a handler each time Init is called, and nothing removes it before the next
 			// Init.
 			skillCell.SkillUnlockEvent += OnSkillUnlock;
 
 
 			//keep can unlock skill and can level up model list
-			bool isSelectSkill = skillCell.Model.SkillIcon.isSelectSkill;
+			bool isSelectSkill = skillCell.Model.SkillPropertyData.IsSpell;
 			int skillMaxLevel = skillCell.Model.skillMaxlevel;
-			int skillCurrentLevel = skillCell.Model.currentLevel;
-			bool isUnlock = skillCell.Model.isUnlock;
+			int skillCurrentLevel = skillCell.Model.SkillLevel;
+			bool isUnlock = skillCell.Model.IsUnlock;
 
 			// Only select skills below the cap are hint candidates; unlocked ones can upgrade,
 			// locked ones can unlock.
@@ -134,7 +134,7 @@ public class SkillViewModel : MonoBehaviour
 			//通知管理类切换到该ID技能
 			if(skillIcon != null)
 			{
-				SelectSkillChangedEvent(skillIcon.Model.SkillIcon.cd_skill_id);
+				SelectSkillChangedEvent(skillIcon.Model.SkillPropertyData.SpellID);
 			}
 
 		}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What an enemy is built from: its EnemyProp row ID.
+/// </summary>
+public class CDataIn_Init
+{
+	public int NPCID;
+}

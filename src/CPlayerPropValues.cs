@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A hero's combat values in battle, built by FunctionCombat.InitAvatarBasProp from the hero's
+/// level row, wings and the global rates. CurHP is the hero's one HP store in battle: the death
+/// check, the HUD and the result all read it.
+/// </summary>
+public class CPlayerPropValues
+{
+	public int ID;
+	public int Level;
+	public int CurHP;
+	public int FinalMaxHP;
+	public int CurMP;
+	public int FinalMaxMP;
+	public int Charge;
+	public int FinalAttack;
+	public int FinalDefence;
+	public float Hit;
+	public float Dodge;
+	public float Crit;
+	public float CritHurt;
+	public float BonusDamage;
+	// Slot indices of the hero's unlocked skills (CommonFunc.BuySkill adds to it).
+	public List<int> m_Props = new List<int>();
+}

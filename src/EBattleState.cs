@@ -1,0 +1,9 @@
+/// <summary>
+/// How the last battle ended, as the result screens record it.
+/// </summary>
+public enum EBattleState
+{
+	None = 0,
+	IsWin = 1,
+	isLose = 2,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 场景编号: the index of each scene in the build list, as SceneSwitch loads it.
+/// </summary>
+public enum GameScene
+{
+	MAIN_CITY = 4,
+}

@@ -1,0 +1,208 @@
+using System.IO;
+using UnityEngine;
+using VeldaRel.ArmourWarrior.UI;
+using Xunit;
+
+/// <summary>
+/// Heroes (issue 8, J40-J47): the avatar screen as the main menu opens it; levelling and buying heroes,
+/// skills, wings and the gold weapon; real-money offers answered by the billing stand-in.
+/// </summary>
+public class HeroTests
+{
+	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
+
+	/// <summary>From scene 0 to the main menu, where the avatar screen is the panel shown.</summary>
+	static UI_AvatarChoicePanel OpenAvatarScreen()
+	{
+		TestEngine.Fresh();
+		AndroidJavaObject.PayAnswer = "0";
+		SceneWelcome.once = false;
+		Host.Scenes.Install();
+		Host.Scenes.Start();
+		Do("wait 2");
+		Do("tap button_GameStart");
+		Do("wait 6");
+		return UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
+	}
+
+	static void Choose(UI_AvatarChoicePanel panel, int avatarID)
+	{
+		panel.OnIconsClick(panel.avatarOrder.IndexOf(avatarID));
+		Do("wait 1");
+	}
+
+	static SheetManager.AvatarUpgradeRow UpgradeRow(int avatarID)
+	{
+		return SheetManager.AvatarUpgrade.FindByAvatarID_Level(avatarID, DataPool.Player.GetAvatar(avatarID).Level);
+	}
+
+	static void SetWallet(int gold, int diamonds)
+	{
+		DataPool.Player.AddMoney(gold - DataPool.Player.Money, AnalyzeType.Unknow);
+		DataPool.Player.AddRMB(diamonds - DataPool.Player.RMB, AnalyzeType.Unknow);
+	}
+
+	[Fact]
+	public void ChoosingAHero_ShowsItsCombatPowerAndKeepsItForBattle()
+	{
+		var panel = OpenAvatarScreen();
+		DataPool.Player.AddNewAvatar(2);
+
+		Choose(panel, 2);
+
+		Assert.Equal(2, panel.currentAvatarId);
+		Assert.Equal(DataPool.Player.GetAvatar(2).GetCombatPower(), panel.m_currentAvatarCombatPower);
+		Assert.Equal(2, DataPool.Player.ReadyToBattleID);
+	}
+
+	[Fact]
+	public void LevelUp_PaysTheTableCostAndRaisesTheLevel()
+	{
+		var panel = OpenAvatarScreen();
+		Choose(panel, 4);
+		SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
+		SetWallet(100000, 10000);
+		int level = DataPool.Player.GetAvatar(4).Level;
+
+		panel.m_playerLevelUpView.ClickToLevelUp();
+
+		Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
+		if (row.UpgradeCostType == (int)WealthData.Type.Gold) Assert.Equal(100000 - row.UpgradeCost, (int)DataPool.Player.Money);
+		else Assert.Equal(10000 - row.UpgradeCost, (int)DataPool.Player.RMB);
+	}
+
+	[Fact]
+	public void LevelUp_WithTooLittleMoney_OpensTheTopUpPromptAndKeepsEverything()
+	{
+		var panel = OpenAvatarScreen();
+		Choose(panel, 4);
+		SetWallet(0, 0);
+		int level = DataPool.Player.GetAvatar(4).Level;
+
+		panel.m_playerLevelUpView.ClickToLevelUp();
+		Do("wait 1");
+
+		Assert.Equal(level, (int)DataPool.Player.GetAvatar(4).Level);
+		Assert.Equal(0, (int)DataPool.Player.Money);
+		Assert.NotNull(DataPool.OnBuySucess);
+		Assert.NotNull(Object.FindObjectOfType<PointOutScript>());
+	}
+
+	[Fact]
+	public void LevelUp_AtTheMaxLevel_TakesNothing()
+	{
+		var panel = OpenAvatarScreen();
+		Choose(panel, 4);
+		DataPool.Player.GetAvatar(4).Level = AvatarData.GetMaxLevel();
+		SetWallet(100000, 10000);
+
+		panel.m_playerLevelUpView.ClickToLevelUp();
+
+		Assert.Equal(AvatarData.GetMaxLevel(), (int)DataPool.Player.GetAvatar(4).Level);
+		Assert.Equal(100000, (int)DataPool.Player.Money);
+		Assert.Equal(10000, (int)DataPool.Player.RMB);
+	}
+
+	[Fact]
+	public void BuyingAHeroForGold_AddsItToTheSavedHeroes()
+	{
+		var panel = OpenAvatarScreen();
+		SheetManager.AvatarBasicRow row = SheetManager.AvatarBasic.FindByID(2);
+		Assert.Equal(0, row.BuyType);
+		SetWallet(row.BuyPrice + 5, 0);
+		Choose(panel, 2);
+		panel.m_playerLevelUpView.SetAvatarID();
+
+		panel.m_playerLevelUpView.ClickToBuyAvatar(false);
+
+		Assert.True(DataPool.Player.ContainAvatar(2));
+		Assert.Equal(5, (int)DataPool.Player.Money);
+	}
+
+	[Fact]
+	public void RealMoneyWings_Unpaid_LeaveTheDataAsItWas()
+	{
+		var panel = OpenAvatarScreen();
+		SetWallet(1000, 100);
+
+		panel.m_wingPanel.ChangeAvatar(4);
+		panel.m_wingPanel.OnBuyWingClick();
+		Do("wait 1");
+
+		Assert.Equal(0, DataPool.GetAvatarWingLevel(4));
+		Assert.Equal(1000, (int)DataPool.Player.Money);
+		Assert.Equal(100, (int)DataPool.Player.RMB);
+	}
+
+	[Fact]
+	public void RealMoneyWings_Paid_GiveTheWings()
+	{
+		var panel = OpenAvatarScreen();
+		AndroidJavaObject.PayAnswer = "1";
+
+		panel.m_wingPanel.ChangeAvatar(4);
+		panel.m_wingPanel.OnBuyWingClick();
+		Do("wait 1");
+		AndroidJavaObject.PayAnswer = "0";
+
+		Assert.Equal(1, DataPool.GetAvatarWingLevel(4));
+	}
+
+	[Fact]
+	public void WingLevelUp_PaysTheWingTableCost()
+	{
+		var panel = OpenAvatarScreen();
+		DataPool.Player.m_wingsLevel[3] = 1;
+		SheetManager.WingsRow row = SheetManager.Wings.FindByAvatarID_Level(4, 1);
+		SetWallet(100000, 10000);
+
+		panel.m_wingPanel.ChangeAvatar(4);
+		panel.m_wingPanel.OnLevelupClick();
+
+		Assert.Equal(2, DataPool.GetAvatarWingLevel(4));
+		Assert.Equal(row.iCostType == 0 ? 100000 - row.iUsingCost : 100000, (int)DataPool.Player.Money);
+	}
+
+	[Fact]
+	public void GoldWeaponLevelUp_PaysDiamondsAndRefusesAShortfall()
+	{
+		var panel = OpenAvatarScreen();
+		Choose(panel, 4);
+		DataPool.Player.m_moneyWeaponLevel[3] = 1;
+		int price = SheetManager.WeaponConfig.FindByroleId_level_weaponType(4, 1, 2).PetalNum;
+		SetWallet(0, price - 1);
+
+		panel.m_weaponPanel.OnLevelupClick();
+		Assert.Equal(1, DataPool.Player.GetMoneyWeaponLevel(4));
+
+		SetWallet(0, price);
+		panel.m_weaponPanel.OnLevelupClick();
+		Assert.Equal(2, DataPool.Player.GetMoneyWeaponLevel(4));
+		Assert.Equal(0, (int)DataPool.Player.RMB);
+	}
+
+	[Fact]
+	public void SkillUnlock_PaysItsPriceAndIsSaved()
+	{
+		OpenAvatarScreen();
+		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == 401);
+		if (skill == null)
+		{
+			skill = new SkillData(401);
+			DataPool.Player.avatarSkills.Add(skill);
+		}
+		skill.IsUnlock = false;
+		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByID(401);
+		SetWallet(row.buySkillNumber + 7, row.buySkillNumber + 7);
+		GameObject go = new GameObject("SkillCell", typeof(SkillCellView), typeof(SkillCellViewModel));
+		var cell = go.GetComponent<SkillCellViewModel>();
+		cell.View = go.GetComponent<SkillCellView>();
+		cell.Init(skill);
+
+		EventDelegate.Execute(cell.View.SkillUnlock.onClick);
+
+		Assert.True(DataPool.Player.avatarSkills.Find(s => s.skillID == 401).IsUnlock);
+		int left = row.buySkillType == (int)WealthData.Type.Gold ? DataPool.Player.Money : DataPool.Player.RMB;
+		Assert.Equal(7, left);
+	}
+}

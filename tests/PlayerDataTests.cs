@@ -1,0 +1,138 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J3 the player's progress: made or read back at start (RPCCall.rpcEnterGame), kept by DataPool's
+/// repeating save and the save on quit; stamina growing back (DataPool.Update); a hero's level (AvatarData.AddExp).
+/// </summary>
+public class PlayerDataTests
+{
+	/// <summary>The global object's part of SceneWelcome.Awake: tables, the enter-game request, the repeating save.</summary>
+	static DataPool StartGame()
+	{
+		GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCCall), typeof(ResourceManager));
+		SingletonBehaviour<ResourceManager>.Instance.LoadGameData();
+		SingletonBehaviour<RPCCall>.Instance.rpcEnterGame();
+		SingletonBehaviour<DataPool>.Instance.StartSaveData();
+		SingletonBehaviour<DataPool>.Instance.isPlayerUnitInit = true;
+		return DataPool.Instance;
+	}
+
+	/// <summary>The next run of the game: same save folder, nothing else kept.</summary>
+	static void Restart()
+	{
+		string saveFolder = Application.persistentDataPath;
+		EngineLoop.Reset();
+		Application.persistentDataPath = saveFolder;
+	}
+
+	[Fact]
+	public void ProgressSavedInOneRunIsReadBackInTheNext()
+	{
+		TestEngine.Fresh();
+		StartGame();
+		int gold = DataPool.Player.Money;
+		int diamonds = DataPool.Player.RMB;
+		DataPool.Player.AddMoney(500, AnalyzeType.Unknow);
+		DataPool.Player.AddRMB(30, AnalyzeType.Unknow);
+		DataPool.Player.AddNewAvatar(4);
+		DataPool.Player.AddNewAvatar(2);
+		EngineLoop.Run(7f);
+
+		Restart();
+		StartGame();
+		Assert.Equal(gold + 500, (int)DataPool.Player.Money);
+		Assert.Equal(diamonds + 30, (int)DataPool.Player.RMB);
+		Assert.True(DataPool.Player.ContainAvatar(2));
+		Assert.Equal(4, DataPool.Player.MajorAvatarID);
+	}
+
+	[Fact]
+	public void TheSaveOnQuitKeepsWhatTheRepeatingSaveHasNotYetWritten()
+	{
+		TestEngine.Fresh();
+		StartGame();
+		EngineLoop.Run(0.5f);
+		DataPool.Player.AddMoney(123, AnalyzeType.Unknow);
+		EngineLoop.Quit();
+
+		Restart();
+		StartGame();
+		Assert.Equal(2000 + 123, (int)DataPool.Player.Money);
+	}
+
+	[Fact]
+	public void SpendingMoreGoldThanThePlayerHasIsRefused()
+	{
+		TestEngine.Fresh();
+		StartGame();
+		int gold = DataPool.Player.Money;
+
+		bool spent = DataPool.Player.AddWealth(new WealthData(WealthData.Type.Gold, -(gold + 1), 0), AnalyzeType.BuyItem);
+
+		Assert.False(spent);
+		Assert.Equal(gold, (int)DataPool.Player.Money);
+		Assert.True(DataPool.Player.AddWealth(new WealthData(WealthData.Type.Gold, -gold, 0), AnalyzeType.BuyItem));
+		Assert.Equal(0, (int)DataPool.Player.Money);
+	}
+
+	[Fact]
+	public void StaminaGrowsBackAfterTheSetSeconds()
+	{
+		TestEngine.Fresh();
+		DataPool pool = StartGame();
+		DataPool.Player.AddPower(-5, AnalyzeType.Unknow);
+		int power = DataPool.Player.Power;
+		Assert.Equal(pool.PowerMax - 5, power);
+
+		// Spending from full restarts the clock: nothing grows back before the set seconds.
+		EngineLoop.Run(1f);
+		Assert.Equal(power, (int)DataPool.Player.Power);
+
+		DataPool.Player.LastAutoAddPowerTime = pool.GetNowTime() - pool.PowerAutoAddEspSecond;
+		EngineLoop.Run(1f);
+		Assert.Equal(power + pool.PowerAutoAddNum, (int)DataPool.Player.Power);
+	}
+
+	[Fact]
+	public void StaminaStopsGrowingAtItsMaximum()
+	{
+		TestEngine.Fresh();
+		DataPool pool = StartGame();
+		DataPool.Player.AddPower(-1, AnalyzeType.Unknow);
+		DataPool.Player.LastAutoAddPowerTime = pool.GetNowTime() - 10 * pool.PowerAutoAddEspSecond;
+		EngineLoop.Run(3f);
+		Assert.Equal(pool.PowerMax, (int)DataPool.Player.Power);
+	}
+
+	[Fact]
+	public void AHeroGainsALevelWhenItsExperiencePassesTheLevelTable()
+	{
+		TestEngine.Fresh();
+		StartGame();
+		DataPool.Player.AddNewAvatar(4);
+		AvatarData hero = DataPool.Player.GetAvatar(4);
+		int need = SheetManager.AvatarLevelExp.FindByLevel(1).Exp;
+
+		Assert.False(hero.AddExp(need - 1, AnalyzeType.CombatIng));
+		Assert.Equal(1, (int)hero.Level);
+
+		Assert.True(hero.AddExp(11, AnalyzeType.CombatIng));
+		Assert.Equal(2, (int)hero.Level);
+		Assert.Equal(10, (int)hero.Exp);
+	}
+
+	[Fact]
+	public void ExperienceStopsAtTheLastLevelOfTheTable()
+	{
+		TestEngine.Fresh();
+		StartGame();
+		DataPool.Player.AddNewAvatar(4);
+		AvatarData hero = DataPool.Player.GetAvatar(4);
+
+		Assert.True(hero.AddExp(1000000, AnalyzeType.RMBBuy));
+		Assert.Equal(AvatarData.GetMaxLevel(), (int)hero.Level);
+		Assert.Equal(0, (int)hero.Exp);
+		Assert.False(hero.AddExp(100, AnalyzeType.RMBBuy));
+	}
+}

@@ -1,0 +1,158 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using VeldaRel.ArmourWarrior.UI;
+using Xunit;
+
+/// <summary>Issue 5a: sound, localised text, back key, the phone-side calls, analytics, server config and cloud save.</summary>
+public class ServicesTests
+{
+    // Loads one table from this text, replacing what its accessor held before (the tables parse on first access).
+    static void LoadTable(string name, string text)
+    {
+        typeof(SheetManager).GetField("m_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        try { SheetManager.initDataWWW(name + ".dat", text); } catch (System.ArgumentException) { SheetManager.ReadSheetData(name + ".dat"); SheetManager.initDataWWW(name + ".dat", text); }
+        typeof(SheetManager).GetProperty(name).GetValue(null);
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+    }
+
+    static string Shipped(string name)
+    {
+        return File.ReadAllText(Path.Combine(Application.resourcesPath, "UI/sheetdata/" + name + ".txt"));
+    }
+
+    // The global object as SceneWelcome makes it, with the services these jobs use and a new player.
+    static GameObject GlobalObject()
+    {
+        GameObject go = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCRet), typeof(ServerDataManager), typeof(DataPersistence), typeof(AudioManager), typeof(AndroidBackButtonClick));
+        DataPool.Instance.playerUnit = new PlayerUnit();
+        return go;
+    }
+
+    [Fact]
+    public void J6_PlayByTableIdPlaysMusicAndMutedEffects()
+    {
+        TestEngine.Fresh();
+        LoadTable("Audios", Shipped("Audios"));
+        EngineLoop.SceneObject("GlobalObject", typeof(AudioManager));
+
+        AudioManager.effectMute = true;
+        AudioManager.Play(300);
+        AudioManager.Play(3);
+
+        AudioSource[] sources = Object.FindObjectsOfType<AudioSource>();
+        AudioSource music = sources.Single(s => s.loop);
+        AudioSource effect = sources.Single(s => !s.loop);
+        Assert.True(AudioManager.CheckMusicOnPlaying(300));
+        Assert.False(music.mute);
+        Assert.Equal(0.6f, music.volume, 3);
+        Assert.True(effect.mute);
+        Assert.Equal(1f, effect.volume, 3);
+    }
+
+    [Fact]
+    public void J7_GetCNShowsTheTextOfAKeyAndTheKeyWhenMissing()
+    {
+        TestEngine.Fresh();
+        LoadTable("CHNToEng", "2$Gold$Gold coins$Start$Play$");
+
+        Assert.Equal("Gold coins", CommonFunc.getCN("Gold"));
+        Assert.Equal("NoSuchKey", CommonFunc.getCN("NoSuchKey"));
+
+        CInternational.Load("", "EN");
+        Assert.Equal("开始游戏", CInternational.Get("Start"));
+        Assert.Equal("Nope", CInternational.Get("Nope"));
+    }
+
+    [Fact]
+    public void J9_TheBackKeyClosesTheTopDialogThroughItsNoCallback()
+    {
+        TestEngine.Fresh();
+        GameObject global = GlobalObject();
+        UI_Manager manager = global.AddComponent<UI_Manager>();
+        manager.m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
+        // The dialog prefab as the asset holds it: its tween group shows and hides it with one tween.
+        GameObject pop = EngineLoop.Prefab("PopMessage", typeof(UI_Dialog), typeof(UI_TweenGroup), typeof(TweenScale));
+        Set(pop.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { pop.GetComponent<TweenScale>() });
+        Set(pop.GetComponent<UI_Dialog>(), "m_tweenGroup", pop.GetComponent<UI_TweenGroup>());
+        manager.popMessage_UIPreAsset = pop;
+        AndroidBackButtonClick.activeF = false;
+        AndroidBackButtonClick.lastTime = 0;
+        EngineLoop.Frame();
+
+        bool no = false;
+        UI_Dialog dialog = UI_Dialog.Show("Quit?", UI_Dialog.ButtonType.YesNo);
+        dialog.NoCallback = () => no = true;
+        Input.Press("Escape");
+        EngineLoop.Frame();
+
+        Assert.True(no);
+        Assert.Null(UI_Dialog.Me);
+    }
+
+    [Fact]
+    public void J12_HelpShowsTheHelpTitleAndThePhoneSidesText()
+    {
+        TestEngine.Fresh();
+        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(UI_Manager));
+        global.GetComponent<UI_Manager>().m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
+        GameObject prefab = EngineLoop.Prefab("CommonText", typeof(TweenPosition), typeof(CommonTextView), typeof(CommonTextViewModel));
+        prefab.GetComponent<CommonTextViewModel>().View = prefab.GetComponent<CommonTextView>();
+        CommonTextViewModel text = Object.Instantiate(prefab).GetComponent<CommonTextViewModel>();
+
+        text.CommontextType = COMMONTEXTTYPE.HELP;
+        text.Show();
+
+        Assert.Equal("LabelBangZhu", text.View.Title.spriteName);
+        Assert.Equal("", text.View.ContentLable.text);
+        Assert.True(text.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J13_GiveRewardFromThePhoneAddsTheGoldItNames()
+    {
+        TestEngine.Fresh();
+        GlobalObject();
+        GameObject java = EngineLoop.SceneObject("JavaInterface", typeof(JavaInterfaceData));
+        int gold = DataPool.Player.Money;
+
+        java.SendMessage("giveReward", "1_1_500");
+        DataPool.Instance.SendMessage("reduceItems", "10000_200");
+
+        Assert.Equal(gold + 300, (int)DataPool.Player.Money);
+    }
+
+    [Fact]
+    public void J14_AnalyticsDescribeAPurchaseForThePhoneSide()
+    {
+        TestEngine.Fresh();
+        LoadTable("AvatarBasic", Shipped("AvatarBasic"));
+
+        string name = SheetManager.AvatarBasic.FindByID(1).Name;
+        Assert.Equal("购买人物_" + name, StatisticsManager.GetUseAttributeDescription("2_1"));
+        Assert.Equal("升级人物_" + name, StatisticsManager.GetUseAttributeDescription("5_1"));
+        StatisticsManager.startLevel(1);
+    }
+
+    [Fact]
+    public void J63_ServerConfigAndCloudSaveEndOnTheirErrorPathOffline()
+    {
+        TestEngine.Fresh();
+        GameObject global = GlobalObject();
+        EngineLoop.Frame();
+
+        ServerDataManager.I.LoadData();
+        DataPersistence persistence = global.GetComponent<DataPersistence>();
+        persistence.StartCoroutine(persistence.SaveToServer("UP_" + persistence.GetPlayerAccount(), "{}"));
+        EngineLoop.Run(0.5f);
+
+        Assert.True(ServerDataManager.I.IsReadDone);
+        Assert.False(persistence.lastIsOk);
+        Assert.Contains("offline", persistence.lastError);
+    }
+}

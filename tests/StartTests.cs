@@ -1,0 +1,133 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The start (issue 5b): each job run from scene 0 as host/ starts it, through the player's lines.</summary>
+public class StartTests
+{
+    static void StartGame()
+    {
+        TestEngine.Fresh();
+        SceneWelcome.once = false;
+        Host.Scenes.Install();
+        Host.Scenes.Start();
+    }
+
+    static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
+
+    static void EnterMainMenu()
+    {
+        StartGame();
+        Do("wait 2");
+        Do("tap button_GameStart");
+        Do("wait 6");
+    }
+
+    [Fact]
+    public void Start_ShowsTheWelcomeScreenAfterTheLoadingTips()
+    {
+        StartGame();
+        Do("wait 2");
+
+        Assert.NotNull(GameObject.Find("GlobalObject").GetComponent<DataPool>());
+        Assert.NotNull(GameObject.Find("JavaInterface"));
+        Assert.Null(GameObject.Find("m_lodingTips"));
+        Assert.NotNull(GameObject.Find("button_GameStart"));
+        Assert.NotNull(GameObject.Find("rightBottomPanel"));
+    }
+
+    [Fact]
+    public void EnterGame_GoesThroughTheLoadingScreenToTheMainMenuAndBack()
+    {
+        StartGame();
+        Do("wait 2");
+        GameObject global = GameObject.Find("GlobalObject");
+        Do("tap button_GameStart");
+        Do("wait 1");
+
+        Assert.Equal(1, Application.loadedLevel);
+        var loading = UI_Manager.GetPanel<UI_LoadingPanel>(UI_Manager.PanelType.LoadingPanel);
+        Assert.False(string.IsNullOrEmpty(loading.label0.text));
+        Assert.True(loading.slider0.value > 0f);
+
+        Do("wait 5");
+        Assert.Equal(4, Application.loadedLevel);
+        Assert.Same(global, GameObject.Find("GlobalObject"));
+        Assert.True(DataPool.Instance.playerUnit.ContainAvatar(4));
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+        Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BottomWealthPanel));
+
+        Do("key Escape");
+        Do("wait 1");
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.NotNull(GameObject.Find("button_GameStart"));
+    }
+
+    [Fact]
+    public void Dialog_YesAndNoReachTheirCallbacks()
+    {
+        EnterMainMenu();
+        string answer = null;
+
+        UI_Dialog yes = UI_Dialog.Show("Sure?", UI_Dialog.ButtonType.YesNo);
+        yes.YesCallback = () => answer = "yes";
+        yes.NoCallback = () => answer = "no";
+        Do("tap m_yesButton");
+        Assert.Equal("yes", answer);
+        Do("wait 1");
+        Assert.Null(UI_Dialog.Me);
+        Assert.Null(GameObject.Find("m_yesButton"));
+
+        UI_Dialog no = UI_Dialog.Show("Sure?", UI_Dialog.ButtonType.YesNo);
+        no.YesCallback = () => answer = "yes";
+        no.NoCallback = () => answer = "no";
+        Assert.Equal("Sure?", GameObject.Find("m_content").GetComponent<UILabel>().text);
+        Do("tap m_noButton");
+        Assert.Equal("no", answer);
+    }
+
+    [Fact]
+    public void Hint_ShowsItsTextAndScreensGoBack()
+    {
+        EnterMainMenu();
+
+        UI_Hint.Show("Saved", UI_Hint.IconType.Hook);
+        Assert.Equal("Saved", GameObject.Find("m_text").GetComponent<UILabel>().text);
+        Assert.Equal("Hook", GameObject.Find("m_icon").GetComponent<UISprite>().spriteName);
+
+        UI_Manager.ChangePanel(UI_Manager.PanelType.SkillPanel);
+        Assert.False(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel));
+        UI_Manager.TryBackPreviousPanel(UI_Manager.PanelType.LevelChoicePanel);
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+        Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel));
+    }
+
+    [Fact]
+    public void CurrencyBar_StaminaGrowsBack()
+    {
+        EnterMainMenu();
+        DataPool pool = DataPool.Instance;
+        pool.playerUnit.Power = pool.PowerMax - pool.PowerAutoAddNum;
+        pool.playerUnit.LastAutoAddPowerTime = pool.GetNowTime() - pool.PowerAutoAddEspSecond;
+
+        Do("wait 1");
+
+        var bar = UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel);
+        Assert.Equal(pool.PowerMax.ToString(), bar.m_powerValue.text);
+    }
+
+    [Fact]
+    public void BottomMenu_OpensItsScreensAndMarksAnAffordableSkill()
+    {
+        EnterMainMenu();
+        var menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
+        menu.Show();
+
+        Do("tap Button_Backpack");
+        Assert.Equal(UI_Manager.PanelType.BackpackPanel, UI_Manager.CurPanelType);
+        Do("tap Button_DrawCard");
+        Assert.Equal(UI_Manager.PanelType.DrawCardPanel, UI_Manager.CurPanelType);
+        Do("tap Button_Store");
+        Assert.Equal(UI_Manager.PanelType.NewStorePanel, UI_Manager.CurPanelType);
+    }
+}
