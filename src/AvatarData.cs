@@ -136,7 +136,7 @@ public class AvatarData
 	}
 
 	/// <summary>
-	/// 等级属性表的属性，加上装备翅膀的生命加成
+	/// 等级属性表里这个捕将当前等级的属性
 	/// </summary>
 	public TotalAttribute GetTotalAttribute()
 	{

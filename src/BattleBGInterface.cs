@@ -5,12 +5,20 @@
 public static class BattleBGInterface
 {
 	/// <summary>
-	/// Asks whether the battle is played in the 3D battle scene (true) or in the 2D battle
-	/// simulator (false). The 3D scene is used whenever its root (StartInit) is present.
+	/// Asked by the loading screen once the battle's resources are ready: true when the battle is
+	/// played in the 3D battle scene, which is then loaded from here (the loading screen waits for
+	/// it); false when the 2D battle simulator is in place, and the loading screen loads the scene
+	/// itself.
 	/// </summary>
 	public static bool BG_EnterBattleScene()
 	{
-		return UnityEngine.Object.FindObjectOfType<StartInit>() != null || SingletonBehaviour<BattleSim>.Instance == null;
+		if (SingletonBehaviour<BattleSim>.Instance != null)
+		{
+			return false;
+		}
+		PreloadSceneData sceneData = SingletonBehaviour<SceneSwitch>.Instance.preloadSceneData;
+		UnityEngine.Application.LoadLevel(sceneData != null ? sceneData.SceneUIID : 5);
+		return true;
 	}
 
 	/// <summary>

@@ -56,6 +56,15 @@ public class BattleManager : Singleton<BattleManager> {
     public bool b0401HeadPic;
     public bool bShow0401;
     public bool bYao0402;
+    // A purchase during battle (CommonFunc.BuyAvatar/BuySkill) asks the battle to refresh the hero's data, skills or props.
+    public bool m_isNeedRefresh_data, m_isNeedRefresh_Skill, m_isNeedRefresh_Prop;
+    public int RecommendAvatarID; // the hero the level detail recommended for this battle
+    // The battle scene's state (StartInit): 1 once the win is told; the HUD state; the endless HUD's score; the scene is built; a PvP fight (never here).
+    public int m_iPassBattle;
+    public int m_iCurrBattleState;
+    public int m_iHelpPlayerAmount;
+    public bool m_bEnterFightScene;
+    public bool m_bPVPOnline;
 
     bool _DoSimCombat1000;
     int m_runtimeDmg;
@@ -391,6 +400,7 @@ public class BattleManager : Singleton<BattleManager> {
         // loss shows it at once.
         if (AppearBornPlayer == CombatResult.Win)
         {
+            m_iPassBattle = 1;
             BG_CallFunction(BG_FunctionType.EndBattle);
             EventTimer.Create(1.0f, ShowCombatResult);
         }
@@ -631,6 +641,7 @@ public class BattleManager : Singleton<BattleManager> {
     {
         m_lastTime = -1.0f;
         AppearBornPlayer = CombatResult.Unknow;
+        m_iPassBattle = 0;
         _bgCallFunctionType = BG_FunctionType.None;
         m_battleUseTime = 0;
         _IsGamePause = false;
@@ -706,13 +717,7 @@ public class BattleManager : Singleton<BattleManager> {
                 m_lastLevelFoeIDs.Remove(foeID);
             }
 
-            // The foe's drop joins the rewards list; the level is won when its last foe dies.
-            SheetManager.EnemyPropRow foeRow = SheetManager.EnemyProp.FindByID(foeID);
-            List<WealthData> drops = foeRow != null ? CommonFunc.RandomDrop(foeRow.BaseDropID) : null;
-            for (int d = 0; drops != null && d < drops.Count; ++d)
-            {
-                AddReward(drops[d]);
-            }
+            // The level is won when its last foe dies (the foe's drops are picked up in the scene).
             if (m_initLstLvlFoeIDs.Count > 0 && CheckBattleIsEnd())
             {
                 TellCombatResult(CombatResult.Win);
@@ -930,6 +935,41 @@ public class BattleManager : Singleton<BattleManager> {
     #region 跑酷关
     public void EnterEndlessBattle(List<int> ids, int _foePointId)
     {
+        // An endless level: its waves are the FoeRush rows of id _foePointId + 10000 (one wave per
+        // ten foe ids), and it is passed on reaching the points of all their foes.
+        Battle_type = CombatType.EndlessCombat;
+
+        DataPool.Player.ChoiceLimitAvatarIDs.Clear();
+        DataPool.Player.ChoiceLimitAvatarIDs.AddRange(ids);
+        PlayerPropertyUpdate.Instance.InitAvatarList(Battle_type);
+
+        InitBattle(ids, false);
+
+        m_curFoePointId = _foePointId;
+        m_hasShow = false;
+        m_totalDmg = 0;
+        m_nowTotalDmg = 0;
+        m_totalNeedDmg = 0;
+        EndlessStageRound = 0;
+        List<SheetManager.FoeRushRow> frl = SheetManager.FoeRush.FindByID_Diff(_foePointId + 10000, 0);
+        for (int i = 0; i < frl.Count; ++i)
+        {
+            SheetManager.EnemyPropRow foe = SheetManager.EnemyProp.FindByID(frl[i].foeID);
+            m_totalNeedDmg += (foe != null ? foe.BaseWorth : 0) * frl[i].conveyV;
+        }
+
+        EndlessLevelData eld = DataPool.Player.GetEndlessLevelData(_foePointId);
+        if (eld == null)
+        {
+            eld = new EndlessLevelData();
+            eld.m_id = _foePointId;
+            eld.m_unlocked = true;
+            DataPool.Player.EndlessLevelDatas.Add(eld);
+        }
+        eld.m_enterTimes += 1;
+
+        PreloadSceneData pdd = new PreloadSceneData(5, null);
+        SceneSwitch.Instance.ChangeScene(pdd);
     }
     public float EndlessBattleEfficiencyPointMul()
     {

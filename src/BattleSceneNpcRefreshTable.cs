@@ -416,7 +416,7 @@ public class BattleSceneNPCRefreshTable
         {
             for (int n = 0; n < RefreshedNpcGroupList[i].m_count; n++)
             {
-                if (RefreshedNpcGroupList[i].m_Npcs[n].NpcId == monsterID)
+                if (RefreshedNpcGroupList[i].m_Npcs[n].m_id == monsterID)
                 {
                     count++;
                 }
@@ -712,7 +712,7 @@ public class BattleSceneNPCRefreshTable
     private NpcData_Out CreatNpcData(CBattleSceneNPCRefreshData refreshData, int i)
     {
         NpcData_Out newData = new NpcData_Out();
-        newData.NpcId = refreshData.npcDt[i].npcMonsterId;
+        newData.m_id = refreshData.npcDt[i].npcMonsterId;
         newData.m_strNpcModelName = new string(refreshData.npcDt[i].npcMonsterName);
         newData.m_camp = refreshData.npcDt[i].npcCamp;
         newData.m_gender = refreshData.npcDt[i].npcMonsterGenderID;

@@ -21,6 +21,8 @@ public class CPlayerPropValues
 	public float Crit;
 	public float CritHurt;
 	public float BonusDamage;
+	// The damage the hero took this frame (the battle scene zeroes it each frame).
+	public float m_fDamage;
 	// Slot indices of the hero's unlocked skills (CommonFunc.BuySkill adds to it).
 	public List<int> m_Props = new List<int>();
 }

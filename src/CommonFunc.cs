@@ -331,7 +331,7 @@ public static class CommonFunc
         _itemTypes = SheetUtility.SplitByComma(_awardData.defaultItemType);
         for (int i = 0; i < _itemNumbers.Length; ++i)
         {
-            _dropItemData.Add(new WealthData((WealthData.Type)_itemTypes[i], _items[i], _itemNumbers[i]));
+            _dropItemData.Add(new WealthData((WealthData.Type)_itemTypes[i], _itemNumbers[i], _items[i]));
         }
         int[] _chanceItemNumbers, _chanceItems, _chanceItemTypes;
         _chanceItemNumbers = SheetUtility.SplitByComma(_awardData.chanceNumber);
@@ -346,7 +346,7 @@ public static class CommonFunc
             // roll in four, a chance of 0 never passes, and a chance of 1 or more always passes.
             if (UnityEngine.Random.Range(0f, 1f) < _chance[i])
             {
-                _dropItemData.Add(new WealthData((WealthData.Type)_chanceItemTypes[i], _chanceItems[i], _chanceItemNumbers[i]));
+                _dropItemData.Add(new WealthData((WealthData.Type)_chanceItemTypes[i], _chanceItemNumbers[i], _chanceItems[i]));
             }
         }
         // Callers get null rather than an empty list when nothing was produced.

@@ -17,10 +17,10 @@ public class DelayTween : MonoBehaviour
 	        Target.LoopTimeChangedEvent += OnLoopTimeChanged;
             Target.PingPongDirectionChangedEvent += OnPingPongDirectionChanged;
 	        Target.ResetToBeginning();
-	        // Sets the tweener's dur field to 0 and samples the start pose at once, so the first
+	        // Sets the tweener's factor to 0 and samples the start pose at once, so the first
 	        // frame matches the beginning.
-	        Target.dur = 0.0f;
-	        Target.Sample(Target.dur, false);
+	        Target.tweenFactor = 0.0f;
+	        Target.Sample(Target.tweenFactor, false);
 	    }
 	}
 

@@ -54,7 +54,7 @@ public class EffectManager : SingletonBehaviour<EffectManager>
     public GameObject ReLoadEffect(int effectID)
     {
         SheetManager.EffectPropRow row = SheetManager.EffectProp.FindByID(effectID);
-        GameObject effectGo = Resources.Load("Prefab/Effect/" + row.Effect) as GameObject;
+        GameObject effectGo = Resources.Load("Prefab/Effect/" + row.EffectPath) as GameObject;
         m_effecteLib.Add(effectID, effectGo);
         return effectGo;
     }

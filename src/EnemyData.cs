@@ -96,7 +96,6 @@ public class EnemyData
     public int m_iInstanceId;
     public int enemyType = -1;      //刷怪表的波次ID，场景里摆放的敌人为 -1
     public int m_type;
-    public int m_iMonsterID;
     public bool m_bIsBoss;
     public bool m_bIsKeRen;
     /// <summary>The enemy's run speeds, size and reach, which StartInit sets per model.</summary>

@@ -109,6 +109,8 @@ public static class FunctionCombat
 		callOut.IsDodge = false;
 		callOut.IsOngoing = false;
 		callOut.IsDead = false;
+		callOut.DropItems.Clear();
+		callOut.Exp = 0;
 
 		PlayerProperty player = PlayerPropertyUpdate.Instance.m_props;
 		if (player == null || player.m_basicProp == null || npc == null)
@@ -182,9 +184,39 @@ public static class FunctionCombat
 				callOut.IsDead = true;
 				if (tell)
 				{
+					DropOnKill(npc, callOut);
 					BattleManager.Instance.TellKillOneFoe(npc.ID);
 				}
 			}
+		}
+	}
+
+	/// <summary>
+	/// A killed enemy drops a roll of its drop table (EnemyProp BaseDropID): exp is given at once
+	/// and told in callOut.Exp; the rest become pickups (callOut.DropItems) that the scene grants
+	/// when the hero reaches them. nLevel is the pickup pool: 1 gold, 21 diamonds.
+	/// </summary>
+	static void DropOnKill(CNPCPropValues npc, CDataOut_Update callOut)
+	{
+		SheetManager.EnemyPropRow row = SheetManager.EnemyProp.FindByID(npc.ID);
+		List<WealthData> drops = row != null ? CommonFunc.RandomDrop(row.BaseDropID) : null;
+		for (int i = 0; drops != null && i < drops.Count; ++i)
+		{
+			if (drops[i].m_type == WealthData.Type.Exp)
+			{
+				callOut.Exp += drops[i].m_number;
+				continue;
+			}
+			CDataOut_DropItem item = CommonFunc.WealthData2DropItemData(drops[i]);
+			if (item.nLevel <= 0)
+			{
+				item.nLevel = 1;
+			}
+			callOut.DropItems.Add(item);
+		}
+		if (callOut.Exp > 0)
+		{
+			BattleManager.Instance.AddRewardRuntime(new WealthData(WealthData.Type.Exp, callOut.Exp, 0));
 		}
 	}
 

@@ -75,7 +75,7 @@ public class GameGlobalInfo  {
     public static string[] g_strModelNameArray = new string[6];
     public static ParticleSystem[] PlayerSwapParticleArray = new ParticleSystem[6];
     public static int[] g_iIsLow = new int[6];
-    /// <summary>The current hero's values, copied by StartInit every frame for the HUD and the hero's controller.</summary>
+    /// <summary>A copy of the current hero's values that StartInit refreshes every frame (the HP store itself is PlayerPropertyUpdate's).</summary>
     public static CPlayerPropValues g_CurPlayerProp = new CPlayerPropValues();
     public static int g_MagicWand_Lv = 0;
     public static int g_WupinClassType = 0;//每帧更新的掉落池个数

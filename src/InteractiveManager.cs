@@ -21,7 +21,7 @@ public class InteractiveManager : SingletonBehaviour<InteractiveManager>
 
     public static int Focus // 操作不可数
     {
-        get { return singleton.focusCount; }
+        get { return Instance.focusCount; }
     }
 
     // フォーカスをパネルに与える
@@ -34,46 +34,46 @@ public class InteractiveManager : SingletonBehaviour<InteractiveManager>
 
         // Only the panel currently raised is kept in focusOldPanel; earlier ones are pushed onto
         // focusPanelList so a later DecFocusPanel can raise them again.
-        if (null != singleton.focusOldPanel)
+        if (null != Instance.focusOldPanel)
         {
-            singleton.focusPanelList.Add(singleton.focusOldPanel);
-            singleton.RestorePanel(singleton.focusOldPanel);
+            Instance.focusPanelList.Add(Instance.focusOldPanel);
+            Instance.RestorePanel(Instance.focusOldPanel);
         }
 
-        singleton.FocusPanel(addPanel);
+        Instance.FocusPanel(addPanel);
 
-        singleton.focusCount++;
-        if ((Focus > 0) && (false == singleton.maskIsActive))
+        Instance.focusCount++;
+        if ((Focus > 0) && (false == Instance.maskIsActive))
         {
-            singleton.SwitchMask(true);
+            Instance.SwitchMask(true);
         }
     }
 
     // フォーカスを解除
     public static void DecFocusPanel()
     {
-        if (null != singleton.focusOldPanel)
+        if (null != Instance.focusOldPanel)
         {
-            singleton.RestorePanel(singleton.focusOldPanel);
+            Instance.RestorePanel(Instance.focusOldPanel);
         }
 
-        int focusPanelCount = singleton.focusPanelList.Count;
+        int focusPanelCount = Instance.focusPanelList.Count;
         if (0 != focusPanelCount)
         {
-            if (null != singleton.focusPanelList[focusPanelCount - 1])
+            if (null != Instance.focusPanelList[focusPanelCount - 1])
             {
-                singleton.FocusPanel(singleton.focusPanelList[focusPanelCount - 1]);
+                Instance.FocusPanel(Instance.focusPanelList[focusPanelCount - 1]);
             }
 
-            singleton.focusPanelList.RemoveAt(focusPanelCount - 1);
+            Instance.focusPanelList.RemoveAt(focusPanelCount - 1);
         }
 
         // Calling this with no focus still decrements, so focusCount can go below zero and a later
         // AddFocusPanel will not turn the mask on.
-        singleton.focusCount--;
-        if ((Focus <= 0) && (true == singleton.maskIsActive))
+        Instance.focusCount--;
+        if ((Focus <= 0) && (true == Instance.maskIsActive))
         {
-            singleton.SwitchMask(false);
+            Instance.SwitchMask(false);
         }
     }
 
@@ -93,7 +93,7 @@ public class InteractiveManager : SingletonBehaviour<InteractiveManager>
     {
         panel.depth = focusPanelDepth;
 
-        singleton.focusOldPanel = null;
+        Instance.focusOldPanel = null;
     }
 
     // マスクのONOFF
@@ -103,9 +103,9 @@ public class InteractiveManager : SingletonBehaviour<InteractiveManager>
         if (null == maskTexture)
         {
             maskPanel = new GameObject("Mask Object").AddComponent<UIPanel>();
-            maskPanel.transform.SetParent(UI_Manager.Root.transform);
+            maskPanel.transform.SetParent(UI_Manager.UIRoot.transform);
             maskPanel.transform.localScale = Vector3.one;
-            maskPanel.gameObject.layer = GlobalDefine.Layer_UI;
+            maskPanel.gameObject.layer = GlobalDefine.uiLayer;
 
             maskTexture = new GameObject("Texture").AddComponent<UITexture>();
             maskTexture.transform.SetParent(maskPanel.transform);
@@ -121,7 +121,7 @@ public class InteractiveManager : SingletonBehaviour<InteractiveManager>
             maskTexture.mainTexture = _tex;
             maskTexture.type = UIBasicSprite.Type.Sliced;
 
-            maskTexture.SetAnchor(UI_Manager.Root.gameObject, 0, 0, 0, 0);
+            maskTexture.SetAnchor(UI_Manager.UIRoot.gameObject, 0, 0, 0, 0);
             maskTexture.leftAnchor.Set(0f, 0f);
             maskTexture.rightAnchor.Set(1f, 0f);
             maskTexture.topAnchor.Set(1f, 0f);

@@ -68,7 +68,7 @@ public class NpcGroup
 
 public class NpcData_Out
 {
-	public	  int		NpcId;												//刷出小怪的模型ID
+	public	  int		m_id;												//刷出小怪的模型ID
 	public    string    m_strNpcModelName;													//刷出怪物的ID    
 	public    int       m_UID;													//刷出怪物的GUID  
 	public    int       nNpcType;													//Npc怪物的类型
@@ -115,6 +115,7 @@ public class NpcData_Out
 
 	// What the NPC's AI (SGBattleNpcAI) reads: its patrol area (centre and half extents), how far
 	// it may chase from there, how near the hero must come to be noticed, and its attacks.
+	public	  int		NpcId = 1;												//AI的种类：1普通攻击，2带技能，101～105各BOSS
 	public	  Vector3	patrolCenterPos;
 	public	  Vector2	patrolRadius;
 	public	  Vector2	maxMoveBackRadius = new Vector2(15, 15);

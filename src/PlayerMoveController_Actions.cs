@@ -386,7 +386,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         // fshowforlose seconds. When that runs out they resume, but not while HP is 0 or less, so
         // a dead player stays frozen.
         m_CameraShockForTime_Comfigure -= Time.deltaTime;
-        if (m_CameraShockForTime_Comfigure <= 0 && GameGlobalInfo.g_CurPlayerProp.CurHP>0)
+        if (m_CameraShockForTime_Comfigure <= 0 && PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP>0)
         {
             m_anim.speed = 1;
             if (m_AttackHitParticle != null&&m_AttackHitParticle.isPaused)
@@ -721,7 +721,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
                 }
             }
         }
-        if (GameGlobalInfo.g_CurPlayerProp.CurHP <= 0)
+        if (PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP <= 0)
         {
             // Checking the next state too stops the death cross-fade from restarting every frame
             // of the blend.
@@ -901,7 +901,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         }
         else if (iType == (int)AnimatorEventType.Attack_S)
         {
-            float fHP = GameGlobalInfo.g_CurPlayerProp.CurHP;
+            float fHP = PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP;
             if (fHP <= 0)
             {
                 this.m_anim.speed = 0;
@@ -1119,7 +1119,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         iPlayerAttacked_Tag = 0;
         Vector3 curFromTargetDist;
         float fdot = 100;
-        if (GameGlobalInfo.g_CurPlayerProp.CurHP <= 0)
+        if (PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP <= 0)
         {
             return;
         }

@@ -1291,6 +1291,9 @@ public class PlayerUnit : PlayerUnitBase
                 EndlessLevelDatas[i].m_enterTimes = 0;
             }
             ReliveFreeCount = 0;
+            // 每天自动回复扫荡次数
+            m_todayHaveFreeSweepTimes = SheetManager.Others.FindByName("EachDayFreeSweepTimes").BaseValueNum;
+            m_todayHaveSweepTimes = SheetManager.Others.FindByName("EachDaySweepTimes").BaseValueNum;
         }
     }
 

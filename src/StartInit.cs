@@ -71,7 +71,7 @@ public class StartInit : MonoBehaviour {
 		m_SoundEffectPoolMgr.Release();
 
         int type = 1;
-        int allAvartarAmount = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray.Count;
+        int allAvartarAmount = PlayerPropertyUpdate.Instance.m_playerPropLst.Count;
         GameGlobalInfo.g_PlayerAmount = allAvartarAmount;
 
         m_iSelectAvatarIDArray[0] = -1;
@@ -81,7 +81,7 @@ public class StartInit : MonoBehaviour {
         // built here holds at most three avatars.
         for (int i = 0; i < allAvartarAmount; i++) {
             type = 2;
-            strModelName = SheetManager.Instance.FindByAvatarID_Lv(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID, type).strSkinRes;
+            strModelName = SheetManager.AvatarAdvance.FindByAvatarID_Lv(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID, type).strSkinRes;
 
             // The gold flag list is indexed by the same team slot as the avatar list. A gold
             // avatar loads the "_gold" model folder.
@@ -123,7 +123,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
                     //刀鞘显示
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_kapo_Scabbard = currPlayerGO.transform.FindChild("kapo01/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_kapo_Scabbard.active = true;
                     }
@@ -133,7 +133,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
                     //刀鞘显示
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_kapo_Scabbard_gold = currPlayerGO.transform.FindChild("kapo01_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_kapo_Scabbard_gold.active = true;
                     }
@@ -143,7 +143,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_aluoyi_Scabbard = currPlayerGO.transform.FindChild("aluoyi/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_aluoyi_Scabbard.active = true;
                     }
@@ -153,7 +153,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_aluoyi_Scabbard_gold = currPlayerGO.transform.FindChild("aluoyi_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_aluoyi_Scabbard_gold.active = true;
                     }
@@ -163,7 +163,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_ruifu_Scabbard = currPlayerGO.transform.FindChild("ruifu/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_ruifu_Scabbard.active = true;
                     }
@@ -173,7 +173,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_ruifu_Scabbard_gold = currPlayerGO.transform.FindChild("ruifu_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_ruifu_Scabbard_gold.active = true;
                     }
@@ -183,7 +183,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_aigeshi_dun = currPlayerGO.transform.FindChild("aigeshi/aigeshidun");
                         Role_aigeshi_dun.active = true;
 
@@ -199,7 +199,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_aigeshi_dun_gold = currPlayerGO.transform.FindChild("aigeshi_gold/aigeshidun");
                         Role_aigeshi_dun_gold.active = true;
 
@@ -215,7 +215,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_zhanshuai_BlackKnife = currPlayerGO.transform.FindChild("zhanshuai/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_zhanshuai_BlackKnife.active = true;
                     }
@@ -225,7 +225,7 @@ public class StartInit : MonoBehaviour {
 
                     ///////////////////////////////////////
 
-                    if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID)) {
+                    if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID)) {
                         Transform Role_zhanshuai_BlackKnife_gold = currPlayerGO.transform.FindChild("zhanshuai_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                         Role_zhanshuai_BlackKnife_gold.active = true;
                     }
@@ -248,8 +248,8 @@ public class StartInit : MonoBehaviour {
 
                     // A saved wing name is loaded as is. With no wing, guide step 3 attaches a
                     // hidden preset wing for the matching model.
-                    if (PlayerPropertyUpdate.Instance.m_strChibangArray[i] != string.Empty) {
-                        Object chibangPrefab = Resources.Load("PlayerChibang/" + PlayerPropertyUpdate.Instance.m_strChibangArray[i]);
+                    if (PlayerPropertyUpdate.Instance.m_playerWingsName[i] != string.Empty) {
+                        Object chibangPrefab = Resources.Load("PlayerChibang/" + PlayerPropertyUpdate.Instance.m_playerWingsName[i]);
                         tmpPlayerCtrl.m_chibang = (GameObject)Instantiate(chibangPrefab);
                     }
                     else {
@@ -317,11 +317,11 @@ public class StartInit : MonoBehaviour {
 
             m_PlayerGOArray[i] = currPlayerGO;
 
-            m_iSelectAvatarIDArray[i] = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[i].m_CPlayerPropValues.m_iAvatarID;
+            m_iSelectAvatarIDArray[i] = PlayerPropertyUpdate.Instance.m_playerPropLst[i].m_basicProp.ID;
         }
 
         // Records which avatar BattleManager treats as selected.
-        GameGlobalInfo.g_BattleAvatarSelectIndex = BattleManager.Instance.m_iSelectAvatarIndex;
+        GameGlobalInfo.g_BattleAvatarSelectIndex = BattleManager.Instance.m_curPlayAvatarID;
 
         BattleManager.Instance.m_bEnterFightScene = true;
 
@@ -394,7 +394,7 @@ public class StartInit : MonoBehaviour {
 			
 		// Snapshot of the selected avatar's level. Update compares against it to detect a level-up
 		// during battle.
-		m_iUsedAvatarLevel = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_iSelectAvatarIndex).Level;
+		m_iUsedAvatarLevel = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_curPlayAvatarID).Level;
 		
 		GameGlobalInfo.g_mJoystick = GameObject.Find("zhixiangjiantou");
 		GameGlobalInfo.g_InitX			= 1;
@@ -577,7 +577,7 @@ public class StartInit : MonoBehaviour {
 
     //测试用，买新角色功能
     public void BuyNewPlayer() {
-        int allAvartarAmount = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray.Count;
+        int allAvartarAmount = PlayerPropertyUpdate.Instance.m_playerPropLst.Count;
         GameGlobalInfo.g_PlayerAmount = allAvartarAmount;
 
         int type = 1;
@@ -585,7 +585,7 @@ public class StartInit : MonoBehaviour {
         int iNewIndex = 1;
 
         type = 2;
-        strModelName = SheetManager.Instance.FindByAvatarID_Lv(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID, type).strSkinRes;
+        strModelName = SheetManager.AvatarAdvance.FindByAvatarID_Lv(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID, type).strSkinRes;
         
 
         GameGlobalInfo.g_strModelName = strModelName;
@@ -615,7 +615,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
                 //刀鞘显示
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_kapo_Scabbard = currPlayerGO.transform.FindChild("kapo01/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_kapo_Scabbard.active = true;
                 }
@@ -625,7 +625,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
                 //刀鞘显示
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_kapo_Scabbard_gold = currPlayerGO.transform.FindChild("kapo01_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_kapo_Scabbard_gold.active = true;
                 }
@@ -635,7 +635,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_aluoyi_Scabbard = currPlayerGO.transform.FindChild("aluoyi/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_aluoyi_Scabbard.active = true;
                 }
@@ -645,7 +645,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_aluoyi_Scabbard_gold = currPlayerGO.transform.FindChild("aluoyi_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_aluoyi_Scabbard_gold.active = true;
                 }
@@ -655,7 +655,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_ruifu_Scabbard = currPlayerGO.transform.FindChild("ruifu/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_ruifu_Scabbard.active = true;
                 }
@@ -665,7 +665,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_ruifu_Scabbard_gold = currPlayerGO.transform.FindChild("ruifu_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_ruifu_Scabbard_gold.active = true;
                 }
@@ -675,7 +675,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_aigeshi_dun = currPlayerGO.transform.FindChild("aigeshi/aigeshidun");
                     Role_aigeshi_dun.active = true;
 
@@ -691,7 +691,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_aigeshi_dun_gold = currPlayerGO.transform.FindChild("aigeshi_gold/aigeshidun");
                     Role_aigeshi_dun_gold.active = true;
 
@@ -707,7 +707,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_zhanshuai_BlackKnife = currPlayerGO.transform.FindChild("zhanshuai/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_zhanshuai_BlackKnife.active = true;
                 }
@@ -717,7 +717,7 @@ public class StartInit : MonoBehaviour {
 
                 ///////////////////////////////////////
 
-                if (DataPool.Instance.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID)) {
+                if (DataPool.Player.IsOwnMoneyWeapon(PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID)) {
                     Transform Role_zhanshuai_BlackKnife_gold = currPlayerGO.transform.FindChild("zhanshuai_gold/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand/Bone14/eff_weapon01");
                     Role_zhanshuai_BlackKnife_gold.active = true;
                 }
@@ -733,8 +733,8 @@ public class StartInit : MonoBehaviour {
             if (!BattleManager.Instance.m_bPVPOnline) {
                 tmpPlayerCtrl.m_chibang = null;
 
-                if (PlayerPropertyUpdate.Instance.m_strChibangArray[iNewIndex] != string.Empty) {
-                    Object chibangPrefab = Resources.Load("PlayerChibang/" + PlayerPropertyUpdate.Instance.m_strChibangArray[iNewIndex]);
+                if (PlayerPropertyUpdate.Instance.m_playerWingsName[iNewIndex] != string.Empty) {
+                    Object chibangPrefab = Resources.Load("PlayerChibang/" + PlayerPropertyUpdate.Instance.m_playerWingsName[iNewIndex]);
                     tmpPlayerCtrl.m_chibang = (GameObject)Instantiate(chibangPrefab);
                 }
                 else {
@@ -802,7 +802,7 @@ public class StartInit : MonoBehaviour {
 
         m_PlayerGOArray[iNewIndex] = currPlayerGO;
 
-        m_iSelectAvatarIDArray[iNewIndex] = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[iNewIndex].m_CPlayerPropValues.m_iAvatarID;
+        m_iSelectAvatarIDArray[iNewIndex] = PlayerPropertyUpdate.Instance.m_playerPropLst[iNewIndex].m_basicProp.ID;
 
         // The new hero is not snapped to the start position, because ChangePlayer moves it onto
         // the current hero.
@@ -842,7 +842,7 @@ public class StartInit : MonoBehaviour {
         // Loads the spawn table for this scene. The born position below comes from it.
         m_BattleSceneNPCRefreshTable.Init(GameGlobalInfo.m_scene1, 2);
 
-        mStartPosObj.transform.position = m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_SceneBornPos;
+        mStartPosObj.transform.position = m_BattleSceneNPCRefreshTable.m_dataIn.m_huguTransform;
 
         mJoystickLightScript.SetPos2(0.25f, 0.25f);
 
@@ -850,27 +850,27 @@ public class StartInit : MonoBehaviour {
         m_fUsedAvatarChangeTime = 1.0f;
         
         // Seeds the previous-frame HP used for revival detection in Update.
-        m_fSetPosTime = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP;
+        m_fSetPosTime = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurHP;
 
         m_iBuyHeroCD_hp = 0;
 
         GameGlobalInfo.g_BattlePauseTime_hp = 0;
-        GameGlobalInfo.g_CurPlayerProp.m_iHP = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP;
+        GameGlobalInfo.g_CurPlayerProp.CurHP = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurHP;
 
-        GameGlobalInfo.g_MagicWand_Lv = SingletonBehaviour<DataPool>.Instance.woodWand.Lv;
+        GameGlobalInfo.g_MagicWand_Lv = DataPool.Player.GetNomalWeaponLevel(BattleManager.Instance.m_curPlayAvatarID);
 
         GameGlobalInfo.m_bEndless = false;
 
         // Endless and boss battles both use the endless wave UI and timing.
-        if (BattleManager.Instance.m_iCurrBattleType == BattleManager.CombatType.EndlessCombat
-            || BattleManager.Instance.m_iCurrBattleType == BattleManager.CombatType.BossCombat) {
+        if (BattleManager.Instance.Battle_type == BattleManager.CombatType.EndlessCombat
+            || BattleManager.Instance.Battle_type == BattleManager.CombatType.BossCombat) {
             GameGlobalInfo.m_bEndless = true;
         }
 
         GameGlobalInfo.g_BattleZhiYin = 0;
 
 
-        PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].UpdateEveryFrame();
+        PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].UpdateEveryFrame();
 
 
         GameGlobalInfo.m_UIpanel_Fighting.SetAvartarsData(m_iSelectAvatarIDArray);
@@ -958,13 +958,13 @@ public class StartInit : MonoBehaviour {
 
         m_fSceneTime += Time.deltaTime;
         // Scene time is handed to the refresh table before its Update for the same reason.
-        m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fSceneTime = m_fSceneTime;
+        m_BattleSceneNPCRefreshTable.m_dataIn.battle_time = m_fSceneTime;
 
         if (m_VipNPCData != null) {
             // HP ratio is current over max, e.g. 250 / 1000 = 0.25. It is set before the table's
             // Update so this frame's spawn logic sees it.
-            m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fGuideNPCHPRate = m_VipNPCData.m_npcPropertyUpdate.m_props.HP / m_VipNPCData.m_maxhp;
-            Debug.Log("Type:" + m_VipNPCData.m_iMonsterID + ", %" + m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_fGuideNPCHPRate);
+            m_BattleSceneNPCRefreshTable.m_dataIn.checkBossHp = m_VipNPCData.m_npcPropertyUpdate.m_props.HP / m_VipNPCData.m_maxhp;
+            Debug.Log("Type:" + m_VipNPCData.m_type + ", %" + m_BattleSceneNPCRefreshTable.m_dataIn.checkBossHp);
         }
 
         m_BattleSceneNPCRefreshTable.Update();
@@ -975,12 +975,12 @@ public class StartInit : MonoBehaviour {
             }
         }
 	
-        if (m_BattleSceneNPCRefreshTable.m_WaveData.Count > 0) {
-            for (int i = 0; i < m_BattleSceneNPCRefreshTable.m_WaveData.Count; i++)
+        if (m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup.Count > 0) {
+            for (int i = 0; i < m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup.Count; i++)
             {
-                for (int j = 0; j < m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave.Count; j++)
+                for (int j = 0; j < m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_Npcs.Count; j++)
                 {   
-                    NpcData_Out tmpNpcData_Out = m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j];
+                    NpcData_Out tmpNpcData_Out = m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_Npcs[j];
 
 				   // Spawn point is spread randomly across the born area, within ±size/2 of the
 				   // centre on each axis. For example, pos.x 10 and size.x 4 give 8..12. Depth
@@ -989,15 +989,15 @@ public class StartInit : MonoBehaviour {
                    m_tmpPos.z = tmpNpcData_Out.m_NpcBornPos.z + tmpNpcData_Out.m_NpcBornSize.y * (Random.value - 0.5f);                            
                    m_tmpPos.y = tmpNpcData_Out.m_NpcBornPos.y;
 				
-                   EnemyData tmpEnemyData = GameGlobalInfo.m_EnemyMgrFunc.AddEnemyNPC(tmpNpcData_Out.m_strNpcModelName, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_iWaveID, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcType, m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID, m_tmpPos,
+                   EnemyData tmpEnemyData = GameGlobalInfo.m_EnemyMgrFunc.AddEnemyNPC(tmpNpcData_Out.m_strNpcModelName, m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_groudID, m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_Npcs[j].m_UID, m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_Npcs[j].m_id, m_tmpPos,
                                                     Quaternion.identity,
-                                                    tmpNpcData_Out.m_NpcWalkLeftRightXYZ.x, tmpNpcData_Out.m_NpcWalkLeftRightXYZ.z, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.x, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.y, tmpNpcData_Out.m_NpcRunLeftRightXYZ.x, tmpNpcData_Out.m_NpcRunLeftRightXYZ.z, tmpNpcData_Out.m_NpcRunFrontBackXYZ.x, tmpNpcData_Out.m_NpcRunFrontBackXYZ.y, tmpNpcData_Out.m_iQuality, tmpNpcData_Out.m_fScale, 1.0f);
+                                                    tmpNpcData_Out.m_NpcWalkLeftRightXYZ.x, tmpNpcData_Out.m_NpcWalkLeftRightXYZ.z, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.x, tmpNpcData_Out.m_NpcWalkFrontBackXYZ.y, tmpNpcData_Out.m_NpcRunLeftRightXYZ.x, tmpNpcData_Out.m_NpcRunLeftRightXYZ.z, tmpNpcData_Out.m_NpcRunFrontBackXYZ.x, tmpNpcData_Out.m_NpcRunFrontBackXYZ.y, tmpNpcData_Out.m_iQuality, tmpNpcData_Out.fScale, 1.0f);
 				
                     // Each spawned enemy gets its own property updater, initialised with its NPC
                     // ID.
                     tmpEnemyData.m_npcPropertyUpdate = new NPCPropertyUpdate();
                     CDataIn_Init tmpDataIn_Init = new CDataIn_Init();
-                    tmpDataIn_Init.NPCID = m_BattleSceneNPCRefreshTable.m_WaveData[i].m_NPCDataInWave[j].m_iNpcID;
+                    tmpDataIn_Init.NPCID = m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_Npcs[j].m_id;
                     CDataOut_Init tmpDataOut_Init;
                     tmpEnemyData.m_npcPropertyUpdate.Init(tmpDataIn_Init, out tmpDataOut_Init);	
 
@@ -1081,11 +1081,11 @@ public class StartInit : MonoBehaviour {
 
                     // Guide step moves 1 to 2 when wave 0 spawns, and 3 to 4 when wave 1 spawns.
                     // Step 1 itself is reached on the first movement input in Update.
-                    if (m_BattleSceneNPCRefreshTable.m_WaveData[i].m_iWaveID == 0 && GameGlobalInfo.g_BattleZhiYin == 1) {
+                    if (m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_groudID == 0 && GameGlobalInfo.g_BattleZhiYin == 1) {
                         GameGlobalInfo.g_BattleZhiYin = 2;
                     }
 
-                    if (m_BattleSceneNPCRefreshTable.m_WaveData[i].m_iWaveID == 1 && GameGlobalInfo.g_BattleZhiYin == 3) {
+                    if (m_BattleSceneNPCRefreshTable.m_notRefreshedNpcGroup[i].m_groudID == 1 && GameGlobalInfo.g_BattleZhiYin == 3) {
                         GameGlobalInfo.g_BattleZhiYin = 4;
                     }
 
@@ -1109,7 +1109,7 @@ public class StartInit : MonoBehaviour {
 
                     // The enemy whose monster ID matches the scene's guide NPC is tracked. From
                     // the next frame its HP ratio is fed to the refresh table.
-                    if (tmpEnemyData.m_iMonsterID == m_BattleSceneNPCRefreshTable.m_BattleSceneInfo.m_GuideNPC) {
+                    if (tmpEnemyData.m_type == m_BattleSceneNPCRefreshTable.m_dataIn.checkBossId) {
                         m_VipNPCData = tmpEnemyData;
                     }
 
@@ -1191,19 +1191,19 @@ public class StartInit : MonoBehaviour {
 
             // The countdown uses the first active wave. The wave number is shown 1-based, e.g.
             // wave ID 0 shows as 1.
-            if (m_BattleSceneNPCRefreshTable.m_ActiveWaveData.Count > 0){
-                GameGlobalInfo.m_UIpanel_Fighting.SetNextDaojishi(m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_fLimitTime,
-                                                           m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_iWaveID + 1,
-                                                           m_BattleSceneNPCRefreshTable.m_BattleSceneInfoArray[0].m_OrderType);
+            if (m_BattleSceneNPCRefreshTable.m_delayRefreshGroupList.Count > 0){
+                GameGlobalInfo.m_UIpanel_Fighting.SetNextDaojishi(m_BattleSceneNPCRefreshTable.m_delayRefreshGroupList[0].m_delayNextTime,
+                                                           m_BattleSceneNPCRefreshTable.m_delayRefreshGroupList[0].m_groudID + 1,
+                                                           m_BattleSceneNPCRefreshTable.m_BattleSceneData[0].monsterRefreshTypeID);
 
-                GameGlobalInfo.g_WaveOfEndless = m_BattleSceneNPCRefreshTable.m_ActiveWaveData[0].m_iWaveID + 1;
+                GameGlobalInfo.g_WaveOfEndless = m_BattleSceneNPCRefreshTable.m_delayRefreshGroupList[0].m_groudID + 1;
             }
-            else if (BattleManager.Instance.m_iCurrBattleType != BattleManager.CombatType.BossCombat) {
+            else if (BattleManager.Instance.Battle_type != BattleManager.CombatType.BossCombat) {
 				GameGlobalInfo.m_UIpanel_Fighting.SetNextDaojishi(-1, 0, 0);
 			}
 		}
 
-        PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].UpdateEveryFrame();
+        PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].UpdateEveryFrame();
 		
 		/////////////////////////////////////////////////////	 
 				
@@ -1215,11 +1215,11 @@ public class StartInit : MonoBehaviour {
 		// Called every frame. It does work only when the index differs from the last selection.
 		ChangePlayer(tmpSelID);		
       
-        GameGlobalInfo.g_CurPlayerProp.m_iHP = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP;
-        GameGlobalInfo.g_CurPlayerProp.Life = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.curLife;
-        GameGlobalInfo.g_CurPlayerProp.Soul = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.curSoul;
-        GameGlobalInfo.g_CurPlayerProp.Magic = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.curMagic;
-        GameGlobalInfo.g_CurPlayerProp.Charge = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.Charge;
+        GameGlobalInfo.g_CurPlayerProp.CurHP = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurHP;
+        GameGlobalInfo.g_CurPlayerProp.FinalMaxHP = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.FinalMaxHP;
+        GameGlobalInfo.g_CurPlayerProp.CurMP = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurMP;
+        GameGlobalInfo.g_CurPlayerProp.FinalMaxMP = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.FinalMaxMP;
+        GameGlobalInfo.g_CurPlayerProp.Charge = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.Charge;
         // Damage is zeroed every frame after the current hero's stats are copied into the shared
         // property block.
         GameGlobalInfo.g_CurPlayerProp.m_fDamage = 0.0f;
@@ -1233,7 +1233,7 @@ public class StartInit : MonoBehaviour {
         // Each assignment overrides the one before it, so order matters. A normal pause gives 0, a
         // guide pause gives 0.00001 and mNeedPause gives 0.001. Further down, the slow-motion
         // latch forces 0.3, and the result menu or a first pass forces 1.
-        if (GameGlobalInfo.m_UIpanel_Fighting.isPause || GameGlobalInfo.m_UIpanel_Fighting.mNeedPause || GameGlobalInfo.m_UIpanel_Fighting.bGuidePause || GameGlobalInfo.m_UIpanel_Fighting.mBuySkillPause || GameGlobalInfo.m_UIpanel_Fighting.mBuyHeroPause || BattleManager.Instance.m_bBattlePause)
+        if (GameGlobalInfo.m_UIpanel_Fighting.isPause || GameGlobalInfo.m_UIpanel_Fighting.mNeedPause || GameGlobalInfo.m_UIpanel_Fighting.bGuidePause || GameGlobalInfo.m_UIpanel_Fighting.mBuySkillPause || GameGlobalInfo.m_UIpanel_Fighting.mBuyHeroPause || BattleManager.Instance._IsGamePause)
         {
             if (!GameGlobalInfo.m_UIpanel_Fighting.bGuidePause) {
                 Time.timeScale = 0.0f;
@@ -1253,7 +1253,7 @@ public class StartInit : MonoBehaviour {
 
         // While BattleManager pauses, the fight UI and left stick are hidden. The flag remembers
         // the pause so skills are refreshed exactly once on resume.
-        if (BattleManager.Instance.m_bBattlePause) {
+        if (BattleManager.Instance._IsGamePause) {
             GameGlobalInfo.pUIpanel_Fighting.active = false;
             GameGlobalInfo.JoystickPad1_Obj.active = false;
             m_bIsPlayerModelChange = true;
@@ -1273,14 +1273,14 @@ public class StartInit : MonoBehaviour {
         if (BattleManager.Instance.m_iPassBattle == 0 && BattleManager.Instance.BG_GetCallFunctionType() == BattleManager.BG_FunctionType.EndBattle) {
             m_iBuyHeroCD_hp = 1;
 
-            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.m_UIpanel_Fighting.fConsumeTime;
+            BattleManager.Instance.m_battleUseTime = (int)GameGlobalInfo.m_UIpanel_Fighting.fConsumeTime;
 
         }
 		
         if (GameGlobalInfo.m_bEndless) {
             // In endless and boss battles this overwrites the value set above with the current
             // wave's time, every frame.
-            BattleManager.Instance.m_iConsumeMinute = (int)GameGlobalInfo.m_UIpanel_Fighting.mCurBoConsumeTime;
+            BattleManager.Instance.m_battleUseTime = (int)GameGlobalInfo.m_UIpanel_Fighting.mCurBoConsumeTime;
         }
 
         // Latched slow motion overrides any pause set above for the rest of the battle.
@@ -1329,22 +1329,22 @@ public class StartInit : MonoBehaviour {
             }
         }
 
-        if (GameGlobalInfo.g_PlayerSelectIndex != -1) {
-            // Keeps the active hero's swap effect on that hero every frame, whether or not a swap
-            // happened.
+        if (m_PlayerSwapParticleArray[GameGlobalInfo.g_PlayerSelectIndex] != null) {
+            // Keeps the active hero's swap effect (only some models have one) on that hero every frame,
+            // whether or not a swap happened.
             m_PlayerSwapParticleArray[GameGlobalInfo.g_PlayerSelectIndex].transform.position = m_PlayerGOArray[GameGlobalInfo.g_PlayerSelectIndex].transform.position;
         }
 
         // Without a selected avatar the rest of the frame is skipped: level-up, revival and effect
         // following.
-        if (SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_iSelectAvatarIndex) == null) {   
+        if (SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_curPlayAvatarID) == null) {   
                 return;
         }
 
         // The new level is recorded even when the effect is suppressed by a hero swap in the same
         // frame. That level-up then never plays its effect and never refills HP and soul.
-        if (m_iUsedAvatarLevel < (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_iSelectAvatarIndex).Level) {
-            m_iUsedAvatarLevel = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_iSelectAvatarIndex).Level;
+        if (m_iUsedAvatarLevel < (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_curPlayAvatarID).Level) {
+            m_iUsedAvatarLevel = (int)SingletonBehaviour<DataPool>.Instance.playerUnit.GetAvatar(BattleManager.Instance.m_curPlayAvatarID).Level;
 
             //////////
             if (!isChangeUseSkillPS) {
@@ -1356,23 +1356,23 @@ public class StartInit : MonoBehaviour {
                     m_SoundEffectPoolMgr.Play(m_SoundEffectPoolIndex_PlayerUpgrade, m_PlayerGOArray[tmpSelID].transform.position);
                 }
 
-                CPlayerPropValues tmpPlayerPropValues = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues;
+                CPlayerPropValues tmpPlayerPropValues = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp;
 
                 FunctionCombat.InitAvatarBasProp(tmpPlayerPropValues, 
-                    PlayerPropertyUpdate.Instance.m_Currplanelevel, 
-                    BattleManager.Instance.m_iCurrBattleType);
+                    PlayerPropertyUpdate.Instance.m_battleIdx, 
+                    BattleManager.Instance.Battle_type);
 
                 // After base stats are rebuilt for the new level, HP is refilled to curLife and
                 // soul to curMagic.
-                tmpPlayerPropValues.m_iHP = tmpPlayerPropValues.curLife;
-                tmpPlayerPropValues.curSoul = tmpPlayerPropValues.curMagic;
+                tmpPlayerPropValues.CurHP = tmpPlayerPropValues.FinalMaxHP;
+                tmpPlayerPropValues.CurMP = tmpPlayerPropValues.FinalMaxMP;
             }
         }
 
         // m_fSetPosTime holds the HP from the previous frame. The revival effect fires when the
         // previous HP was below zero and the current HP is above zero. For example, -30 then 120
         // fires; 0 then 120 does not.
-        if (m_fSetPosTime < 0 && PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP > 0 && m_RenewParticle != null) {
+        if (m_fSetPosTime < 0 && PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurHP > 0 && m_RenewParticle != null) {
             m_RenewParticle.active = true;
             m_RenewParticle.transform.position = m_PlayerGOArray[tmpSelID].transform.position;
             m_RenewParticle.Stop();
@@ -1380,7 +1380,7 @@ public class StartInit : MonoBehaviour {
             GameGlobalInfo.character_script.m_RenewTime = 2.0f;
         }
 
-        m_fSetPosTime = PlayerPropertyUpdate.Instance.m_AvatarPropUpdateArray[GameGlobalInfo.g_PlayerSelectIndex].m_CPlayerPropValues.m_iHP;
+        m_fSetPosTime = PlayerPropertyUpdate.Instance.m_playerPropLst[GameGlobalInfo.g_PlayerSelectIndex].m_basicProp.CurHP;
 
         // These effects follow the active hero every frame so a replay starts at the right spot.
         if (m_SetAdvLvParticle != null) {            

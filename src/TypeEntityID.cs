@@ -34,7 +34,7 @@ public class TypeEntityID : PropertiesBase {
     {
         if (LastID < 0)
         {
-            string tlastId = DataPool.Instance.TypeEntityIDLastID;
+            string tlastId = DataPool.Instance.playerUnit.TypeEntityIDLastID;
             LastID = 1;
             // If parsing fails, TryParse sets LastID to 0, so the first ID handed out is 1.
             int.TryParse(tlastId,out LastID);
@@ -43,7 +43,7 @@ public class TypeEntityID : PropertiesBase {
     
     private static void SaveLastID()
     {
-        DataPool.Instance.TypeEntityIDLastID = LastID.ToString();
+        DataPool.Instance.playerUnit.TypeEntityIDLastID = LastID.ToString();
     }
     
     public static TypeEntityID CreateInstance ()

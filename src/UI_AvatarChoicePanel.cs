@@ -480,6 +480,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 			AudioManager.PlayAvatarVoice(m_currentMainMenuBottomBtnAudioID);
 			PlayChuchangAnimator();	
 		}
+		ShowGuide();
     }
 
 	/// <summary>

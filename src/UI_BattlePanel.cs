@@ -44,17 +44,17 @@ public class UI_BattlePanel : UI_BasePanel
 
     public void OnOkButtonClick()
     {
-        // Result code 1 is set first and only overwritten with 2 when the battle was not won.
-        BattleManager.Instance.battleResoult = 1;
+        // A win is recorded first and only overwritten with a loss when the battle was not won.
+        BattleManager.Instance.IsSuccess = EBattleState.IsWin;
 
-        if (!BattleManager.Instance.battleResult)
+        if (!BattleManager.Instance.Result)
         {
-            BattleManager.Instance.battleResoult = 2;
+            BattleManager.Instance.IsSuccess = EBattleState.isLose;
         }
 
         // Combat types not listed here never leave the panel, so the OK button does nothing for
         // them.
-        switch (BattleManager.Instance.combatType)
+        switch (BattleManager.Instance.Battle_type)
         {
             case BattleManager.CombatType.BossCombat:
                 BackToMenu(DataPool.BackToMenuType.BOSS);

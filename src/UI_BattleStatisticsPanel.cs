@@ -43,7 +43,7 @@ public class UI_BattleStatisticsPanel : UI_BasePanel
     {
         List<WealthData> ServerItemDatas = wealthDatas;
 
-        m_uiSwitch.isTrue = isWin;
+        m_uiSwitch.switchItem = isWin;
         // Sorts in place, so the caller's list passed as wealthDatas is reordered too.
         CommonFunc.WealthDatasSort(ref ServerItemDatas);
         // Reuses or creates one icon per reward; the callback fills icon i from the sorted list
@@ -54,12 +54,12 @@ public class UI_BattleStatisticsPanel : UI_BasePanel
             int number = ServerItemDatas[i].m_number;
             WealthData.Type type = ServerItemDatas[i].m_type;
 
-            m_itemIcons[i].spriteName = CommonFunc.GetWealthIconName(type, itemId);
-            m_itemIcons[i].amount = number.ToString();
+            m_itemIcons[i].IconName = CommonFunc.GetWealthIconName(type, itemId);
+            m_itemIcons[i].CountText = number.ToString();
             m_itemIcons[i].OtherFill(ServerItemDatas[i]);
-            // Tip texts are cleared before UseItemTips so stale text from a reused icon is not
-            // shown.
-            m_itemIcons[i].m_tipName = m_itemIcons[i].m_tipDes = string.Empty;
+            // Corner and top texts are cleared so stale text from a reused icon is not shown (the
+            // tip reads the item table itself).
+            m_itemIcons[i].CornerText = m_itemIcons[i].TopText = string.Empty;
 
             // Icons carrying a drag-drop item are skipped, because dragging them would conflict
             // with scrolling the view.
@@ -70,7 +70,7 @@ public class UI_BattleStatisticsPanel : UI_BasePanel
 
             m_itemIcons[i].UseItemTips(type, itemId);
         }
-        );
+        , null);
 
         // Reset after the grid is refilled so the view starts at the first item whatever the old
         // scroll position was.

@@ -68,7 +68,7 @@ public class UI_BattleWin : MonoBehaviour
     {
         m_isOkButtonShow = true;
         //戳引导
-        if (GuideManager.s_isGuide)
+        if (GuideManager.isGuideOn)
         {
             GuideManager.BattlePanelCheck();
         }
@@ -127,7 +127,7 @@ public class UI_BattleWin : MonoBehaviour
         {
             m_uiAvatarIcons[index].Set(m_avatarIds[index], starExp, normalExp);
 
-        });
+        }, null);
 
         int count = 0;
         var starDatas = SheetManager.LevelsStar.FindByLevelID(levelId);
@@ -148,7 +148,7 @@ public class UI_BattleWin : MonoBehaviour
             }
 
             m_starInfoTexts[i].text = starDatas[i].reword;
-            m_startInfoIcons[i].isSelect = show;
+            m_startInfoIcons[i].switchItem = show;
         }
         //firstTime deal
         for (int i = 0; i < data.Count;)
@@ -236,10 +236,10 @@ public class UI_BattleWin : MonoBehaviour
 
              CommonFunc.SetWealthIconToItemIcon(wtype, itemId, m_uiItemIcons[index]);
 
-             m_uiItemIcons[index].m_isAddCollider = false;
+             m_uiItemIcons[index].isButton = false;
              m_uiItemIcons[index].OtherFill(data[index]);
-             m_uiItemIcons[index].rightText = num.ToString();
-             m_uiItemIcons[index].offetRightText = string.Empty;
+             m_uiItemIcons[index].CountText = num.ToString();
+             m_uiItemIcons[index].ExtraText = string.Empty;
              // Adds a drag component on every fill; refilling the same icons adds more.
              m_uiItemIcons[index].gameObject.AddComponent<UIDragScrollView>();
              //add tips
@@ -247,17 +247,17 @@ public class UI_BattleWin : MonoBehaviour
 
              if (index < firstTimeDrop.Count)
              {
-                 m_uiItemIcons[index].upperLeftText = CommonFunc.getCN("FirstDrop");
+                 m_uiItemIcons[index].CornerText = CommonFunc.getCN("FirstDrop");
              }
              else if (itemId == -1000)
              {
-                 m_uiItemIcons[index].upperLeftText = "福利";
+                 m_uiItemIcons[index].CornerText = "福利";
              }
              else
              {
-                 m_uiItemIcons[index].upperLeftText = string.Empty;
+                 m_uiItemIcons[index].CornerText = string.Empty;
              }
-         });
+         }, null);
     }
     void OnBackButton()
     {

@@ -30,7 +30,7 @@ public class UI_BookMark : UI_MarkButton
 	private void RefreshState()
 	{
 		// 设置开关
-		m_switchSprite.showSecondSprite	= _flag;
+		m_switchSprite.switchItem	= _flag;
 		// 设置标题
 		m_title.text					= GetTitleName(_type);
 	}

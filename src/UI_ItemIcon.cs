@@ -339,6 +339,14 @@ public class UI_ItemIcon : MonoBehaviour
 		}
 	}
 
+	//图标置灰（奖励待领取时）
+	public bool _grayed { set { IconColor = value ? Color.gray : Color.white; } }
+
+	//按下时是否显示物品说明；作为模板的格子；宝石星级
+	public bool showItemTips;
+	public bool Template;
+	public int StarLevel;
+
 	//是否可以点击（关闭时不响应点击和按下）
 	public bool isButton
 	{

@@ -90,7 +90,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
         // scaled time; at a scale of zero the guide would never appear.
         Time.timeScale = 1.0f;
         m_curCombatLevelID = combatLevelID;
-        SheetManager.FoePointRow combatRow = SheetManager.foePointTable.FindByID(combatLevelID);
+        SheetManager.FoePointRow combatRow = SheetManager.FoePoint.FindByID(combatLevelID);
 
         bool canTryAvatar = CanTryAvatar(combatLevelID);
 
@@ -138,8 +138,8 @@ public class UI_LevelFailPanel : UI_BasePanel {
                     bool guild = true;
                     CacheTryData ctd = DataPool.Player.m_cacheTryData;
                     //继续操作时需根据试用怪兽的规则对是否试用的判断条件进行增加
-                    if (ctd.m_cacheMonsterID == 1)
-                        guild = ctd.m_monsterSurplusCount <= 0;
+                    if (ctd.m_avatarID == 1)
+                        guild = ctd.m_tryLeaveTimes <= 0;
                     if (guild)
                     {
                         ForceShowKapoAvatar();
@@ -196,7 +196,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
             {
                 // m_curCombatAvatarID is assigned only on this branch, yet OnFreeTryClick always
                 // reads it.
-                m_curCombatAvatarID = combatRow.beta_trial_monster;
+                m_curCombatAvatarID = combatRow.flySmokeLocalY;
                 showItemPanel.SetTryAvatarItem(m_curCombatAvatarID);
             }
         }
@@ -231,17 +231,36 @@ public class UI_LevelFailPanel : UI_BasePanel {
     }
 
     private bool CanTryAvatar(int combatLevelID) {
-        SheetManager.FoePointRow combatRow = SheetManager.foePointTable.FindByID(combatLevelID);
+        SheetManager.FoePointRow combatRow = SheetManager.FoePoint.FindByID(combatLevelID);
         // A trial is offered only when the level row names a trial monster (id above zero) and the
         // player has not passed this level yet.
-        bool isForceTry = combatRow.beta_trial_monster > 0;
+        bool isForceTry = combatRow.flySmokeLocalY > 0;
         bool isPassedThisLevel = DataPool.Player.CheckLevelIsPassed(combatLevelID);
         return (isForceTry && !isPassedThisLevel);
     }
 
+    // The rows the stat sliders read: the hero at max level, its wings and weapons at their level
+    // (at least 1, the level an unlock gives); an empty row where the table has none.
+    private static SheetManager.AvatarLevelPropRow LevelPropRow(int avatarID) {
+        SheetManager.AvatarLevelPropRow row = SheetManager.AvatarLevelProp.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
+        return row ?? new SheetManager.AvatarLevelPropRow();
+    }
+
+    private static SheetManager.WingsRow WingRow(int avatarID) {
+        List<int> levels = DataPool.Player.m_wingsLevel;
+        int level = (avatarID >= 1 && avatarID <= levels.Count) ? Mathf.Max(1, levels[avatarID - 1]) : 1;
+        return SheetManager.Wings.FindByAvatarID_Level(avatarID, level) ?? new SheetManager.WingsRow();
+    }
+
+    private static SheetManager.WeaponConfigRow WeaponRow(int avatarID, int weaponType) {
+        int[] levels = weaponType == 1 ? DataPool.Player.m_nomalWeaponLevel : DataPool.Player.m_moneyWeaponLevel;
+        int level = (avatarID >= 1 && avatarID <= levels.Length) ? Mathf.Max(1, levels[avatarID - 1]) : 1;
+        return SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarID, level, weaponType) ?? new SheetManager.WeaponConfigRow();
+    }
+
     private void SetProperty(bool isTryAvatar) {
-        int avatarID = showItemPanel.m_itemStruct.m_itemID;
-        ShowItemPanel.ShowItemType itemType = showItemPanel.m_itemStruct.m_showItemType;
+        int avatarID = showItemPanel.ItemStruck.id;
+        ShowItemPanel.ShowItemType itemType = showItemPanel.ItemStruck.showType;
 
         int hp = 0;
         int dfs = 0;
@@ -253,57 +272,57 @@ public class UI_LevelFailPanel : UI_BasePanel {
         // 5.5 and 3.1 gives 100 + 13 + 6 + 4 = 123.
         if (isTryAvatar) {
             // Stats are taken at the max level, not the player's current level.
-            SheetManager.AvatarLevelPropRow row = SheetManager.avatarLevelPropTable.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
-            hp = row.hp;
-            dfs = row.dfs;
-            atk = row.atk;
+            SheetManager.AvatarLevelPropRow row = LevelPropRow(avatarID);
+            hp = row.HP;
+            dfs = row.CP;
+            atk = row.AP;
             spd = row.CRT;
 
-            SheetManager.WingsRow wingRow = SheetManager.wingsTable.FindByAvatarID_Level(avatarID, DataPool.curWingID);
-            hp += Mathf.CeilToInt(wingRow.hp);
-            dfs += Mathf.CeilToInt(wingRow.def);
-            atk += Mathf.CeilToInt(wingRow.atk);
-            spd += Mathf.CeilToInt(wingRow.crit);
+            SheetManager.WingsRow wingRow = WingRow(avatarID);
+            hp += Mathf.CeilToInt(wingRow.fEHP);
+            dfs += Mathf.CeilToInt(wingRow.fDodgeRate);
+            atk += Mathf.CeilToInt(wingRow.fBunsDamage);
+            spd += Mathf.CeilToInt(wingRow.fHitRate);
 
-            SheetManager.WeaponConfigRow weaponRow0 = SheetManager.weaponConfigTable.FindByroleId_level_weaponType(avatarID, DataPool.curWeaponID, 1);
-            hp += Mathf.CeilToInt(weaponRow0.WeaponHP);
-            dfs += Mathf.CeilToInt(weaponRow0.WeaponDef);
-            atk += Mathf.CeilToInt(weaponRow0.WeaponAttack);
-            spd += Mathf.CeilToInt(weaponRow0.WeaponCRI);
+            SheetManager.WeaponConfigRow weaponRow0 = WeaponRow(avatarID, 1);
+            hp += Mathf.CeilToInt(weaponRow0.HP);
+            dfs += Mathf.CeilToInt(weaponRow0.Defence);
+            atk += Mathf.CeilToInt(weaponRow0.Power);
+            spd += Mathf.CeilToInt(weaponRow0.CriticalRate);
 
-            SheetManager.WeaponConfigRow weaponRow1 = SheetManager.weaponConfigTable.FindByroleId_level_weaponType(avatarID, DataPool.curWeaponID, 2);
-            hp += Mathf.CeilToInt(weaponRow1.WeaponHP);
-            dfs += Mathf.CeilToInt(weaponRow1.WeaponDef);
-            atk += Mathf.CeilToInt(weaponRow1.WeaponAttack);
-            spd += Mathf.CeilToInt(weaponRow1.WeaponCRI);
+            SheetManager.WeaponConfigRow weaponRow1 = WeaponRow(avatarID, 2);
+            hp += Mathf.CeilToInt(weaponRow1.HP);
+            dfs += Mathf.CeilToInt(weaponRow1.Defence);
+            atk += Mathf.CeilToInt(weaponRow1.Power);
+            spd += Mathf.CeilToInt(weaponRow1.CriticalRate);
 
         } else if (itemType == ShowItemPanel.ShowItemType.AvatarUnlock || itemType == ShowItemPanel.ShowItemType.AvatarUpgrade) {
-            SheetManager.AvatarLevelPropRow row = SheetManager.avatarLevelPropTable.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
-            hp = row.hp;
-            dfs = row.dfs;
-            atk = row.atk;
+            SheetManager.AvatarLevelPropRow row = LevelPropRow(avatarID);
+            hp = row.HP;
+            dfs = row.CP;
+            atk = row.AP;
             spd = row.CRT;
 
         } else if(itemType == ShowItemPanel.ShowItemType.WingUnlock || itemType == ShowItemPanel.ShowItemType.WingUpgrade) {
-            SheetManager.WingsRow row = SheetManager.wingsTable.FindByAvatarID_Level(avatarID, DataPool.curWingID);
-            hp = Mathf.CeilToInt(row.hp);
-            dfs = Mathf.CeilToInt(row.def);
-            atk = Mathf.CeilToInt(row.atk);
-            spd = Mathf.CeilToInt(row.crit);
+            SheetManager.WingsRow row = WingRow(avatarID);
+            hp = Mathf.CeilToInt(row.fEHP);
+            dfs = Mathf.CeilToInt(row.fDodgeRate);
+            atk = Mathf.CeilToInt(row.fBunsDamage);
+            spd = Mathf.CeilToInt(row.fHitRate);
 
         }  else if(itemType == ShowItemPanel.ShowItemType.WeaponUnlock || itemType == ShowItemPanel.ShowItemType.WeaponUpgrade ) {
             // Weapon items show only the type 2 weapon row, while trial stats add both types.
-            SheetManager.WeaponConfigRow weaponRow1 = SheetManager.weaponConfigTable.FindByroleId_level_weaponType(avatarID, DataPool.curWeaponID, 2);
-            hp = Mathf.CeilToInt(weaponRow1.WeaponHP);
-            dfs = Mathf.CeilToInt(weaponRow1.WeaponDef);
-            atk = Mathf.CeilToInt(weaponRow1.WeaponAttack);
-            spd = Mathf.CeilToInt(weaponRow1.WeaponCRI);
+            SheetManager.WeaponConfigRow weaponRow1 = WeaponRow(avatarID, 2);
+            hp = Mathf.CeilToInt(weaponRow1.HP);
+            dfs = Mathf.CeilToInt(weaponRow1.Defence);
+            atk = Mathf.CeilToInt(weaponRow1.Power);
+            spd = Mathf.CeilToInt(weaponRow1.CriticalRate);
 
         }  else if(itemType == ShowItemPanel.ShowItemType.MaxAvatar && !isTryAvatar) {
-            SheetManager.AvatarLevelPropRow row = SheetManager.avatarLevelPropTable.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
-            hp = row.hp;
-            dfs = row.dfs;
-            atk = row.atk;
+            SheetManager.AvatarLevelPropRow row = LevelPropRow(avatarID);
+            hp = row.HP;
+            dfs = row.CP;
+            atk = row.AP;
             spd = row.CRT;
         }
 
@@ -344,11 +363,10 @@ public class UI_LevelFailPanel : UI_BasePanel {
         // This guard makes sure the scene change is requested only once, even on repeated clicks.
         if (m_hasBackToMenu) return;
 
-        // Style 2 is used whenever the battle was not won from the foe point; otherwise style 1 is
-        // kept.
-        Singleton<BattleManager>.Instance.backToMenuStyle = 1;
-        if (!Singleton<BattleManager>.Instance.isWinFromFoepoint) {
-            Singleton<BattleManager>.Instance.backToMenuStyle = 2;
+        // The result is recorded as a loss whenever the battle was not won; otherwise as a win.
+        Singleton<BattleManager>.Instance.IsSuccess = EBattleState.IsWin;
+        if (!Singleton<BattleManager>.Instance.Result) {
+            Singleton<BattleManager>.Instance.IsSuccess = EBattleState.isLose;
         }
         m_hasBackToMenu = true;
         SingletonBehaviour<SceneSwitch>.Instance.ChangeScene(new PreloadSceneData(4, null, false, 0), true);
@@ -363,12 +381,12 @@ public class UI_LevelFailPanel : UI_BasePanel {
 
     private void ForceShowWingItem() {
         ShowItemPanel.ShowItemStruck data = new  ShowItemPanel.ShowItemStruck();
-        List<int> wings = Singleton<BattleManager>.Instance.curHaveWings;
+        List<int> wings = Singleton<BattleManager>.Instance.m_battleAvatarID;
         for (int i = 0; i < wings.Count; i++) {
             if (!DataPool.IsWingUnlocked(wings[i])) {
-                data.m_itemID = wings[i];
-                data.m_itemType = ShowItemPanel.ItemType.Wing;
-                data.m_showItemType = ShowItemPanel.ShowItemType.WingUnlock;
+                data.id = wings[i];
+                data.type = ShowItemPanel.ItemType.Wing;
+                data.showType = ShowItemPanel.ShowItemType.WingUnlock;
                 //翅膀引导
                 if (!isShowed)
                 {
@@ -381,7 +399,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
 
         // An id of zero means no locked wing was found, either because the list is empty or
         // because all wings are unlocked, so a random item is shown instead.
-        if (data.m_itemID > 0) {
+        if (data.id > 0) {
             showItemPanel.InitItem(data);
         } else {
             showItemPanel.InitRandomItem();

@@ -112,9 +112,9 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 			{
 				bool flag = true;
 				CacheTryData cacheTryData = DataPool.Player.m_cacheTryData;
-				if (cacheTryData.mTimes == 1)
+				if (cacheTryData.m_avatarID == 1)
 				{
-					flag = (cacheTryData.mDuration <= 0);
+					flag = (cacheTryData.m_tryLeaveTimes <= 0);
 				}
 				if (flag)
 				{
@@ -127,8 +127,8 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 				PlayerGuideControler.UIGuideStepDone(eGuideStep.STEP_6);
 			}
 		}
-		eGuideStep eGuideStep = PlayerGuideControler.CheckUIGuideStep();
-		if (eGuideStep == eGuideStep.STEP_4)
+		eGuideStep guideStep = PlayerGuideControler.CheckUIGuideStep();
+		if (guideStep == eGuideStep.STEP_4)
 		{
 			this.ForceShowWingItem();
 		}
@@ -222,7 +222,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 	{
 		for (int i = 0; i < this.stars.Length; i++)
 		{
-			if (this.stars[i].isUnlock && !this.stars[i].isPlayed)
+			if (this.stars[i].isUnlocked && !this.stars[i].haveShowed)
 			{
 				this.stars[i].PlayAni();
 				base.StartCoroutine(this.PlayStarAniAgain());
@@ -284,24 +284,24 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 
 	private void AddLevelCompletedReward(int levelID)
 	{
-		SheetManager.FoePointRow row = SheetManager.FoePointSheet.FindByID(levelID);
-		// The four comma-separated columns are parallel by index: Score gives the type, fNum the
-		// id and fParameger the amount. The loop follows the chance column, so a shorter column
+		SheetManager.FoePointRow row = SheetManager.FoePoint.FindByID(levelID);
+		// The four comma-separated columns are parallel by index: chanceItemType gives the type,
+		// chanceItem the id and chanceNumber the amount. The loop follows the chance column, so a shorter column
 		// throws out of range, and a non-numeric entry makes Parse throw.
-		SheetManager.AwordRow row2 = SheetManager.AwordSheet.FindByID(row.fPion);
-		string[] array = row2.Score.Split(new char[]
+		SheetManager.AwordRow row2 = SheetManager.Aword.FindByID(row.dropSmokeLocalX);
+		string[] array = row2.chanceItemType.Split(new char[]
 		{
 			','
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string[] array2 = row2.fNum.Split(new char[]
+		string[] array2 = row2.chanceItem.Split(new char[]
 		{
 			','
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string[] array3 = row2.fParameger.Split(new char[]
+		string[] array3 = row2.chanceNumber.Split(new char[]
 		{
 			','
 		}, StringSplitOptions.RemoveEmptyEntries);
-		string[] array4 = row2.fPrecentage.Split(new char[]
+		string[] array4 = row2.chance.Split(new char[]
 		{
 			','
 		}, StringSplitOptions.RemoveEmptyEntries);
@@ -443,20 +443,20 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 			// static and shared with the fail panel, so the tip shows once for both.
 			if (!DataPool.IsWingUnlocked(pickUpItemAvatarID[i]))
 			{
-				showItemStruck.ID = pickUpItemAvatarID[i];
-				showItemStruck.ItemType = ShowItemPanel.ItemType.Wing;
-				showItemStruck.ShowType = ShowItemPanel.ShowItemType.WingUnlock;
-				if (!UI_LevelFailPanel.m_IsFirstUnlockWing)
+				showItemStruck.id = pickUpItemAvatarID[i];
+				showItemStruck.type = ShowItemPanel.ItemType.Wing;
+				showItemStruck.showType = ShowItemPanel.ShowItemType.WingUnlock;
+				if (!UI_LevelFailPanel.isShowed)
 				{
 					this.ShowWingTip();
-					UI_LevelFailPanel.m_IsFirstUnlockWing = true;
+					UI_LevelFailPanel.isShowed = true;
 					break;
 				}
 				break;
 			}
 		}
 		// An ID still at its default means no locked wing was found.
-		if (showItemStruck.ID > 0)
+		if (showItemStruck.id > 0)
 		{
 			this.panel.InitItem(showItemStruck);
 		}

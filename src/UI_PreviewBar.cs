@@ -34,27 +34,27 @@ public class UI_PreviewBar : UI_MarkButton
     {
         currentID = listID;
 
-        SheetManager.WingsRow row = null;
+        SheetManager.WingsRow row = SheetManager.Wings.FindByID_Level(listID, 1);
 
-        NameLabel.text = row.Name;
-        Color color = CommonFunc.GetEquipmentInnerGlowColor(row.Quality);
+        NameLabel.text = row.sName;
+        Color color = CommonFunc.GetEquipmentInnerGlowColor(row.iEvaluate);
 
         NameLabel.color = color;
         NameBkSprite.color = color;
 
-        AvatarData data = DataPool.instance.GetAvatar(roleID);
+        AvatarData data = DataPool.Player.GetAvatar(roleID);
 
-        ItemSprite.spriteName = row.Icon;
+        ItemSprite.spriteName = row.sIcon;
 
         hotBk.SetActive(false);
         legendBk.SetActive(false);
         // Quality 3 shows the hot background and quality 4 the legend one; any other quality shows
         // neither, since both are hidden first.
-        if (row.Quality == 3)
+        if (row.iEvaluate == 3)
         {
             hotBk.SetActive(true);
         }
-        else if (row.Quality == 4)
+        else if (row.iEvaluate == 4)
         {
             legendBk.SetActive(true);
         }
@@ -66,7 +66,7 @@ public class UI_PreviewBar : UI_MarkButton
         {
             if (data.m_equipWingsID == listID)
             {
-                wingsSprite.IsDress = true;
+                wingsSprite.switchItem = true;
 
             }
             else
@@ -74,24 +74,24 @@ public class UI_PreviewBar : UI_MarkButton
                 wingsSprite.gameObject.SetActive(false);
             }
         }
-        else if (DataPool.instance.HavePrepaidWings(currentID))
+        else if (DataPool.Player.HavePrepaidWings(currentID))
         {
             wingsSprite.gameObject.SetActive(false);
         }
         else
         {
-            wingsSprite.IsDress = false;
+            wingsSprite.switchItem = false;
         }
 
         List<string> strList = new List<string>();
-        if (row.Attack != 0)
-            strList.Add(string.Format("攻击：+{0}", row.Attack));
-        if (row.Defense != 0)
-            strList.Add(string.Format("防御：+{0}", row.Defense));
-        if (row.Life != 0)
-            strList.Add(string.Format("生命：+{0}", row.Life));
-        if (row.CritRate != 0)
-            strList.Add(string.Format("暴击率：+{0}%", row.CritRate));
+        if (row.fBunsDamage != 0)
+            strList.Add(string.Format("攻击：+{0}", row.fBunsDamage));
+        if (row.fDodgeRate != 0)
+            strList.Add(string.Format("防御：+{0}", row.fDodgeRate));
+        if (row.fEHP != 0)
+            strList.Add(string.Format("生命：+{0}", row.fEHP));
+        if (row.fHitRate != 0)
+            strList.Add(string.Format("暴击率：+{0}%", row.fHitRate));
 
         // At most two stats are shown, kept in the order attack, defense, life, crit rate. For
         // example, attack, life and crit become attack and life.

@@ -73,7 +73,7 @@ public class UI_TweenGroup : MonoBehaviour
         for(int i = 0; i < m_tweeners.Length; ++i)
         {
             // Every tweener gets the same start delay, so the group starts in step.
-            m_tweeners[i].m_startDelay = duration;
+            m_tweeners[i].delay = duration;
         }
     }
     

@@ -53,6 +53,7 @@ public class UIpanel_Fighting : MonoBehaviour
 		if (index < 0 || index >= m_AvatarIDs.Length || m_AvatarIDs[index] == 0)
 			return;
 		mChangingHeroIndex = index;
+		PlayerGuideControler.BattleSwitchAvatar();
 	}
 
 	public void OnPauseClick()
@@ -117,8 +118,9 @@ public class UIpanel_Fighting : MonoBehaviour
 	/// <summary>Shows the current hero's HP.</summary>
 	public void SetPropValue(bool refresh)
 	{
-		if (m_HPLabel != null && GameGlobalInfo.g_CurPlayerProp != null)
-			m_HPLabel.text = ((int)GameGlobalInfo.g_CurPlayerProp.CurHP).ToString();
+		PlayerProperty hero = PlayerPropertyUpdate.Instance.m_props;
+		if (m_HPLabel != null && hero != null && hero.m_basicProp != null)
+			m_HPLabel.text = hero.m_basicProp.CurHP + "/" + hero.m_basicProp.FinalMaxHP;
 	}
 
 	public void SetDeFenXiShu(float factor)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level select panel: return shows the main menu again; the level buttons set GameGlobalInfo.ip
+/// Level select panel: return shows the main menu again; the level buttons set GameGlobalInfo.g_strModelName
 /// and load a scene by name.
 /// </summary>
 public class changeScene : MonoBehaviour
@@ -33,13 +33,13 @@ public class changeScene : MonoBehaviour
                 UIpanel_main.SetActive(true);
                 break;
             case "Button1":
-                // ip must be set before LoadLevel, because the next scene reads GameGlobalInfo.ip
+                // The model name must be set before LoadLevel, because the next scene reads GameGlobalInfo.g_strModelName
                 // after loading.
-                GameGlobalInfo.ip = "zhaoyun";
+                GameGlobalInfo.g_strModelName = "zhaoyun";
                 UnityEngine.Application.LoadLevel("681");
                 break;
             case "Button2":
-                GameGlobalInfo.ip = "sunshangxiang";
+                GameGlobalInfo.g_strModelName = "sunshangxiang";
                 UnityEngine.Application.LoadLevel("681");
                 break;
             case "Button3":

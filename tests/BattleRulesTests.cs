@@ -1,34 +1,59 @@
-// The battle rules (issue 6). BattleManager.cs and the panels it opens are still left out of the
-// build (see README), so these tests are compiled only once they are in: remove this guard then.
+// Compiled once BattleManager.cs and the panels it opens are in the build and Tests.csproj references
+// host/ (as StartTests): remove this guard then.
 #if BATTLE_RULES_IN_BUILD
 using System.Collections.Generic;
+using System.IO;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The battle rules (issue 6), through BattleManager as a battle drives them.</summary>
 public class BattleRulesTests
 {
-	// A player with heroes 1 and 2, the tables loaded, the battle's panels and a level-1 battle
-	// entered as the level screen enters it.
-	static BattleManager StartLevel1()
+	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
+
+	static void Click(UIButton button) { EventDelegate.Execute(button.onClick); }
+
+	static CPlayerPropValues Hero { get { return PlayerPropertyUpdate.Instance.m_props.m_basicProp; } }
+
+	// A new player started from scene 0 (host/) at the main menu, entering a battle with hero 4 as
+	// the level screen's Start enters it, up to the battle scene; the hero at full HP.
+	static BattleManager Enter(System.Action<List<int>> enter)
 	{
 		TestEngine.Fresh();
-		SheetManager.Instance.ReadAll();
-		new GameObject("global").AddComponent<DataPool>();
-		DataPool.Player.AddNewAvatar(1);
-		BattleManager bm = BattleManager.Instance;
-		bm.EnterDramaBattle(new List<int> { 1 }, 1);
-		BattleBGInterface.BG_Call_EnterBattleSceneDone();
-		return bm;
+		SceneWelcome.once = false;
+		Host.Scenes.Install();
+		Host.Scenes.Start();
+		Do("wait 2");
+		Do("tap button_GameStart");
+		Do("wait 6");
+		enter(new List<int> { 4 });
+		Do("wait 4");
+		Assert.Equal(5, Application.loadedLevel);
+		Hero.CurHP = Hero.FinalMaxHP;
+		return BattleManager.Instance;
 	}
 
-	static CDataOut_Update Strike(NPCPropertyUpdate foe, bool foeStrikes)
+	static BattleManager StartLevel1()
 	{
-		foe.CallIn.m_Type = CDataIn_Update.CallType.Atack;
-		foe.CallIn.ShifterHneck = foeStrikes;
-		foe.CallOnce();
-		return foe.CallOut;
+		return Enter(team => BattleManager.Instance.EnterDramaBattle(team, 1, BattleManager.CombatFoePointDiff.Easy));
 	}
 
+	// Each foe of the list dies to one sure hit of the hero.
+	static void KillFoes(params int[] ids)
+	{
+		Hero.Hit = 1;
+		Hero.FinalAttack = 100000;
+		foreach (int id in ids)
+		{
+			NPCPropertyUpdate foe = Foe(id);
+			foe.m_props.Dodge = 0;
+			Strike(foe, false);
+			Assert.Equal(0, foe.m_props.HP);
+		}
+	}
+
+	// An enemy of the level as the scene registers it (its EnemyProp row).
 	static NPCPropertyUpdate Foe(int id)
 	{
 		NPCPropertyUpdate foe = new NPCPropertyUpdate();
@@ -37,116 +62,263 @@ public class BattleRulesTests
 		return foe;
 	}
 
+	// One attack between the hero and the foe, as EnemyMgr (hero strikes) and the hero's hit
+	// reaction (foe strikes) call it.
+	static CDataOut_Update Strike(NPCPropertyUpdate foe, bool foeStrikes)
+	{
+		foe.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+		foe.CallIn.ShifterHneck = foeStrikes;
+		foe.CallIn.SkillID = 0;
+		foe.CallOnce();
+		return foe.CallOut;
+	}
+
+	// The hero falls to a sure hit of the level's general.
+	static void HeroFalls()
+	{
+		Hero.Dodge = 0;
+		Hero.CurHP = 1;
+		NPCPropertyUpdate general = Foe(1003);
+		general.m_props.Hit = 1;
+		Strike(general, true);
+	}
+
+	static UI_DeadDialogPanel DeadDialog { get { return UI_Manager.GetPanel<UI_DeadDialogPanel>(UI_Manager.PanelType.DeadDialogPanel); } }
+
 	[Fact]
-	public void LevelIsWonWhenItsLastFoeDies_StarsAndPassSaved()
+	public void LastFoeKilled_WinsTheLevel_WithItsStars_AndSavesItAsPassed()
 	{
 		BattleManager bm = StartLevel1();
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
 		{
 			for (int n = 0; n < row.conveyV; n++)
 			{
-				NPCPropertyUpdate foe = Foe(row.foeID);
-				PlayerPropertyUpdate.Instance.m_props.m_basicProp.Hit = 1;
-				while (foe.m_props.HP > 0)
-				{
-					Strike(foe, false);
-				}
+				Assert.False(bm.Result);
+				KillFoes(row.foeID);
 			}
 		}
 		Assert.True(bm.Result);
-		EngineLoop.RunFrames(120);
-		Assert.True(DataPool.Player.CheckLevelIsPassed(1));
-		LevelData ld = DataPool.Player.GetLevelData(1);
-		Assert.Contains(11, ld.m_starsID); // the pass-level star
+		Do("wait 2");
+
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
+		// Level 1's rules: passed (11), within 300 s (12), no hero fallen (13).
+		Assert.Equal(new List<int> { 11, 12, 13 }, DataPool.Player.GetLevelData(1).m_starsID);
+		string saved = PlayerPrefs.GetString("Player").Replace('|', '"').Replace('@', ':');
+		Assert.True(JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(1));
+
+		// The stars and rewards are revealed, then the way on: next level or the main menu.
+		Do("wait 6");
+		UI_LevelSuccessPanel success = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel);
+		Assert.True(success.stars[2].isUnlocked);
+		Assert.True(success.nextLevelBtn.gameObject.activeSelf);
+		Click(success.mainMenuBtn);
+		Do("wait 6");
+		Assert.Equal(4, Application.loadedLevel);
 	}
 
 	[Fact]
-	public void HeroFallsDeathDialogOpens_NoLeadsToFailPath()
+	public void HeroFalls_OpensTheDeathDialog_AndGivingUpOpensTheFailPanel()
 	{
 		BattleManager bm = StartLevel1();
-		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
-		hero.Dodge = 0;
-		hero.CurHP = 1;
-		NPCPropertyUpdate foe = Foe(1003);
-		foe.m_props.Hit = 1;
-		Strike(foe, true);
-		Assert.Equal(0, hero.CurHP);
-		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.DeadDialogPanel));
+		HeroFalls();
 
-		UI_Manager.GetPanel<UI_DeadDialogPanel>(UI_Manager.PanelType.DeadDialogPanel).m_noButton.SendMessage("OnClick");
+		Assert.Equal(0, Hero.CurHP);
+		Assert.True(bm._IsGamePause);
+		Assert.True(DeadDialog.gameObject.activeSelf);
+
+		Click(DeadDialog.m_noButton);
 		Assert.False(bm.Result);
-		Assert.True(DataPool.Player.m_isLastLevelFailed);
+		Assert.True(DataPool.Instance.m_isLastLevelFailed);
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelFailPanel));
+		Assert.False(DataPool.Player.CheckLevelIsPassed(1));
 	}
 
 	[Fact]
-	public void ReviveRestoresHpAndCountsTheFreeRevive()
+	public void Revive_RestoresHp_AndCountsTheFreeRevive_UpToTheVipLimit()
 	{
 		BattleManager bm = StartLevel1();
-		DataPool.Player.VIPLevel = 1;
-		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
-		hero.CurHP = 0;
-		int free = DataPool.Player.ReliveFreeCount;
+		DataPool.Player.VIPRemainingDay = 1;
+		HeroFalls();
 
-		UI_Manager.GetPanel<UI_DeadDialogPanel>(UI_Manager.PanelType.DeadDialogPanel).m_yesButton.SendMessage("OnClick");
+		Click(DeadDialog.m_yesButton);
+		Assert.Equal(Hero.FinalMaxHP, Hero.CurHP);
+		Assert.Equal(1, DataPool.Player.ReliveFreeCount);
+		Assert.Equal(1, bm.m_reviveNum);
+		Assert.False(bm._IsGamePause);
 
-		Assert.Equal(hero.FinalMaxHP, hero.CurHP);
-		Assert.Equal(free + 1, DataPool.Player.ReliveFreeCount);
+		// The table's VIPRebornAddCount is 1: a second fall gets no free revive.
+		HeroFalls();
+		Click(DeadDialog.m_yesButton);
+		Assert.Equal(0, Hero.CurHP);
 		Assert.Equal(1, bm.m_reviveNum);
 	}
 
 	[Fact]
-	public void CallAtack_CritAndMissUnderASeededRoll()
+	public void CallAtack_CritAndMiss_FollowTheSeededRolls()
 	{
 		StartLevel1();
-		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
-		hero.FinalAttack = 120; hero.Hit = 1; hero.Crit = 0.5f; hero.CritHurt = 1.5f; hero.BonusDamage = 0;
+		Hero.FinalAttack = 120; Hero.Hit = 1; Hero.CritHurt = 1.5f; Hero.BonusDamage = 0;
 		NPCPropertyUpdate foe = Foe(1001);
 		foe.m_props.Defence = 10; foe.m_props.Dodge = 0; foe.m_props.HP = foe.m_props.MaxHP = 100000;
 
-		// The rolls: the foe's dodge, the hero's miss, the hero's crit.
+		// The rolls in order: the foe's dodge, the hero's miss, the hero's crit.
 		Random.seed = 7;
-		Random.value.ToString(); Random.value.ToString();
-		bool crit = Random.value < 0.5f;
+		float dodgeRoll = Random.value, hitRoll = Random.value, critRoll = Random.value;
+
+		Hero.Crit = critRoll + 0.001f;
 		Random.seed = 7;
 		CDataOut_Update result = Strike(foe, false);
-		float plain = 120f * 120f / 130f; // CombatFormula row 1: Base 1, Coff1 1, Coff2 0
-		Assert.Equal(crit, result.IsOngoing);
-		Assert.Equal((int)System.Math.Round(crit ? plain * 1.5f : plain), result.Damage);
-		Assert.Equal(100000 - result.Damage, foe.m_props.HP);
+		// CombatFormula row 1 (Base 1, Coff1 1, Coff2 0): 120 * 120 / (120 + 10) = 110.77, crit x1.5.
+		Assert.True(result.IsOngoing);
+		Assert.Equal(166, result.Damage);
+		Assert.Equal(100000 - 166, foe.m_props.HP);
 
-		hero.Hit = 0;
+		Hero.Crit = critRoll;
+		Random.seed = 7;
+		result = Strike(foe, false);
+		Assert.False(result.IsOngoing);
+		Assert.Equal(111, result.Damage);
+
+		Hero.Hit = hitRoll;
+		Random.seed = 7;
 		result = Strike(foe, false);
 		Assert.True(result.IsMiss);
 		Assert.Equal(0, result.Damage);
+		Assert.Equal(100000 - 166 - 111, foe.m_props.HP);
 	}
 
 	[Fact]
-	public void Potion_UsedWhenHeld_BuyPromptWhenNoneLeft()
+	public void Potion_HealsWhenHeld_ElseTheBuyPromptSellsFiveForDiamonds()
 	{
 		BattleManager bm = StartLevel1();
-		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
-		DataPool.Player.AddHPItem(1, AnalyzeType.RMBBuy);
-		hero.CurHP = 1;
+		DataPool.Player.AddHPItem(1 - (int)DataPool.Player.HPItem, AnalyzeType.RMBBuy);
+		Hero.CurHP = 1;
 		Assert.True(bm.UseHPItem());
-		Assert.Equal(hero.FinalMaxHP, hero.CurHP);
+		Assert.Equal(Hero.FinalMaxHP, Hero.CurHP);
+		Assert.Equal(0, (int)DataPool.Player.HPItem);
 
-		hero.CurHP = 1;
+		Hero.CurHP = 1;
 		Assert.False(bm.UseHPItem());
+		Assert.Equal(1, Hero.CurHP);
 		Assert.True(bm._IsGamePause);
 		Assert.NotNull(UI_DialogComplex.Me);
-		Assert.Equal(1, hero.CurHP);
+
+		int diamonds = (int)DataPool.Player.RMB;
+		Do("tap m_yesButton");
+		Assert.Equal(5, (int)DataPool.Player.HPItem);
+		Assert.Equal(diamonds - bm.GetBuyHPItemTake(), (int)DataPool.Player.RMB);
+		Assert.False(bm._IsGamePause);
 	}
 
 	[Fact]
-	public void EndlessBatchesAreCounted()
+	public void ExpPickedUp_LevelsTheHeroUpInBattle_AndRefillsIt()
 	{
 		BattleManager bm = StartLevel1();
+		AvatarData avatar = DataPool.Player.GetAvatar(4);
+		Assert.Equal(1, (int)avatar.Level);
+		Hero.CurHP = 1;
+
+		// AvatarLevelExp: level 1 needs 100; AvatarLevelProp: hero 4 has 1200 HP at level 1, 1400 at 2.
+		bm.AddRewardRuntime(new WealthData(WealthData.Type.Exp, 100, 0));
+		Assert.Equal(2, (int)avatar.Level);
+		Assert.Equal(1400, Hero.FinalMaxHP);
+		Assert.Equal(1400, Hero.CurHP);
+	}
+
+	[Fact]
+	public void TrialHero_FightsAtItsBest_AndIsTakenBackAfter()
+	{
+		BattleManager bm = Enter(team =>
+		{
+			BattleManager.Instance.AddTryAvatar(1, true);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 1 }, 1, BattleManager.CombatFoePointDiff.Easy);
+		});
+		AvatarData trial = DataPool.Player.GetAvatar(1);
+		Assert.True(trial.isTryAvatar);
+		Assert.Equal(AvatarData.GetMaxLevel(), (int)trial.Level);
+		Assert.Equal(DataPool.wingMaxLevel, DataPool.Player.m_wingsLevel[0]);
+		Assert.Equal(1, Hero.ID);
+		Assert.True(bm.CheckHaveTryAvatar());
+
+		bm.RemoveTryAvatar();
+		Assert.Null(DataPool.Player.GetAvatar(1));
+		Assert.Equal(0, DataPool.Player.m_wingsLevel[0]);
+		Assert.False(bm.CheckHaveTryAvatar());
+	}
+
+	[Fact]
+	public void PostBattleDrama_TellsItsLines_ThenTheResultShows()
+	{
+		BattleManager bm = Enter(team => BattleManager.Instance.EnterDramaBattle(team, 2, BattleManager.CombatFoePointDiff.Easy));
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(2, 1))
+			for (int n = 0; n < row.conveyV; n++)
+				KillFoes(row.foeID);
+		Do("wait 3");
+
+		// Level 2 (Easy) has a drama after the win: Drama rows 1 and 2.
+		Assert.Equal(1, bm.m_dramaShowState);
+		Assert.False(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
+		Assert.Equal("Hold the pass!", GameObject.Find("LblChatContentDes").GetComponent<UILabel>().text);
+		Do("tap BtnNextDialog");
+		Do("wait 1");
+		Assert.Equal("They are fleeing.", GameObject.Find("LblChatContentDes").GetComponent<UILabel>().text);
+		Do("tap BtnNextDialog");
+		Do("wait 1");
+		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
+		Assert.True(DataPool.Player.CheckLevelIsPassed(2));
+	}
+
+	[Fact]
+	public void SwapHero_PutsTheOtherHeroInPlay_ButNotAFallenOne()
+	{
+		BattleManager bm = Enter(team =>
+		{
+			DataPool.Player.AddNewAvatar(1);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 4, 1 }, 1, BattleManager.CombatFoePointDiff.Easy);
+		});
+		Assert.Equal(4, Hero.ID);
+		bm.ChangeBattleAvatar(1);
+		Assert.Equal(1, Hero.ID);
+		Assert.Equal(1, bm.m_curPlayAvatarID);
+
+		HeroFalls();
+		bm.ChangeBattleAvatar(0);
+		bm.ChangeBattleAvatar(1);
+		Assert.Equal(4, Hero.ID);
+	}
+
+	[Fact]
+	public void Sim1000_FightsTenThousandTimes_WithoutTellingTheBattle()
+	{
+		BattleManager bm = StartLevel1();
+		BattleSim sim = Object.Instantiate(EngineLoop.Prefab("BattleSim", typeof(BattleSim))).GetComponent<BattleSim>();
+		sim.Sim1000One(1001, true);
+		Assert.False(bm.GetIsSimCombat1000Time());
+		Assert.False(bm.Result);
+		Assert.Equal(Hero.FinalMaxHP, Hero.CurHP);
+		Assert.Contains("player hit foe", sim.m_log.text);
+	}
+
+	[Fact]
+	public void EndlessBatches_AreCounted_AndTheLastShowsTheStatisticsOfAPass()
+	{
+		BattleManager bm = Enter(team => BattleManager.Instance.EnterEndlessBattle(team, 1));
+		Assert.Equal(BattleManager.CombatType.EndlessCombat, bm.Battle_type);
+		// FoeRush 10001: wave 1 two of foe 1011, wave 2 one of 1021, 10 points each.
+		Assert.Equal(30, bm.m_totalNeedDmg);
+
+		KillFoes(1011, 1011);
 		BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(1200, 1);
+		KillFoes(1021);
 		BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(2500, 2);
 		Assert.Equal(2, bm.EndlessStageRound);
+		Assert.Equal(30, bm.m_totalDmg);
 		Assert.Equal(2500, bm.m_nowTotalDmg);
+
+		BattleBGInterface.BG_CALL_EndlessBattleFinishAllBatch();
+		Do("wait 6");
+		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BattleStatisticsPanel));
+		Assert.True(DataPool.Player.GetEndlessLevelData(1).m_haveWon);
 	}
 }
 #endif

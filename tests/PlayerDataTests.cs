@@ -10,19 +10,19 @@ public class PlayerDataTests
 	/// <summary>The global object's part of SceneWelcome.Awake: tables, the enter-game request, the repeating save.</summary>
 	static DataPool StartGame()
 	{
-		GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCCall), typeof(ResourceManager));
-		SingletonBehaviour<ResourceManager>.Instance.LoadGameData();
+		TestEngine.LoadTables();
+		EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCCall));
 		SingletonBehaviour<RPCCall>.Instance.rpcEnterGame();
 		SingletonBehaviour<DataPool>.Instance.StartSaveData();
 		SingletonBehaviour<DataPool>.Instance.isPlayerUnitInit = true;
 		return DataPool.Instance;
 	}
 
-	/// <summary>The next run of the game: same save folder, nothing else kept.</summary>
+	/// <summary>The next run of the game: the same save folder, nothing else kept.</summary>
 	static void Restart()
 	{
 		string saveFolder = Application.persistentDataPath;
-		EngineLoop.Reset();
+		TestEngine.Fresh();
 		Application.persistentDataPath = saveFolder;
 	}
 
@@ -45,6 +45,7 @@ public class PlayerDataTests
 		Assert.Equal(diamonds + 30, (int)DataPool.Player.RMB);
 		Assert.True(DataPool.Player.ContainAvatar(2));
 		Assert.Equal(4, DataPool.Player.MajorAvatarID);
+		Assert.Empty(EngineLoop.Errors);
 	}
 
 	[Fact]
@@ -52,13 +53,14 @@ public class PlayerDataTests
 	{
 		TestEngine.Fresh();
 		StartGame();
+		int gold = DataPool.Player.Money;
 		EngineLoop.Run(0.5f);
 		DataPool.Player.AddMoney(123, AnalyzeType.Unknow);
 		EngineLoop.Quit();
 
 		Restart();
 		StartGame();
-		Assert.Equal(2000 + 123, (int)DataPool.Player.Money);
+		Assert.Equal(gold + 123, (int)DataPool.Player.Money);
 	}
 
 	[Fact]
@@ -113,6 +115,7 @@ public class PlayerDataTests
 		DataPool.Player.AddNewAvatar(4);
 		AvatarData hero = DataPool.Player.GetAvatar(4);
 		int need = SheetManager.AvatarLevelExp.FindByLevel(1).Exp;
+		int power = hero.GetCombatPower();
 
 		Assert.False(hero.AddExp(need - 1, AnalyzeType.CombatIng));
 		Assert.Equal(1, (int)hero.Level);
@@ -120,6 +123,7 @@ public class PlayerDataTests
 		Assert.True(hero.AddExp(11, AnalyzeType.CombatIng));
 		Assert.Equal(2, (int)hero.Level);
 		Assert.Equal(10, (int)hero.Exp);
+		Assert.True(hero.GetCombatPower() > power);
 	}
 
 	[Fact]

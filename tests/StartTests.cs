@@ -8,7 +8,10 @@ public class StartTests
     static void StartGame()
     {
         TestEngine.Fresh();
+        // The statics a fresh process starts with.
         SceneWelcome.once = false;
+        AndroidBackButtonClick.lastTime = 0;
+        AndroidBackButtonClick.activeF = false;
         Host.Scenes.Install();
         Host.Scenes.Start();
     }
@@ -21,6 +24,13 @@ public class StartTests
         Do("wait 2");
         Do("tap button_GameStart");
         Do("wait 6");
+    }
+
+    /// <summary>The welcome screen is up: the global object (UI_Manager, DataPool, ...) lives, no screen is open yet.</summary>
+    static void AtWelcome()
+    {
+        StartGame();
+        Do("wait 2");
     }
 
     [Fact]
@@ -56,6 +66,12 @@ public class StartTests
         Assert.True(DataPool.Instance.playerUnit.ContainAvatar(4));
         Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
         Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BottomWealthPanel));
+    }
+
+    [Fact]
+    public void BackKey_ReturnsFromTheMainMenuToTheWelcomeScreen()
+    {
+        EnterMainMenu();
 
         Do("key Escape");
         Do("wait 1");
@@ -66,7 +82,7 @@ public class StartTests
     [Fact]
     public void Dialog_YesAndNoReachTheirCallbacks()
     {
-        EnterMainMenu();
+        AtWelcome();
         string answer = null;
 
         UI_Dialog yes = UI_Dialog.Show("Sure?", UI_Dialog.ButtonType.YesNo);
@@ -89,17 +105,18 @@ public class StartTests
     [Fact]
     public void Hint_ShowsItsTextAndScreensGoBack()
     {
-        EnterMainMenu();
+        AtWelcome();
 
         UI_Hint.Show("Saved", UI_Hint.IconType.Hook);
         Assert.Equal("Saved", GameObject.Find("m_text").GetComponent<UILabel>().text);
         Assert.Equal("Hook", GameObject.Find("m_icon").GetComponent<UISprite>().spriteName);
 
+        UI_Manager.ChangePanel(UI_Manager.PanelType.BackpackPanel);
         UI_Manager.ChangePanel(UI_Manager.PanelType.SkillPanel);
-        Assert.False(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel));
+        Assert.False(UI_Manager.IsPanelActive(UI_Manager.PanelType.BackpackPanel));
         UI_Manager.TryBackPreviousPanel(UI_Manager.PanelType.LevelChoicePanel);
-        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
-        Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.ChoiceAvatarPanel));
+        Assert.Equal(UI_Manager.PanelType.BackpackPanel, UI_Manager.CurPanelType);
+        Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BackpackPanel));
     }
 
     [Fact]
@@ -117,9 +134,9 @@ public class StartTests
     }
 
     [Fact]
-    public void BottomMenu_OpensItsScreensAndMarksAnAffordableSkill()
+    public void BottomMenu_OpensItsScreens()
     {
-        EnterMainMenu();
+        AtWelcome();
         var menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
         menu.Show();
 
@@ -129,5 +146,38 @@ public class StartTests
         Assert.Equal(UI_Manager.PanelType.DrawCardPanel, UI_Manager.CurPanelType);
         Do("tap Button_Store");
         Assert.Equal(UI_Manager.PanelType.NewStorePanel, UI_Manager.CurPanelType);
+    }
+
+    [Fact]
+    public void CurrencyBar_BuyingStaminaAddsAFullBarAndCountsThePurchase()
+    {
+        EnterMainMenu();
+        DataPool pool = DataPool.Instance;
+        int before = pool.playerUnit.Power;
+        int bought = pool.playerUnit.BuyPowerTime;
+
+        Do("tap m_powerAdd");
+        Assert.NotNull(GameObject.Find("m_buyPower"));
+        Do("tap m_buyPowerYes");
+
+        Assert.Equal(before + pool.PowerMax, (int)pool.playerUnit.Power);
+        Assert.Equal(bought + 1, (int)pool.playerUnit.BuyPowerTime);
+        Assert.Null(GameObject.Find("m_buyPower"));
+        var bar = UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel);
+        Assert.Equal((before + pool.PowerMax).ToString(), bar.m_powerValue.text);
+    }
+
+    [Fact]
+    public void BottomMenu_HidesTheLockOfAnOpenedFeature()
+    {
+        AtWelcome();
+        DataPool.Instance.playerUnit.HadPopupSkillOpen = true;
+        DataPool.Instance.playerUnit.HadWingsOpen = false;
+        var menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
+
+        menu.Show();
+
+        Assert.False(menu.equipmentKongfu.activeSelf);
+        Assert.True(menu.equipmentWings.activeSelf);
     }
 }

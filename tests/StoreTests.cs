@@ -16,6 +16,14 @@ public class StoreTests
         target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
     }
 
+    // Loads one table from this text, replacing what its accessor held before (the tables parse on first access).
+    static void LoadTable(string name, string text)
+    {
+        typeof(SheetManager).GetField("m_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        try { SheetManager.initDataWWW(name + ".dat", text); } catch (System.ArgumentException) { SheetManager.ReadSheetData(name + ".dat"); SheetManager.initDataWWW(name + ".dat", text); }
+        typeof(SheetManager).GetProperty(name).GetValue(null);
+    }
+
     static void Click(UIButton button)
     {
         EventDelegate.Execute(button.onClick);
@@ -26,12 +34,15 @@ public class StoreTests
     {
         TestEngine.Fresh();
         TestEngine.LoadTables();
-        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(UI_Manager), typeof(PopupGiftPakegeManage));
+        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCRet), typeof(AudioManager), typeof(PlayerGuideControler), typeof(UI_Manager), typeof(PopupGiftPakegeManage));
         EngineLoop.SceneObject("JavaInterface", typeof(JavaInterfaceData));
         UI_Manager manager = global.GetComponent<UI_Manager>();
         manager.m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
+        manager.m_BaseUIRootPrefab = EngineLoop.Prefab("BaseUIRoot", typeof(UIRoot));
         manager.HintPrefab = EngineLoop.Prefab("Hint", typeof(UI_Hint));
         manager.m_bottomWealthPanelPrefab = EngineLoop.Prefab("BottomWealth", typeof(UI_BottomWealthPanel));
+        manager.levelUpPrefab = EngineLoop.Prefab("LevelUp", typeof(LevelUpEffShow));
+        EngineLoop.Child(manager.levelUpPrefab, "Effect");
         // The prompt as the asset holds it: its tween group shows and hides it with one tween.
         GameObject point = EngineLoop.Prefab("PointOut", typeof(PointOutScript), typeof(UI_TweenGroup), typeof(TweenScale));
         Set(point.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { point.GetComponent<TweenScale>() });
@@ -181,5 +192,58 @@ public class StoreTests
         Assert.Contains(1, DataPool.Player.rewordedLevels);
         Assert.False(box.gameObject.activeSelf);
         Assert.False(panel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J55_TheFreeClaimOfflineShowsItsAmountsAndGrantsOnce()
+    {
+        Start(0, 0);
+        UI_Welcome welcome = EngineLoop.Prefab("Welcome", typeof(UI_Welcome)).GetComponent<UI_Welcome>();
+        MianFeiLingQuNode node = EngineLoop.Child(welcome.gameObject, "MianFeiLingQu", typeof(MianFeiLingQuNode)).GetComponent<MianFeiLingQuNode>();
+        welcome.MianFeiLingQuObj = node.gameObject;
+        node.Init();
+
+        welcome.OnMianFeiLingQuBtnClick();
+        welcome.OnMianFeiLingQuBtnClick();
+
+        Assert.Equal("20", node.m_diamondLabel.text);
+        Assert.Equal("500", node.m_goldLabel.text);
+        Assert.Equal(20, (int)DataPool.Player.RMB);
+        Assert.Equal(500, (int)DataPool.Player.Money);
+        Assert.False(node.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J50_TheGiftPackPopsUpOnItsScreenChangeOnceAndIsGrantedOnlyWhenPaid()
+    {
+        UI_Manager manager = Start(0, 0);
+        // The gift screen as the asset holds it: packs role, wing, kapo, one-dime are activities 3 to 6.
+        GameObject gift = EngineLoop.Prefab("HaoHuaLiBao", typeof(VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel));
+        VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel asset = gift.GetComponent<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>();
+        asset.Model.pakegeIds = new int[] { 3, 4, 5, 6 };
+        asset.View.soundIds = new int[] { 801, 801, 801 };
+        asset.View.Buy.gameObject.AddComponent<UISprite>();
+        asset.View.Buy.gameObject.AddComponent<BoxCollider>();
+        manager.m_haoHuaLiBaoPanePrefab = gift;
+        // Passing level 5 on the way to the map offers pack 3 once, always.
+        LoadTable("PopupGift", "1$1$20$8$3$1$100$");
+        SingletonEx<PopupGiftPakegeManage>.Instance.Init();
+
+        bool shown = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
+        bool again = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
+        VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel panel = UI_Manager.GetPanel<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel);
+
+        Assert.True(shown);
+        Assert.False(again);
+        Assert.Equal(GIFTPAKEGE.ROLE, panel.View.CurrentGiftPakege);
+        Assert.Equal("18元", panel.View.Currency.text);
+
+        Click(panel.View.Buy);
+        Assert.Equal(0, (int)DataPool.Player.RMB);
+
+        AndroidJavaObject.PayAnswer = "1";
+        Click(panel.View.Buy);
+        Assert.Equal(1000, (int)DataPool.Player.RMB);
+        Assert.True(DataPool.Player.QuataNexStoreItemsData.Find(d => d.id == 3).isEmpty);
     }
 }

@@ -15,6 +15,20 @@ public abstract class UITweener : MonoBehaviour
     public GameObject eventReceiver;
     public string callWhenFinished;
 
+    // This project's NGUI counted the tween's completed loops (a Loop wrap, or a PingPong return to
+    // the start) in m_ping and raised LoopTimeChangedEvent with the count; it raised
+    // PingPongDirectionChangedEvent with the new direction (1 forward, -1 back) at each PingPong turn.
+    public int m_ping;
+    public event System.Action<int> LoopTimeChangedEvent;
+    public event System.Action<int> PingPongDirectionChangedEvent;
+
+    // Stock NGUI: the current position of the tween, 0..1.
+    public float tweenFactor
+    {
+        get { return mFactor; }
+        set { mFactor = Mathf.Clamp01(value); }
+    }
+
     float mFactor;
     int mDirection = 1;
     bool mStarted;
@@ -38,21 +52,30 @@ public abstract class UITweener : MonoBehaviour
         mFactor += (duration > 0f ? dt / duration : 1f) * mDirection;
 
         if (style == Style.Loop && mFactor > 1f)
+        {
             mFactor -= (float)System.Math.Floor(mFactor);
+            LoopDone();
+        }
         else if (style == Style.PingPong)
         {
             if (mFactor > 1f)
             {
                 mFactor = 1f - (mFactor - (float)System.Math.Floor(mFactor));
                 mDirection = -1;
+                if (PingPongDirectionChangedEvent != null) PingPongDirectionChangedEvent(mDirection);
             }
             else if (mFactor < 0f)
             {
                 mFactor = -mFactor;
                 mFactor -= (float)System.Math.Floor(mFactor);
                 mDirection = 1;
+                if (PingPongDirectionChangedEvent != null) PingPongDirectionChangedEvent(mDirection);
+                LoopDone();
             }
         }
+        // A handler may have reset the tween (ResetToBeginning: it waits its delay again) or
+        // stopped it; it then stays where the handler left it.
+        if (!mStarted || !enabled) return;
 
         if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
         {
@@ -64,6 +87,12 @@ public abstract class UITweener : MonoBehaviour
                 eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
         }
         else Sample(mFactor, false);
+    }
+
+    void LoopDone()
+    {
+        m_ping++;
+        if (LoopTimeChangedEvent != null) LoopTimeChangedEvent(m_ping);
     }
 
     public void Sample(float factor, bool isFinished)
@@ -103,6 +132,7 @@ public abstract class UITweener : MonoBehaviour
         comp.mStarted = false;
         comp.mFactor = 0f;
         comp.mDirection = 1;
+        comp.m_ping = 0;
         comp.duration = duration;
         comp.style = Style.Once;
         comp.eventReceiver = null;

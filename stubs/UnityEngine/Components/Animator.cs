@@ -27,6 +27,9 @@ namespace UnityEngine
     {
         internal readonly Dictionary<(string, int), string> m_enter = new Dictionary<(string, int), string>();
         internal readonly Dictionary<int, string> m_exit = new Dictionary<int, string>();
+        internal string m_entry;
+        internal string m_rootMotionParam;
+        internal float m_rootMotionSpeed;
     }
 
     /// <summary>A state is entered by Play/CrossFade or by the controller's transitions; its clip is taken as one second long.</summary>
@@ -91,14 +94,22 @@ namespace UnityEngine
         public void AddTransition(string intParam, int value, string stateName) { Controller.m_enter[(intParam, value)] = stateName; }
         /// <summary>The host's part: when stateName's clip ends, nextState is entered.</summary>
         public void AddExit(string stateName, string nextState) { Controller.m_exit[StateHash(stateName)] = nextState; }
+        /// <summary>The host's part: the clips' root motion moves the body forward by the float parameter times this speed.</summary>
+        public void AddRootMotion(string floatParam, float unitsPerSecond) { Controller.m_rootMotionParam = floatParam; Controller.m_rootMotionSpeed = unitsPerSecond; }
+        float GetFloat(string name) { return m_floats.TryGetValue(name, out float value) ? value : 0f; }
+        /// <summary>The host's part: the state a fresh Animator enters, as the asset's default state.</summary>
+        public void SetEntry(string stateName) { Controller.m_entry = stateName; }
         AnimatorController Controller { get { return m_controller ?? (m_controller = new AnimatorController()); } }
         public int GetInteger(string name) { return m_integers.TryGetValue(name, out int value) ? value : 0; }
         public void SetTrigger(string name) { m_triggers.Add(name); }
 
         void Update()
         {
+            if (m_state == 0 && m_controller != null && m_controller.m_entry != null) Play(m_controller.m_entry);
             float dt = m_updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
             if (m_state != 0) m_time += dt * m_speed / ClipLength;
+            if (m_controller != null && m_controller.m_rootMotionParam != null)
+                transform.position += transform.forward * (GetFloat(m_controller.m_rootMotionParam) * m_controller.m_rootMotionSpeed * dt * m_speed);
             if (m_time >= 1f && m_controller != null && m_controller.m_exit.TryGetValue(m_state, out string next)) Play(next);
         }
     }

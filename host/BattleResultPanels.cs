@@ -1,0 +1,69 @@
+// The battle's result screens (issue 6) as their prefabs hold them: the level-end offer with one
+// model slot per hero (heroes, wings and weapons are shown by hero id), the win screen's move-in
+// tween, three star slots and four reward icons, the fail screen's four stat sliders.
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Host
+{
+    public static class BattleResultPanels
+    {
+        const int Heroes = 5;
+
+        [ModuleInitializer]
+        internal static void Install()
+        {
+            Scenes.PanelLayouts["m_levelSuccessPanelPrefab"] = LevelSuccessPanel;
+            Scenes.PanelLayouts["m_levelFailPanelPrefab"] = LevelFailPanel;
+        }
+
+        static GameObject LevelSuccessPanel()
+        {
+            GameObject go = EngineLoop.Prefab("LevelSuccessPanel", typeof(UI_LevelSuccessPanel));
+            var panel = go.GetComponent<UI_LevelSuccessPanel>();
+            Offer(panel.panel);
+            // The panel's move in: when it ends the stars and rewards are revealed.
+            TweenAlpha move = go.AddComponent<TweenAlpha>();
+            move.duration = 0.3f;
+            move.eventReceiver = go;
+            move.callWhenFinished = "OnPanelMoveFinished";
+            panel.stars = new UnlockStarComponent[3];
+            for (int i = 0; i < panel.stars.Length; i++)
+                panel.stars[i] = EngineLoop.Child(go, "Star" + i, typeof(UnlockStarComponent)).GetComponent<UnlockStarComponent>();
+            panel.items = new SimpleItemIcon[4];
+            for (int i = 0; i < panel.items.Length; i++)
+                panel.items[i] = EngineLoop.Child(go, "Item" + i, typeof(SimpleItemIcon)).GetComponent<SimpleItemIcon>();
+            return go;
+        }
+
+        static GameObject LevelFailPanel()
+        {
+            GameObject go = EngineLoop.Prefab("LevelFailPanel", typeof(UI_LevelFailPanel));
+            var panel = go.GetComponent<UI_LevelFailPanel>();
+            Offer(panel.showItemPanel);
+            // The free-try button sits in its own group, shown or hidden with it.
+            GameObject group = EngineLoop.Child(go, "FreeTryGroup");
+            panel.freeTryBtn.transform.parent = group.transform;
+            panel.propertys = new PropertySlider[4];
+            for (int i = 0; i < panel.propertys.Length; i++)
+                panel.propertys[i] = EngineLoop.Child(go, "Property" + i, typeof(PropertySlider)).GetComponent<PropertySlider>();
+            return go;
+        }
+
+        /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons.</summary>
+        static void Offer(ShowItemPanel offer)
+        {
+            offer.avatars = Slots(offer, "Avatar");
+            offer.wings = Slots(offer, "Wing");
+            offer.weapons = Slots(offer, "Weapon");
+        }
+
+        static GameObject[] Slots(ShowItemPanel offer, string name)
+        {
+            var slots = new GameObject[Heroes];
+            for (int i = 0; i < Heroes; i++)
+                slots[i] = EngineLoop.Child(offer.gameObject, name + (i + 1));
+            return slots;
+        }
+    }
+}

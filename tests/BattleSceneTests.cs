@@ -1,0 +1,185 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The 3D battle (issue 7): scene 5 as host/ builds it, entered from the main menu through
+/// BattleManager.EnterDramaBattle (level 1 with hero 4), run by the frame loop and the player's lines.
+/// </summary>
+public class BattleSceneTests
+{
+	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
+
+	static void EnterBattle()
+	{
+		TestEngine.Fresh();
+		SceneWelcome.once = false;
+		Host.Scenes.Install();
+		Host.Scenes.Start();
+		Do("wait 2");
+		Do("tap button_GameStart");
+		Do("wait 6");
+		BattleManager.Instance.EnterDramaBattle(new List<int> { 4 }, 1);
+		Do("wait 4");
+	}
+
+	static List<EnemyData> Enemies()
+	{
+		var list = new List<EnemyData>();
+		foreach (EnemyData e in GameGlobalInfo.m_EnemyMgrFunc.m_EnemysArray) list.Add(e);
+		return list;
+	}
+
+	static int HeroHP { get { return PlayerPropertyUpdate.Instance.m_props.m_basicProp.CurHP; } }
+
+	/// <summary>Sends every other living enemy away and puts this one a step in front of the hero.</summary>
+	static void Face(EnemyData target)
+	{
+		foreach (EnemyData e in Enemies())
+			if (e != target && e.GetHPValue() > 0) e.m_Transform.position = new Vector3(60, 0, 60);
+		Transform hero = GameGlobalInfo.character_topos;
+		target.m_Transform.position = hero.position + hero.forward * 1.5f;
+	}
+
+	/// <summary>Attacks the enemy until it falls, tapping the attack button as the player does.</summary>
+	static void Kill(EnemyData target)
+	{
+		for (int i = 0; i < 10 && target.GetHPValue() > 0; i++)
+		{
+			Face(target);
+			Do("tap AttackButton");
+			Do("wait 1.2");
+		}
+	}
+
+	[Fact]
+	public void EnterBattle_LoadsTheBattleSceneWithTheTeam()
+	{
+		EnterBattle();
+
+		Assert.Equal(5, Application.loadedLevel);
+		Assert.NotNull(Object.FindObjectOfType<StartInit>());
+		Assert.Same(GameGlobalInfo.character_script, GameObject.Find("PlayerControl").GetComponent<PlayerMoveController_Actions>());
+		Assert.Equal(4, GameGlobalInfo.m_UIpanel_Fighting.AvatarIDs[0]);
+		Assert.Equal(HeroHP + "/" + HeroHP, GameGlobalInfo.m_UIpanel_Fighting.m_HPLabel.text);
+	}
+
+	[Fact]
+	public void Wave_TheTableFirstGroupSpawnsAtTheStart()
+	{
+		EnterBattle();
+
+		List<EnemyData> enemies = Enemies();
+		Assert.Equal(4, enemies.Count);
+		Assert.All(enemies, e => Assert.Equal("bubing", e.m_Object.name));
+		Assert.All(enemies, e => Assert.Equal(e.m_npcPropertyUpdate.m_props.MaxHP, e.GetHPValue()));
+		Assert.Equal(SheetManager.EnemyProp.FindByID(1001).BaseHP, enemies[0].GetHPValue());
+	}
+
+	[Fact]
+	public void Wave_TheNextGroupSpawnsWhenTheFirstIsDead()
+	{
+		EnterBattle();
+		foreach (EnemyData e in Enemies()) Kill(e);
+		Do("wait 1");
+
+		List<EnemyData> enemies = Enemies();
+		Assert.Equal(6, enemies.Count);
+		Assert.Equal("gongbing", enemies[5].m_Object.name);
+		Assert.True(enemies[5].GetHPValue() > 0);
+	}
+
+	[Fact]
+	public void Axis_MovesTheHeroAndTheCameraFollows()
+	{
+		EnterBattle();
+		Vector3 start = GameGlobalInfo.character_topos.position;
+		Vector3 camera = GameObject.Find("MainCamera").transform.position;
+
+		Do("axis Horizontal 1");
+		Do("wait 1");
+		Do("axis Horizontal 0");
+
+		Vector3 moved = GameGlobalInfo.character_topos.position - start;
+		Assert.True(moved.x > 3f);
+		Assert.Equal(camera.x + moved.x, GameObject.Find("MainCamera").transform.position.x, 1);
+	}
+
+	[Fact]
+	public void AttackButton_HitsTheEnemyInFront_AndItsHeadBarShowsItsHP()
+	{
+		EnterBattle();
+		EnemyData target = Enemies()[0];
+		EnemyData other = Enemies()[1];
+		Face(target);
+		int full = target.GetHPValue();
+
+		Do("tap AttackButton");
+		Do("wait 0.6");
+
+		Assert.True(target.GetHPValue() < full);
+		Assert.Equal(target.GetHPValue(), (int)target.m_UI_ProgressBar.view_length);
+		Assert.Equal(full, other.GetHPValue());
+		Assert.True(GameGlobalInfo.m_UIpanel_Fighting.HitCount > 0);
+	}
+
+	[Fact]
+	public void EnemyNextToTheHero_AttacksHim()
+	{
+		EnterBattle();
+		int hp = HeroHP;
+		Face(Enemies()[0]);
+
+		Do("wait 3");
+
+		Assert.True(HeroHP < hp);
+		Assert.Equal(HeroHP + "/" + hp, GameGlobalInfo.m_UIpanel_Fighting.m_HPLabel.text);
+	}
+
+	[Fact]
+	public void KilledEnemy_DropFliesToTheHeroAndIsGranted()
+	{
+		EnterBattle();
+		int wealth = (int)DataPool.Player.RMB + (int)DataPool.Player.Money;
+		EnemyData target = Enemies()[0];
+		Kill(target);
+		int landed = wealth;
+		for (int i = 0; i < 3; i++)
+		{
+			Do("wait 1");
+			landed = (int)DataPool.Player.RMB + (int)DataPool.Player.Money;
+		}
+
+		Assert.True(landed > wealth);
+		Assert.Contains("+", GameGlobalInfo.m_UIpanel_Fighting.m_RewardTipLabel.text);
+	}
+
+	[Fact]
+	public void KillingTheLastFoe_WinsTheLevel()
+	{
+		EnterBattle();
+		for (int round = 0; round < 2; round++)
+		{
+			foreach (EnemyData e in Enemies()) Kill(e);
+			Do("wait 1");
+		}
+
+		Assert.All(Enemies(), e => Assert.Equal(0, e.GetHPValue()));
+		Assert.True(BattleManager.Instance.Result);
+	}
+
+	[Fact]
+	public void DeadEnemy_IsReportedToTheRefreshTableOnce()
+	{
+		EnterBattle();
+		StartInit scene = Object.FindObjectOfType<StartInit>();
+		EnemyData target = Enemies()[0];
+		Kill(target);
+		Do("wait 1");
+
+		Assert.Equal(0f, target.m_Animator.speed);
+		Assert.Equal(3, scene.m_BattleSceneNPCRefreshTable.GetRefreshedNpcGroup(0).m_count);
+		Assert.True(target.m_DestroyTimer1 > 0);
+	}
+}

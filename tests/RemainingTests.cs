@@ -1,0 +1,155 @@
+using System.Reflection;
+using UnityEngine;
+using Xft;
+using Xunit;
+
+/// <summary>Issue 11: the classes brought in last: Xft's affectors (J60), the asset-bundle loader (J62), the tween helpers.</summary>
+public class RemainingTests
+{
+    // The effect DelayTween restarts: counts its restarts.
+    public class EnableCounter : MonoBehaviour
+    {
+        public int count;
+        void OnEnable() { count++; }
+    }
+
+    // A tween moving x from 0 to 10 in one second, and a DelayTween on the same object.
+    static DelayTween DelayedTween(UITweener.Style style, float delay, float delayTime)
+    {
+        GameObject go = EngineLoop.SceneObject("Tweened", typeof(TweenPosition));
+        TweenPosition tp = go.GetComponent<TweenPosition>();
+        tp.to = new Vector3(10f, 0f, 0f);
+        tp.style = style;
+        tp.delay = delay;
+        go.SetActive(false);
+        DelayTween d = go.AddComponent<DelayTween>();
+        d.Target = tp;
+        d.DelayTime = delayTime;
+        d.Effect = EngineLoop.Child(go, "Effect", typeof(EnableCounter));
+        go.SetActive(true);
+        return d;
+    }
+
+    static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Frame(0.25f); }
+
+    [Fact]
+    public void J60_AffectorsColourAndMoveAnEffectNode()
+    {
+        TestEngine.Fresh();
+        EffectLayer layer = new EffectLayer { ClientTransform = new GameObject("Client").transform };
+        EffectNode node = new EffectNode(layer, 2f);
+        node.Position = new Vector3(1f, 0f, 0f);
+        ColorAffector colour = new ColorAffector(new[] { Color.white, Color.red }, 1f, COLOR_GRADUAL_TYPE.LOOP, node);
+        VortexAffector vortex = new VortexAffector(new GameObject("Vortex").transform, MAGTYPE.Fix, 2f, null, Vector3.up, false, node);
+
+        colour.Update(0.5f);
+        vortex.Update(0.5f);
+        node.Update(0.5f);
+
+        Assert.Equal(0.5f, node.color.g, 3);
+        Assert.Equal(1f, node.color.r, 3);
+        // The vortex pushes the node round the up axis: from +x towards -z.
+        Assert.Equal(-1f, node.bornVelocity.z, 3);
+        Assert.Equal(new Vector3(1f, 0f, -0.5f), node.Position);
+    }
+
+    [Fact]
+    public void J60_PingPongColoursRunBackAfterTheChangeTime()
+    {
+        TestEngine.Fresh();
+        EffectNode node = new EffectNode(new EffectLayer(), 2f);
+        ColorAffector colour = new ColorAffector(new[] { Color.white, Color.red }, 1f, COLOR_GRADUAL_TYPE.PINGPONG, node);
+
+        colour.Update(0.75f);
+        Assert.Equal(0.25f, node.color.g, 3);
+        colour.Update(0.5f);
+        colour.Update(0f);
+        // 0.25 s into the way back: a quarter from red to white.
+        Assert.Equal(0.25f, node.color.g, 3);
+    }
+
+    [Fact]
+    public void J62_GameTextComesFromTheResourcesWhenTheBundleIsAbsent()
+    {
+        TestEngine.Fresh();
+        SGLoadAssetBundle loader = SGLoadAssetBundle.Instance;
+        loader.DownLoadResource();
+
+        Assert.StartsWith("8$", loader.GetGameTextData("UI/sheetdata/Wings"));
+        Assert.Equal(string.Empty, loader.GetGameTextData("UserData/NoSuchText"));
+        loader.ReleaseResource();
+    }
+
+    [Fact]
+    public void DelayTween_RestartsTheLoopWithItsDelayAfterDelayTimeLoops()
+    {
+        TestEngine.Fresh();
+        DelayTween d = DelayedTween(UITweener.Style.Loop, 0.5f, 2f);
+        TweenPosition tp = (TweenPosition)d.Target;
+
+        // 0.5 s delay, then two loops of a second: the second loop's end restarts the tween.
+        Frames(11);
+        Assert.Equal(0, tp.m_ping);
+        Assert.Equal(0f, tp.tweenFactor);
+        Frames(1);
+        Assert.Equal(0f, d.transform.localPosition.x);
+        Frames(2);
+        Assert.Equal(2.5f, d.transform.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void DelayTween_ReplaysTheEffectOnEachTurnBack()
+    {
+        TestEngine.Fresh();
+        DelayTween d = DelayedTween(UITweener.Style.PingPong, 0f, 5f);
+        EnableCounter effect = d.Effect.GetComponent<EnableCounter>();
+
+        Frames(5);
+        Assert.Equal(2, effect.count);
+        // The turn forward at the start does not replay it; it counts a loop.
+        Frames(4);
+        Assert.Equal(2, effect.count);
+        Assert.Equal(1, d.Target.m_ping);
+    }
+
+    [Fact]
+    public void TweenGroup_SetAllDelayHoldsEveryTweenBackAlike()
+    {
+        TestEngine.Fresh();
+        GameObject go = EngineLoop.SceneObject("Group", typeof(UI_TweenGroup));
+        TweenPosition a = EngineLoop.Child(go, "A", typeof(TweenPosition)).GetComponent<TweenPosition>();
+        TweenPosition b = EngineLoop.Child(go, "B", typeof(TweenPosition)).GetComponent<TweenPosition>();
+        a.to = b.to = new Vector3(10f, 0f, 0f);
+        UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
+        typeof(UI_TweenGroup).GetField("m_tweeners", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(group, new UITweener[] { a, b });
+
+        group.SetAllDelay(0.5f);
+        group.ResetToBeginning();
+        group.PlayForward();
+        Frames(2);
+        Assert.Equal(0f, a.transform.localPosition.x);
+        Frames(2);
+        Assert.Equal(5f, a.transform.localPosition.x, 3);
+        Assert.Equal(5f, b.transform.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void EffectManager_ShowsTheTableEffectUnderTheParentForItsDuration()
+    {
+        TestEngine.Fresh();
+        TestEngine.LoadTables();
+        // Effect 1 of EffectProp names Effects/hit; its prefab carries a particle system of 5 s.
+        EngineLoop.SetAsset("Prefab/Effect/Effects/hit", EngineLoop.Prefab("hit", typeof(ParticleSystem)));
+        EffectManager manager = EngineLoop.SceneObject("Effects", typeof(EffectManager)).GetComponent<EffectManager>();
+        Transform parent = new GameObject("Hero").transform;
+
+        manager.StartCoroutine(manager.ShowEffect(1, parent));
+        manager.StartCoroutine(manager.ShowEffect(1, parent));
+        EngineLoop.Frame();
+        Assert.Equal(2, parent.childCount);
+        Assert.Equal(Vector3.zero, parent.GetChild(0).localPosition);
+        EngineLoop.Run(5.1f);
+        Assert.Equal(0, parent.childCount);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
