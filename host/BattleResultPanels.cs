@@ -1,6 +1,7 @@
 // The battle's result screens (issue 6) as their prefabs hold them: the level-end offer with one
 // model slot per hero (heroes, wings and weapons are shown by hero id), the win screen's move-in
-// tween, three star slots and four reward icons, the fail screen's four stat sliders.
+// tween, three star slots and four reward icons, the fail screen's four stat sliders, the story
+// dialogue's widgets and its next-line tap.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace Host
         {
             Scenes.PanelLayouts["m_levelSuccessPanelPrefab"] = LevelSuccessPanel;
             Scenes.PanelLayouts["m_levelFailPanelPrefab"] = LevelFailPanel;
+            Scenes.PanelLayouts["m_dramsSystemPanel"] = DramaSystemPanel;
         }
 
         static GameObject LevelSuccessPanel()
@@ -50,6 +52,26 @@ namespace Host
             return go;
         }
 
+        /// <summary>The story dialogue: the dialog frame (the part that moves in), its picture, name and
+        /// line under UIActiveWidget, and the tap that shows the next line.</summary>
+        static GameObject DramaSystemPanel()
+        {
+            GameObject go = EngineLoop.Prefab("DramsSystemPanel", typeof(UIPanel), typeof(UI_DramaSystem));
+            var panel = go.GetComponent<UI_DramaSystem>();
+            GameObject frame = EngineLoop.Child(go, "DialogFrame");
+            GameObject root = EngineLoop.Child(frame, "DialogRoot");
+            panel.DialogRoot = root.transform;
+            GameObject widget = EngineLoop.Child(root, "UIActiveWidget");
+            EngineLoop.Child(widget, "SptNpcPic", typeof(UISprite));
+            EngineLoop.Child(widget, "SptEffect", typeof(UISprite));
+            EngineLoop.Child(widget, "LblChatContentDes", typeof(UILabel));
+            EngineLoop.Child(widget, "LblChatNpcName", typeof(UILabel));
+            PanelButton next = EngineLoop.Child(root, "BtnNextDialog", typeof(BoxCollider), typeof(PanelButton)).GetComponent<PanelButton>();
+            next.target = go;
+            next.method = "OnClickSkipDialogNextDialog";
+            return go;
+        }
+
         /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons.</summary>
         static void Offer(ShowItemPanel offer)
         {
@@ -65,5 +87,15 @@ namespace Host
                 slots[i] = EngineLoop.Child(offer.gameObject, name + (i + 1));
             return slots;
         }
+    }
+
+    /// <summary>A button of a hand-built prefab: a click calls the named method of the panel, as the
+    /// editor's button event (target and method name) does.</summary>
+    public class PanelButton : MonoBehaviour
+    {
+        public GameObject target;
+        public string method;
+
+        void OnClick() { target.SendMessage(method); }
     }
 }

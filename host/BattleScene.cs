@@ -56,6 +56,7 @@ namespace Host
             GameObject arrow = EngineLoop.SceneObject("zhixiangjiantou");
             EngineLoop.SceneObject("ScreenUI");
             FightingPanel();
+            FirstBattleTip();
 
             // Made last, so the camera, the HUD and the start point exist when StartInit wakes.
             GameObject mgr = EngineLoop.SceneObject("AEnemyMgr", typeof(StartInit), typeof(EnemyMgr), typeof(EnemyMgr_Boss01));
@@ -75,6 +76,15 @@ namespace Host
             hud.m_BossWarning.SetActive(false);
             hud.m_ZhiYin.SetActive(false);
             EngineLoop.Child(panel, "AttackButton", typeof(UIButton), typeof(UISprite), typeof(AttackButtonUI)).GetComponent<UISprite>().spriteName = "attack";
+        }
+
+        /// <summary>The first battle's tip (StartInit hides it; the HUD shows it at the first guide step); its button closes it.</summary>
+        static void FirstBattleTip()
+        {
+            GameObject tip = EngineLoop.SceneObject("Panel_xinshouzhiyin", typeof(UIPanel), typeof(UI_XinShouZhiYin));
+            tip.AddComponent<UILabel>().text = "Tap the attack button to strike.";
+            GameObject ok = EngineLoop.Child(tip, "Button_ZhiYinOK", typeof(UIButton), typeof(UISprite));
+            EventDelegate.Add(ok.GetComponent<UIButton>().onClick, tip.GetComponent<UI_XinShouZhiYin>().OnSurClick);
         }
 
         /// <summary>A hero: its controller, animator (the states its parameters enter), body bones and shadow.</summary>
@@ -108,7 +118,7 @@ namespace Host
             return go;
         }
 
-        /// <summary>An enemy: animator (attack and hit states go back to Ground), body, shadow and head bar.</summary>
+        /// <summary>An enemy: animator (attack and hit states go back to Ground, the run moves it), body, shadow and head bar.</summary>
         static GameObject Enemy(string model)
         {
             GameObject go = EngineLoop.Prefab(model, typeof(Animator), typeof(Rigidbody), typeof(NavMeshAgent));
@@ -120,6 +130,8 @@ namespace Host
             foreach (string state in new[] { "Attack01", "AttackSkill01", "BeHit1", "BeHit2", "RageAction01", "RageAction02" })
                 anim.AddExit(state, "Ground");
             anim.SetEntry("Ground");
+            // The run clip carries the body forward: fForward 1 runs 3 units a second.
+            anim.AddRootMotion("fForward", 3f);
             return go;
         }
 

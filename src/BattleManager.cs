@@ -59,7 +59,7 @@ public class BattleManager : Singleton<BattleManager> {
     // A purchase during battle (CommonFunc.BuyAvatar/BuySkill) asks the battle to refresh the hero's data, skills or props.
     public bool m_isNeedRefresh_data, m_isNeedRefresh_Skill, m_isNeedRefresh_Prop;
     public int RecommendAvatarID; // the hero the level detail recommended for this battle
-    // The battle scene's state (StartInit): 1 once the win is told; the HUD state; the endless HUD's score; the scene is built; a PvP fight (never here).
+    // The battle scene's state (StartInit): 1 once a win's result is shown; the HUD state; the endless HUD's score; the scene is built; a PvP fight (never here).
     public int m_iPassBattle;
     public int m_iCurrBattleState;
     public int m_iHelpPlayerAmount;
@@ -400,7 +400,6 @@ public class BattleManager : Singleton<BattleManager> {
         // loss shows it at once.
         if (AppearBornPlayer == CombatResult.Win)
         {
-            m_iPassBattle = 1;
             BG_CallFunction(BG_FunctionType.EndBattle);
             EventTimer.Create(1.0f, ShowCombatResult);
         }
@@ -458,6 +457,7 @@ public class BattleManager : Singleton<BattleManager> {
             case CombatResult.Win:
 				// 记录玩家战胜过了这个关卡！
 				DataPool.Instance.m_isLastLevelFailed = false;
+				m_iPassBattle = 1; // the scene leaves the finishing slow motion for the result
 
                 // 计算本关获得的星星
                 List<SheetManager.LevelsStarRow> starRows = SheetManager.LevelsStar.FindByLevelID(m_curLevelID);

@@ -278,7 +278,8 @@ public class LevelItem : MonoBehaviour
 
     private void UnlockLevel(bool isShowHint = false)
     {
-        // A missing record is created already unlocked, so no hint shows for it.
+        // A missing record is created locked (the third argument is the won flag), so the first
+        // unlock below marks it and shows the hint.
         EndlessLevelData data = DataPool.Player.GetUnlockLevelData(levelId - 1);
         if (data == null)
         {

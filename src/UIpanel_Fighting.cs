@@ -79,11 +79,20 @@ public class UIpanel_Fighting : MonoBehaviour
 		mUseItem = 0;
 	}
 
+	/// <summary>
+	/// A guide step of the first battle. The first time, the first-battle tip (UI_XinShouZhiYin)
+	/// shows and the battle waits until it is tapped.
+	/// </summary>
 	public void SetBattleZhiYin(int step)
 	{
 		ZhiYinStep = step;
 		if (m_ZhiYin != null)
 			m_ZhiYin.SetActive(true);
+		if (GameGlobalInfo.mnFirst == 0 && GameGlobalInfo.m_UI_XinShouZhiYin != null)
+		{
+			GameGlobalInfo.m_UI_XinShouZhiYin.SetActive(true);
+			bGuidePause = true;
+		}
 	}
 
 	public void HideBattleZhiYin(int step)
@@ -164,6 +173,9 @@ public class UIpanel_Fighting : MonoBehaviour
 
 	void Update()
 	{
+		// The tip was tapped (it sets mnFirst and goes): the battle goes on.
+		if (bGuidePause && (GameGlobalInfo.mnFirst != 0 || GameGlobalInfo.m_UI_XinShouZhiYin == null))
+			bGuidePause = false;
 		fConsumeTime += Time.deltaTime;
 		mCurBoConsumeTime += Time.deltaTime;
 	}

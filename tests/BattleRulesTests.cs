@@ -1,6 +1,3 @@
-// Compiled once BattleManager.cs and the panels it opens are in the build and Tests.csproj references
-// host/ (as StartTests): remove this guard then.
-#if BATTLE_RULES_IN_BUILD
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -89,6 +86,7 @@ public class BattleRulesTests
 	public void LastFoeKilled_WinsTheLevel_WithItsStars_AndSavesItAsPassed()
 	{
 		BattleManager bm = StartLevel1();
+		int diamonds = (int)DataPool.Player.RMB;
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
 		{
 			for (int n = 0; n < row.conveyV; n++)
@@ -98,11 +96,14 @@ public class BattleRulesTests
 			}
 		}
 		Assert.True(bm.Result);
-		Do("wait 2");
+		// The result follows a second (of the finishing slow motion) later.
+		Do("wait 5");
 
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
 		// Level 1's rules: passed (11), within 300 s (12), no hero fallen (13).
 		Assert.Equal(new List<int> { 11, 12, 13 }, DataPool.Player.GetLevelData(1).m_starsID);
+		// The first clear's drop (FirstDropItems: Aword 1, 100 diamonds).
+		Assert.True((int)DataPool.Player.RMB >= diamonds + 100);
 		string saved = PlayerPrefs.GetString("Player").Replace('|', '"').Replace('@', ':');
 		Assert.True(JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(1));
 
@@ -114,6 +115,24 @@ public class BattleRulesTests
 		Click(success.mainMenuBtn);
 		Do("wait 6");
 		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void AWinWithAHeroLeftFallen_MissesTheNoneFallenStar()
+	{
+		BattleManager bm = Enter(team =>
+		{
+			DataPool.Player.AddNewAvatar(1);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 1, 4 }, 1, BattleManager.CombatFoePointDiff.Easy);
+		});
+		HeroFalls();
+		bm.ChangeBattleAvatar(1);
+		Hero.CurHP = Hero.FinalMaxHP;
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
+			for (int n = 0; n < row.conveyV; n++)
+				KillFoes(row.foeID);
+		Do("wait 5");
+		Assert.Equal(new List<int> { 11, 12 }, DataPool.Player.GetLevelData(1).m_starsID);
 	}
 
 	[Fact]
@@ -253,7 +272,7 @@ public class BattleRulesTests
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(2, 1))
 			for (int n = 0; n < row.conveyV; n++)
 				KillFoes(row.foeID);
-		Do("wait 3");
+		Do("wait 6");
 
 		// Level 2 (Easy) has a drama after the win: Drama rows 1 and 2.
 		Assert.Equal(1, bm.m_dramaShowState);
@@ -263,7 +282,7 @@ public class BattleRulesTests
 		Do("wait 1");
 		Assert.Equal("They are fleeing.", GameObject.Find("LblChatContentDes").GetComponent<UILabel>().text);
 		Do("tap BtnNextDialog");
-		Do("wait 1");
+		Do("wait 2");
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
 		Assert.True(DataPool.Player.CheckLevelIsPassed(2));
 	}
@@ -321,4 +340,3 @@ public class BattleRulesTests
 		Assert.True(DataPool.Player.GetEndlessLevelData(1).m_haveWon);
 	}
 }
-#endif

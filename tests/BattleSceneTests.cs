@@ -11,9 +11,11 @@ public class BattleSceneTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
-	static void EnterBattle()
+	static void StartBattle()
 	{
 		TestEngine.Fresh();
+		Random.seed = 7;
+		GameGlobalInfo.mnFirst = 0;
 		SceneWelcome.once = false;
 		Host.Scenes.Install();
 		Host.Scenes.Start();
@@ -22,6 +24,25 @@ public class BattleSceneTests
 		Do("wait 6");
 		BattleManager.Instance.EnterDramaBattle(new List<int> { 4 }, 1);
 		Do("wait 4");
+	}
+
+	/// <summary>Level 1's first group waits in front of the start: walking in (W, then forward) meets it.</summary>
+	static void EnterBattleAndWalkIn()
+	{
+		StartBattle();
+		Do("key W");
+		Do("axis Vertical 1");
+		Do("wait 0.5");
+		Do("axis Vertical 0");
+		Do("wait 0.2");
+	}
+
+	/// <summary>Into the battle, past the first-battle tip.</summary>
+	static void EnterBattle()
+	{
+		EnterBattleAndWalkIn();
+		Do("tap Button_ZhiYinOK");
+		Do("wait 0.5");
 	}
 
 	static List<EnemyData> Enemies()
@@ -42,13 +63,13 @@ public class BattleSceneTests
 		target.m_Transform.position = hero.position + hero.forward * 1.5f;
 	}
 
-	/// <summary>Attacks the enemy until it falls, tapping the attack button as the player does.</summary>
+	/// <summary>Attacks the enemy until it falls, with the pad's attack button (J03) as the player does.</summary>
 	static void Kill(EnemyData target)
 	{
 		for (int i = 0; i < 10 && target.GetHPValue() > 0; i++)
 		{
 			Face(target);
-			Do("tap AttackButton");
+			Do("key J03");
 			Do("wait 1.2");
 		}
 	}
@@ -66,10 +87,13 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void Wave_TheTableFirstGroupSpawnsAtTheStart()
+	public void Wave_TheTableFirstGroupSpawnsWhenTheHeroWalksIn()
 	{
-		EnterBattle();
+		StartBattle();
+		Do("wait 1");
+		Assert.Empty(Enemies());
 
+		EnterBattle();
 		List<EnemyData> enemies = Enemies();
 		Assert.Equal(4, enemies.Count);
 		Assert.All(enemies, e => Assert.Equal("bubing", e.m_Object.name));
@@ -88,6 +112,21 @@ public class BattleSceneTests
 		Assert.Equal(6, enemies.Count);
 		Assert.Equal("gongbing", enemies[5].m_Object.name);
 		Assert.True(enemies[5].GetHPValue() > 0);
+	}
+
+	[Fact]
+	public void FirstBattleTip_PausesTheBattleUntilTapped()
+	{
+		EnterBattleAndWalkIn();
+		Assert.NotNull(GameObject.Find("Panel_xinshouzhiyin"));
+		Assert.True(Time.timeScale < 0.01f);
+
+		Do("tap Button_ZhiYinOK");
+		Do("wait 0.5");
+
+		Assert.Null(GameObject.Find("Panel_xinshouzhiyin"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(1, GameGlobalInfo.mnFirst);
 	}
 
 	[Fact]
@@ -125,14 +164,18 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void EnemyNextToTheHero_AttacksHim()
+	public void EnemyNearTheHero_ChasesAndAttacksHim()
 	{
 		EnterBattle();
 		int hp = HeroHP;
-		Face(Enemies()[0]);
+		EnemyData enemy = Enemies()[0];
+		Face(enemy);
+		Transform hero = GameGlobalInfo.character_topos;
+		enemy.m_Transform.position = hero.position + hero.forward * 6f;
 
-		Do("wait 3");
+		Do("wait 5");
 
+		Assert.True(Vector3.Distance(enemy.m_Transform.position, hero.position) < 3f);
 		Assert.True(HeroHP < hp);
 		Assert.Equal(HeroHP + "/" + hp, GameGlobalInfo.m_UIpanel_Fighting.m_HPLabel.text);
 	}
@@ -181,5 +224,26 @@ public class BattleSceneTests
 		Assert.Equal(0f, target.m_Animator.speed);
 		Assert.Equal(3, scene.m_BattleSceneNPCRefreshTable.GetRefreshedNpcGroup(0).m_count);
 		Assert.True(target.m_DestroyTimer1 > 0);
+	}
+
+	[Fact]
+	public void AnimationEvent_FiresOnceWhenItsStatePassesItsTime_AndAgainOnTheNextLoop()
+	{
+		var mgr = new AnimatorEventMgr();
+		var hit = new AnimatorEventData();
+		hit.m_StateName = "Attack01";
+		hit.m_FrameSec = 0.3f;
+		hit.m_id = 1000001;
+		mgr.AddEvent(hit);
+		mgr.SortEvent();
+		int state = Animator.StringToHash("Base Layer.Attack01");
+		var current = new AnimatorEventState(0, 0.0f);
+		var next = new AnimatorEventState(0, 0.0f);
+
+		Assert.Equal(0, mgr.EventUpdate(state, 0.2f, 0, 0, current, next));
+		Assert.Equal(1, mgr.EventUpdate(state, 0.4f, 0, 0, current, next));
+		Assert.Equal(1000001, mgr.m_OutEventValues[0].m_id);
+		Assert.Equal(0, mgr.EventUpdate(state, 0.9f, 0, 0, current, next));
+		Assert.Equal(1, mgr.EventUpdate(state, 1.35f, 0, 0, current, next));
 	}
 }

@@ -29,6 +29,7 @@ public class ServicesTests
     // The global object as SceneWelcome makes it, with the services these jobs use and a new player.
     static GameObject GlobalObject()
     {
+        TestEngine.LoadTables();
         GameObject go = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCRet), typeof(ServerDataManager), typeof(DataPersistence), typeof(AudioManager), typeof(AndroidBackButtonClick));
         DataPool.Instance.playerUnit = new PlayerUnit();
         return go;
@@ -40,6 +41,10 @@ public class ServicesTests
         TestEngine.Fresh();
         LoadTable("Audios", Shipped("Audios"));
         EngineLoop.SceneObject("GlobalObject", typeof(AudioManager));
+        // The click's clip as the art holds it: one second long (a blank clip of length 0 would hide its source at once).
+        AudioClip click = new AudioClip();
+        typeof(AudioClip).GetField("m_length", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(click, 1f);
+        EngineLoop.SetAsset("UI/Sound/ui_click", click);
 
         AudioManager.effectMute = true;
         AudioManager.Play(300);

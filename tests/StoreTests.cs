@@ -236,7 +236,7 @@ public class StoreTests
         Assert.True(shown);
         Assert.False(again);
         Assert.Equal(GIFTPAKEGE.ROLE, panel.View.CurrentGiftPakege);
-        Assert.Equal("18元", panel.View.Currency.text);
+        Assert.Equal("20元", panel.View.Currency.text);
 
         Click(panel.View.Buy);
         Assert.Equal(0, (int)DataPool.Player.RMB);
