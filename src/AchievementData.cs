@@ -1,16 +1,9 @@
 using System;
 
 /// <summary>
-/// 旧成就数据（存档保留）
+/// 旧成就数据：存档里保留的列表（新成就用NewAchData）
 /// </summary>
 [Serializable]
 public class AchievementData
 {
-	public int m_id;
-	public int m_value;
-	public bool m_haveGotten;
-
-	public AchievementData()
-	{
-	}
 }

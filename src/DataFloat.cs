@@ -32,6 +32,5 @@ public class DataFloat
 	public float value
 	{
 		get { return GetValue(); }
-		set { SetValue(value); }
 	}
 }

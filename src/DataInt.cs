@@ -30,6 +30,5 @@ public class DataInt
 	public int value
 	{
 		get { return GetValue(); }
-		set { SetValue(value); }
 	}
 }

@@ -8,6 +8,18 @@ public class ResourceUtilityPrefab : MonoBehaviour
 	public int m_prefabID;
 
 	/// <summary>
+	/// The model of m_prefabID (set on the asset, or by the owning panel's Awake) is made when the
+	/// mount point wakes.
+	/// </summary>
+	void Awake()
+	{
+		if (m_prefabID != 0 && base.transform.childCount == 0)
+		{
+			Clone(0);
+		}
+	}
+
+	/// <summary>
 	/// Creates the prefab of id (0: m_prefabID) under this object and returns it.
 	/// </summary>
 	public GameObject Clone(int id)
@@ -23,6 +35,13 @@ public class ResourceUtilityPrefab : MonoBehaviour
 		ob.transform.localRotation = Quaternion.identity;
 		ob.transform.localScale = Vector3.one;
 		SetChildrenLayer(ob.transform, base.gameObject.layer);
+		// Hero models are 1001..1005 (1006..1010 their gold looks): the first model made for a hero
+		// is kept as that hero's initial model, whose weapon effects the avatar screen switches.
+		int slot = (id - 1001) % 5;
+		if (id > 1000 && id <= 1010 && SingletonBehaviour<DataPool>.Instance != null && !SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[slot])
+		{
+			SingletonBehaviour<DataPool>.Instance.m_initialAvatarsObj[slot] = ob;
+		}
 		return ob;
 	}
 

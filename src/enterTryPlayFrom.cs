@@ -4,7 +4,4 @@
 public enum enterTryPlayFrom
 {
 	None = 0,
-	MainMenu,
-	AvatarChoice,
-	LevelChoice,
 }

@@ -25,9 +25,18 @@ public class HeroTests
 		return UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
 	}
 
+	/// <summary>A tap on the hero's icon (the icons are named by hero id).</summary>
 	static void Choose(UI_AvatarChoicePanel panel, int avatarID)
 	{
-		panel.OnIconsClick(panel.avatarOrder.IndexOf(avatarID));
+		Do("tap AvatarIcon" + avatarID);
+		Do("wait 1");
+	}
+
+	/// <summary>A tap on a button of the right-hand menu (ActorBtn, SkillBtn, WingsBtn, WeaponBtn); the sub-screen
+	/// opens when the menu's slide ends.</summary>
+	static void Open(string button)
+	{
+		Do("tap " + button);
 		Do("wait 1");
 	}
 
@@ -49,17 +58,21 @@ public class HeroTests
 		DataPool.Player.AddNewAvatar(2);
 
 		Choose(panel, 2);
+		Do("wait 2");
 
+		int power = DataPool.Player.GetAvatar(2).GetCombatPower();
 		Assert.Equal(2, panel.currentAvatarId);
-		Assert.Equal(DataPool.Player.GetAvatar(2).GetCombatPower(), panel.m_currentAvatarCombatPower);
+		Assert.Equal(power, panel.m_currentAvatarCombatPower);
+		Assert.Equal(power.ToString(), panel.avatarInfoBar.m_combatPowerLabelRoll.GetComponent<UILabel>().text);
 		Assert.Equal(2, DataPool.Player.ReadyToBattleID);
+		Assert.Empty(EngineLoop.Errors);
 	}
 
 	[Fact]
 	public void LevelUp_PaysTheTableCostAndRaisesTheLevel()
 	{
 		var panel = OpenAvatarScreen();
-		Choose(panel, 4);
+		Open("ActorBtn");
 		SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
 		SetWallet(100000, 10000);
 		int level = DataPool.Player.GetAvatar(4).Level;
@@ -69,13 +82,14 @@ public class HeroTests
 		Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
 		if (row.UpgradeCostType == (int)WealthData.Type.Gold) Assert.Equal(100000 - row.UpgradeCost, (int)DataPool.Player.Money);
 		else Assert.Equal(10000 - row.UpgradeCost, (int)DataPool.Player.RMB);
+		Assert.Equal((level + 1) + "/" + AvatarData.GetMaxLevel(), panel.m_playerLevelUpView.levelText.text);
 	}
 
 	[Fact]
 	public void LevelUp_WithTooLittleMoney_OpensTheTopUpPromptAndKeepsEverything()
 	{
 		var panel = OpenAvatarScreen();
-		Choose(panel, 4);
+		Open("ActorBtn");
 		SetWallet(0, 0);
 		int level = DataPool.Player.GetAvatar(4).Level;
 
@@ -92,7 +106,7 @@ public class HeroTests
 	public void LevelUp_AtTheMaxLevel_TakesNothing()
 	{
 		var panel = OpenAvatarScreen();
-		Choose(panel, 4);
+		Open("ActorBtn");
 		DataPool.Player.GetAvatar(4).Level = AvatarData.GetMaxLevel();
 		SetWallet(100000, 10000);
 
@@ -110,10 +124,10 @@ public class HeroTests
 		SheetManager.AvatarBasicRow row = SheetManager.AvatarBasic.FindByID(2);
 		Assert.Equal(0, row.BuyType);
 		SetWallet(row.BuyPrice + 5, 0);
+		Open("ActorBtn");
 		Choose(panel, 2);
-		panel.m_playerLevelUpView.SetAvatarID();
 
-		panel.m_playerLevelUpView.ClickToBuyAvatar(false);
+		Do("tap LevelUpCheckBtn");
 
 		Assert.True(DataPool.Player.ContainAvatar(2));
 		Assert.Equal(5, (int)DataPool.Player.Money);
@@ -122,11 +136,11 @@ public class HeroTests
 	[Fact]
 	public void RealMoneyWings_Unpaid_LeaveTheDataAsItWas()
 	{
-		var panel = OpenAvatarScreen();
+		OpenAvatarScreen();
 		SetWallet(1000, 100);
+		Open("WingsBtn");
 
-		panel.m_wingPanel.ChangeAvatar(4);
-		panel.m_wingPanel.OnBuyWingClick();
+		Do("tap WingBuyBtn");
 		Do("wait 1");
 
 		Assert.Equal(0, DataPool.GetAvatarWingLevel(4));
@@ -137,11 +151,11 @@ public class HeroTests
 	[Fact]
 	public void RealMoneyWings_Paid_GiveTheWings()
 	{
-		var panel = OpenAvatarScreen();
+		OpenAvatarScreen();
+		Open("WingsBtn");
 		AndroidJavaObject.PayAnswer = "1";
 
-		panel.m_wingPanel.ChangeAvatar(4);
-		panel.m_wingPanel.OnBuyWingClick();
+		Do("tap WingBuyBtn");
 		Do("wait 1");
 		AndroidJavaObject.PayAnswer = "0";
 
@@ -155,53 +169,47 @@ public class HeroTests
 		DataPool.Player.m_wingsLevel[3] = 1;
 		SheetManager.WingsRow row = SheetManager.Wings.FindByAvatarID_Level(4, 1);
 		SetWallet(100000, 10000);
+		Open("WingsBtn");
 
-		panel.m_wingPanel.ChangeAvatar(4);
-		panel.m_wingPanel.OnLevelupClick();
+		Do("tap WingLevelUpBtn");
 
 		Assert.Equal(2, DataPool.GetAvatarWingLevel(4));
 		Assert.Equal(row.iCostType == 0 ? 100000 - row.iUsingCost : 100000, (int)DataPool.Player.Money);
+		Assert.Equal("2/" + DataPool.wingMaxLevel, panel.m_wingPanel.m_levelLabel.text);
 	}
 
 	[Fact]
 	public void GoldWeaponLevelUp_PaysDiamondsAndRefusesAShortfall()
 	{
 		var panel = OpenAvatarScreen();
-		Choose(panel, 4);
 		DataPool.Player.m_moneyWeaponLevel[3] = 1;
 		int price = SheetManager.WeaponConfig.FindByroleId_level_weaponType(4, 1, 2).PetalNum;
 		SetWallet(0, price - 1);
+		Open("WeaponBtn");
 
-		panel.m_weaponPanel.OnLevelupClick();
+		Do("tap WeaponLevelUpBtn");
 		Assert.Equal(1, DataPool.Player.GetMoneyWeaponLevel(4));
 
 		SetWallet(0, price);
-		panel.m_weaponPanel.OnLevelupClick();
+		Do("tap WeaponLevelUpBtn");
 		Assert.Equal(2, DataPool.Player.GetMoneyWeaponLevel(4));
 		Assert.Equal(0, (int)DataPool.Player.RMB);
+		Assert.Equal("2/" + DataPool.weaponMaxLevel, panel.m_weaponPanel.m_levelLabel.text);
 	}
 
 	[Fact]
 	public void SkillUnlock_PaysItsPriceAndIsSaved()
 	{
 		OpenAvatarScreen();
-		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == 401);
-		if (skill == null)
-		{
-			skill = new SkillData(401);
-			DataPool.Player.avatarSkills.Add(skill);
-		}
-		skill.IsUnlock = false;
-		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByID(401);
+		// Hero 4's second skill (cell 1) is locked for a new player.
+		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByID(402);
+		Assert.False(DataPool.Player.avatarSkills.Find(s => s.skillID == 402).IsUnlock);
 		SetWallet(row.buySkillNumber + 7, row.buySkillNumber + 7);
-		GameObject go = new GameObject("SkillCell", typeof(SkillCellView), typeof(SkillCellViewModel));
-		var cell = go.GetComponent<SkillCellViewModel>();
-		cell.View = go.GetComponent<SkillCellView>();
-		cell.Init(skill);
+		Open("SkillBtn");
 
-		EventDelegate.Execute(cell.View.SkillUnlock.onClick);
+		Do("tap SkillUnlock1");
 
-		Assert.True(DataPool.Player.avatarSkills.Find(s => s.skillID == 401).IsUnlock);
+		Assert.True(DataPool.Player.avatarSkills.Find(s => s.skillID == 402).IsUnlock);
 		int left = row.buySkillType == (int)WealthData.Type.Gold ? DataPool.Player.Money : DataPool.Player.RMB;
 		Assert.Equal(7, left);
 	}

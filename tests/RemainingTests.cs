@@ -152,4 +152,20 @@ public class RemainingTests
         Assert.Equal(0, parent.childCount);
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void TypeEntityID_NumbersGoOnFromThePlayersSavedLastID()
+    {
+        TestEngine.Fresh();
+        TestEngine.LoadTables();
+        EngineLoop.SceneObject("GlobalObject", typeof(DataPool));
+        DataPool.Instance.playerUnit = new PlayerUnit();
+        DataPool.Instance.playerUnit.TypeEntityIDLastID = "41";
+        // A new start of the program: the counter is read again from the player.
+        typeof(TypeEntityID).GetField("LastID", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+
+        Assert.Equal(42, (int)TypeEntityID.CreateInstance());
+        Assert.Equal(43, (int)TypeEntityID.CreateInstance());
+        Assert.Equal("43", DataPool.Instance.playerUnit.TypeEntityIDLastID);
+    }
 }

@@ -48,6 +48,8 @@ public class StoreTests
         Set(point.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { point.GetComponent<TweenScale>() });
         Set(point.GetComponent<PointOutScript>(), "m_tweenGroup", point.GetComponent<UI_TweenGroup>());
         manager.PointOutPrefab = point;
+        manager.m_congratulationToGetSource = EngineLoop.Prefab("CongratulationsToGet", typeof(UI_CongratulationsToGet));
+        manager.m_congratulationToGetSource.GetComponent<UI_CongratulationsToGet>().m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
         DataPool.Instance.playerUnit = new PlayerUnit();
         DataPool.Player.RMB = diamonds;
         DataPool.Player.Money = gold;
@@ -107,16 +109,22 @@ public class StoreTests
     }
 
     [Fact]
-    public void J50_ARealMoneyGiftPackAnswersUnpaidAndChangesNothing()
+    public void J50_AFixedPackAnswersUnpaidThenIsGrantedOnceWhenPaid()
     {
-        Start(0, 0);
-        UI_GiftWeaponPanel pack = Object.Instantiate(EngineLoop.Prefab("WeaponGift", typeof(UI_GiftWeaponPanel))).GetComponent<UI_GiftWeaponPanel>();
+        UI_Manager manager = Start(0, 0);
+        manager.m_weaponGiftPanelPrefab = EngineLoop.Prefab("WeaponGiftPanel", typeof(UI_GiftWeaponPanel));
+        UI_Manager.ChangePanel(UI_Manager.PanelType.WeaponGiftPanel);
+        UI_GiftWeaponPanel pack = UI_Manager.GetPanel<UI_GiftWeaponPanel>(UI_Manager.PanelType.WeaponGiftPanel);
 
         Click(pack.m_button);
-
         Assert.False(DataPool.Instance.m_isRecharging);
         Assert.Equal(0, (int)DataPool.Player.Money);
-        Assert.DoesNotContain(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
+
+        AndroidJavaObject.PayAnswer = "1";
+        Click(pack.m_button);
+        Click(pack.m_button);
+        Assert.Equal(3000, (int)DataPool.Player.Money);
+        Assert.Contains(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
     }
 
     [Fact]
