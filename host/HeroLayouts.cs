@@ -19,6 +19,25 @@ namespace Host
         internal static void Install()
         {
             Scenes.PanelLayouts["m_choiceAvatarPanelPrefab"] = AvatarChoicePanel;
+            Scenes.GlobalObjectParts.Add(go => go.GetComponent<UI_Manager>().m_BuyAvatarTip = BuyAvatarTip());
+        }
+
+        /// <summary>The buy-a-hero tip (J42): a portrait per hero id under nobd, yes and no, one show/hide tween.
+        /// Taps: BuyTipYes, BuyTipNo.</summary>
+        static GameObject BuyAvatarTip()
+        {
+            GameObject go = EngineLoop.Prefab("BuyAvatarTip", typeof(BuyAvatarTipScript), typeof(UI_TweenGroup), typeof(TweenScale));
+            var tip = go.GetComponent<BuyAvatarTipScript>();
+            GameObject nobd = (GameObject)Get(tip, "nobd");
+            for (int id = 1; id <= 5; id++) EngineLoop.Child(nobd, "Avatar" + id, typeof(UISprite));
+            ((UIButton)Get(tip, "yesbtn")).name = "BuyTipYes";
+            ((UIButton)Get(tip, "nobtn")).name = "BuyTipNo";
+            TweenScale tween = go.GetComponent<TweenScale>();
+            Tween(tween, null, null);
+            UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
+            Set(group, "m_tweeners", new UITweener[] { tween });
+            Replace(tip, "m_tweenGroup", group);
+            return go;
         }
 
         /// <summary>The avatar screen. Taps: AvatarIcon1..5 (by hero id), BottomBtn, ActorBtn, SkillBtn, WingsBtn,
@@ -61,6 +80,7 @@ namespace Host
                 GameObject icon = EngineLoop.Child(panel.m_avatarIconsGrid.gameObject, "AvatarIcon" + Order[i],
                     typeof(UIButton), typeof(UISprite), typeof(UI_AudioTrigger), typeof(UI_AvatarIcon));
                 Replace(icon.GetComponent<UI_AvatarIcon>(), "uibutton", icon.GetComponent<UIButton>());
+                icon.GetComponent<UI_AudioTrigger>().m_type = UI_AudioTrigger.TriggerType.AvatarHead;
                 panel.m_avatarIcons[i] = icon.GetComponent<UI_AvatarIcon>();
             }
 
@@ -87,6 +107,8 @@ namespace Host
 
             // The sub-screens, cloned under m_UIRightNode by the screen's Start (matched by prefab name).
             EngineLoop.SetAsset("UI/Prefab/NewXiaoBao/PlayerLevelUpPrefab/PlayerLevelUpPre", LevelUpView());
+            foreach (GameObject blank in new[] { panel.m_skillPanelPrefab, panel.m_wingPanelPrefab, panel.m_weaponPanelPrefab, panel.m_recommendViewPrefab })
+                UnityEngine.Object.DestroyImmediate(blank);
             panel.m_skillPanelPrefab = SkillPanel();
             panel.m_wingPanelPrefab = WingPanel();
             panel.m_weaponPanelPrefab = WeaponPanel();
@@ -125,6 +147,8 @@ namespace Host
                 EngineLoop.Child(button, "Icon", typeof(UISprite));
                 menu.redPoints.Add(EngineLoop.Child(button, "RedPoint", typeof(UISprite)));
                 menu.effects.Add(EngineLoop.Child(button, "Effect"));
+                // Each menu button speaks the shown hero's line for that menu (SetAudioTriggers gives the voice id).
+                button.GetComponent<UI_AudioTrigger>().m_type = UI_AudioTrigger.TriggerType.AvatarHead;
                 menu.audioTriggers.Add(button.GetComponent<UI_AudioTrigger>());
                 Button(button, node, "On" + b + "Click");
             }
@@ -199,6 +223,15 @@ namespace Host
             GameObject go = EngineLoop.Prefab("RecommendView", typeof(RecommendViewScript));
             var view = go.GetComponent<RecommendViewScript>();
             view.viewBody.AddComponent<TweenPosition>().enabled = false;
+            view.btnBuy.AddComponent<UISprite>();
+            view.spendImg.AddComponent<UILabel>();
+            // The wing and weapon previews: one model per hero.
+            foreach (GameObject mode in new[] { view.wingMode, view.weaponMode })
+            {
+                WeaponModel models = mode.AddComponent<WeaponModel>();
+                models.RoleModel = new GameObject[5];
+                for (int id = 1; id <= 5; id++) models.RoleModel[id - 1] = EngineLoop.Child(mode, "Role" + id);
+            }
             view.startFight.name = "RecommendStartFight";
             view.checkBtn.name = "RecommendCheckBtn";
             view.backBtn.name = "RecommendBackBtn";
@@ -240,6 +273,18 @@ namespace Host
             click.target = target;
             click.method = method;
         }
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            throw new MissingFieldException(type.Name, name);
+        }
+        static object Get(object owner, string field) { return Field(owner.GetType(), field).GetValue(owner); }
+        static void Set(object owner, string field, object value) { Field(owner.GetType(), field).SetValue(owner, value); }
 
         /// <summary>Points a link at a component of the prefab, dropping the blank placeholder it held.</summary>
         static void Replace(Component owner, string field, Component value)

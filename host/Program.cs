@@ -66,7 +66,7 @@ namespace Host
         public static void Screen(TextWriter output)
         {
             output.WriteLine("scene " + Application.loadedLevel + " (" + Application.loadedLevelName + ")");
-            foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Distinct())
+            foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
                 Print(root, 1, output);
         }
 

@@ -3,5 +3,6 @@
 /// </summary>
 public enum GameScene
 {
+	CREATE_PLAYER = 2,
 	MAIN_CITY = 4,
 }

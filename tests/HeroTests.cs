@@ -11,7 +11,7 @@ public class HeroTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
-	/// <summary>From scene 0 to the main menu, where the avatar screen is the panel shown.</summary>
+	/// <summary>From scene 0 through the naming scene to the main menu, where the avatar screen is the panel shown.</summary>
 	static UI_AvatarChoicePanel OpenAvatarScreen()
 	{
 		TestEngine.Fresh();
@@ -22,6 +22,10 @@ public class HeroTests
 		Do("wait 2");
 		Do("tap button_GameStart");
 		Do("wait 6");
+		// A new player names the hero first (a random name, OK), then the main menu loads.
+		Do("tap RandButton");
+		Do("tap OkButton");
+		Do("wait 3");
 		return UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
 	}
 
@@ -63,7 +67,7 @@ public class HeroTests
 		int power = DataPool.Player.GetAvatar(2).GetCombatPower();
 		Assert.Equal(2, panel.currentAvatarId);
 		Assert.Equal(power, panel.m_currentAvatarCombatPower);
-		Assert.Equal(power.ToString(), panel.avatarInfoBar.m_combatPowerLabelRoll.GetComponent<UILabel>().text);
+		Assert.Contains(panel.avatarInfoBar.m_combatPowerLabelRoll.GetComponents<UILabel>(), l => l.text == power.ToString());
 		Assert.Equal(2, DataPool.Player.ReadyToBattleID);
 		Assert.Empty(EngineLoop.Errors);
 	}

@@ -86,8 +86,11 @@ public class ServicesTests
         Set(pop.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { pop.GetComponent<TweenScale>() });
         Set(pop.GetComponent<UI_Dialog>(), "m_tweenGroup", pop.GetComponent<UI_TweenGroup>());
         manager.popMessage_UIPreAsset = pop;
+        // The program's statics as at launch: back key on, no top-up prompt or buy tip up.
         AndroidBackButtonClick.activeF = false;
         AndroidBackButtonClick.lastTime = 0;
+        PointOutScript.m_bCanShowGiftBag = false;
+        BuyAvatarTipScript.ISSHOWTIP = false;
         EngineLoop.Frame();
 
         bool no = false;

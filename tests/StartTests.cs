@@ -5,6 +5,7 @@ using Xunit;
 /// <summary>The start (issue 5b): each job run from scene 0 as host/ starts it, through the player's lines.</summary>
 public class StartTests
 {
+    /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet).</summary>
     static void StartGame()
     {
         TestEngine.Fresh();
@@ -12,32 +13,34 @@ public class StartTests
         SceneWelcome.once = false;
         AndroidBackButtonClick.lastTime = 0;
         AndroidBackButtonClick.activeF = false;
+        PointOutScript.m_bCanShowGiftBag = false;
+        BuyAvatarTipScript.ISSHOWTIP = false;
         Host.Scenes.Install();
         Host.Scenes.Start();
+        Do("wait 2");
+        // No gift pack pops up by chance on the way (the popup table's odds are the test's input).
+        var gifts = VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance;
+        gifts.PopupDatas.Clear();
+        gifts.LocalPopupDatas.Clear();
     }
 
     static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
+    /// <summary>A new player: Start, the loading screen, the naming screen (a random name, OK), the main menu.</summary>
     static void EnterMainMenu()
     {
         StartGame();
-        Do("wait 2");
         Do("tap button_GameStart");
         Do("wait 6");
-    }
-
-    /// <summary>The welcome screen is up: the global object (UI_Manager, DataPool, ...) lives, no screen is open yet.</summary>
-    static void AtWelcome()
-    {
-        StartGame();
-        Do("wait 2");
+        Do("tap RandButton");
+        Do("tap OkButton");
+        Do("wait 3");
     }
 
     [Fact]
     public void Start_ShowsTheWelcomeScreenAfterTheLoadingTips()
     {
         StartGame();
-        Do("wait 2");
 
         Assert.NotNull(GameObject.Find("GlobalObject").GetComponent<DataPool>());
         Assert.NotNull(GameObject.Find("JavaInterface"));
@@ -47,10 +50,9 @@ public class StartTests
     }
 
     [Fact]
-    public void EnterGame_GoesThroughTheLoadingScreenToTheMainMenuAndBack()
+    public void EnterGame_ANewPlayerGoesThroughLoadingAndNamingToTheMainMenu()
     {
         StartGame();
-        Do("wait 2");
         GameObject global = GameObject.Find("GlobalObject");
         Do("tap button_GameStart");
         Do("wait 1");
@@ -61,11 +63,28 @@ public class StartTests
         Assert.True(loading.slider0.value > 0f);
 
         Do("wait 5");
+        Assert.Equal(2, Application.loadedLevel);
+        Do("tap RandButton");
+        Do("tap OkButton");
+        Do("wait 3");
         Assert.Equal(4, Application.loadedLevel);
         Assert.Same(global, GameObject.Find("GlobalObject"));
         Assert.True(DataPool.Instance.playerUnit.ContainAvatar(4));
         Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
         Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BottomWealthPanel));
+    }
+
+    [Fact]
+    public void EnterGame_AReturningPlayerGoesStraightToTheMainMenu()
+    {
+        StartGame();
+        DataPool.Player.SetPlayerName("Zhao");
+
+        Do("tap button_GameStart");
+        Do("wait 6");
+
+        Assert.Equal(4, Application.loadedLevel);
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
     }
 
     [Fact]
@@ -82,7 +101,7 @@ public class StartTests
     [Fact]
     public void Dialog_YesAndNoReachTheirCallbacks()
     {
-        AtWelcome();
+        StartGame();
         string answer = null;
 
         UI_Dialog yes = UI_Dialog.Show("Sure?", UI_Dialog.ButtonType.YesNo);
@@ -105,7 +124,7 @@ public class StartTests
     [Fact]
     public void Hint_ShowsItsTextAndScreensGoBack()
     {
-        AtWelcome();
+        StartGame();
 
         UI_Hint.Show("Saved", UI_Hint.IconType.Hook);
         Assert.Equal("Saved", GameObject.Find("m_text").GetComponent<UILabel>().text);
@@ -136,7 +155,7 @@ public class StartTests
     [Fact]
     public void BottomMenu_OpensItsScreens()
     {
-        AtWelcome();
+        StartGame();
         var menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
         menu.Show();
 
@@ -170,7 +189,7 @@ public class StartTests
     [Fact]
     public void BottomMenu_HidesTheLockOfAnOpenedFeature()
     {
-        AtWelcome();
+        StartGame();
         DataPool.Instance.playerUnit.HadPopupSkillOpen = true;
         DataPool.Instance.playerUnit.HadWingsOpen = false;
         var menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);

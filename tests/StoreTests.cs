@@ -61,6 +61,22 @@ public class StoreTests
     }
 
     [Fact]
+    public void J43_ARealMoneyWingAnswersUnpaidThenTheTestsPaidAnswerGrantsIt()
+    {
+        Start(0, 0);
+        RecommendViewScript offer = EngineLoop.Prefab("RecommendView", typeof(RecommendViewScript)).GetComponent<RecommendViewScript>();
+        Set(offer, "avatarNumber", 1);
+
+        Call(offer, "BuyWing");
+        Assert.Equal(0, DataPool.Player.m_wingsLevel[0]);
+        Assert.False(DataPool.Instance.m_isRecharging);
+
+        AndroidJavaObject.PayAnswer = "1";
+        Call(offer, "BuyWing");
+        Assert.Equal(1, DataPool.Player.m_wingsLevel[0]);
+    }
+
+    [Fact]
     public void J48_ADiamondPricedStoreItemIsPaidWithDiamonds()
     {
         Start(100, 0);
@@ -125,6 +141,24 @@ public class StoreTests
         Click(pack.m_button);
         Assert.Equal(3000, (int)DataPool.Player.Money);
         Assert.Contains(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
+    }
+
+    [Fact]
+    public void J51_VipIsBoughtThroughBillingAndLosesADayPerCalendarDay()
+    {
+        Start(0, 0);
+        DataPool.Instance.RechargeBegin(9, 1, 30);
+        Assert.Equal(0, DataPool.Player.VIPRemainingDay);
+
+        AndroidJavaObject.PayAnswer = "1";
+        DataPool.Instance.RechargeBegin(9, 1, 30);
+        Assert.Equal(30, DataPool.Player.VIPRemainingDay);
+        Assert.Equal(300, (int)DataPool.Player.RMB);
+
+        // Two calendar days later the game opens again.
+        DataPool.Player.GlobalLastRefreshTime = DataPool.Instance.GetNowTime() - 2 * 86400;
+        DataPool.Player.RefreshTime();
+        Assert.Equal(28, DataPool.Player.VIPRemainingDay);
     }
 
     [Fact]

@@ -96,8 +96,7 @@ namespace UnityEngine
                     CopyFields(from, to, map);
             root.m_prefab = false;
             root.transform.SetParent(parent, false);
-            if (source.m_prefab) root.name = source.name + "(Clone)"; else root.name = source.name + "(Clone)";
-            EngineLoop.Register(root);
+            root.name = source.name + "(Clone)";
             root.Activate();
             return root;
         }
