@@ -19,7 +19,25 @@ namespace Host
         internal static void Install()
         {
             Scenes.PanelLayouts["m_choiceAvatarPanelPrefab"] = AvatarChoicePanel;
-            Scenes.GlobalObjectParts.Add(go => go.GetComponent<UI_Manager>().m_BuyAvatarTip = BuyAvatarTip());
+            Scenes.GlobalObjectParts.Add(go =>
+            {
+                UI_Manager ui = go.GetComponent<UI_Manager>();
+                ui.m_BuyAvatarTip = BuyAvatarTip();
+                UnityEngine.Object.DestroyImmediate(ui.levelUpPrefab);
+                ui.levelUpPrefab = LevelUpEffect();
+            });
+        }
+
+        /// <summary>The level-up effect (J41, J43): its animation (here a one-second tween) reports its end to Finished.</summary>
+        static GameObject LevelUpEffect()
+        {
+            GameObject go = EngineLoop.Prefab("LevelUpEff", typeof(LevelUpEffShow), typeof(TweenAlpha));
+            Particle(go, "Effect");
+            TweenAlpha tween = go.GetComponent<TweenAlpha>();
+            tween.duration = 1f;
+            tween.eventReceiver = go;
+            tween.callWhenFinished = "Finished";
+            return go;
         }
 
         /// <summary>The buy-a-hero tip (J42): a portrait per hero id under nobd, yes and no, one show/hide tween.

@@ -137,33 +137,53 @@ public class HeroTests
 		Assert.Equal(5, (int)DataPool.Player.Money);
 	}
 
-	[Fact]
-	public void RealMoneyWings_Unpaid_LeaveTheDataAsItWas()
+	/// <summary>Real-money offers (J43): the wings (10), the gold weapon (5), the hero to the top level (8). The billing
+	/// stand-in answers unpaid, so the money and the data stay; only the test's own paid answer gives the goods.</summary>
+	[Theory]
+	[InlineData("WingsBtn", "WingBuyBtn", "0", 0)]
+	[InlineData("WingsBtn", "WingBuyBtn", "1", 1)]
+	[InlineData("WeaponBtn", "WeaponBuyBtn", "0", 0)]
+	[InlineData("WeaponBtn", "WeaponBuyBtn", "1", 1)]
+	[InlineData("ActorBtn", "LevelUpCheckBtn", "0", 1)]
+	[InlineData("ActorBtn", "LevelUpCheckBtn", "1", 10)]
+	public void RealMoneyOffers_GiveTheGoodsOnlyWhenBillingAnswersPaid(string screen, string button, string answer, int level)
 	{
 		OpenAvatarScreen();
 		SetWallet(1000, 100);
-		Open("WingsBtn");
+		Open(screen);
+		AndroidJavaObject.PayAnswer = answer;
 
-		Do("tap WingBuyBtn");
+		Do("tap " + button);
 		Do("wait 1");
+		AndroidJavaObject.PayAnswer = "0";
 
-		Assert.Equal(0, DataPool.GetAvatarWingLevel(4));
+		int now = screen == "WingsBtn" ? DataPool.GetAvatarWingLevel(4)
+			: screen == "WeaponBtn" ? DataPool.Player.GetMoneyWeaponLevel(4) : (int)DataPool.Player.GetAvatar(4).Level;
+		Assert.Equal(level, now);
 		Assert.Equal(1000, (int)DataPool.Player.Money);
 		Assert.Equal(100, (int)DataPool.Player.RMB);
 	}
 
-	[Fact]
-	public void RealMoneyWings_Paid_GiveTheWings()
+	/// <summary>J42: hero 5 is sold for real money (buy type 2): it joins only when billing answers paid.</summary>
+	[Theory]
+	[InlineData("0", false)]
+	[InlineData("1", true)]
+	public void BuyingAHeroForRealMoney_JoinsOnlyWhenPaid(string answer, bool joins)
 	{
-		OpenAvatarScreen();
-		Open("WingsBtn");
-		AndroidJavaObject.PayAnswer = "1";
+		var panel = OpenAvatarScreen();
+		Assert.Equal(2, SheetManager.AvatarBasic.FindByID(5).BuyType);
+		SetWallet(1000, 100);
+		Open("ActorBtn");
+		Choose(panel, 5);
+		AndroidJavaObject.PayAnswer = answer;
 
-		Do("tap WingBuyBtn");
+		Do("tap LevelUpCheckBtn");
 		Do("wait 1");
 		AndroidJavaObject.PayAnswer = "0";
 
-		Assert.Equal(1, DataPool.GetAvatarWingLevel(4));
+		Assert.Equal(joins, DataPool.Player.ContainAvatar(5));
+		Assert.Equal(1000, (int)DataPool.Player.Money);
+		Assert.Equal(100, (int)DataPool.Player.RMB);
 	}
 
 	[Fact]
@@ -206,15 +226,94 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		// Hero 4's second skill (cell 1) is locked for a new player.
-		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByID(402);
-		Assert.False(DataPool.Player.avatarSkills.Find(s => s.skillID == 402).IsUnlock);
+		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByAvatarID(4)[1];
+		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == row.SpellID);
+		Assert.False(skill.IsUnlock);
 		SetWallet(row.buySkillNumber + 7, row.buySkillNumber + 7);
 		Open("SkillBtn");
 
 		Do("tap SkillUnlock1");
 
-		Assert.True(DataPool.Player.avatarSkills.Find(s => s.skillID == 402).IsUnlock);
+		Assert.True(skill.IsUnlock);
 		int left = row.buySkillType == (int)WealthData.Type.Gold ? DataPool.Player.Money : DataPool.Player.RMB;
 		Assert.Equal(7, left);
+	}
+
+	[Fact]
+	public void SkillUpgrade_PaysTheUpgradeTableAndRaisesTheLevel()
+	{
+		var panel = OpenAvatarScreen();
+		// Hero 4's first skill (cell 0) is unlocked at level 1.
+		int spell = SheetManager.SkillProp.FindByAvatarID(4)[0].SpellID;
+		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == spell);
+		SheetManager.SkillUpgradeRow row = SheetManager.SkillUpgrade.FindByID_Level(spell, 1);
+		SetWallet(100000, 10000);
+		Open("SkillBtn");
+
+		Do("tap SkillUpgrade0");
+
+		Assert.Equal(2, skill.skillLevel);
+		if (row.UpgradeCopperCost > 0) Assert.Equal(100000 - row.UpgradeCopperCost, (int)DataPool.Player.Money);
+		else Assert.Equal(10000 - row.UpgradeDiamondCost, (int)DataPool.Player.RMB);
+		Assert.StartsWith("2/", panel.m_skillView.GetComponentsInChildren<SkillCellView>()[0].SkillLevel.text);
+	}
+
+	/// <summary>J46: before battle the recommend view offers what the hero lacks first: the gold weapon, bought for real money.</summary>
+	[Fact]
+	public void RecommendedLoadout_OffersTheGoldWeaponToAHeroWithoutIt()
+	{
+		var panel = OpenAvatarScreen();
+		SetWallet(1000, 100);
+
+		Do("tap StartFightBtn");
+		Do("wait 1");
+
+		Assert.Equal(NodeType.RecommendMenu, DataPool.Instance.m_currentNode);
+		Assert.True(panel.m_recommendView.isWeapon && panel.m_recommendView.isCheckToBuyWeapon);
+		int price = SheetManager.WeaponConfig.FindByroleId_level_weaponType(4, DataPool.weaponMaxLevel, 2).RMB;
+		Assert.Equal(price + "元", panel.m_recommendView.spendText.text);
+
+		Do("tap RecommendCheckBtn");
+		Do("wait 1");
+		Assert.Equal(0, DataPool.Player.GetMoneyWeaponLevel(4));
+		Assert.Equal(1000, (int)DataPool.Player.Money);
+	}
+
+	/// <summary>J47: the level-end offer. A win shows a locked hero (UI_LevelSuccessPanel calls InitItem); its buy button
+	/// buys the hero as the hero table prices it, and the offer moves on to levelling it up.</summary>
+	[Fact]
+	public void LevelEndOffer_BuysTheOfferedHeroAndMovesOnToItsLevelUp()
+	{
+		OpenAvatarScreen();
+		SheetManager.AvatarBasicRow row = SheetManager.AvatarBasic.FindByID(2);
+		SetWallet(row.BuyPrice + 5, 0);
+		ShowItemPanel offer = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel).panel;
+		offer.InitItem(2, ShowItemPanel.ShowItemType.AvatarUnlock, ShowItemPanel.ItemType.Avatar);
+
+		EventDelegate.Execute(offer.buyAvatarBtn.onClick);
+
+		Assert.True(DataPool.Player.ContainAvatar(2));
+		Assert.Equal(5, (int)DataPool.Player.Money);
+		Assert.Equal(ShowItemPanel.ShowItemType.AvatarUpgrade, offer.ItemStruck.showType);
+	}
+
+	/// <summary>J47: picking heroes for a level. The level's detail panel (as the level map opens it) lists the heroes;
+	/// a hero's use button puts it in the free team slot, and the team is kept in the player's data.</summary>
+	[Fact]
+	public void PickingAHeroForALevel_PutsItInTheTeamAndKeepsTheTeam()
+	{
+		OpenAvatarScreen();
+		DataPool.Player.AddNewAvatar(2);
+		// The reward icons' tip, as the host's level-map layouts give it (their module initializer runs before Fresh clears assets).
+		EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips)));
+		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(1);
+		Do("wait 1");
+		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
+		AvatarViewComponent hero = detail.avatarPhotos.Find(p => p.curID == 2);
+
+		EventDelegate.Execute(hero.useBtn.onClick);
+
+		Assert.Equal(new[] { 4, 2 }, new[] { detail.usedAvatars[0].avatarID, detail.usedAvatars[1].avatarID });
+		Assert.Equal(new System.Collections.Generic.List<int> { 4, 2 }, DataPool.Player.m_usedAvatar);
 	}
 }

@@ -75,13 +75,13 @@ namespace UnityEngine
         internal bool Running { get { return m_enabledCalled && !m_destroyed; } }
         internal bool m_started;
 
-        internal void Dispose()
+        internal void Dispose(bool gone = true)
         {
             if (m_destroyed) return;
             if (m_enabledCalled) Disable();
             if (m_awake) EngineLoop.Call(this, "OnDestroy", null);
             if (this is MonoBehaviour mb) { mb.StopAllCoroutines(); mb.CancelInvoke(); }
-            m_destroyed = true;
+            m_destroyed = gone;
         }
 
         internal override void DestroyNow()

@@ -195,15 +195,28 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
+        /// <summary>The whole tree hears OnDisable and OnDestroy while it still stands; then it goes.</summary>
         internal override void DestroyNow()
         {
             if (m_destroyed) return;
-            foreach (Transform child in transform.m_children.ToArray()) child.gameObject.DestroyNow();
-            if (m_live) { m_live = false; foreach (Component c in m_components.ToArray()) c.GoToSleep(); }
-            foreach (Component c in m_components.ToArray()) c.Dispose();
-            m_destroyed = true;
+            var tree = new List<GameObject>();
+            CollectTree(this, tree);
+            foreach (GameObject go in tree)
+                if (go.m_live) { go.m_live = false; foreach (Component c in go.m_components.ToArray()) c.GoToSleep(); }
+            foreach (GameObject go in tree)
+                foreach (Component c in go.m_components.ToArray()) c.Dispose(false);
+            foreach (GameObject go in tree)
+            {
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+                go.m_destroyed = true;
+                EngineLoop.Unregister(go);
+            }
             if (transform.parent != null) transform.parent.m_children.Remove(transform);
-            EngineLoop.Unregister(this);
+        }
+        static void CollectTree(GameObject go, List<GameObject> tree)
+        {
+            tree.Add(go);
+            foreach (Transform child in go.transform.m_children) CollectTree(child.gameObject, tree);
         }
     }
 }

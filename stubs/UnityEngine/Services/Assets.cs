@@ -89,10 +89,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Nothing is downloaded here, so a bundle holds nothing.</summary>
+    /// <summary>A bundle read from a local file: its assets are blank placeholders named after them, as Resources.Load gives.</summary>
     public class AssetBundle : Object
     {
-        public Object Load(string name, Type type) { return null; }
+        public Object Load(string name, Type type)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject)) return EngineLoop.Prefab(name);
+            if (typeof(Component).IsAssignableFrom(type)) return EngineLoop.Prefab(name, type).GetComponent(type);
+            return null;
+        }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

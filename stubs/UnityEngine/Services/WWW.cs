@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW and WWWForm; no server answers here, so every request ends at once with an error, as offline.
+// Stand-in for the Unity engine: WWW and WWWForm; a file:// URL on this machine is read, and no server answers, so any other request ends at once with an error, as offline.
 using System;
 using System.Collections.Generic;
 
@@ -14,16 +14,26 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         readonly string m_url;
+        readonly string m_file;
+        AssetBundle m_bundle;
 
-        public WWW(string url) { m_url = url; }
+        public WWW(string url) { m_url = url; m_file = LocalFile(url); }
         public WWW(string url, WWWForm form) { m_url = url; }
+
+        // A file:// URL naming a file on this machine is read from disk; anything else is offline.
+        static string LocalFile(string url)
+        {
+            if (url == null || !url.StartsWith("file://")) return null;
+            string path = url.Substring("file://".Length);
+            return System.IO.File.Exists(path) ? path : null;
+        }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
         public bool isDone { get { return true; } }
-        public string error { get { return "Cannot connect to destination host (offline): " + m_url; } }
-        public string text { get { return ""; } }
-        public AssetBundle assetBundle { get { return null; } }
+        public string error { get { return m_file != null ? null : "Cannot connect to destination host (offline): " + m_url; } }
+        public string text { get { return m_file != null ? System.IO.File.ReadAllText(m_file) : ""; } }
+        public AssetBundle assetBundle { get { if (m_file != null && m_bundle == null) m_bundle = new AssetBundle { name = System.IO.Path.GetFileNameWithoutExtension(m_file) }; return m_bundle; } }
         public void Dispose() { }
     }
 }
