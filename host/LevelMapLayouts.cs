@@ -14,8 +14,9 @@ namespace Host
             Scenes.PanelLayouts["m_levelChoicePanelPrefab"] = LevelMap;
             Scenes.PanelLayouts["m_levelDetailPanelPrefab"] = LevelDetail;
             Scenes.PanelLayouts["m_inputPlayerNamePanelPrefab"] = NamePanel;
-            // The tip a reward icon shows when pressed (UI_ItemIcon.UseItemTips loads it).
-            EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips)));
+            // The tip a reward icon shows when pressed (UI_ItemIcon.UseItemTips loads it); set at each start, as the
+            // engine's assets are (a new start of the engine forgets them).
+            Scenes.GlobalObjectParts.Add(global => EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips))));
             Scenes.GlobalObjectParts.Add(Guides);
             // Scene 2: a new player names the hero (SceneCreatPlayer opens the name panel).
             Scenes.CreatePlayer = () =>

@@ -943,10 +943,14 @@ public class PlayerUnit : PlayerUnitBase
             return;
         }
         // In-game price is paid in Diamond; AddWealth returns false when the balance would go
-        // below zero, and then nothing is granted.
+        // below zero, and then nothing is granted and the top-up prompt shows.
         if (AddWealth(new WealthData(WealthData.Type.Diamond, -datarow.MoneyPrice, 0), AnalyzeType.BuyStoreGoods))
         {
             BuyStoreItemsSucceed(storeItemID);
+        }
+        else
+        {
+            PointOutScript.ShowHint(WealthData.Type.Diamond, -datarow.MoneyPrice);
         }
     }
 

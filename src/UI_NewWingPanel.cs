@@ -62,9 +62,18 @@ public class UI_NewWingPanel : MonoBehaviour
 		Init();
 	}
 
+	/// <summary>
+	/// Closing the screen returns the avatar panel to its main menu (as the other sub-screens do when
+	/// their closing slide ends).
+	/// </summary>
 	public void Hide()
 	{
 		base.gameObject.SetActive(false);
+		UI_AvatarChoicePanel panel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
+		if (panel != null)
+		{
+			panel.BackToAvatarChoicePanel();
+		}
 	}
 
 	public void ChangeAvatar(int avatarID)

@@ -304,8 +304,6 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		DataPool.Player.AddNewAvatar(2);
-		// The reward icons' tip, as the host's level-map layouts give it (their module initializer runs before Fresh clears assets).
-		EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips)));
 		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(1);
 		Do("wait 1");
 		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
