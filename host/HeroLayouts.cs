@@ -108,8 +108,8 @@ namespace Host
             Button(panel.m_bottomRecommendBtn, go, "OnBottomRecommendBtnClick");
             CostNode(panel.m_costNode);
             CostNode(panel.m_bottomRecommendCostNode);
-            EngineLoop.Child(panel.m_previewButtons, "Preview", typeof(UIButton));
-            EngineLoop.Child(panel.m_previewButtons, "CancelPreview", typeof(UIButton));
+            Button(EngineLoop.Child(panel.m_previewButtons, "PreviewBtn", typeof(UIButton)), go, "OnPreviewBtnClick");
+            Button(EngineLoop.Child(panel.m_previewButtons, "CancelPreviewBtn", typeof(UIButton)), go, "OnCancelPreviewBtnClick");
 
             // The left and right menus slide out and in; the right one's end opens the chosen sub-screen.
             Tween(panel.m_mainMenuLeftTP, go, "MainMenuLeftNodeMoveFinish");

@@ -137,7 +137,7 @@ public class HeroTests
 		Assert.Equal(5, (int)DataPool.Player.Money);
 	}
 
-	/// <summary>Real-money offers (J43): the wings (10), the gold weapon (5), the hero to the top level (8). The billing
+	/// <summary>Real-money offers (J43): the wings (10), the gold weapon (5), the hero to the top level (8), the gold skin (5). The billing
 	/// stand-in answers unpaid, so the money and the data stay; only the test's own paid answer gives the goods.</summary>
 	[Theory]
 	[InlineData("WingsBtn", "WingBuyBtn", "0", 0)]
@@ -146,6 +146,8 @@ public class HeroTests
 	[InlineData("WeaponBtn", "WeaponBuyBtn", "1", 1)]
 	[InlineData("ActorBtn", "LevelUpCheckBtn", "0", 1)]
 	[InlineData("ActorBtn", "LevelUpCheckBtn", "1", 10)]
+	[InlineData("ActorBtn", "BottomBtn", "0", 1004)]
+	[InlineData("ActorBtn", "BottomBtn", "1", 1009)]
 	public void RealMoneyOffers_GiveTheGoodsOnlyWhenBillingAnswersPaid(string screen, string button, string answer, int level)
 	{
 		OpenAvatarScreen();
@@ -157,8 +159,10 @@ public class HeroTests
 		Do("wait 1");
 		AndroidJavaObject.PayAnswer = "0";
 
+		// The hero screen's bottom button sells the gold skin (previewed there): hero 4's model 1004 becomes 1009.
 		int now = screen == "WingsBtn" ? DataPool.GetAvatarWingLevel(4)
-			: screen == "WeaponBtn" ? DataPool.Player.GetMoneyWeaponLevel(4) : (int)DataPool.Player.GetAvatar(4).Level;
+			: screen == "WeaponBtn" ? DataPool.Player.GetMoneyWeaponLevel(4)
+			: button == "BottomBtn" ? DataPool.Player.mainMenuAvatarModeIDs[0] : (int)DataPool.Player.GetAvatar(4).Level;
 		Assert.Equal(level, now);
 		Assert.Equal(1000, (int)DataPool.Player.Money);
 		Assert.Equal(100, (int)DataPool.Player.RMB);
@@ -277,6 +281,11 @@ public class HeroTests
 		Do("wait 1");
 		Assert.Equal(0, DataPool.Player.GetMoneyWeaponLevel(4));
 		Assert.Equal(1000, (int)DataPool.Player.Money);
+
+		// Its start-fight button goes on to the level map.
+		Do("tap RecommendStartFight");
+		Do("wait 1");
+		Assert.Equal(UI_Manager.PanelType.LevelChoicePanel, UI_Manager.CurPanelType);
 	}
 
 	/// <summary>J47: the level-end offer. A win shows a locked hero (UI_LevelSuccessPanel calls InitItem); its buy button

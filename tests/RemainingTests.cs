@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xft;
@@ -75,7 +76,7 @@ public class RemainingTests
         SGLoadAssetBundle loader = SGLoadAssetBundle.Instance;
         loader.DownLoadResource();
 
-        Assert.StartsWith("8$", loader.GetGameTextData("UI/sheetdata/Wings"));
+        Assert.Contains("Wings of Zhao Yun", loader.GetGameTextData("UI/sheetdata/Wings"));
         Assert.Equal(string.Empty, loader.GetGameTextData("UserData/NoSuchText"));
         loader.ReleaseResource();
     }
@@ -167,5 +168,62 @@ public class RemainingTests
         Assert.Equal(42, (int)TypeEntityID.CreateInstance());
         Assert.Equal(43, (int)TypeEntityID.CreateInstance());
         Assert.Equal("43", DataPool.Instance.playerUnit.TypeEntityIDLastID);
+    }
+
+    [Fact]
+    public void J62_QueuedPrefabsLoadFromTheirBundlesOneByOne()
+    {
+        TestEngine.Fresh();
+        RuntimePlatform platform = Application.platform;
+        Directory.CreateDirectory(Application.streamingAssetsPath);
+        string bundle = Path.Combine(Application.streamingAssetsPath, "UI_ShopPanel.assetbundle");
+        File.WriteAllText(bundle, "");
+        try
+        {
+            Application.platform = RuntimePlatform.LinuxPlayer;
+            ResourceManager manager = EngineLoop.SceneObject("GlobalObject", typeof(ResourceManager)).GetComponent<ResourceManager>();
+            int called = 0;
+            manager.LoadPrefab("UI_ShopPanel", () => called++);
+            manager.LoadPrefab("UI_ShopPanel", () => called++);
+            Assert.Equal(1, manager.loadingPrefabQueueCount);
+
+            EngineLoop.Run(0.2f);
+
+            Assert.Equal(0, manager.loadingPrefabQueueCount);
+            Assert.Equal(1, called);
+            Assert.True(manager.CheckHavePrefab("UI_ShopPanel"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+        finally
+        {
+            Application.platform = platform;
+            File.Delete(bundle);
+        }
+    }
+
+    [Fact]
+    public void J62_TheDownloadQueueFetchesEachBundleOnce()
+    {
+        TestEngine.Fresh();
+        Directory.CreateDirectory(Application.streamingAssetsPath);
+        string bundle = Path.Combine(Application.streamingAssetsPath, "Battle01.assetbundle");
+        File.WriteAllText(bundle, "");
+        try
+        {
+            ResourceManager manager = EngineLoop.SceneObject("GlobalObject", typeof(ResourceManager)).GetComponent<ResourceManager>();
+            manager.DownloadAssetBundle("Battle01");
+            manager.DownloadAssetBundle("Battle01");
+            Assert.Equal(1, manager.downloadQueueCount);
+            Assert.True(manager.CheckHaveAssetBundle("Battle01"));
+
+            EngineLoop.Run(0.2f);
+
+            Assert.Equal(0, manager.downloadQueueCount);
+            Assert.Empty(EngineLoop.Errors);
+        }
+        finally
+        {
+            File.Delete(bundle);
+        }
     }
 }

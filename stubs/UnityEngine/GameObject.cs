@@ -87,13 +87,15 @@ namespace UnityEngine
             if (m_live) c.WakeUp();
             return c;
         }
-        internal Component AddComponentAsleep(Type type)
+        internal Component AddComponentAsleep(Type type, bool withRequired = true)
         {
             if (type == typeof(Transform)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             c.name = name;
             m_components.Add(c);
+            // A copy brings its own copies of the required components.
+            if (!withRequired) return c;
             foreach (CustomAttributeData req in type.GetCustomAttributesData().Where(a => a.AttributeType.Name == "RequireComponent"))
                 foreach (CustomAttributeTypedArgument arg in req.ConstructorArguments)
                     if (arg.Value is Type need && GetComponent(need) == null) AddComponentAsleep(need);

@@ -116,7 +116,7 @@ namespace UnityEngine
             foreach (Component c in source.m_components)
             {
                 if (c is Transform) continue;
-                Component copy = go.AddComponentAsleep(c.GetType());
+                Component copy = go.AddComponentAsleep(c.GetType(), false);
                 map[c] = copy;
             }
             foreach (Transform child in source.transform.m_children)
