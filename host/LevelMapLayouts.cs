@@ -79,9 +79,29 @@ namespace Host
             Node(Node(stars, "Button"), "ButtonClose", typeof(UIButton));
             Node(stars.transform.Find("Button").gameObject, "ButtonReword", typeof(UIButton));
             Node(stars, "CountInfo", typeof(UILabel));
-            Node(Node(go, "FloatingRoot"), "GiftRewordBox", typeof(UIButton), typeof(UISprite), typeof(GiftFloatingReword), typeof(RandomMoveAnimation));
-            Node(go, "OnlineReword", typeof(OnlineReword));
+            GameObject gift = Node(Node(go, "FloatingRoot"), "GiftRewordBox", typeof(UIButton), typeof(UISprite), typeof(GiftFloatingReword), typeof(RandomMoveAnimation));
+            // The panel's links point at its own parts: the star reward board, the online box (its button shows a
+            // sprite, its board is hidden) and the red packet board (hidden until the floating box opens it; its
+            // reward button sits in a group it shows or hides).
+            var map = go.GetComponent<SelectLevelManager>();
+            Relink(ref map.m_levelStarReword, (LevelStarReword)stars.AddComponent(typeof(LevelStarReword)));
+            Relink(ref map.m_onlineReword, Node(go, "OnlineReword", typeof(OnlineReword)).GetComponent<OnlineReword>());
+            map.m_onlineReword.btn_box.gameObject.AddComponent<UISprite>();
+            map.m_onlineReword.root.SetActive(false);
+            foreach (Component hidden in new Component[] { map.m_levelStarReword, map.m_onlineReword.freeReword, map.m_onlineReword.moneyRewrod }) hidden.gameObject.SetActive(false);
+            map.m_redPacketHander.btn_reword.transform.SetParent(Node(map.m_redPacketHander.gameObject, "RewordGroup").transform, false);
+            Relink(ref map.m_redPacketHander.giftFloatingReword, gift.GetComponent<GiftFloatingReword>());
+            map.m_redPacketHander.gameObject.SetActive(false);
+            // Saved hidden: Show opens it (and does nothing on a panel already shown).
+            go.SetActive(false);
             return go;
+        }
+
+        /// <summary>Points a link at a part of the prefab, dropping the blank placeholder it held.</summary>
+        static void Relink<T>(ref T link, T part) where T : Component
+        {
+            UnityEngine.Object.DestroyImmediate(link.gameObject);
+            link = part;
         }
 
         /// <summary>Child 0 of LevelItems: the level button SelectLevelManager clones once per level.</summary>

@@ -33,6 +33,9 @@ namespace Host
             {
                 case "tap":
                     GameObject go = GameObject.Find(arg);
+                    // A part named alike in every copy (a level's "BG") is told by the end of its path, e.g. item_2/BG.
+                    if (go == null && arg.Contains("/"))
+                        go = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy && Path(t).EndsWith("/" + arg)).Select(t => t.gameObject).FirstOrDefault();
                     if (go == null) { output.WriteLine("no active object named " + arg); return; }
                     // A click on it, delivered as NGUI delivers it.
                     UICamera.Notify(go, "OnClick", null);
@@ -69,6 +72,8 @@ namespace Host
             foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
                 Print(root, 1, output);
         }
+
+        static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
         static void Print(Transform t, int depth, TextWriter output)
         {

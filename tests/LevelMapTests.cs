@@ -107,6 +107,20 @@ public class LevelMapTests
     }
 
     [Fact]
+    public void J20_FromTheMainMenuTheMapsFirstLevelStartsItsBattleWithTheTeam()
+    {
+        StartTests.StartGame();
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6", "tap StartFightBtn",
+            "wait 2", "tap RecommendStartFight", "wait 3", "tap item_1/BG", "wait 1", "tap startBtn", "wait 1", "tap m_yesButton", "wait 8" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+
+        Assert.Equal(5, Application.loadedLevel);
+        Assert.Equal(1, BattleManager.Instance.m_curLevelID);
+        Assert.NotEmpty(DataPool.Player.ChoicePlayAvatarIDs);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void J21_TheMapShowsEachLevelsStarsAndLocksALevelNotYetReached()
     {
         Start(2);

@@ -104,6 +104,23 @@ public class ServicesTests
     }
 
     [Fact]
+    public void J9_OnTheWelcomeScreenTheBackKeyQuitsAndTheQuitSaves()
+    {
+        StartTests.StartGame();
+        DataPool.Player.AddMoney(123, AnalyzeType.Unknow);
+
+        // The back key on the welcome screen asks the phone to exit (exitGame); the phone ends the app,
+        // here by the global object's real quit (the stand-in does not answer exitGame).
+        Host.Player.Do("key Escape", TextWriter.Null);
+        GameObject.Find("GlobalObject").SendMessage("RealRealQuitApp");
+
+        Assert.True(EngineLoop.QuitRequested);
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal((int)DataPool.Player.Money, (int)RPCCall.LoadPlayer(new AppState().Player).Money);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void J12_HelpShowsTheHelpTitleAndThePhoneSidesText()
     {
         TestEngine.Fresh();
@@ -133,6 +150,18 @@ public class ServicesTests
         DataPool.Instance.SendMessage("reduceItems", "10000_200");
 
         Assert.Equal(gold + 300, (int)DataPool.Player.Money);
+    }
+
+    [Fact]
+    public void J13_NoInternetAndNoRewardFromThePhoneShowTheirHints()
+    {
+        StartTests.StartGame();
+        GameObject java = GameObject.Find("JavaInterface");
+
+        java.SendMessage("noInternet");
+        Assert.Equal("没有网络", GameObject.Find("m_text").GetComponent<UILabel>().text);
+        java.SendMessage("noUserReward");
+        Assert.Equal("当前未开启活动", GameObject.Find("m_text").GetComponent<UILabel>().text);
     }
 
     [Fact]

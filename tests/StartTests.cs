@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests
 {
     /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet).</summary>
-    static void StartGame()
+    internal static void StartGame()
     {
         TestEngine.Fresh();
         // The statics a fresh process starts with.

@@ -17,9 +17,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>pay(objectName, methodName, ...) answers that object's method with PayAnswer, as the phone does.</summary>
+        /// <summary>pay(objectName, methodName, ...) answers that object's method with PayAnswer, as the phone does; exitGame quits.</summary>
         public void Call(string methodName, params object[] args)
         {
+            // The phone's exit confirmation ends the app.
+            if (methodName == "exitGame") { Application.Quit(); return; }
             if (methodName != "pay" || args.Length < 2) return;
             GameObject target = GameObject.Find(args[0] as string);
             if (target != null) target.SendMessage(args[1] as string, PayAnswer, SendMessageOptions.DontRequireReceiver);
