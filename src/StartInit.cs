@@ -1175,6 +1175,7 @@ public class StartInit : MonoBehaviour {
                             tmpEnemyData.m_Obj_hadOfWeayon2_p.active = false;
                         }	
                     }
+                    tmpEnemyData.m_npcAI.out_npc.NpcId = tmpEnemyData.m_EnemyScript.m_ESCtrl.m_iOutAvatarType;
 
                     // The warning is shown once per boss spawned, so a wave with two bosses
                     // triggers it twice.
