@@ -13,7 +13,7 @@ namespace Host
     {
         /// <summary>The heroes' models (AvatarAdvance.strSkinRes) and the enemies' (the refresh tables' monster names).</summary>
         public static readonly string[] HeroModels = { "zhaoyun", "guanyu", "zhangfei", "lvbu" };
-        public static readonly string[] EnemyModels = { "bubing", "gongbing" };
+        public static readonly string[] EnemyModels = { "bubing", "gongbing", "manjiangkui" };
 
         /// <summary>The drop pools StartInit builds (Art/wupin/...), by name.</summary>
         static readonly string[] DropModels =

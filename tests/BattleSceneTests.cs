@@ -227,6 +227,43 @@ public class BattleSceneTests
 	}
 
 	[Fact]
+	public void Boss_AtHalfHP_EntersItsRagePhase()
+	{
+		// The boss level's wave table (changjing02_1b): manjiangkui, the level's general (1003), from the start.
+		GameGlobalInfo.m_scene1 = "changjing02_1b";
+		try
+		{
+			StartBattle();
+			EnemyData boss = Enemies()[0];
+			Assert.Equal("manjiangkui", boss.m_Object.name);
+			Assert.Equal(101, boss.m_npcAI.out_npc.NpcId);
+
+			// The hero's strikes, as EnemyMgr deals them, until half its HP is gone.
+			NPCPropertyUpdate props = boss.m_npcPropertyUpdate;
+			for (int i = 0; i < 500 && props.m_props.HP * 2 > props.m_props.MaxHP; i++)
+			{
+				props.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+				props.CallIn.ShifterHneck = false;
+				props.CallOnce();
+			}
+			bool rage = false;
+			for (int i = 0; i < 30 && !rage; i++)
+			{
+				EngineLoop.Frame();
+				rage = boss.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction;
+			}
+
+			Assert.True(props.m_props.HP > 0);
+			Assert.True(rage);
+			Assert.True(boss.m_Animator.GetCurrentAnimatorStateInfo(0).IsName("RageAction01"));
+		}
+		finally
+		{
+			GameGlobalInfo.m_scene1 = "changjing02_1a";
+		}
+	}
+
+	[Fact]
 	public void AnimationEvent_FiresOnceWhenItsStatePassesItsTime_AndAgainOnTheNextLoop()
 	{
 		var mgr = new AnimatorEventMgr();
