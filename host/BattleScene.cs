@@ -3,7 +3,6 @@
 // files hold them.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -62,8 +61,8 @@ namespace Host
             GameObject mgr = EngineLoop.SceneObject("AEnemyMgr", typeof(StartInit), typeof(EnemyMgr), typeof(EnemyMgr_Boss01));
             var startInit = mgr.GetComponent<StartInit>();
             Unlink(startInit, "m_PlayerMoveController_ActionsFunc", "m_EnemyMgrFunc", "m_EnemyMgr_Boss01Func", "m_EnemyMgrObj");
-            Link(startInit, "joystickPrefab", Joystick());
-            Link(startInit, "joystickButtonPrefab", JoystickButton());
+            Scenes.Link(startInit, "joystickPrefab", Joystick());
+            Scenes.Link(startInit, "joystickButtonPrefab", JoystickButton());
             Unlink(mgr.GetComponent<EnemyMgr>(), "StartInitFunc", "m_EnemyMgrObj");
             Unlink(mgr.GetComponent<EnemyMgr_Boss01>(), "m_PlayerMoveController_ActionsFunc", "m_EnemyMgrFunc", "m_EnemyMgrObj");
         }
@@ -92,11 +91,11 @@ namespace Host
         {
             GameObject go = EngineLoop.Prefab("PlayerControl", typeof(CharacterController), typeof(NavMeshAgent), typeof(Animator), typeof(PlayerMoveController_Actions));
             var ctrl = go.GetComponent<PlayerMoveController_Actions>();
-            Link(ctrl, "character", go.transform);
+            Scenes.Link(ctrl, "character", go.transform);
             Unlink(ctrl, "m_EnemyMgrObj", "m_EnemyMgrFunc", "m_EnemyMgr_Boss01Func", "m_StartInitFunc", "m_chibang", "m_chibang_bangding",
                 "m_matPlayerBip01", "m_matPlayerShadow", "joystickPrefab", "joystickButtonPrefab", "cursorPrefab");
-            Link(ctrl, "m_PlayerControl", go.GetComponent<CharacterController>());
-            Link(ctrl, "m_NavObj", go.GetComponent<NavMeshAgent>());
+            Scenes.Link(ctrl, "m_PlayerControl", go.GetComponent<CharacterController>());
+            Scenes.Link(ctrl, "m_NavObj", go.GetComponent<NavMeshAgent>());
             ctrl.m_NavObj.enabled = false;
             GameObject body = EngineLoop.Child(go, model);
             GameObject bip = EngineLoop.Child(body, "Bip01");
@@ -164,18 +163,7 @@ namespace Host
         static void Unlink(Component owner, params string[] fields)
         {
             foreach (string name in fields)
-                Link(owner, name, null);
-        }
-
-        /// <summary>Points a link at an object, dropping the blank placeholder it held.</summary>
-        static void Link(Component owner, string name, object value)
-        {
-            FieldInfo f = owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            object old = f.GetValue(owner);
-            f.SetValue(owner, value);
-            GameObject blank = old as GameObject ?? (old as Component)?.gameObject;
-            if (blank != null && !ReferenceEquals(old, value) && blank != owner.gameObject && blank.transform.parent == owner.transform)
-                UnityEngine.Object.DestroyImmediate(blank);
+                Scenes.Link(owner, name, null);
         }
     }
 }

@@ -46,14 +46,14 @@ namespace Host
         {
             GameObject go = EngineLoop.Prefab("BuyAvatarTip", typeof(BuyAvatarTipScript), typeof(UI_TweenGroup), typeof(TweenScale));
             var tip = go.GetComponent<BuyAvatarTipScript>();
-            GameObject nobd = (GameObject)Get(tip, "nobd");
+            GameObject nobd = (GameObject)Scenes.GetField(tip, "nobd");
             for (int id = 1; id <= 5; id++) EngineLoop.Child(nobd, "Avatar" + id, typeof(UISprite));
-            ((UIButton)Get(tip, "yesbtn")).name = "BuyTipYes";
-            ((UIButton)Get(tip, "nobtn")).name = "BuyTipNo";
+            ((UIButton)Scenes.GetField(tip, "yesbtn")).name = "BuyTipYes";
+            ((UIButton)Scenes.GetField(tip, "nobtn")).name = "BuyTipNo";
             TweenScale tween = go.GetComponent<TweenScale>();
             Tween(tween, null, null);
             UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
-            Set(group, "m_tweeners", new UITweener[] { tween });
+            Scenes.SetField(group, "m_tweeners", new UITweener[] { tween });
             Replace(tip, "m_tweenGroup", group);
             return go;
         }
@@ -292,31 +292,13 @@ namespace Host
             click.method = method;
         }
 
-        static FieldInfo Field(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            throw new MissingFieldException(type.Name, name);
-        }
-        static object Get(object owner, string field) { return Field(owner.GetType(), field).GetValue(owner); }
-        static void Set(object owner, string field, object value) { Field(owner.GetType(), field).SetValue(owner, value); }
-
         /// <summary>Points a link at a component of the prefab, dropping the blank placeholder it held.</summary>
         static void Replace(Component owner, string field, Component value)
         {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f == null) continue;
-                var blank = f.GetValue(owner) as Component;
-                f.SetValue(owner, value);
-                if (blank != null && blank.gameObject != value.gameObject) UnityEngine.Object.DestroyImmediate(blank.gameObject);
-                return;
-            }
-            throw new MissingFieldException(owner.GetType().Name, field);
+            FieldInfo f = Scenes.Field(owner.GetType(), field);
+            var blank = f.GetValue(owner) as Component;
+            f.SetValue(owner, value);
+            if (blank != null && blank.gameObject != value.gameObject) UnityEngine.Object.DestroyImmediate(blank.gameObject);
         }
     }
 }

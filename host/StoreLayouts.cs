@@ -84,8 +84,8 @@ namespace Host
             tween.duration = 0.2f;
             tween.enabled = false;
             UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
-            typeof(UI_TweenGroup).GetField("m_tweeners", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(group, new UITweener[] { tween });
-            typeof(PointOutScript).GetField("m_tweenGroup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(go.GetComponent<PointOutScript>(), group);
+            Scenes.SetField(group, "m_tweeners", new UITweener[] { tween });
+            Scenes.SetField(go.GetComponent<PointOutScript>(), "m_tweenGroup", group);
             return go;
         }
 
