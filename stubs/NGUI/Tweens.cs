@@ -31,12 +31,7 @@ public class TweenAlpha : UITweener
         TweenAlpha comp = Begin<TweenAlpha>(go, duration);
         comp.from = comp.value;
         comp.to = alpha;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return Settle(comp);
     }
 
     public override void SetStartToCurrentValue() { from = value; }
@@ -65,12 +60,7 @@ public class TweenPosition : UITweener
         comp.worldSpace = worldSpace;
         comp.from = comp.value;
         comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return Settle(comp);
     }
 
     public override void SetStartToCurrentValue() { from = value; }
@@ -137,11 +127,6 @@ public class TweenTransform : UITweener
         comp.from = from;
         comp.to = to;
         comp.mKept = false;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return Settle(comp);
     }
 }

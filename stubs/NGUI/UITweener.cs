@@ -141,4 +141,15 @@ public abstract class UITweener : MonoBehaviour
         comp.enabled = true;
         return comp;
     }
+
+    /// <summary>A tween begun with no duration lands on its end value at once.</summary>
+    protected static T Settle<T>(T comp) where T : UITweener
+    {
+        if (comp.duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
 }
