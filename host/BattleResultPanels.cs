@@ -72,9 +72,12 @@ namespace Host
             return go;
         }
 
-        /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons.</summary>
+        /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons; each buy or
+        /// upgrade button sits in its own group, shown or hidden with it.</summary>
         static void Offer(ShowItemPanel offer)
         {
+            foreach (UIButton button in new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn })
+                button.transform.parent = EngineLoop.Child(offer.gameObject, button.name + "Group").transform;
             offer.avatars = Slots(offer, "Avatar");
             offer.wings = Slots(offer, "Wing");
             offer.weapons = Slots(offer, "Weapon");

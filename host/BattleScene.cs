@@ -67,14 +67,35 @@ namespace Host
             Unlink(mgr.GetComponent<EnemyMgr_Boss01>(), "m_PlayerMoveController_ActionsFunc", "m_EnemyMgrFunc", "m_EnemyMgrObj");
         }
 
-        /// <summary>The battle HUD: the hero buttons, pause, potions, the attack button and the labels.</summary>
+        /// <summary>The battle HUD: the hero buttons, pause, potions, the attack button and the labels.
+        /// Taps: AttackButton, SkillButton0..3, HeroHead0..2 (by team index), HPItemButton, MPItemButton.</summary>
         static void FightingPanel()
         {
             GameObject panel = EngineLoop.SceneObject("Panel_Fighting", typeof(UIPanel), typeof(UIpanel_Fighting));
             var hud = panel.GetComponent<UIpanel_Fighting>();
             hud.m_BossWarning.SetActive(false);
             hud.m_ZhiYin.SetActive(false);
-            EngineLoop.Child(panel, "AttackButton", typeof(UIButton), typeof(UISprite), typeof(AttackButtonUI)).GetComponent<UISprite>().spriteName = "attack";
+            GameObject attack = EngineLoop.Child(panel, "AttackButton", typeof(UIButton), typeof(UISprite), typeof(AttackButtonUI));
+            attack.GetComponent<UISprite>().spriteName = "attack";
+            var buttons = attack.GetComponent<AttackButtonUI>();
+            for (int i = 0; i < 4; i++)
+            {
+                int skill = i;
+                HudButton(panel, "SkillButton" + i, () => buttons.OnSkillClick(skill));
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                int hero = i;
+                HudButton(panel, "HeroHead" + i, () => hud.OnHeroClick(hero));
+            }
+            HudButton(panel, "HPItemButton", hud.OnHPItemClick);
+            HudButton(panel, "MPItemButton", hud.OnMPItemClick);
+        }
+
+        /// <summary>A HUD button whose click calls its handler, as the scene's button event.</summary>
+        static void HudButton(GameObject panel, string name, EventDelegate.Callback click)
+        {
+            EventDelegate.Add(EngineLoop.Child(panel, name, typeof(UIButton), typeof(UISprite)).GetComponent<UIButton>().onClick, click);
         }
 
         /// <summary>The first battle's tip (StartInit hides it; the HUD shows it at the first guide step); its button closes it.</summary>

@@ -122,6 +122,10 @@ namespace Host
             // The gift buttons sit beside the right menu's parent, where MainMenuRight looks for them.
             panel.m_giftButtons.name = "GiftButtons";
             panel.m_giftButtons.gameObject.AddComponent<RandomMoveAnimation>();
+            // Its shortcut buttons open the gift screen on the kapo, wing and role packs.
+            Button(panel.m_giftButtons.m_kapoGiftBtn, panel.m_giftButtons.gameObject, "OnGift1BtnClick");
+            Button(panel.m_giftButtons.m_wingGiftBtn, panel.m_giftButtons.gameObject, "OnGift2BtnClick");
+            Button(panel.m_giftButtons.m_roleGiftBtn, panel.m_giftButtons.gameObject, "OnGift3BtnClick");
 
             // The sub-screens, cloned under m_UIRightNode by the screen's Start (matched by prefab name).
             EngineLoop.SetAsset("UI/Prefab/NewXiaoBao/PlayerLevelUpPrefab/PlayerLevelUpPre", LevelUpView());
@@ -283,7 +287,7 @@ namespace Host
         }
 
         /// <summary>A button whose click calls the named method on the target object, as the editor's button event.</summary>
-        static void Button(GameObject button, GameObject target, string method)
+        internal static void Button(GameObject button, GameObject target, string method)
         {
             if (button.GetComponent<UIButton>() == null) button.AddComponent<UIButton>();
             if (button.GetComponent<Collider>() == null) button.AddComponent<BoxCollider>();

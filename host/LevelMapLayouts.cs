@@ -46,6 +46,9 @@ namespace Host
             guide.m_trigger.name = "GuideTrigger";
             guide.m_screenTrigger.name = "ScreenTrigger";
             guide.m_mask.material = Resources.Load<Material>("Materials/GuideMask");
+            // The talking panel of steps 8 and 11, hidden until a step shows it.
+            guide.m_talkingPanel.AddComponent<UITalkingGuidePanel>();
+            guide.m_talkingPanel.SetActive(false);
             return go;
         }
 
@@ -79,17 +82,43 @@ namespace Host
             Node(Node(stars, "Button"), "ButtonClose", typeof(UIButton));
             Node(stars.transform.Find("Button").gameObject, "ButtonReword", typeof(UIButton));
             Node(stars, "CountInfo", typeof(UILabel));
+            // The box's reward slots, each an icon and a count.
+            var slots = new LevelStarRewordItem[3];
+            for (int i = 0; i < slots.Length; i++)
+            {
+                GameObject slot = Node(stars, "Item" + i, typeof(LevelStarRewordItem), typeof(UI_ItemIcon));
+                Node(slot, "Icon", typeof(UISprite));
+                Node(slot, "Count", typeof(UILabel));
+                slots[i] = slot.GetComponent<LevelStarRewordItem>();
+            }
             GameObject gift = Node(Node(go, "FloatingRoot"), "GiftRewordBox", typeof(UIButton), typeof(UISprite), typeof(GiftFloatingReword), typeof(RandomMoveAnimation));
             // The panel's links point at its own parts: the star reward board, the online box (its button shows a
             // sprite, its board is hidden) and the red packet board (hidden until the floating box opens it; its
             // reward button sits in a group it shows or hides).
             var map = go.GetComponent<SelectLevelManager>();
             Relink(ref map.m_levelStarReword, (LevelStarReword)stars.AddComponent(typeof(LevelStarReword)));
+            map.m_levelStarReword.items = slots;
             Relink(ref map.m_onlineReword, Node(go, "OnlineReword", typeof(OnlineReword)).GetComponent<OnlineReword>());
             map.m_onlineReword.btn_box.gameObject.AddComponent<UISprite>();
+            // Pack 5's point shows hero 1 (the kapo hero) with wings, once its mount holds more than its stage.
+            GameObject mount = Node(map.m_onlineReword.moneyRewrod.o_point5, "ResourceUtilityPrefab", typeof(ResourceUtilityPrefab));
+            mount.GetComponent<ResourceUtilityPrefab>().m_prefabID = 1001;
+            Node(mount, "Stage");
             map.m_onlineReword.root.SetActive(false);
             foreach (Component hidden in new Component[] { map.m_levelStarReword, map.m_onlineReword.freeReword, map.m_onlineReword.moneyRewrod }) hidden.gameObject.SetActive(false);
             map.m_redPacketHander.btn_reword.transform.SetParent(Node(map.m_redPacketHander.gameObject, "RewordGroup").transform, false);
+            // The draw's digit reels (each a content holding one number sprite) and the flying coin the effect clones.
+            var reels = new FatasticScrollAnimation[4];
+            for (int i = 0; i < reels.Length; i++)
+            {
+                GameObject reel = Node(map.m_redPacketHander.scrollNumberHander.gameObject, "Reel" + i, typeof(FatasticScrollAnimation));
+                Node(Node(reel, "Content"), "Number", typeof(UISprite));
+                reels[i] = reel.GetComponent<FatasticScrollAnimation>();
+            }
+            map.m_redPacketHander.scrollNumberHander.scrollAnimations = reels;
+            RewordEffectHander coins = map.m_redPacketHander.rewordEffectHander;
+            Scenes.Link(coins, "pre_gold", Node(coins.gameObject, "Gold", typeof(UISprite), typeof(TweenRotation), typeof(RewordEffectItem)));
+            coins.pre_gold.SetActive(false);
             Relink(ref map.m_redPacketHander.giftFloatingReword, gift.GetComponent<GiftFloatingReword>());
             map.m_redPacketHander.gameObject.SetActive(false);
             // Saved hidden: Show opens it (and does nothing on a panel already shown).
@@ -128,6 +157,7 @@ namespace Host
         {
             GameObject go = EngineLoop.Prefab("LevelDetailPanel", typeof(UI_LevelDetailPanel));
             var panel = go.GetComponent<UI_LevelDetailPanel>();
+            panel.startBtn.gameObject.AddComponent<UISprite>();
             // The level's rewards, the heroes to pick from, the star goals and the two team slots.
             for (int i = 0; i < 3; i++) panel.rewards.Add(Node(go, "Reward" + i, typeof(SimpleItemIcon)).GetComponent<SimpleItemIcon>());
             for (int i = 0; i < 5; i++)
@@ -135,6 +165,7 @@ namespace Host
                 var photo = Node(go, "Avatar" + i, typeof(AvatarViewComponent)).GetComponent<AvatarViewComponent>();
                 UnityEngine.Object.DestroyImmediate(photo.panel.gameObject);
                 photo.panel = panel;
+                photo.useBtn.gameObject.AddComponent<UISprite>();
                 panel.avatarPhotos.Add(photo);
             }
             panel.starGoals = new UILabel[3];

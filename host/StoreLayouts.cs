@@ -62,18 +62,20 @@ namespace Host
             return go;
         }
 
-        /// <summary>The gift screen: packs role, wing, kapo and one-dime are activities 3 to 6 (GIFTPAKEGE order).</summary>
+        /// <summary>The gift screen: packs role, wing, kapo and one-dime are activities 3 to 6 (GIFTPAKEGE order).
+        /// The view sits on the panel's root beside its view model, so both show and hide together. Taps: Buy, GiftReturnBtn.</summary>
         static GameObject GiftPanel()
         {
-            GameObject go = EngineLoop.Prefab("HaoHuaLiBaoPanel", typeof(GiftPakegeViewModel));
+            GameObject go = Scenes.LinkBack(EngineLoop.Prefab("HaoHuaLiBaoPanel", typeof(GiftPakegeViewModel), typeof(GiftPakegeView)));
             GiftPakegeViewModel panel = go.GetComponent<GiftPakegeViewModel>();
+            HeroLayouts.Button(EngineLoop.Child(go, "GiftReturnBtn", typeof(UIButton)), go, "OnReturnClick");
             panel.Model.pakegeIds = new int[] { 3, 4, 5, 6 };
             panel.View.soundIds = new int[] { 801, 801, 801 };
             panel.View.Buy.gameObject.AddComponent<UISprite>();
             panel.View.Buy.gameObject.AddComponent<BoxCollider>();
             panel.View.Currency.text = "";
             EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController));
-            return Scenes.LinkBack(go);
+            return go;
         }
 
         /// <summary>The top-up prompt: one tween shows and hides it.</summary>

@@ -118,6 +118,28 @@ public class BattleRulesTests
 	}
 
 	[Fact]
+	public void AWin_ShowsTheOffersButton_AndAPaidTapBuysTheItem()
+	{
+		StartLevel1();
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
+			for (int n = 0; n < row.conveyV; n++)
+				KillFoes(row.foeID);
+		Random.seed = 7;
+		Do("wait 11");
+		ShowItemPanel offer = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel).panel;
+		UIButton shown = System.Array.Find(new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn }, b => b.gameObject.activeInHierarchy);
+		ShowItemPanel.ShowItemType offered = offer.ItemStruck.showType;
+
+		AndroidJavaObject.PayAnswer = "1";
+		Do("tap " + shown.name);
+		AndroidJavaObject.PayAnswer = "0";
+
+		Assert.True(offer.gameObject.activeInHierarchy);
+		Assert.NotEqual(offered, offer.ItemStruck.showType);
+		Assert.Empty(EngineLoop.Errors);
+	}
+
+	[Fact]
 	public void AWinWithAHeroLeftFallen_MissesTheNoneFallenStar()
 	{
 		BattleManager bm = Enter(team =>

@@ -11,7 +11,7 @@ public class BattleSceneTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
-	static void StartBattle()
+	static void StartBattle(params int[] moreHeroes)
 	{
 		TestEngine.Fresh();
 		Random.seed = 7;
@@ -22,7 +22,13 @@ public class BattleSceneTests
 		Do("wait 2");
 		Do("tap button_GameStart");
 		Do("wait 6");
-		BattleManager.Instance.EnterDramaBattle(new List<int> { 4 }, 1);
+		var team = new List<int> { 4 };
+		foreach (int hero in moreHeroes)
+		{
+			DataPool.Player.AddNewAvatar(hero);
+			team.Add(hero);
+		}
+		BattleManager.Instance.EnterDramaBattle(team, 1);
 		Do("wait 4");
 	}
 
@@ -161,6 +167,45 @@ public class BattleSceneTests
 		Assert.Equal(target.GetHPValue(), (int)target.m_UI_ProgressBar.view_length);
 		Assert.Equal(full, other.GetHPValue());
 		Assert.True(GameGlobalInfo.m_UIpanel_Fighting.HitCount > 0);
+	}
+
+	[Fact]
+	public void SkillButton_PlaysTheHerosFirstSkill()
+	{
+		EnterBattle();
+		Face(Enemies()[0]);
+
+		Do("tap SkillButton0");
+		Do("wait 0.1");
+
+		Assert.True(GameObject.Find("PlayerControl").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("AttackSkill01"));
+	}
+
+	[Fact]
+	public void HeroHead_SwapsToThatHeroOfTheTeam()
+	{
+		StartBattle(1);
+
+		Do("tap HeroHead1");
+		Do("wait 0.5");
+
+		Assert.Equal(1, GameGlobalInfo.g_PlayerSelectIndex);
+		Assert.Equal(1, PlayerPropertyUpdate.Instance.m_props.m_basicProp.ID);
+		Assert.Empty(EngineLoop.Errors);
+	}
+
+	[Fact]
+	public void HPItemButton_UsesAPotionAndFillsTheHerosHP()
+	{
+		EnterBattle();
+		DataPool.Player.AddHPItem(1, AnalyzeType.Unknow);
+		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+		hero.CurHP = 1;
+
+		Do("tap HPItemButton");
+
+		Assert.Equal(hero.FinalMaxHP, hero.CurHP);
+		Assert.Equal(0, (int)DataPool.Player.HPItem);
 	}
 
 	[Fact]

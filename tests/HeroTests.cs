@@ -288,24 +288,6 @@ public class HeroTests
 		Assert.Equal(UI_Manager.PanelType.LevelChoicePanel, UI_Manager.CurPanelType);
 	}
 
-	/// <summary>J47: the level-end offer. A win shows a locked hero (UI_LevelSuccessPanel calls InitItem); its buy button
-	/// buys the hero as the hero table prices it, and the offer moves on to levelling it up.</summary>
-	[Fact]
-	public void LevelEndOffer_BuysTheOfferedHeroAndMovesOnToItsLevelUp()
-	{
-		OpenAvatarScreen();
-		SheetManager.AvatarBasicRow row = SheetManager.AvatarBasic.FindByID(2);
-		SetWallet(row.BuyPrice + 5, 0);
-		ShowItemPanel offer = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel).panel;
-		offer.InitItem(2, ShowItemPanel.ShowItemType.AvatarUnlock, ShowItemPanel.ItemType.Avatar);
-
-		EventDelegate.Execute(offer.buyAvatarBtn.onClick);
-
-		Assert.True(DataPool.Player.ContainAvatar(2));
-		Assert.Equal(5, (int)DataPool.Player.Money);
-		Assert.Equal(ShowItemPanel.ShowItemType.AvatarUpgrade, offer.ItemStruck.showType);
-	}
-
 	/// <summary>J47: picking heroes for a level. The level's detail panel (as the level map opens it) lists the heroes;
 	/// a hero's use button puts it in the free team slot, and the team is kept in the player's data.</summary>
 	[Fact]

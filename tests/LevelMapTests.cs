@@ -316,56 +316,41 @@ public class LevelMapTests
         Assert.Equal(CommonFunc.getCN(hintKey), Hint());
     }
 
-    // The guide view as its prefab holds it: the highlight takes taps, the mask has its material.
-    static GameObject GuidePrefab()
-    {
-        GameObject guide = EngineLoop.Prefab("Guide", typeof(Guide));
-        Guide g = guide.GetComponent<Guide>();
-        g.m_trigger.gameObject.AddComponent<UIEventTrigger>();
-        g.m_mask.material = Resources.Load<Material>("Materials/GuideMask");
-        return guide;
-    }
+    static void Do(string line) { Host.Player.Do(line, System.IO.TextWriter.Null); }
 
     [Fact]
     public void J57_ANewPlayersFirstGuideRowShowsAndItsTapIsRecorded()
     {
-        Start();
-        GuideManager guides = GuideManager.Instance;
-        guides.guidePrefab = GuidePrefab().GetComponent<Guide>();
-
-        GuideManager.AvatarChoicePanelChcek();
-        Guide shown = guides.guide;
-        Assert.True(shown.m_talk.gameObject.activeSelf);
+        StartTests.EnterMainMenu();
+        Guide shown = GuideManager.Instance.guide;
         Assert.Equal(SheetManager.Guide.FindByGroupStep(0)[0].ScreenText, shown.m_talk.m_content.text);
 
-        EventDelegate.Execute(shown.m_screenTrigger.onClick);
+        Do("tap ScreenTrigger");
 
         Assert.Equal(1, DataPool.Player.GuideStep);
         Assert.True(shown.m_hande.gameObject.activeSelf);
     }
 
     [Fact]
-    public void J57_TheLevelGuideShowsTheHandOnTheNextLevelAndRecordsItsSteps()
+    public void J57_TheLevelGuideLeadsFromTheNextLevelThroughTheHeroPickToTheBattle()
     {
-        Start(1);
-        GameObject pre = EngineLoop.Prefab("GuidePanel");
-        GuidePrefab().transform.SetParent(pre.transform, false);
-        PlayerGuideControler.bossType = 2;
-        Object.FindObjectOfType<PlayerGuideControler>().pre_guide = pre;
-        int taps = 0;
+        StartTests.EnterMainMenu();
+        LevelData passed = new LevelData();
+        passed.m_id = 1;
+        passed.m_starsID.AddRange(new[] { 11, 12, 13 });
+        DataPool.Player.m_passedLevels.Add(passed);
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
 
-        Assert.Equal(eGuideStep.STEP_1_1, PlayerGuideControler.CheckUIGuideStep());
-        PlayerGuideControler.ShowGuidePanle(EngineLoop.SceneObject("Level2", typeof(UISprite)).GetComponent<UISprite>(), () => taps++, false);
-        EngineLoop.Frame();
-        Guide shown = (Guide)typeof(PlayerGuideControler).GetField("guide", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        Assert.True(shown.m_hande.gameObject.activeSelf);
-        EventDelegate.Execute(shown.m_trigger.GetComponent<UIEventTrigger>().onClick);
-        PlayerGuideControler.BattleSwitchAvatar();
+        // The hand points at level 2 (unlocked for gold), then at hero 1's use button, then at the start button.
+        foreach (string line in new[] { "tap GuideTrigger", "tap avatarBuyButton", "tap item_2/BG", "wait 1", "tap GuideTrigger", "wait 1", "tap GuideTrigger", "wait 1" })
+            Do(line);
+        Do("wait 8");
 
-        Assert.Equal(1, taps);
-        Assert.Contains((int)eGuideStep.STEP_1, DataPool.Player.m_passPlayerGuideSteps);
-        Assert.True(PlayerGuideControler.IsStepDone(eGuideStep.STEP_2));
-        Assert.Equal(eGuideStep.NONE, PlayerGuideControler.CheckUIGuideStep());
+        Assert.Equal(5, Application.loadedLevel);
+        Assert.Equal(2, BattleManager.Instance.m_curLevelID);
+        Assert.Contains(1, DataPool.Player.ChoicePlayAvatarIDs);
+        // The guide's sounds 5 and 6 have no Audios rows yet (issue 16); nothing else may throw.
+        Assert.All(EngineLoop.Errors, e => Assert.Contains("AudioManager.Play", e.StackTrace));
     }
 
     [Fact]

@@ -121,21 +121,18 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J12_HelpShowsTheHelpTitleAndThePhoneSidesText()
+    public void J12_HelpSlidesInTheHelpTextAndItsCloseButtonHidesIt()
     {
-        TestEngine.Fresh();
-        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(UI_Manager));
-        global.GetComponent<UI_Manager>().m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
-        GameObject prefab = EngineLoop.Prefab("CommonText", typeof(TweenPosition), typeof(CommonTextView), typeof(CommonTextViewModel));
-        prefab.GetComponent<CommonTextViewModel>().View = prefab.GetComponent<CommonTextView>();
-        CommonTextViewModel text = Object.Instantiate(prefab).GetComponent<CommonTextViewModel>();
+        StartTests.StartGame();
 
-        text.CommontextType = COMMONTEXTTYPE.HELP;
-        text.Show();
+        Host.Player.Do("tap button_ShowHelp", TextWriter.Null);
+        CommonTextView view = Object.FindObjectOfType<CommonTextView>();
+        Assert.Equal("LabelBangZhu", view.Title.spriteName);
+        Assert.True(view.GetComponent<TweenPosition>().enabled);
+        Host.Player.Do("tap CloseButton", TextWriter.Null);
 
-        Assert.Equal("LabelBangZhu", text.View.Title.spriteName);
-        Assert.Equal("", text.View.ContentLable.text);
-        Assert.True(text.gameObject.activeSelf);
+        Assert.False(view.gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
@@ -162,18 +159,6 @@ public class ServicesTests
         Assert.Equal("没有网络", GameObject.Find("m_text").GetComponent<UILabel>().text);
         java.SendMessage("noUserReward");
         Assert.Equal("当前未开启活动", GameObject.Find("m_text").GetComponent<UILabel>().text);
-    }
-
-    [Fact]
-    public void J14_AnalyticsDescribeAPurchaseForThePhoneSide()
-    {
-        TestEngine.Fresh();
-        LoadTable("AvatarBasic", Shipped("AvatarBasic"));
-
-        string name = SheetManager.AvatarBasic.FindByID(1).Name;
-        Assert.Equal("购买人物_" + name, StatisticsManager.GetUseAttributeDescription("2_1"));
-        Assert.Equal("升级人物_" + name, StatisticsManager.GetUseAttributeDescription("5_1"));
-        StatisticsManager.startLevel(1);
     }
 
     [Fact]

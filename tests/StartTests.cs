@@ -27,7 +27,7 @@ public class StartTests
     static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
     /// <summary>A new player: Start, the loading screen, the naming screen (a random name, OK), the main menu.</summary>
-    static void EnterMainMenu()
+    internal static void EnterMainMenu()
     {
         StartGame();
         Do("tap button_GameStart");
@@ -136,6 +136,17 @@ public class StartTests
         UI_Manager.TryBackPreviousPanel(UI_Manager.PanelType.LevelChoicePanel);
         Assert.Equal(UI_Manager.PanelType.BackpackPanel, UI_Manager.CurPanelType);
         Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BackpackPanel));
+    }
+
+    [Fact]
+    public void Hint_GoesAwayWhenItsTweensEnd()
+    {
+        StartGame();
+
+        UI_Hint.Show("Saved", UI_Hint.IconType.Hook);
+        Do("wait 2");
+
+        Assert.Null(Object.FindObjectOfType<UI_Hint>());
     }
 
     [Fact]

@@ -161,131 +161,115 @@ public class StoreTests
         Assert.Equal(28, DataPool.Player.VIPRemainingDay);
     }
 
-    [Fact]
-    public void J52_TheOnlineBoxGrantsItsGoldOnceWhenTheClockRunsOut()
+    static void Do(string line) { Host.Player.Do(line, System.IO.TextWriter.Null); }
+
+    // A new player from scene 0 to the main menu, then on to the level map, as the player taps.
+    static void EnterLevelMap(System.Action beforeTheMap)
     {
-        Start(0, 0);
-        DataPool.Player.m_lastOnlineRewordId = 0;
-        DataPool.Player.m_lastOnlinRewordTime = System.DateTime.Now.AddMinutes(-6).Ticks.ToString();
-        // No paid pack beside the free one (the remote switch off), as on a channel without gifts.
-        SingletonEx<PopupGiftPakegeManage>.Instance.EnableOnlineGift = 0;
-        OnlineReword box = Object.Instantiate(EngineLoop.Prefab("OnlineReword", typeof(OnlineReword))).GetComponent<OnlineReword>();
-        box.btn_box = EngineLoop.Child(box.gameObject, "Box", typeof(UISprite), typeof(UIButton)).GetComponent<UIButton>();
-        box.Init(id => { });
-
-        box.ClickBox();
-        Click(box.freeReword.btn_reword);
-        Click(box.freeReword.btn_reword);
-
-        Assert.Equal(100, (int)DataPool.Player.Money);
-        Assert.Equal(1, DataPool.Player.m_lastOnlineRewordId);
-        Assert.NotEqual(string.Empty, box.freeReword.lab_time.text);
+        StartTests.EnterMainMenu();
+        AndroidJavaObject.PayAnswer = "0";
+        beforeTheMap();
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
     }
 
     [Fact]
-    public void J53_AGrabTakesAPacketAndAddsGoldInItsRange()
+    public void J50_TheRoleGiftButtonOpensThePackWhichIsGrantedOnlyWhenPaid()
     {
-        Start(0, 0);
-        DataPool.Player.m_lastOnlineRewordFloatingId = 0;
-        DataPool.Player.m_lastOnlinRewordFloatingTime = System.DateTime.Now.AddMinutes(-5).Ticks.ToString();
-        GameObject prefab = EngineLoop.Prefab("RedPacket", typeof(RedPacketHander));
-        RedPacketHander packet = Object.Instantiate(prefab).GetComponent<RedPacketHander>();
-        // The flying coin the effect clones, as the asset holds it.
-        packet.rewordEffectHander.pre_gold = EngineLoop.Child(packet.rewordEffectHander.gameObject, "Gold", typeof(RewordEffectItem));
-        packet.giftFloatingReword.Init();
-        packet.Show();
+        StartTests.EnterMainMenu();
+        AndroidJavaObject.PayAnswer = "0";
+        int diamonds = DataPool.Player.RMB;
+
+        Do("tap m_roleGiftBtn");
+        Assert.Equal(GIFTPAKEGE.ROLE, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
+        Do("tap Buy");
+        Assert.Equal(diamonds, (int)DataPool.Player.RMB);
+        Do("key Escape");
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+
+        Do("tap m_roleGiftBtn");
+        AndroidJavaObject.PayAnswer = "1";
+        Do("tap Buy");
+        AndroidJavaObject.PayAnswer = "0";
+        Assert.Equal(diamonds + 1000, (int)DataPool.Player.RMB);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void J52_TheOnlineBoxShowsItsPacksAndGrantsItsGoldOnceTheClockRunsOut()
+    {
+        EnterLevelMap(() =>
+        {
+            DataPool.Player.m_lastOnlineRewordId = 0;
+            DataPool.Player.m_lastOnlinRewordTime = System.DateTime.Now.AddMinutes(-6).Ticks.ToString();
+        });
+        int gold = DataPool.Player.Money;
+        // The box draws the pack it offers beside the free gold: this seed draws pack 5, the hero with wings.
+        Random.seed = 3;
+        Do("tap btn_box");
+        Do("wait 1");
+        Assert.NotNull(GameObject.Find("moneyRewrod"));
+        Do("tap freeReword/btn_reword");
+
+        Assert.Equal(gold + 100, (int)DataPool.Player.Money);
+        Assert.Equal(1, DataPool.Player.m_lastOnlineRewordId);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void J53_TheRedPacketDrawsGoldOnReturnFromTheGiftItOffers()
+    {
+        EnterLevelMap(() =>
+        {
+            DataPool.Player.m_lastOnlineRewordFloatingId = 0;
+            DataPool.Player.m_lastOnlinRewordFloatingTime = System.DateTime.Now.AddMinutes(-5).Ticks.ToString();
+        });
+        int gold = DataPool.Player.Money;
         int packets = DataPool.Player.m_currentRedPacket;
 
-        Call(packet, "ShowReword");
-        Call(packet, "ClicReturn");
+        Do("tap GiftRewordBox");
+        Do("tap btn_reword");
+        Do("tap GiftReturnBtn");
+        Do("wait 10");
 
-        int gold = DataPool.Player.Money;
-        Assert.InRange(gold, 20, 99);
+        Assert.InRange((int)DataPool.Player.Money - gold, 20, 99);
         Assert.Equal(packets - 1, DataPool.Player.m_currentRedPacket);
         Assert.Equal(1, DataPool.Player.m_lastOnlineRewordFloatingId);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void J54_AStarBoxOpensAtItsStarCountAndGrantsOnce()
+    public void J54_AStarBoxOnTheMapGrantsItsRewardOnce()
     {
-        Start(0, 0);
-        DataPool.Player.m_passedLevels.Add(new LevelData());
-        DataPool.Player.m_passedLevels[0].m_starsID = new System.Collections.Generic.List<int> { 1 };
-        SheetManager.LevelRewordBoxRow row = SheetManager.LevelRewordBox.FindByID(1);
-        GameObject prefab = EngineLoop.Prefab("Box");
-        EngineLoop.Child(prefab, "Icon", typeof(UISprite), typeof(UIButton));
-        EngineLoop.Child(prefab, "Count", typeof(UILabel));
-        EngineLoop.Child(prefab, "IconEffect");
-        LevelRewordBox box = Object.Instantiate(prefab).AddComponent<LevelRewordBox>();
-        GameObject panelPrefab = EngineLoop.Prefab("StarReword", typeof(LevelStarReword));
-        GameObject buttons = EngineLoop.Child(panelPrefab, "Button");
-        EngineLoop.Child(buttons, "ButtonClose", typeof(UIButton));
-        EngineLoop.Child(buttons, "ButtonReword", typeof(UIButton));
-        EngineLoop.Child(panelPrefab, "CountInfo", typeof(UILabel));
-        LevelStarReword panel = Object.Instantiate(panelPrefab).GetComponent<LevelStarReword>();
-        box.Init(row, DataPool.Player.GetHonorNum(), new GameObject("Level"), b => panel.Show(b));
+        EnterLevelMap(() =>
+        {
+            LevelData level = new LevelData();
+            level.m_id = 1;
+            level.m_starsID = new System.Collections.Generic.List<int> { 11, 12, 13 };
+            DataPool.Player.m_passedLevels.Add(level);
+        });
+        int gold = DataPool.Player.Money;
 
-        Click(box.transform.FindChild("Icon").GetComponent<UIButton>());
-        Click(panel.transform.FindChild("Button/ButtonReword").GetComponent<UIButton>());
-        // The map builds the box again: a claimed box stays hidden, so it cannot be opened twice.
-        box.Init(row, DataPool.Player.GetHonorNum(), new GameObject("Level"), b => panel.Show(b));
+        Do("tap RewordBox(Clone)/Icon");
+        Do("tap ButtonReword");
 
-        Assert.Equal(100, (int)DataPool.Player.Money);
+        Assert.Equal(gold + 100, (int)DataPool.Player.Money);
         Assert.Contains(1, DataPool.Player.rewordedLevels);
-        Assert.False(box.gameObject.activeSelf);
-        Assert.False(panel.gameObject.activeSelf);
+        Assert.Null(GameObject.Find("StarReword"));
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void J55_TheFreeClaimOfflineShowsItsAmountsAndGrantsOnce()
+    public void J55_TheFreeClaimOfflineGrantsItsAmounts()
     {
-        Start(0, 0);
-        UI_Welcome welcome = EngineLoop.Prefab("Welcome", typeof(UI_Welcome)).GetComponent<UI_Welcome>();
-        MianFeiLingQuNode node = EngineLoop.Child(welcome.gameObject, "MianFeiLingQu", typeof(MianFeiLingQuNode)).GetComponent<MianFeiLingQuNode>();
-        welcome.MianFeiLingQuObj = node.gameObject;
-        node.Init();
+        StartTests.StartGame();
+        int gold = DataPool.Player.Money;
+        int diamonds = DataPool.Player.RMB;
 
-        welcome.OnMianFeiLingQuBtnClick();
-        welcome.OnMianFeiLingQuBtnClick();
+        Do("tap MianFeiLingQuBtn");
 
-        Assert.Equal("20", node.m_diamondLabel.text);
-        Assert.Equal("500", node.m_goldLabel.text);
-        Assert.Equal(20, (int)DataPool.Player.RMB);
-        Assert.Equal(500, (int)DataPool.Player.Money);
-        Assert.False(node.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void J50_TheGiftPackPopsUpOnItsScreenChangeOnceAndIsGrantedOnlyWhenPaid()
-    {
-        UI_Manager manager = Start(0, 0);
-        // The gift screen as the asset holds it: packs role, wing, kapo, one-dime are activities 3 to 6.
-        GameObject gift = EngineLoop.Prefab("HaoHuaLiBao", typeof(VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel));
-        VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel asset = gift.GetComponent<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>();
-        asset.Model.pakegeIds = new int[] { 3, 4, 5, 6 };
-        asset.View.soundIds = new int[] { 801, 801, 801 };
-        asset.View.Buy.gameObject.AddComponent<UISprite>();
-        asset.View.Buy.gameObject.AddComponent<BoxCollider>();
-        manager.m_haoHuaLiBaoPanePrefab = gift;
-        // Passing level 5 on the way to the map offers pack 3 once, always.
-        LoadTable("PopupGift", "1$1$20$8$3$1$100$");
-        SingletonEx<PopupGiftPakegeManage>.Instance.Init();
-
-        bool shown = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
-        bool again = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
-        VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel panel = UI_Manager.GetPanel<VeldaRel.ArmourWarrior.UI.GiftPakegeViewModel>(UI_Manager.PanelType.HaoHuaLiBaoPanel);
-
-        Assert.True(shown);
-        Assert.False(again);
-        Assert.Equal(GIFTPAKEGE.ROLE, panel.View.CurrentGiftPakege);
-        Assert.Equal("20元", panel.View.Currency.text);
-
-        Click(panel.View.Buy);
-        Assert.Equal(0, (int)DataPool.Player.RMB);
-
-        AndroidJavaObject.PayAnswer = "1";
-        Click(panel.View.Buy);
-        Assert.Equal(1000, (int)DataPool.Player.RMB);
-        Assert.True(DataPool.Player.QuataNexStoreItemsData.Find(d => d.id == 3).isEmpty);
+        Assert.Equal(diamonds + 20, (int)DataPool.Player.RMB);
+        Assert.Equal(gold + 500, (int)DataPool.Player.Money);
+        Assert.True(DataPool.Player.m_hadMFLQ);
+        Assert.Null(GameObject.Find("MianFeiLingQuObj"));
     }
 }

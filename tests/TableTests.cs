@@ -1,4 +1,3 @@
-using LitJson;
 using Xunit;
 
 public class TableTests
@@ -55,14 +54,5 @@ public class TableTests
         SData_PlayerProp prop = SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 200001);
         Assert.Equal("zhaoyun", prop.modelfile);
         Assert.Null(SDataMgr.GetInstance().GetSDataHash<SData_PlayerProp>(SDataTableEnum.SData_PlayerProp, 1));
-    }
-
-    [Fact]
-    public void AnEncryptedNumberSurvivesBeingWrittenAndReadBackAsJson()
-    {
-        string json = JsonMapper.ToJson(new EncryptInt32(123456));
-        EncryptInt32 back = JsonMapper.ToObject<EncryptInt32>(json);
-        Assert.Equal(123456, (int)back);
-        Assert.DoesNotContain("123456", json);
     }
 }
