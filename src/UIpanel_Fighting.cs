@@ -40,7 +40,7 @@ public class UIpanel_Fighting : MonoBehaviour
 	public int[] AvatarIDs { get { return m_AvatarIDs; } }
 	public int ZhiYinStep { get; private set; }
 
-	/// <summary>The heroes of the team, by team index (0 = none).</summary>
+	/// <summary>The heroes of the team, by team index (StartInit leaves -1 in an empty slot).</summary>
 	public void SetAvartarsData(int[] avatarIDs)
 	{
 		m_AvatarIDs = (int[])avatarIDs.Clone();
@@ -50,7 +50,7 @@ public class UIpanel_Fighting : MonoBehaviour
 	/// <summary>A tap on a hero's head button.</summary>
 	public void OnHeroClick(int index)
 	{
-		if (index < 0 || index >= m_AvatarIDs.Length || m_AvatarIDs[index] == 0)
+		if (index < 0 || index >= m_AvatarIDs.Length || m_AvatarIDs[index] <= 0)
 			return;
 		mChangingHeroIndex = index;
 		PlayerGuideControler.BattleSwitchAvatar();
