@@ -612,6 +612,7 @@ public class BattleManager : Singleton<BattleManager> {
         }
 
         AudioManager.Play(SheetManager.Levels.FindByID(m_curLevelID).bgMusic);
+        GameGlobalInfo.m_scene1 = SheetManager.Levels.FindByID(m_curLevelID).loadSceneResource;
 
         StatisticsManager.startLevel(levelID);
 

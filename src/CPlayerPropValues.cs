@@ -23,6 +23,6 @@ public class CPlayerPropValues
 	public float BonusDamage;
 	// The damage the hero took this frame (the battle scene zeroes it each frame).
 	public float m_fDamage;
-	// Slot indices of the hero's unlocked skills (CommonFunc.BuySkill adds to it).
+	// Ids of the hero's unlocked skills, set up by InitAvatarBasProp; skill button n uses the n-th.
 	public List<int> m_Props = new List<int>();
 }

@@ -326,7 +326,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 	{
 		float rmb = 0f;
 
-		rmb = SheetManager.ChargingPoint.FindBytype_id(item_type, item_id)?.price ?? 0f;
+		rmb = SheetManager.ChargingPoint.FindBytype_id(item_type, item_id).price;
 
 		return rmb;
 	}

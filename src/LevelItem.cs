@@ -97,9 +97,9 @@ public class LevelItem : MonoBehaviour
             }
             else
             {
-                // Only the next playable level, when the map is built with animation, is unlocked
-                // for free here.
-                if (DataPool.Player.m_passedLevels.Count == levelId - 1 && isInit)
+                // Only a level whose previous level is passed, when the map is built with animation,
+                // is unlocked for free here.
+                if (DataPool.Player.CheckLevelIsPassed(levelId - 1) && isInit)
                 {
                     UnlockLevel(false);
                     HideUnlockable();
@@ -349,8 +349,8 @@ public class LevelItem : MonoBehaviour
     {
         SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
 
-        // The unlockable marker shows only for the level right after the last passed one.
-        if (DataPool.Player.m_passedLevels.Count != levelId - 1)
+        // The unlockable marker shows only for a level right after a passed one.
+        if (!DataPool.Player.CheckLevelIsPassed(levelId - 1))
             return false;
 
         // Star-gated levels whose star need is already met skip the marker.
@@ -504,12 +504,12 @@ public class LevelItem : MonoBehaviour
         // Type 2 marks a boss level.
         isBoss = foePointRow.bombLocalX == 2;
 
-        // Level 1 has no previous level, so it always counts as reachable.
+        // Level 101 has no previous level, so it always counts as reachable.
         bool isClear = true;
 
         this.isClear = false;
 
-        if (levelId != 1)
+        if (levelId != 101)
         {
             LevelData levelData = DataPool.Player.GetLevelData(levelId - 1);
             isClear = levelData != null && levelData.m_starsID.Count > 0;

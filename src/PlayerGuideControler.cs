@@ -55,9 +55,9 @@ public class PlayerGuideControler : MonoBehaviour {
             return false;
         }
 
-        // Guiding holds only after exactly one passed level, or three with boss type 4, and only
+        // Guiding holds only after exactly one passed level, or three with boss type 104, and only
         // until Step_5 is recorded.
-        if (DataPool.Player.m_passedLevels.Count == 1 || (bossType == 4 && DataPool.Player.m_passedLevels.Count == 3))
+        if (DataPool.Player.m_passedLevels.Count == 1 || (bossType == 104 && DataPool.Player.m_passedLevels.Count == 3))
         {
             if (!IsStepDone(eGuideStep.Step_5))
             {
@@ -100,11 +100,11 @@ public class PlayerGuideControler : MonoBehaviour {
         }
         // Boss type 2 asks for step 2 and type 3 for step 3. IsStepDone may record these as done
         // once levels 2 or 3 are passed.
-        if (bossType == 2 && !IsStepDone(eGuideStep.STEP_2))
+        if (bossType == 102 && !IsStepDone(eGuideStep.STEP_2))
         {
             return eGuideStep.STEP_2;
         }
-        else if (bossType == 3 && !IsStepDone(eGuideStep.STEP_3))
+        else if (bossType == 103 && !IsStepDone(eGuideStep.STEP_3))
         {
             return eGuideStep.STEP_3;
         }
@@ -122,9 +122,9 @@ public class PlayerGuideControler : MonoBehaviour {
             return eGuideStep.NONE;
         }
 
-        // Step 1 applies only when the single passed level has id 1. The first call starts at
+        // Step 1 applies only when the single passed level has id 101. The first call starts at
         // STEP_1_1, and later calls return whichever sub-step the clicks have reached.
-        if (DataPool.Player.m_passedLevels.Count == 1 && DataPool.Player.m_passedLevels[0].m_id == 1 && !IsStepDone(eGuideStep.STEP_1))
+        if (DataPool.Player.m_passedLevels.Count == 1 && DataPool.Player.m_passedLevels[0].m_id == 101 && !IsStepDone(eGuideStep.STEP_1))
         {
             if (_step == eGuideStep.NONE)
             {
@@ -132,11 +132,11 @@ public class PlayerGuideControler : MonoBehaviour {
             }
             return _step;
         }
-        else if (bossType == 3 && (DataPool.Player.m_passedLevels.Count <= 3) && !IsStepDone(eGuideStep.STEP_4))
+        else if (bossType == 103 && (DataPool.Player.m_passedLevels.Count <= 3) && !IsStepDone(eGuideStep.STEP_4))
         {
             return eGuideStep.STEP_4;
         }
-        else if (bossType == 4 && (DataPool.Player.m_passedLevels.Count == 3) && !IsStepDone(eGuideStep.Step_5))
+        else if (bossType == 104 && (DataPool.Player.m_passedLevels.Count == 3) && !IsStepDone(eGuideStep.Step_5))
         {
             return eGuideStep.Step_5;
         }
@@ -145,7 +145,7 @@ public class PlayerGuideControler : MonoBehaviour {
         {
             if (!IsStepDone(eGuideStep.STEP_7))
             {
-                if (bossType == 2)
+                if (bossType == 102)
                 {
                     return eGuideStep.STEP_7;
                 }else if(!IsStepDone(eGuideStep.STEP_8))
@@ -167,7 +167,7 @@ public class PlayerGuideControler : MonoBehaviour {
         }
 
 
-        else if (DataPool.Player.m_passedLevels.Count == 4 && bossType == 4 && (!IsStepDone(eGuideStep.STEP_10)))
+        else if (DataPool.Player.m_passedLevels.Count == 4 && bossType == 104 && (!IsStepDone(eGuideStep.STEP_10)))
         {
             if(!IsStepDone(eGuideStep.STEP_9))
             {

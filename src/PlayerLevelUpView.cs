@@ -102,8 +102,6 @@ public class PlayerLevelUpView : MonoBehaviour {
         tween.ResetToBeginning();
         tween.to = new Vector3(vStartPos.x - mObjectMoveWidth, vStartPos.y, vStartPos.z);
         tween.from = vStartPos;
-        // With isDestroy false the finish message goes to viewBody rather than this object, so
-        // this script's AnimationEnd does not run for that hide.
         tween.callWhenFinished = "AnimationEnd";
         if (isDestroy)
         {
@@ -177,7 +175,7 @@ public class PlayerLevelUpView : MonoBehaviour {
         gameMoneyText.text = string.Empty;
 
 
-        EventDelegate.Add(backBtn.onClick, delegate() { Hide(false); });
+        EventDelegate.Add(backBtn.onClick, delegate() { Hide(true); });
 
         ShowName();
 

@@ -265,7 +265,8 @@ public class SelectLevelManager : UI_BasePanel
 
     private void SetBeginPosition()
     {
-        int passID = DataPool.Player.m_passedLevels.Count > 0 ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id : 0;
+        // With none passed, the one before the first level (101) counts as passed.
+        int passID = DataPool.Player.m_passedLevels.Count > 0 ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id : 100;
         // At the final level there is no next level to focus, so the passed one is used.
         int currLevelID = (passID == m_maxChapter) ? passID : passID + 1;
         SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByID(currLevelID);

@@ -220,9 +220,9 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 		ShowBigMask1(false);
 		InitWeaponEffect();
         SingletonBehaviour<DataPool>.Instance.m_currentNode = NodeType.MainMenu;
-		// The stored selection is used before level 1 is recorded, or when all five avatars are
+		// The stored selection is used before level 101 is recorded, or when all five avatars are
 		// owned. Otherwise there may be a locked avatar to show at random.
-		if (DataPool.Player.GetLevelData(1) == null || DataPool.Player.AvatarList.Count == 5)        //如果第一关没胜利，必须显示小可
+		if (DataPool.Player.GetLevelData(101) == null || DataPool.Player.AvatarList.Count == 5)        //如果第一关没胜利，必须显示小可
         {
 			this.SelectAvatar(SingletonBehaviour<DataPool>.Instance.selectAvatarID);        //开始游戏默认为小可
 		}
@@ -414,6 +414,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
         UI_Manager.CreatePanelAlphaFade(gameObject, 0f, 1f, 0.1f, 0f, AnimationCurve.Linear(0f, 0f, 1f, 1f), null);//UI界面容易卡opacity参数去除了消失出现的动画
 
         UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel).Show();
+        UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel).Show();
 
 		if (SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.WeaponMenu)
 		{
@@ -468,10 +469,10 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 
         if (trailTrans != null && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu && UI_Manager.CurPanelType != UI_Manager.PanelType.QuataNexStorePanel && UI_Manager.CurPanelType != UI_Manager.PanelType.HaoHuaLiBaoPanel)
         {
-			// The random locked-avatar pick runs only when level 1 is recorded, not all five are
+			// The random locked-avatar pick runs only when level 101 is recorded, not all five are
 			// owned, and the panel is not returning from level choice.
 			if (UI_Manager.CurPanelType != UI_Manager.PanelType.LevelChoicePanel && 
-                DataPool.Player.GetLevelData(1) != null && DataPool.Player.AvatarList.Count < 5)
+                DataPool.Player.GetLevelData(101) != null && DataPool.Player.AvatarList.Count < 5)
             {
                 RandomSelectLockAvatar();
             }

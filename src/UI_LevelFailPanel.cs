@@ -127,7 +127,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
 		#region 游戏引导Diamond战斗失败
 		
         //新手引导--------- 关卡1-2失败解锁可鄙的喷火恐龙（根据次数逻辑）
-        if (m_curCombatLevelID == 2)
+        if (m_curCombatLevelID == 102)
         {
             if (!PlayerGuideControler.IsStepDone(eGuideStep.STEP_6))
             {
@@ -240,22 +240,21 @@ public class UI_LevelFailPanel : UI_BasePanel {
     }
 
     // The rows the stat sliders read: the hero at max level, its wings and weapons at their level
-    // (at least 1, the level an unlock gives); an empty row where the table has none.
+    // (at least 1, the level an unlock gives).
     private static SheetManager.AvatarLevelPropRow LevelPropRow(int avatarID) {
-        SheetManager.AvatarLevelPropRow row = SheetManager.AvatarLevelProp.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
-        return row ?? new SheetManager.AvatarLevelPropRow();
+        return SheetManager.AvatarLevelProp.FindByID_Level(avatarID, AvatarData.GetMaxLevel());
     }
 
     private static SheetManager.WingsRow WingRow(int avatarID) {
         List<int> levels = DataPool.Player.m_wingsLevel;
         int level = (avatarID >= 1 && avatarID <= levels.Count) ? Mathf.Max(1, levels[avatarID - 1]) : 1;
-        return SheetManager.Wings.FindByAvatarID_Level(avatarID, level) ?? new SheetManager.WingsRow();
+        return SheetManager.Wings.FindByAvatarID_Level(avatarID, level);
     }
 
     private static SheetManager.WeaponConfigRow WeaponRow(int avatarID, int weaponType) {
         int[] levels = weaponType == 1 ? DataPool.Player.m_nomalWeaponLevel : DataPool.Player.m_moneyWeaponLevel;
         int level = (avatarID >= 1 && avatarID <= levels.Length) ? Mathf.Max(1, levels[avatarID - 1]) : 1;
-        return SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarID, level, weaponType) ?? new SheetManager.WeaponConfigRow();
+        return SheetManager.WeaponConfig.FindByroleId_level_weaponType(avatarID, level, weaponType);
     }
 
     private void SetProperty(bool isTryAvatar) {

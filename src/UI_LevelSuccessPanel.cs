@@ -102,10 +102,10 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 		{
 			this.m_bottomBtns.gameObject.SetActive(true);
 		}
-		// On level 2, an unowned or trial-only avatar 1 is forced as the offer. The exception is a
+		// On level 102, an unowned or trial-only avatar 1 is forced as the offer. The exception is a
 		// trial used once that still has duration left. The early return skips the normal offer
 		// choice.
-		if (this.m_currentLevel == 2 && !PlayerGuideControler.IsStepDone(eGuideStep.STEP_6))
+		if (this.m_currentLevel == 102 && !PlayerGuideControler.IsStepDone(eGuideStep.STEP_6))
 		{
 			AvatarData avatar = DataPool.Player.GetAvatar(1);
 			if (avatar == null || avatar.isTryAvatar)
@@ -132,7 +132,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 		{
 			this.ForceShowWingItem();
 		}
-		else if (this.m_currentLevel == 4)
+		else if (this.m_currentLevel == 104)
 		{
 			if (!DataPool.IsAvatarUnlocked(5))
 			{

@@ -33,7 +33,7 @@ public class BattleRulesTests
 
 	static BattleManager StartLevel1()
 	{
-		return Enter(team => BattleManager.Instance.EnterDramaBattle(team, 1, BattleManager.CombatFoePointDiff.Easy));
+		return Enter(team => BattleManager.Instance.EnterDramaBattle(team, 101, BattleManager.CombatFoePointDiff.Easy));
 	}
 
 	// Each foe of the list dies to one sure hit of the hero.
@@ -87,7 +87,7 @@ public class BattleRulesTests
 	{
 		BattleManager bm = StartLevel1();
 		int diamonds = (int)DataPool.Player.RMB;
-		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
 		{
 			for (int n = 0; n < row.conveyV; n++)
 			{
@@ -100,12 +100,12 @@ public class BattleRulesTests
 		Do("wait 5");
 
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
-		// Level 1's rules: passed (11), within 300 s (12), no hero fallen (13).
-		Assert.Equal(new List<int> { 11, 12, 13 }, DataPool.Player.GetLevelData(1).m_starsID);
+		// Level 101's rules: passed (1011), within 300 s (1012), no hero fallen (1013).
+		Assert.Equal(new List<int> { 1011, 1012, 1013 }, DataPool.Player.GetLevelData(101).m_starsID);
 		// The first clear's drop (FirstDropItems: Aword 1, 100 diamonds).
 		Assert.True((int)DataPool.Player.RMB >= diamonds + 100);
 		string saved = PlayerPrefs.GetString("Player").Replace('|', '"').Replace('@', ':');
-		Assert.True(JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(1));
+		Assert.True(JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(101));
 
 		// The stars and rewards are revealed, then the way on: next level or the main menu.
 		Do("wait 6");
@@ -123,16 +123,16 @@ public class BattleRulesTests
 		BattleManager bm = Enter(team =>
 		{
 			DataPool.Player.AddNewAvatar(1);
-			BattleManager.Instance.EnterDramaBattle(new List<int> { 1, 4 }, 1, BattleManager.CombatFoePointDiff.Easy);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 1, 4 }, 101, BattleManager.CombatFoePointDiff.Easy);
 		});
 		HeroFalls();
 		bm.ChangeBattleAvatar(1);
 		Hero.CurHP = Hero.FinalMaxHP;
-		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(1, 1))
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
 			for (int n = 0; n < row.conveyV; n++)
 				KillFoes(row.foeID);
 		Do("wait 5");
-		Assert.Equal(new List<int> { 11, 12 }, DataPool.Player.GetLevelData(1).m_starsID);
+		Assert.Equal(new List<int> { 1011, 1012 }, DataPool.Player.GetLevelData(101).m_starsID);
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class BattleRulesTests
 		Assert.False(bm.Result);
 		Assert.True(DataPool.Instance.m_isLastLevelFailed);
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelFailPanel));
-		Assert.False(DataPool.Player.CheckLevelIsPassed(1));
+		Assert.False(DataPool.Player.CheckLevelIsPassed(101));
 	}
 
 	[Fact]
@@ -250,7 +250,7 @@ public class BattleRulesTests
 		BattleManager bm = Enter(team =>
 		{
 			BattleManager.Instance.AddTryAvatar(1, true);
-			BattleManager.Instance.EnterDramaBattle(new List<int> { 1 }, 1, BattleManager.CombatFoePointDiff.Easy);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 1 }, 101, BattleManager.CombatFoePointDiff.Easy);
 		});
 		AvatarData trial = DataPool.Player.GetAvatar(1);
 		Assert.True(trial.isTryAvatar);
@@ -268,13 +268,13 @@ public class BattleRulesTests
 	[Fact]
 	public void PostBattleDrama_TellsItsLines_ThenTheResultShows()
 	{
-		BattleManager bm = Enter(team => BattleManager.Instance.EnterDramaBattle(team, 2, BattleManager.CombatFoePointDiff.Easy));
-		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(2, 1))
+		BattleManager bm = Enter(team => BattleManager.Instance.EnterDramaBattle(team, 102, BattleManager.CombatFoePointDiff.Easy));
+		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(102, 1))
 			for (int n = 0; n < row.conveyV; n++)
 				KillFoes(row.foeID);
 		Do("wait 6");
 
-		// Level 2 (Easy) has a drama after the win: Drama rows 1 and 2.
+		// Level 102 (Easy) has a drama after the win: Drama rows 1 and 2.
 		Assert.Equal(1, bm.m_dramaShowState);
 		Assert.False(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
 		Assert.Equal("Hold the pass!", GameObject.Find("LblChatContentDes").GetComponent<UILabel>().text);
@@ -284,7 +284,7 @@ public class BattleRulesTests
 		Do("tap BtnNextDialog");
 		Do("wait 2");
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
-		Assert.True(DataPool.Player.CheckLevelIsPassed(2));
+		Assert.True(DataPool.Player.CheckLevelIsPassed(102));
 	}
 
 	[Fact]
@@ -293,7 +293,7 @@ public class BattleRulesTests
 		BattleManager bm = Enter(team =>
 		{
 			DataPool.Player.AddNewAvatar(1);
-			BattleManager.Instance.EnterDramaBattle(new List<int> { 4, 1 }, 1, BattleManager.CombatFoePointDiff.Easy);
+			BattleManager.Instance.EnterDramaBattle(new List<int> { 4, 1 }, 101, BattleManager.CombatFoePointDiff.Easy);
 		});
 		Assert.Equal(4, Hero.ID);
 		bm.ChangeBattleAvatar(1);

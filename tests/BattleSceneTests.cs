@@ -5,13 +5,13 @@ using Xunit;
 
 /// <summary>
 /// The 3D battle (issue 7): scene 5 as host/ builds it, entered from the main menu through
-/// BattleManager.EnterDramaBattle (level 1 with hero 4), run by the frame loop and the player's lines.
+/// BattleManager.EnterDramaBattle (level 101 with hero 4), run by the frame loop and the player's lines.
 /// </summary>
 public class BattleSceneTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
-	static void StartBattle()
+	static void StartBattle(int level = 101)
 	{
 		TestEngine.Fresh();
 		Random.seed = 7;
@@ -22,11 +22,11 @@ public class BattleSceneTests
 		Do("wait 2");
 		Do("tap button_GameStart");
 		Do("wait 6");
-		BattleManager.Instance.EnterDramaBattle(new List<int> { 4 }, 1);
+		BattleManager.Instance.EnterDramaBattle(new List<int> { 4 }, level);
 		Do("wait 4");
 	}
 
-	/// <summary>Level 1's first group waits in front of the start: walking in (W, then forward) meets it.</summary>
+	/// <summary>Level 101's first group waits in front of the start: walking in (W, then forward) meets it.</summary>
 	static void EnterBattleAndWalkIn()
 	{
 		StartBattle();
@@ -229,38 +229,30 @@ public class BattleSceneTests
 	[Fact]
 	public void Boss_AtHalfHP_EntersItsRagePhase()
 	{
-		// The boss level's wave table (changjing02_1b): manjiangkui, the level's general (1003), from the start.
-		GameGlobalInfo.m_scene1 = "changjing02_1b";
-		try
-		{
-			StartBattle();
-			EnemyData boss = Enemies()[0];
-			Assert.Equal("manjiangkui", boss.m_Object.name);
-			Assert.Equal(101, boss.m_npcAI.out_npc.NpcId);
+		// The boss level 103 plays its wave table (changjing02_1b): manjiangkui, the level's general (1003), from the start.
+		StartBattle(103);
+		EnemyData boss = Enemies()[0];
+		Assert.Equal("manjiangkui", boss.m_Object.name);
+		Assert.Equal(101, boss.m_npcAI.out_npc.NpcId);
 
-			// The hero's strikes, as EnemyMgr deals them, until half its HP is gone.
-			NPCPropertyUpdate props = boss.m_npcPropertyUpdate;
-			for (int i = 0; i < 500 && props.m_props.HP * 2 > props.m_props.MaxHP; i++)
-			{
-				props.CallIn.m_Type = CDataIn_Update.CallType.Atack;
-				props.CallIn.ShifterHneck = false;
-				props.CallOnce();
-			}
-			bool rage = false;
-			for (int i = 0; i < 30 && !rage; i++)
-			{
-				EngineLoop.Frame();
-				rage = boss.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction;
-			}
-
-			Assert.True(props.m_props.HP > 0);
-			Assert.True(rage);
-			Assert.True(boss.m_Animator.GetCurrentAnimatorStateInfo(0).IsName("RageAction01"));
-		}
-		finally
+		// The hero's strikes, as EnemyMgr deals them, until half its HP is gone.
+		NPCPropertyUpdate props = boss.m_npcPropertyUpdate;
+		for (int i = 0; i < 500 && props.m_props.HP * 2 > props.m_props.MaxHP; i++)
 		{
-			GameGlobalInfo.m_scene1 = "changjing02_1a";
+			props.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+			props.CallIn.ShifterHneck = false;
+			props.CallOnce();
 		}
+		bool rage = false;
+		for (int i = 0; i < 30 && !rage; i++)
+		{
+			EngineLoop.Frame();
+			rage = boss.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction;
+		}
+
+		Assert.True(props.m_props.HP > 0);
+		Assert.True(rage);
+		Assert.True(boss.m_Animator.GetCurrentAnimatorStateInfo(0).IsName("RageAction01"));
 	}
 
 	[Fact]

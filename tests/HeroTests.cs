@@ -313,7 +313,7 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		DataPool.Player.AddNewAvatar(2);
-		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(1);
+		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(101);
 		Do("wait 1");
 		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
 		AvatarViewComponent hero = detail.avatarPhotos.Find(p => p.curID == 2);

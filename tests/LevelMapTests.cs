@@ -62,8 +62,8 @@ public class LevelMapTests
         for (int i = 0; i < starsOfPassedLevels.Length; i++)
         {
             LevelData level = new LevelData();
-            level.m_id = i + 1;
-            for (int s = 0; s < starsOfPassedLevels[i]; s++) level.m_starsID.Add((i + 1) * 10 + s + 1);
+            level.m_id = 101 + i;
+            for (int s = 0; s < starsOfPassedLevels[i]; s++) level.m_starsID.Add((101 + i) * 10 + s + 1);
             DataPool.Player.m_passedLevels.Add(level);
         }
         DataPool.OnBuySucess = null;
@@ -115,7 +115,7 @@ public class LevelMapTests
             Host.Player.Do(line, System.IO.TextWriter.Null);
 
         Assert.Equal(5, Application.loadedLevel);
-        Assert.Equal(1, BattleManager.Instance.m_curLevelID);
+        Assert.Equal(101, BattleManager.Instance.m_curLevelID);
         Assert.NotEmpty(DataPool.Player.ChoicePlayAvatarIDs);
         Assert.Empty(EngineLoop.Errors);
     }
@@ -125,8 +125,8 @@ public class LevelMapTests
     {
         Start(2);
 
-        LevelItem passed = MapItem(1);
-        LevelItem far = MapItem(3);
+        LevelItem passed = MapItem(101);
+        LevelItem far = MapItem(103);
 
         Assert.Equal("StarBig", Sprite(passed, "Star/Star2"));
         Assert.Equal("StarBig2", Sprite(passed, "Star/Star3"));
@@ -140,13 +140,13 @@ public class LevelMapTests
     {
         Start(1);
         DataPool.Player.Money = 150;
-        LevelItem next = MapItem(2);
+        LevelItem next = MapItem(102);
 
         Click(next.transform.FindChild("BG").GetComponent<UIButton>());
         Click(UI_Dialog.Me.avatarBuyButton);
 
         Assert.Equal(50, (int)DataPool.Player.Money);
-        Assert.True(Unlocked(2));
+        Assert.True(Unlocked(102));
         Assert.Equal("关卡解锁成功", Hint());
     }
 
@@ -155,13 +155,13 @@ public class LevelMapTests
     {
         Start(1);
         DataPool.Player.Money = 40;
-        LevelItem next = MapItem(2);
+        LevelItem next = MapItem(102);
 
         next.SelectLevel();
         Click(UI_Dialog.Me.avatarBuyButton);
 
         Assert.Equal(40, (int)DataPool.Player.Money);
-        Assert.False(Unlocked(2));
+        Assert.False(Unlocked(102));
         Assert.NotNull(DataPool.OnBuySucess);
     }
 
@@ -171,9 +171,9 @@ public class LevelMapTests
         Start(3, 1);
         DataPool.Player.RMB = 50;
 
-        MapItem(3);
+        MapItem(103);
 
-        Assert.True(Unlocked(3));
+        Assert.True(Unlocked(103));
         Assert.Equal(50, (int)DataPool.Player.RMB);
     }
 
@@ -182,12 +182,12 @@ public class LevelMapTests
     {
         Start(1, 1);
         DataPool.Player.RMB = 50;
-        LevelItem boss = MapItem(3);
+        LevelItem boss = MapItem(103);
 
         boss.SelectLevel();
         Click(UI_Dialog.Me.avatarBuyButton);
 
-        Assert.True(Unlocked(3));
+        Assert.True(Unlocked(103));
         Assert.Equal(40, (int)DataPool.Player.RMB);
     }
 
@@ -202,7 +202,7 @@ public class LevelMapTests
         board.m_sweepRewardBoard.gameObject.SetActive(false);
         board.m_sweepTipsBoard.gameObject.SetActive(false);
         EngineLoop.Frame();
-        board.Set(1);
+        board.Set(101);
         return board;
     }
 
@@ -249,7 +249,7 @@ public class LevelMapTests
         int granted = 0;
         Random.seed = 7;
         for (int i = 0; i < 5; i++)
-            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(1).dropSmokeLocalX))
+            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(101).dropSmokeLocalX))
                 if (w.m_type == WealthData.Type.Diamond) granted += w.m_number;
         Random.seed = 7;
         Click(board.m_sweepTipsBoard.m_useDiamondButton);
@@ -350,7 +350,7 @@ public class LevelMapTests
         Start(1);
         GameObject pre = EngineLoop.Prefab("GuidePanel");
         GuidePrefab().transform.SetParent(pre.transform, false);
-        PlayerGuideControler.bossType = 2;
+        PlayerGuideControler.bossType = 102;
         Object.FindObjectOfType<PlayerGuideControler>().pre_guide = pre;
         int taps = 0;
 

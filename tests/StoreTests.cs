@@ -211,7 +211,7 @@ public class StoreTests
         Start(0, 0);
         DataPool.Player.m_passedLevels.Add(new LevelData());
         DataPool.Player.m_passedLevels[0].m_starsID = new System.Collections.Generic.List<int> { 1 };
-        SheetManager.LevelRewordBoxRow row = SheetManager.LevelRewordBox.FindByID(1);
+        SheetManager.LevelRewordBoxRow row = SheetManager.LevelRewordBox.FindByID(101);
         GameObject prefab = EngineLoop.Prefab("Box");
         EngineLoop.Child(prefab, "Icon", typeof(UISprite), typeof(UIButton));
         EngineLoop.Child(prefab, "Count", typeof(UILabel));
@@ -231,7 +231,7 @@ public class StoreTests
         box.Init(row, DataPool.Player.GetHonorNum(), new GameObject("Level"), b => panel.Show(b));
 
         Assert.Equal(100, (int)DataPool.Player.Money);
-        Assert.Contains(1, DataPool.Player.rewordedLevels);
+        Assert.Contains(101, DataPool.Player.rewordedLevels);
         Assert.False(box.gameObject.activeSelf);
         Assert.False(panel.gameObject.activeSelf);
     }

@@ -43,7 +43,7 @@ public class TableTests
         TestEngine.LoadTables();
         Assert.Equal("Lu Bu", SheetManager.AvatarBasic.FindByID(4).Name);
         Assert.NotNull(SheetManager.Others.FindByName("PowerMax"));
-        Assert.NotNull(SheetManager.FoePoint.FindByID(1));
+        Assert.NotNull(SheetManager.FoePoint.FindByID(101));
         Assert.Equal(1000, SheetManager.Store.FindByID(1).GoldCount);
         Assert.NotEmpty(SheetManager.LoadingTips.GetAll());
     }
