@@ -87,6 +87,7 @@ public class BattleRulesTests
 	{
 		BattleManager bm = StartLevel1();
 		int diamonds = (int)DataPool.Player.RMB;
+		int gold = (int)DataPool.Player.Money;
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
 		{
 			for (int n = 0; n < row.conveyV; n++)
@@ -112,6 +113,8 @@ public class BattleRulesTests
 		UI_LevelSuccessPanel success = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel);
 		Assert.True(success.stars[2].isUnlocked);
 		Assert.True(success.nextLevelBtn.gameObject.activeSelf);
+		// The level's reward as its detail shows it (FoePoint 101: 100 gold).
+		Assert.True((int)DataPool.Player.Money >= gold + 100);
 		Click(success.mainMenuBtn);
 		Do("wait 6");
 		Assert.Equal(4, Application.loadedLevel);
@@ -150,6 +153,19 @@ public class BattleRulesTests
 		Assert.True(DataPool.Instance.m_isLastLevelFailed);
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelFailPanel));
 		Assert.False(DataPool.Player.CheckLevelIsPassed(101));
+	}
+
+	[Fact]
+	public void LostBossLevel_OffersItsTrialHero()
+	{
+		Enter(team => BattleManager.Instance.EnterDramaBattle(team, 103, BattleManager.CombatFoePointDiff.Easy));
+		HeroFalls();
+		Click(DeadDialog.m_noButton);
+
+		UI_LevelFailPanel fail = UI_Manager.GetPanel<UI_LevelFailPanel>(UI_Manager.PanelType.LevelFailPanel);
+		Assert.True(fail.freeTryBtn.transform.parent.gameObject.activeSelf);
+		Assert.False(fail.mainMenuBtn.gameObject.activeSelf);
+		Assert.Equal(SheetManager.FoePoint.FindByID(103).flySmokeLocalY, fail.showItemPanel.ItemStruck.id);
 	}
 
 	[Fact]

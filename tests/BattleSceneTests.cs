@@ -164,6 +164,22 @@ public class BattleSceneTests
 	}
 
 	[Fact]
+	public void SkillButton_SpendsMpAndRunsTheSkill()
+	{
+		EnterBattle();
+		Face(Enemies()[0]);
+		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+		int mp = hero.CurMP;
+
+		// The host's battle scene has no skill buttons yet (issue 15): the tap on skill button 0 as it reaches the pad.
+		GameGlobalInfo.PlayerJoystick.OnSkillClick(0);
+		Do("wait 1");
+
+		// The MP is spent as the hero's skill state begins (its hits come from the hero's event table).
+		Assert.Equal(mp - SheetManager.SkillMPCost.FindBySkillID_AvatarLevel(13, hero.Level).MPCost, hero.CurMP);
+	}
+
+	[Fact]
 	public void EnemyNearTheHero_ChasesAndAttacksHim()
 	{
 		EnterBattle();

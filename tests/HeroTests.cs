@@ -73,6 +73,29 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void MainMenu_ShowsTheBottomMenuWithTheHeroScreen()
+	{
+		OpenAvatarScreen();
+
+		UI_BottomMenuPanel menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
+		Assert.True(menu.gameObject.activeSelf);
+		Assert.False(menu.cry.activeSelf);
+	}
+
+	[Fact]
+	public void LevelUpView_BackReturnsToTheHeroScreen()
+	{
+		OpenAvatarScreen();
+		Open("ActorBtn");
+		Assert.Null(GameObject.Find("ActorBtn"));
+
+		Do("tap LevelUpBackBtn");
+		Do("wait 1");
+
+		Assert.NotNull(GameObject.Find("ActorBtn"));
+	}
+
+	[Fact]
 	public void LevelUp_PaysTheTableCostAndRaisesTheLevel()
 	{
 		var panel = OpenAvatarScreen();

@@ -121,6 +121,33 @@ public class LevelMapTests
     }
 
     [Fact]
+    public void J20_TheBossLevelFromTheMapPlaysItsOwnWaveTableAndIsWon()
+    {
+        StartTests.StartGame();
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+        for (int id = 101; id <= 102; id++)
+            DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = new List<int> { id * 10 + 1, id * 10 + 2, id * 10 + 3 } });
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 1",
+            "tap startBtn", "wait 1", "tap m_yesButton", "wait 8" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+
+        Assert.Equal(103, BattleManager.Instance.m_curLevelID);
+        EnemyData boss = (EnemyData)GameGlobalInfo.m_EnemyMgrFunc.m_EnemysArray[0];
+        Assert.Single(GameGlobalInfo.m_EnemyMgrFunc.m_EnemysArray);
+        Assert.Equal("manjiangkui", boss.m_Object.name);
+        PlayerPropertyUpdate.Instance.m_props.m_basicProp.FinalAttack = 100000;
+        for (int i = 0; i < 20 && boss.GetHPValue() > 0; i++)
+        {
+            boss.m_npcPropertyUpdate.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+            boss.m_npcPropertyUpdate.CallIn.ShifterHneck = false;
+            boss.m_npcPropertyUpdate.CallOnce();
+        }
+        Host.Player.Do("wait 2", System.IO.TextWriter.Null);
+        Assert.True(BattleManager.Instance.Result);
+    }
+
+    [Fact]
     public void J21_TheMapShowsEachLevelsStarsAndLocksALevelNotYetReached()
     {
         Start(2);
