@@ -5,13 +5,13 @@ using Xunit;
 
 /// <summary>
 /// The 3D battle (issue 7): scene 5 as host/ builds it, entered from the main menu through
-/// BattleManager.EnterDramaBattle (level 1 with hero 4), run by the frame loop and the player's lines.
+/// BattleManager.EnterDramaBattle (level 101 with hero 4), run by the frame loop and the player's lines.
 /// </summary>
 public class BattleSceneTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
 
-	static void StartBattle(params int[] moreHeroes)
+	static void StartBattle(int level = 101, params int[] moreHeroes)
 	{
 		TestEngine.Fresh();
 		Random.seed = 7;
@@ -28,11 +28,11 @@ public class BattleSceneTests
 			DataPool.Player.AddNewAvatar(hero);
 			team.Add(hero);
 		}
-		BattleManager.Instance.EnterDramaBattle(team, 1);
+		BattleManager.Instance.EnterDramaBattle(team, level);
 		Do("wait 4");
 	}
 
-	/// <summary>Level 1's first group waits in front of the start: walking in (W, then forward) meets it.</summary>
+	/// <summary>Level 101's first group waits in front of the start: walking in (W, then forward) meets it.</summary>
 	static void EnterBattleAndWalkIn()
 	{
 		StartBattle();
@@ -170,21 +170,9 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void SkillButton_PlaysTheHerosFirstSkill()
-	{
-		EnterBattle();
-		Face(Enemies()[0]);
-
-		Do("tap SkillButton0");
-		Do("wait 0.1");
-
-		Assert.True(GameObject.Find("PlayerControl").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("AttackSkill01"));
-	}
-
-	[Fact]
 	public void HeroHead_SwapsToThatHeroOfTheTeam()
 	{
-		StartBattle(1);
+		StartBattle(101, 1);
 
 		Do("tap HeroHead1");
 		Do("wait 0.5");
@@ -206,6 +194,21 @@ public class BattleSceneTests
 
 		Assert.Equal(hero.FinalMaxHP, hero.CurHP);
 		Assert.Equal(0, (int)DataPool.Player.HPItem);
+	}
+
+	[Fact]
+	public void SkillButton_SpendsMpAndRunsTheSkill()
+	{
+		EnterBattle();
+		Face(Enemies()[0]);
+		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+		int mp = hero.CurMP;
+
+		Do("tap SkillButton0");
+		Do("wait 1");
+
+		// The MP is spent as the hero's skill state begins (its hits come from the hero's event table).
+		Assert.Equal(mp - SheetManager.SkillMPCost.FindBySkillID_AvatarLevel(13, hero.Level).MPCost, hero.CurMP);
 	}
 
 	[Fact]
@@ -274,38 +277,30 @@ public class BattleSceneTests
 	[Fact]
 	public void Boss_AtHalfHP_EntersItsRagePhase()
 	{
-		// The boss level's wave table (changjing02_1b): manjiangkui, the level's general (1003), from the start.
-		GameGlobalInfo.m_scene1 = "changjing02_1b";
-		try
-		{
-			StartBattle();
-			EnemyData boss = Enemies()[0];
-			Assert.Equal("manjiangkui", boss.m_Object.name);
-			Assert.Equal(101, boss.m_npcAI.out_npc.NpcId);
+		// The boss level 103 plays its wave table (changjing02_1b): manjiangkui, the level's general (1003), from the start.
+		StartBattle(103);
+		EnemyData boss = Enemies()[0];
+		Assert.Equal("manjiangkui", boss.m_Object.name);
+		Assert.Equal(101, boss.m_npcAI.out_npc.NpcId);
 
-			// The hero's strikes, as EnemyMgr deals them, until half its HP is gone.
-			NPCPropertyUpdate props = boss.m_npcPropertyUpdate;
-			for (int i = 0; i < 500 && props.m_props.HP * 2 > props.m_props.MaxHP; i++)
-			{
-				props.CallIn.m_Type = CDataIn_Update.CallType.Atack;
-				props.CallIn.ShifterHneck = false;
-				props.CallOnce();
-			}
-			bool rage = false;
-			for (int i = 0; i < 30 && !rage; i++)
-			{
-				EngineLoop.Frame();
-				rage = boss.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction;
-			}
-
-			Assert.True(props.m_props.HP > 0);
-			Assert.True(rage);
-			Assert.True(boss.m_Animator.GetCurrentAnimatorStateInfo(0).IsName("RageAction01"));
-		}
-		finally
+		// The hero's strikes, as EnemyMgr deals them, until half its HP is gone.
+		NPCPropertyUpdate props = boss.m_npcPropertyUpdate;
+		for (int i = 0; i < 500 && props.m_props.HP * 2 > props.m_props.MaxHP; i++)
 		{
-			GameGlobalInfo.m_scene1 = "changjing02_1a";
+			props.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+			props.CallIn.ShifterHneck = false;
+			props.CallOnce();
 		}
+		bool rage = false;
+		for (int i = 0; i < 30 && !rage; i++)
+		{
+			EngineLoop.Frame();
+			rage = boss.m_npcAI.out_aiStatus.npcState == NPCAIState.PlayAction;
+		}
+
+		Assert.True(props.m_props.HP > 0);
+		Assert.True(rage);
+		Assert.True(boss.m_Animator.GetCurrentAnimatorStateInfo(0).IsName("RageAction01"));
 	}
 
 	[Fact]

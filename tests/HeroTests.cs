@@ -73,6 +73,29 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void MainMenu_ShowsTheBottomMenuWithTheHeroScreen()
+	{
+		OpenAvatarScreen();
+
+		UI_BottomMenuPanel menu = UI_Manager.GetPanel<UI_BottomMenuPanel>(UI_Manager.PanelType.BottomMenuPanel);
+		Assert.True(menu.gameObject.activeSelf);
+		Assert.False(menu.cry.activeSelf);
+	}
+
+	[Fact]
+	public void LevelUpView_BackReturnsToTheHeroScreen()
+	{
+		OpenAvatarScreen();
+		Open("ActorBtn");
+		Assert.Null(GameObject.Find("ActorBtn"));
+
+		Do("tap LevelUpBackBtn");
+		Do("wait 1");
+
+		Assert.NotNull(GameObject.Find("ActorBtn"));
+	}
+
+	[Fact]
 	public void LevelUp_PaysTheTableCostAndRaisesTheLevel()
 	{
 		var panel = OpenAvatarScreen();
@@ -295,7 +318,7 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		DataPool.Player.AddNewAvatar(2);
-		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(1);
+		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(101);
 		Do("wait 1");
 		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
 		AvatarViewComponent hero = detail.avatarPhotos.Find(p => p.curID == 2);

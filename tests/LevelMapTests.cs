@@ -62,8 +62,8 @@ public class LevelMapTests
         for (int i = 0; i < starsOfPassedLevels.Length; i++)
         {
             LevelData level = new LevelData();
-            level.m_id = i + 1;
-            for (int s = 0; s < starsOfPassedLevels[i]; s++) level.m_starsID.Add((i + 1) * 10 + s + 1);
+            level.m_id = 101 + i;
+            for (int s = 0; s < starsOfPassedLevels[i]; s++) level.m_starsID.Add((101 + i) * 10 + s + 1);
             DataPool.Player.m_passedLevels.Add(level);
         }
         DataPool.OnBuySucess = null;
@@ -115,9 +115,36 @@ public class LevelMapTests
             Host.Player.Do(line, System.IO.TextWriter.Null);
 
         Assert.Equal(5, Application.loadedLevel);
-        Assert.Equal(1, BattleManager.Instance.m_curLevelID);
+        Assert.Equal(101, BattleManager.Instance.m_curLevelID);
         Assert.NotEmpty(DataPool.Player.ChoicePlayAvatarIDs);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void J20_TheBossLevelFromTheMapPlaysItsOwnWaveTableAndIsWon()
+    {
+        StartTests.StartGame();
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+        for (int id = 101; id <= 102; id++)
+            DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = new List<int> { id * 10 + 1, id * 10 + 2, id * 10 + 3 } });
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 1",
+            "tap startBtn", "wait 1", "tap m_yesButton", "wait 8" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+
+        Assert.Equal(103, BattleManager.Instance.m_curLevelID);
+        EnemyData boss = (EnemyData)GameGlobalInfo.m_EnemyMgrFunc.m_EnemysArray[0];
+        Assert.Single(GameGlobalInfo.m_EnemyMgrFunc.m_EnemysArray);
+        Assert.Equal("manjiangkui", boss.m_Object.name);
+        PlayerPropertyUpdate.Instance.m_props.m_basicProp.FinalAttack = 100000;
+        for (int i = 0; i < 20 && boss.GetHPValue() > 0; i++)
+        {
+            boss.m_npcPropertyUpdate.CallIn.m_Type = CDataIn_Update.CallType.Atack;
+            boss.m_npcPropertyUpdate.CallIn.ShifterHneck = false;
+            boss.m_npcPropertyUpdate.CallOnce();
+        }
+        Host.Player.Do("wait 2", System.IO.TextWriter.Null);
+        Assert.True(BattleManager.Instance.Result);
     }
 
     [Fact]
@@ -125,8 +152,8 @@ public class LevelMapTests
     {
         Start(2);
 
-        LevelItem passed = MapItem(1);
-        LevelItem far = MapItem(3);
+        LevelItem passed = MapItem(101);
+        LevelItem far = MapItem(103);
 
         Assert.Equal("StarBig", Sprite(passed, "Star/Star2"));
         Assert.Equal("StarBig2", Sprite(passed, "Star/Star3"));
@@ -140,13 +167,13 @@ public class LevelMapTests
     {
         Start(1);
         DataPool.Player.Money = 150;
-        LevelItem next = MapItem(2);
+        LevelItem next = MapItem(102);
 
         Click(next.transform.FindChild("BG").GetComponent<UIButton>());
         Click(UI_Dialog.Me.avatarBuyButton);
 
         Assert.Equal(50, (int)DataPool.Player.Money);
-        Assert.True(Unlocked(2));
+        Assert.True(Unlocked(102));
         Assert.Equal("关卡解锁成功", Hint());
     }
 
@@ -155,13 +182,13 @@ public class LevelMapTests
     {
         Start(1);
         DataPool.Player.Money = 40;
-        LevelItem next = MapItem(2);
+        LevelItem next = MapItem(102);
 
         next.SelectLevel();
         Click(UI_Dialog.Me.avatarBuyButton);
 
         Assert.Equal(40, (int)DataPool.Player.Money);
-        Assert.False(Unlocked(2));
+        Assert.False(Unlocked(102));
         Assert.NotNull(DataPool.OnBuySucess);
     }
 
@@ -171,9 +198,9 @@ public class LevelMapTests
         Start(3, 1);
         DataPool.Player.RMB = 50;
 
-        MapItem(3);
+        MapItem(103);
 
-        Assert.True(Unlocked(3));
+        Assert.True(Unlocked(103));
         Assert.Equal(50, (int)DataPool.Player.RMB);
     }
 
@@ -182,12 +209,12 @@ public class LevelMapTests
     {
         Start(1, 1);
         DataPool.Player.RMB = 50;
-        LevelItem boss = MapItem(3);
+        LevelItem boss = MapItem(103);
 
         boss.SelectLevel();
         Click(UI_Dialog.Me.avatarBuyButton);
 
-        Assert.True(Unlocked(3));
+        Assert.True(Unlocked(103));
         Assert.Equal(40, (int)DataPool.Player.RMB);
     }
 
@@ -202,7 +229,7 @@ public class LevelMapTests
         board.m_sweepRewardBoard.gameObject.SetActive(false);
         board.m_sweepTipsBoard.gameObject.SetActive(false);
         EngineLoop.Frame();
-        board.Set(1);
+        board.Set(101);
         return board;
     }
 
@@ -249,7 +276,7 @@ public class LevelMapTests
         int granted = 0;
         Random.seed = 7;
         for (int i = 0; i < 5; i++)
-            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(1).dropSmokeLocalX))
+            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(101).dropSmokeLocalX))
                 if (w.m_type == WealthData.Type.Diamond) granted += w.m_number;
         Random.seed = 7;
         Click(board.m_sweepTipsBoard.m_useDiamondButton);
@@ -336,8 +363,8 @@ public class LevelMapTests
     {
         StartTests.EnterMainMenu();
         LevelData passed = new LevelData();
-        passed.m_id = 1;
-        passed.m_starsID.AddRange(new[] { 11, 12, 13 });
+        passed.m_id = 101;
+        passed.m_starsID.AddRange(new[] { 1011, 1012, 1013 });
         DataPool.Player.m_passedLevels.Add(passed);
         foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
 
@@ -347,7 +374,7 @@ public class LevelMapTests
         Do("wait 8");
 
         Assert.Equal(5, Application.loadedLevel);
-        Assert.Equal(2, BattleManager.Instance.m_curLevelID);
+        Assert.Equal(102, BattleManager.Instance.m_curLevelID);
         Assert.Contains(1, DataPool.Player.ChoicePlayAvatarIDs);
         // The guide's sounds 5 and 6 have no Audios rows yet (issue 16); nothing else may throw.
         Assert.All(EngineLoop.Errors, e => Assert.Contains("AudioManager.Play", e.StackTrace));

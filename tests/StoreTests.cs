@@ -243,8 +243,8 @@ public class StoreTests
         EnterLevelMap(() =>
         {
             LevelData level = new LevelData();
-            level.m_id = 1;
-            level.m_starsID = new System.Collections.Generic.List<int> { 11, 12, 13 };
+            level.m_id = 101;
+            level.m_starsID = new System.Collections.Generic.List<int> { 1011, 1012, 1013 };
             DataPool.Player.m_passedLevels.Add(level);
         });
         int gold = DataPool.Player.Money;
@@ -253,7 +253,7 @@ public class StoreTests
         Do("tap ButtonReword");
 
         Assert.Equal(gold + 100, (int)DataPool.Player.Money);
-        Assert.Contains(1, DataPool.Player.rewordedLevels);
+        Assert.Contains(101, DataPool.Player.rewordedLevels);
         Assert.Null(GameObject.Find("StarReword"));
         Assert.Empty(EngineLoop.Errors);
     }

@@ -14,6 +14,7 @@ static class TestEngine
     {
         Debug.Output = TextWriter.Null;
         EngineLoop.Reset();
+        PlayerGuideControler.bossType = 0;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         // The tables live in statics for the whole run of the program; a new start reads them anew.
         foreach (FieldInfo f in typeof(SheetManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
