@@ -46,6 +46,8 @@ namespace Host
             guide.m_trigger.name = "GuideTrigger";
             guide.m_screenTrigger.name = "ScreenTrigger";
             guide.m_mask.material = Resources.Load<Material>("Materials/GuideMask");
+            // The talking panel that steps 8 and 11 open (Guide.OnEnable) carries its UITalkingGuidePanel.
+            Scenes.Link(guide, "m_talkingPanel", Node(go, "m_talkingPanel", typeof(UITalkingGuidePanel)));
             return go;
         }
 

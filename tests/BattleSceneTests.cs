@@ -164,6 +164,32 @@ public class BattleSceneTests
 	}
 
 	[Fact]
+	public void DamageNumber_IsDrawnAfterTheHit_AndGoneSecondsLater()
+	{
+		EnterBattle();
+		Face(Enemies()[0]);
+		Do("tap AttackButton");
+		Do("wait 0.6");
+		var shown = new StringWriter();
+		Host.Player.Do("screen", shown);
+		Do("wait 3");
+		var later = new StringWriter();
+		Host.Player.Do("screen", later);
+
+		Assert.Contains("Main Camera {", shown.ToString());
+		Assert.DoesNotContain("Main Camera {", later.ToString());
+	}
+
+	[Fact]
+	public void CriticalHitText_HasAGlyphForEachCharacterInTheFont()
+	{
+		EnterBattle();
+		var glyphs = (MYGUIImageNode[])typeof(MyGUIGL).GetField("m_MYCharArray", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameGlobalInfo.m_MyGUIGL);
+		foreach (int damage in new[] { -75, 0 })
+			Assert.All(GameGlobalInfo.m_MyGUIGL.AddCriText(damage, Vector3.zero, 1, 1, 1, 3).m_String, c => Assert.NotNull(glyphs[c]));
+	}
+
+	[Fact]
 	public void EnemyNearTheHero_ChasesAndAttacksHim()
 	{
 		EnterBattle();

@@ -306,11 +306,13 @@ public class LevelMapTests
     [InlineData("Zhao Yun", "InputNameForbidden")]
     public void Name_AnEmptyOrForbiddenNameIsRefusedWithAHint(string name, string hintKey)
     {
-        UI_InputPlayerNamePanel panel = NamePanel();
+        StartTests.StartGame();
+        Host.Player.Do("tap button_GameStart", System.IO.TextWriter.Null);
+        Host.Player.Do("wait 6", System.IO.TextWriter.Null);
         string before = DataPool.Player.PlayerName;
-        panel.m_lbName.value = name;
+        Host.Player.Do("type NameInput " + name, System.IO.TextWriter.Null);
 
-        Click(panel.m_okButton);
+        Host.Player.Do("tap OkButton", System.IO.TextWriter.Null);
 
         Assert.Equal(before, DataPool.Player.PlayerName);
         Assert.Equal(CommonFunc.getCN(hintKey), Hint());
@@ -366,6 +368,21 @@ public class LevelMapTests
         Assert.Contains((int)eGuideStep.STEP_1, DataPool.Player.m_passPlayerGuideSteps);
         Assert.True(PlayerGuideControler.IsStepDone(eGuideStep.STEP_2));
         Assert.Equal(eGuideStep.NONE, PlayerGuideControler.CheckUIGuideStep());
+    }
+
+    [Fact]
+    public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWings()
+    {
+        StartTests.StartGame();
+        PlayerGuideControler.bossType = 0;
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+        for (int id = 1; id <= 2; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id });
+        foreach (string line in new[] { "key Escape", "wait 1", "tap button_GameStart", "wait 6" })
+            Host.Player.Do(line, System.IO.TextWriter.Null);
+
+        Assert.Equal(SheetManager.Drama.FindByIndex(1000).dial, Object.FindObjectOfType<UITalkingGuidePanel>().m_guideTalking.m_content.text);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]

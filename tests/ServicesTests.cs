@@ -141,13 +141,11 @@ public class ServicesTests
     [Fact]
     public void J13_GiveRewardFromThePhoneAddsTheGoldItNames()
     {
-        TestEngine.Fresh();
-        GlobalObject();
-        GameObject java = EngineLoop.SceneObject("JavaInterface", typeof(JavaInterfaceData));
+        StartTests.StartGame();
         int gold = DataPool.Player.Money;
 
-        java.SendMessage("giveReward", "1_1_500");
-        DataPool.Instance.SendMessage("reduceItems", "10000_200");
+        Host.Player.Do("phone JavaInterface giveReward 1_1_500", TextWriter.Null);
+        Host.Player.Do("phone GlobalObject reduceItems 10000_200", TextWriter.Null);
 
         Assert.Equal(gold + 300, (int)DataPool.Player.Money);
     }

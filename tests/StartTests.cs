@@ -99,6 +99,38 @@ public class StartTests
     }
 
     [Fact]
+    public void BackKey_ThenStartAgain_TheHeroScreenAndTheWayToTheLevelMapWork()
+    {
+        EnterMainMenu();
+        Do("key Escape");
+        Do("wait 1");
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap AvatarIcon4", "tap SkillBtn", "wait 1", "key Escape", "wait 1",
+            "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" })
+            Do(line);
+
+        Assert.NotNull(GameObject.Find("item_1"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void Mute_TheSavedSettingSurvivesVisitsToTheWelcomeScreen()
+    {
+        EnterMainMenu();
+        Do("key Escape");
+        Do("wait 1");
+        bool open = DataPool.Instance.cachedData.isEffectOpen;
+        Do("tap button_MuteGame");
+        Do("tap button_GameStart");
+        Do("wait 6");
+        Do("key Escape");
+        Do("wait 1");
+
+        Assert.True(open);
+        Assert.False(DataPool.Instance.cachedData.isEffectOpen);
+        Assert.True(AudioManager.effectMute);
+    }
+
+    [Fact]
     public void Dialog_YesAndNoReachTheirCallbacks()
     {
         StartGame();

@@ -144,7 +144,7 @@ namespace UnityEngine
 
         static Component[] RunningComponents() { return s_tracked.Where(c => c.Running && c.gameObject.m_live).ToArray(); }
 
-        /// <summary>Runs one frame: FixedUpdate, Start, Update, Invoke, coroutines, LateUpdate, end of frame, destruction, level loads.</summary>
+        /// <summary>Runs one frame: FixedUpdate, Start, Update, Invoke, coroutines, LateUpdate, OnPostRender, end of frame, destruction, level loads.</summary>
         public static void Frame() { Frame(FrameTime); }
         public static void Frame(float dt)
         {
@@ -158,6 +158,8 @@ namespace UnityEngine
             RunInvokes();
             ResumeCoroutines(Phase.Frame);
             foreach (Component c in RunningComponents()) if (c.m_started && c.Running) Call(c, "LateUpdate", null);
+            // The cameras render: the scripts on a camera's object hear OnPostRender.
+            foreach (Component c in RunningComponents()) if (c.m_started && c.Running && c.GetComponent<Camera>() is Camera cam && cam.enabled) Call(c, "OnPostRender", null);
             ResumeCoroutines(Phase.EndOfFrame);
             foreach (var pair in s_destroyLater.ToArray())
                 if (Time.time >= pair.Value) { s_destroyLater.Remove(pair); QueueDestroy(pair.Key); }

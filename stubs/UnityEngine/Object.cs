@@ -136,6 +136,9 @@ namespace UnityEngine
                     if (f.IsInitOnly || f.IsNotSerialized || f.IsLiteral) continue;
                     if (!f.IsPublic && !f.GetCustomAttributes(false).Any(a => a.GetType().Name == "SerializeField")) continue;
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    // Of the collections the engine keeps arrays and List<T> alone: a Dictionary, HashSet or Queue starts anew in a copy.
+                    string ns = f.FieldType.Namespace;
+                    if (ns == "System.Collections" || (ns == "System.Collections.Generic" && f.FieldType.GetGenericTypeDefinition() != typeof(List<>))) continue;
                     yield return f;
                 }
         }

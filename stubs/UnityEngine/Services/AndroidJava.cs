@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the Java side of the phone; calls answer their type's empty value, except the billing call.
+// Stand-in for the Unity engine: the Java side of the phone; calls answer their type's empty value, except the billing call and the sound setting.
 using System;
 
 namespace UnityEngine
@@ -26,7 +26,8 @@ namespace UnityEngine
             GameObject target = GameObject.Find(args[0] as string);
             if (target != null) target.SendMessage(args[1] as string, PayAnswer, SendMessageOptions.DontRequireReceiver);
         }
-        public T Call<T>(string methodName, params object[] args) { return Empty<T>(); }
+        // A phone whose sound is on (quataNexIsMusic) keeps the saved mute setting as it is.
+        public T Call<T>(string methodName, params object[] args) { return methodName == "quataNexIsMusic" ? (T)(object)true : Empty<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
         public T GetStatic<T>(string fieldName) { return Empty<T>(); }
         public void Dispose() { }
