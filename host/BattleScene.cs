@@ -11,7 +11,7 @@ namespace Host
     public static class BattleScene
     {
         /// <summary>The heroes' models (AvatarAdvance.strSkinRes) and the enemies' (the refresh tables' monster names).</summary>
-        public static readonly string[] HeroModels = { "zhaoyun", "guanyu", "zhangfei", "lvbu" };
+        public static readonly string[] HeroModels = { "zhaoyun", "guanyu", "zhangfei", "lvbu", "machao" };
         public static readonly string[] EnemyModels = { "bubing", "gongbing", "manjiangkui" };
 
         /// <summary>The drop pools StartInit builds (Art/wupin/...), by name.</summary>

@@ -73,7 +73,14 @@ namespace Host
             panel.View.Buy.gameObject.AddComponent<BoxCollider>();
             panel.View.Currency.text = "";
             EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController));
+            EngineLoop.Child(panel.View.gameObject, "GiftReturnBtn", typeof(UIButton), typeof(UISprite), typeof(GiftReturnButton));
             return Scenes.LinkBack(go);
+        }
+
+        /// <summary>The gift screen's return button, as its prefab wires it: a click calls the view's OnReturnClick.</summary>
+        public class GiftReturnButton : MonoBehaviour
+        {
+            void OnClick() { transform.parent.GetComponent<GiftPakegeView>().OnReturnClick(); }
         }
 
         /// <summary>The top-up prompt: one tween shows and hides it.</summary>

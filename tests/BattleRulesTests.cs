@@ -144,6 +144,7 @@ public class BattleRulesTests
 		Assert.Equal(0, Hero.CurHP);
 		Assert.True(bm._IsGamePause);
 		Assert.True(DeadDialog.gameObject.activeSelf);
+		Assert.Equal("Your hero has fallen. Revive to fight on?", DeadDialog.m_tishi.text);
 
 		Click(DeadDialog.m_noButton);
 		Assert.False(bm.Result);
@@ -230,15 +231,19 @@ public class BattleRulesTests
 	}
 
 	[Fact]
-	public void ExpPickedUp_LevelsTheHeroUpInBattle_AndRefillsIt()
+	public void KillsGrantExp_AndLevelTheHeroUpInBattle_AndRefillIt()
 	{
-		BattleManager bm = StartLevel1();
+		StartLevel1();
 		AvatarData avatar = DataPool.Player.GetAvatar(4);
 		Assert.Equal(1, (int)avatar.Level);
-		Hero.CurHP = 1;
 
-		// AvatarLevelExp: level 1 needs 100; AvatarLevelProp: hero 4 has 1200 HP at level 1, 1400 at 2.
-		bm.AddRewardRuntime(new WealthData(WealthData.Type.Exp, 100, 0));
+		// A soldier's drop (EnemyProp 1001's Aword row) gives 50 exp; AvatarLevelExp: level 1 needs 100.
+		KillFoes(1001);
+		Assert.Equal(50, (int)avatar.Exp);
+		Hero.CurHP = 1;
+		KillFoes(1001);
+
+		// AvatarLevelProp: hero 4 has 1200 HP at level 1, 1400 at 2.
 		Assert.Equal(2, (int)avatar.Level);
 		Assert.Equal(1400, Hero.FinalMaxHP);
 		Assert.Equal(1400, Hero.CurHP);

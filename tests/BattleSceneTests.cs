@@ -163,6 +163,30 @@ public class BattleSceneTests
 		Assert.True(GameGlobalInfo.m_UIpanel_Fighting.HitCount > 0);
 	}
 
+	/// <summary>J23: the skill keys (J04, J05, J02, J06) enter AttackSkill01 to 04, whose rows in the hero's event table
+	/// hit the enemy in front; the first skill's hit also stops the hero's animation a moment (hit-stop).</summary>
+	[Fact]
+	public void SkillKeys_HitTheEnemyInFront_AndTheFirstSkillsHitStopsTheHero()
+	{
+		EnterBattle();
+		Animator hero = GameGlobalInfo.character_topos.GetComponent<Animator>();
+		bool stopped = false;
+		foreach (string key in new[] { "J04", "J05", "J02", "J06" })
+		{
+			EnemyData target = Enemies().Find(e => e.GetHPValue() > 0);
+			Face(target);
+			int hp = target.GetHPValue();
+			Do("key " + key);
+			for (int i = 0; i < 40; i++)
+			{
+				EngineLoop.Frame();
+				stopped |= key == "J04" && hero.speed == 0;
+			}
+			Assert.True(target.GetHPValue() < hp, key);
+		}
+		Assert.True(stopped);
+	}
+
 	[Fact]
 	public void EnemyNearTheHero_ChasesAndAttacksHim()
 	{

@@ -14,18 +14,7 @@ public class HeroTests
 	/// <summary>From scene 0 through the naming scene to the main menu, where the avatar screen is the panel shown.</summary>
 	static UI_AvatarChoicePanel OpenAvatarScreen()
 	{
-		TestEngine.Fresh();
-		AndroidJavaObject.PayAnswer = "0";
-		SceneWelcome.once = false;
-		Host.Scenes.Install();
-		Host.Scenes.Start();
-		Do("wait 2");
-		Do("tap button_GameStart");
-		Do("wait 6");
-		// A new player names the hero first (a random name, OK), then the main menu loads.
-		Do("tap RandButton");
-		Do("tap OkButton");
-		Do("wait 3");
+		TestEngine.MainMenu();
 		return UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
 	}
 
@@ -41,6 +30,9 @@ public class HeroTests
 	static void Open(string button)
 	{
 		Do("tap " + button);
+		Do("wait 1");
+		// A screen change pops its gift pack once (PopupGift); its return button goes on to the screen.
+		Do("tap GiftReturnBtn");
 		Do("wait 1");
 	}
 
@@ -72,21 +64,29 @@ public class HeroTests
 		Assert.Empty(EngineLoop.Errors);
 	}
 
+	/// <summary>J41: each level up to the top pays its AvatarUpgrade row; at the top the screen still finds its row.</summary>
 	[Fact]
-	public void LevelUp_PaysTheTableCostAndRaisesTheLevel()
+	public void LevelUp_PaysTheTableCostOfEachLevelUpToTheTop()
 	{
 		var panel = OpenAvatarScreen();
 		Open("ActorBtn");
-		SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
 		SetWallet(100000, 10000);
-		int level = DataPool.Player.GetAvatar(4).Level;
+		int gold = 100000, diamonds = 10000, max = AvatarData.GetMaxLevel();
 
-		panel.m_playerLevelUpView.ClickToLevelUp();
+		for (int level = DataPool.Player.GetAvatar(4).Level; level < max; level++)
+		{
+			SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
+			if (row.UpgradeCostType == (int)WealthData.Type.Gold) gold -= row.UpgradeCost; else diamonds -= row.UpgradeCost;
+			panel.m_playerLevelUpView.ClickToLevelUp();
+			Do("wait 1");
+			Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
+		}
 
-		Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
-		if (row.UpgradeCostType == (int)WealthData.Type.Gold) Assert.Equal(100000 - row.UpgradeCost, (int)DataPool.Player.Money);
-		else Assert.Equal(10000 - row.UpgradeCost, (int)DataPool.Player.RMB);
-		Assert.Equal((level + 1) + "/" + AvatarData.GetMaxLevel(), panel.m_playerLevelUpView.levelText.text);
+		Assert.Equal(10, max);
+		Assert.Equal(gold, (int)DataPool.Player.Money);
+		Assert.Equal(diamonds, (int)DataPool.Player.RMB);
+		Assert.Equal(max + "/" + max, panel.m_playerLevelUpView.levelText.text);
+		Assert.Empty(EngineLoop.Errors);
 	}
 
 	[Fact]
@@ -243,23 +243,32 @@ public class HeroTests
 		Assert.Equal(7, left);
 	}
 
+	/// <summary>J45: the skill is upgraded to the top level (SkillMaxLevel), each level paying its SkillUpgrade row.</summary>
 	[Fact]
-	public void SkillUpgrade_PaysTheUpgradeTableAndRaisesTheLevel()
+	public void SkillUpgrade_PaysTheUpgradeTableOfEachLevelUpToTheTop()
 	{
 		var panel = OpenAvatarScreen();
 		// Hero 4's first skill (cell 0) is unlocked at level 1.
 		int spell = SheetManager.SkillProp.FindByAvatarID(4)[0].SpellID;
 		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == spell);
-		SheetManager.SkillUpgradeRow row = SheetManager.SkillUpgrade.FindByID_Level(spell, 1);
+		int max = SheetManager.Others.FindByName("SkillMaxLevel").BaseValueNum;
 		SetWallet(100000, 10000);
+		int gold = 100000, diamonds = 10000;
 		Open("SkillBtn");
 
-		Do("tap SkillUpgrade0");
+		for (int level = skill.skillLevel; level < max; level++)
+		{
+			SheetManager.SkillUpgradeRow row = SheetManager.SkillUpgrade.FindByID_Level(spell, level);
+			if (row.UpgradeCopperCost > 0) gold -= row.UpgradeCopperCost; else diamonds -= row.UpgradeDiamondCost;
+			Do("tap SkillUpgrade0");
+			Assert.Equal(level + 1, skill.skillLevel);
+		}
 
-		Assert.Equal(2, skill.skillLevel);
-		if (row.UpgradeCopperCost > 0) Assert.Equal(100000 - row.UpgradeCopperCost, (int)DataPool.Player.Money);
-		else Assert.Equal(10000 - row.UpgradeDiamondCost, (int)DataPool.Player.RMB);
-		Assert.StartsWith("2/", panel.m_skillView.GetComponentsInChildren<SkillCellView>()[0].SkillLevel.text);
+		Assert.Equal(5, max);
+		Assert.Equal(gold, (int)DataPool.Player.Money);
+		Assert.Equal(diamonds, (int)DataPool.Player.RMB);
+		Assert.StartsWith(max + "/", panel.m_skillView.GetComponentsInChildren<SkillCellView>()[0].SkillLevel.text);
+		Assert.Empty(EngineLoop.Errors);
 	}
 
 	/// <summary>J46: before battle the recommend view offers what the hero lacks first: the gold weapon, bought for real money.</summary>
@@ -269,8 +278,7 @@ public class HeroTests
 		var panel = OpenAvatarScreen();
 		SetWallet(1000, 100);
 
-		Do("tap StartFightBtn");
-		Do("wait 1");
+		Open("StartFightBtn");
 
 		Assert.Equal(NodeType.RecommendMenu, DataPool.Instance.m_currentNode);
 		Assert.True(panel.m_recommendView.isWeapon && panel.m_recommendView.isCheckToBuyWeapon);

@@ -355,7 +355,8 @@ public class LevelMapTests
         int taps = 0;
 
         Assert.Equal(eGuideStep.STEP_1_1, PlayerGuideControler.CheckUIGuideStep());
-        PlayerGuideControler.ShowGuidePanle(EngineLoop.SceneObject("Level2", typeof(UISprite)).GetComponent<UISprite>(), () => taps++, false);
+        // As the level map calls it: the tap plays the guide's sound 5 (an Audios row).
+        PlayerGuideControler.ShowGuidePanle(EngineLoop.SceneObject("Level2", typeof(UISprite)).GetComponent<UISprite>(), () => taps++, false, 5);
         EngineLoop.Frame();
         Guide shown = (Guide)typeof(PlayerGuideControler).GetField("guide", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         Assert.True(shown.m_hande.gameObject.activeSelf);

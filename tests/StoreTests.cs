@@ -16,14 +16,6 @@ public class StoreTests
         target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
     }
 
-    // Loads one table from this text, replacing what its accessor held before (the tables parse on first access).
-    static void LoadTable(string name, string text)
-    {
-        typeof(SheetManager).GetField("m_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        try { SheetManager.initDataWWW(name + ".dat", text); } catch (System.ArgumentException) { SheetManager.ReadSheetData(name + ".dat"); SheetManager.initDataWWW(name + ".dat", text); }
-        typeof(SheetManager).GetProperty(name).GetValue(null);
-    }
-
     static void Click(UIButton button)
     {
         EventDelegate.Execute(button.onClick);
@@ -76,29 +68,24 @@ public class StoreTests
         Assert.Equal(1, DataPool.Player.m_wingsLevel[0]);
     }
 
+    /// <summary>J48: the currency bar's +gold opens the store; its first gold tile (Store row 1) shows its price and goes
+    /// to billing, which grants the gold only when it answers paid.</summary>
     [Fact]
-    public void J48_ADiamondPricedStoreItemIsPaidWithDiamonds()
+    public void J48_AGoldTileShowsItsPriceAndGrantsItsGoldOnlyWhenPaid()
     {
-        Start(100, 0);
-        UI_StorePanel store = Object.Instantiate(EngineLoop.Prefab("Store", typeof(UI_StorePanel))).GetComponent<UI_StorePanel>();
+        TestEngine.MainMenu();
+        Host.Player.Do("tap m_goldAdd", System.IO.TextWriter.Null);
+        StoreBoxConfig tile = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).goldBtn
+            .GetComponent<TabItem>().selectView.GetComponent<ItemView>().boxGrid.transform.GetChild(0).GetComponent<StoreBoxConfig>();
+        int gold = DataPool.Player.Money;
 
-        Call(store, "OnStoreItemClick", 1);
+        Assert.Equal("Label_2", tile.sixYuan.spriteName);
+        Click(tile.buyButton);
+        Assert.Equal(gold, (int)DataPool.Player.Money);
 
-        Assert.Equal(40, (int)DataPool.Player.RMB);
-        Assert.Equal(1000, (int)DataPool.Player.Money);
-    }
-
-    [Fact]
-    public void J48_AShortfallIsRefusedWithTheTopUpPrompt()
-    {
-        Start(10, 0);
-        UI_StorePanel store = Object.Instantiate(EngineLoop.Prefab("Store", typeof(UI_StorePanel))).GetComponent<UI_StorePanel>();
-
-        Call(store, "OnStoreItemClick", 1);
-
-        Assert.Equal(10, (int)DataPool.Player.RMB);
-        Assert.Equal(0, (int)DataPool.Player.Money);
-        Assert.NotNull(DataPool.m_PointOutScript);
+        AndroidJavaObject.PayAnswer = "1";
+        Click(tile.buyButton);
+        Assert.Equal(gold + 1000, (int)DataPool.Player.Money);
     }
 
     [Fact]
@@ -268,7 +255,6 @@ public class StoreTests
         asset.View.Buy.gameObject.AddComponent<BoxCollider>();
         manager.m_haoHuaLiBaoPanePrefab = gift;
         // Passing level 5 on the way to the map offers pack 3 once, always.
-        LoadTable("PopupGift", "1$1$20$8$3$1$100$");
         SingletonEx<PopupGiftPakegeManage>.Instance.Init();
 
         bool shown = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
