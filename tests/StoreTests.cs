@@ -254,7 +254,7 @@ public class StoreTests
         asset.View.Buy.gameObject.AddComponent<UISprite>();
         asset.View.Buy.gameObject.AddComponent<BoxCollider>();
         manager.m_haoHuaLiBaoPanePrefab = gift;
-        // Passing level 5 on the way to the map offers pack 3 once, always.
+        // Passing level 5 on the way to the map offers pack 3 once, always (its shipped PopupGift row).
         SingletonEx<PopupGiftPakegeManage>.Instance.Init();
 
         bool shown = UI_Manager.PopupGiftPakege((int)eGiftShowConditionType.PASS_LEVEL_5, 8, UI_Manager.PanelType.LevelChoicePanel);
