@@ -46,8 +46,8 @@ namespace Host
             guide.m_trigger.name = "GuideTrigger";
             guide.m_screenTrigger.name = "ScreenTrigger";
             guide.m_mask.material = Resources.Load<Material>("Materials/GuideMask");
-            // The talking panel of steps 8 and 11, hidden until a step shows it.
-            guide.m_talkingPanel.AddComponent<UITalkingGuidePanel>();
+            // The talking panel that steps 8 and 11 open (Guide.OnEnable), hidden until a step shows it.
+            Scenes.Link(guide, "m_talkingPanel", Node(go, "m_talkingPanel", typeof(UITalkingGuidePanel)));
             guide.m_talkingPanel.SetActive(false);
             return go;
         }

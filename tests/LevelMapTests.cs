@@ -378,8 +378,7 @@ public class LevelMapTests
         Assert.Equal(5, Application.loadedLevel);
         Assert.Equal(102, BattleManager.Instance.m_curLevelID);
         Assert.Contains(1, DataPool.Player.ChoicePlayAvatarIDs);
-        // The guide's sounds 5 and 6 have no Audios rows yet (issue 16); nothing else may throw.
-        Assert.All(EngineLoop.Errors, e => Assert.Contains("AudioManager.Play", e.StackTrace));
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
@@ -389,7 +388,7 @@ public class LevelMapTests
         PlayerGuideControler.bossType = 0;
         foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" })
             Host.Player.Do(line, System.IO.TextWriter.Null);
-        for (int id = 1; id <= 2; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id });
+        for (int id = 101; id <= 102; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id });
         foreach (string line in new[] { "key Escape", "wait 1", "tap button_GameStart", "wait 6" })
             Host.Player.Do(line, System.IO.TextWriter.Null);
 
