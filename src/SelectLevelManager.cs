@@ -191,10 +191,10 @@ public class SelectLevelManager : UI_BasePanel
             {
                 if (m_isShowNextLevel && 0 != m_passID)
                 {
-                    // Item m_passID - 1 is the latest passed level. If the recorded last active
+                    // The item of level m_passID is the latest passed level. If the recorded last active
                     // level is not the next one, it plays the open animation, and ItemOpenDone
                     // continues the chain.
-                    if (i == (m_passID - 1))
+                    if (foePointRows[i].ID == m_passID)
                     {
                         int currLevelID = m_passID + 1;
                         bool going = (DataPool.Player.m_lastActiveLevel != currLevelID);
@@ -208,9 +208,9 @@ public class SelectLevelManager : UI_BasePanel
                             m_levelItemsList[i].Initlevel(foePointRows[i], m_levelItemsList[i + 1].gameObject.transform, true, false);
                         }
                     }
-                    else if (i == m_passID)
+                    else if (foePointRows[i].ID == m_passID + 1)
                     {
-                        // Item m_passID is the next level. It unlocks with animation only when
+                        // The item after it is the next level. It unlocks with animation only when
                         // newer than the recorded last active level, and the flag is cleared so
                         // this happens once.
                         if (m_passID + 1 > DataPool.Player.m_lastActiveLevel) //1.解锁下一关
@@ -357,9 +357,8 @@ public class SelectLevelManager : UI_BasePanel
 
     private void ItemOpenDone(LevelItem item)
     {
-        // Since item i is level i + 1, index levelId is the item after the one that finished
-        // opening.
-        m_levelItemsList[item.levelId].OpenAnimation();
+        // The item after the one that finished opening.
+        m_levelItemsList[m_levelItemsList.IndexOf(item) + 1].OpenAnimation();
     }
 
     void SetButtonArrow()
