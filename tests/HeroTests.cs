@@ -14,7 +14,7 @@ public class HeroTests
 	/// <summary>From scene 0 through the naming scene to the main menu, where the avatar screen is the panel shown.</summary>
 	static UI_AvatarChoicePanel OpenAvatarScreen()
 	{
-		TestEngine.MainMenu();
+		StartTests.EnterMainMenu();
 		return UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
 	}
 

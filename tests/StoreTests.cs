@@ -73,7 +73,7 @@ public class StoreTests
     [Fact]
     public void J48_AGoldTileShowsItsPriceAndGrantsItsGoldOnlyWhenPaid()
     {
-        TestEngine.MainMenu();
+        StartTests.EnterMainMenu();
         Host.Player.Do("tap m_goldAdd", System.IO.TextWriter.Null);
         StoreBoxConfig tile = UI_Manager.GetPanel<UI_QuataNexStorePanel>(UI_Manager.PanelType.QuataNexStorePanel).goldBtn
             .GetComponent<TabItem>().selectView.GetComponent<ItemView>().boxGrid.transform.GetChild(0).GetComponent<StoreBoxConfig>();
@@ -157,6 +157,26 @@ public class StoreTests
         AndroidJavaObject.PayAnswer = "0";
         beforeTheMap();
         foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
+    }
+
+    [Fact]
+    public void J50_ArrivingAtTheMainMenuPopsItsGiftPackOnceASession()
+    {
+        TestEngine.Fresh();
+        SceneWelcome.once = false;
+        Host.Scenes.Install();
+        Host.Scenes.Start();
+        foreach (string line in new[] { "wait 2", "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 3" }) Do(line);
+
+        Assert.Equal(GIFTPAKEGE.ROLE, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
+        Do("tap GiftReturnBtn");
+        Do("wait 1");
+        Assert.NotNull(GameObject.Find("StartFightBtn"));
+        foreach (string line in new[] { "key Escape", "wait 2", "tap button_GameStart", "wait 6" }) Do(line);
+
+        Assert.Null(Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>());
+        Assert.NotNull(GameObject.Find("StartFightBtn"));
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]

@@ -15,23 +15,12 @@ static class TestEngine
         Debug.Output = TextWriter.Null;
         EngineLoop.Reset();
         PlayerGuideControler.bossType = 0;
+        AndroidJavaObject.PayAnswer = "0";
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         // The tables live in statics for the whole run of the program; a new start reads them anew.
         foreach (FieldInfo f in typeof(SheetManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
             if (f.Name == "wwwData") f.SetValue(null, new Dictionary<string, string>());
             else if (f.FieldType.IsNested && f.FieldType.DeclaringType == typeof(SheetManager) && !f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-    }
-
-    /// <summary>A new player from scene 0 through the naming scene to the main menu, past the gift pack its arrival pops.</summary>
-    public static void MainMenu()
-    {
-        Fresh();
-        AndroidJavaObject.PayAnswer = "0";
-        SceneWelcome.once = false;
-        Host.Scenes.Install();
-        Host.Scenes.Start();
-        foreach (string line in new[] { "wait 2", "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 3", "tap GiftReturnBtn", "wait 1" })
-            Host.Player.Do(line, TextWriter.Null);
     }
 
     /// <summary>The tables as the global object loads them at start.</summary>
