@@ -226,13 +226,14 @@ public class BattleSceneTests
 		EnterBattle();
 		Face(Enemies()[0]);
 		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
-		int mp = hero.CurMP;
+		int mp = hero.CurMP, hp = Enemies()[0].GetHPValue();
 
 		Do("tap SkillButton0");
 		Do("wait 1");
 
-		// The MP is spent as the hero's skill state begins (its hits come from the hero's event table).
+		// The MP is spent as the hero's skill state begins; its hits come from the hero's event table.
 		Assert.Equal(mp - SheetManager.SkillMPCost.FindBySkillID_AvatarLevel(13, hero.Level).MPCost, hero.CurMP);
+		Assert.True(Enemies()[0].GetHPValue() < hp);
 	}
 
 	[Fact]
