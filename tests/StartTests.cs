@@ -50,6 +50,17 @@ public class StartTests
     }
 
     [Fact]
+    public void Start_TheUserNoticeClosesOnItsButton()
+    {
+        StartGame();
+        Assert.NotNull(GameObject.Find("popup_YongHuXuZhi"));
+
+        Do("tap YongHuXuZhiOK");
+
+        Assert.Null(GameObject.Find("popup_YongHuXuZhi"));
+    }
+
+    [Fact]
     public void EnterGame_ANewPlayerGoesThroughLoadingAndNamingToTheMainMenu()
     {
         StartGame();
@@ -218,6 +229,7 @@ public class StartTests
         int before = pool.playerUnit.Power;
         int bought = pool.playerUnit.BuyPowerTime;
 
+        Assert.Null(GameObject.Find("m_buyPowerYes"));
         Do("tap m_powerAdd");
         Assert.NotNull(GameObject.Find("m_buyPower"));
         Do("tap m_buyPowerYes");
