@@ -98,8 +98,8 @@ public class PlayerGuideControler : MonoBehaviour {
         {
             return eGuideStep.NONE;
         }
-        // Boss type 2 asks for step 2 and type 3 for step 3. IsStepDone may record these as done
-        // once levels 2 or 3 are passed.
+        // Boss type 102 asks for step 2 and 103 for step 3. IsStepDone may record these as done
+        // once levels 102 or 103 are passed.
         if (bossType == 102 && !IsStepDone(eGuideStep.STEP_2))
         {
             return eGuideStep.STEP_2;
@@ -325,18 +325,18 @@ public class PlayerGuideControler : MonoBehaviour {
     {
         if (!DataPool.Player.m_passPlayerGuideSteps.Contains((int)step))
         {
-            // Steps 2 and 3 complete on their own once levels 2 and 3 are passed, even if their
+            // Steps 2 and 3 complete on their own once levels 102 and 103 are passed, even if their
             // guides never showed.
             switch (step)
             {
                 case eGuideStep.STEP_2:
-                    if (IsLevelPass(2))
+                    if (IsLevelPass(102))
                     {
                         DoneGuideStep(eGuideStep.STEP_2);
                     }
                     break;
                 case eGuideStep.STEP_3:
-                    if (IsLevelPass(3))
+                    if (IsLevelPass(103))
                     {
                         DoneGuideStep(eGuideStep.STEP_3);
                     }

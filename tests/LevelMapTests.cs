@@ -382,6 +382,18 @@ public class LevelMapTests
     }
 
     [Fact]
+    public void J57_Level103PlayedAgainAfterItIsPassedLoadsNoGuideWing()
+    {
+        StartTests.EnterMainMenu();
+        for (int id = 101; id <= 103; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = { id * 10 + 1 } });
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 2", "tap startBtn", "wait 1", "tap m_yesButton", "wait 6" })
+            Do(line);
+
+        Assert.Equal(103, BattleManager.Instance.m_curLevelID);
+        Assert.Equal(0, GameGlobalInfo.g_iIsLow[0]);
+    }
+
+    [Fact]
     public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWings()
     {
         StartTests.StartGame();
