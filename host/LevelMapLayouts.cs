@@ -49,6 +49,8 @@ namespace Host
             // The talking panel that steps 8 and 11 open (Guide.OnEnable), hidden until a step shows it.
             Scenes.Link(guide, "m_talkingPanel", Node(go, "m_talkingPanel", typeof(UITalkingGuidePanel)));
             guide.m_talkingPanel.SetActive(false);
+            // A tap beside the talk brings back the hand (Guide.OnClickBgBtn).
+            HeroLayouts.Button(guide.m_bgBtn, go, "OnClickBgBtn");
             return go;
         }
 

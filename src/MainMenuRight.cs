@@ -51,11 +51,11 @@ public class MainMenuRight : MonoBehaviour
         {
             // Child 2 is the wings button and child 3 the weapon button; reordering those children
             // moves the guide highlight to the wrong button.
-            PlayerGuideControler.ShowGuidePanle(transform.GetChild(2).GetChild(0).GetComponent<UISprite>(), OnWingsBtnClick, false);
+            PlayerGuideControler.ShowGuidePanle(transform.GetChild(2).GetChild(0).GetComponent<UISprite>(), OnWingsBtnClick, true);
         }
         if (PlayerGuideControler.CheckUIGuideStep() == eGuideStep.STEP_11)
         {
-            PlayerGuideControler.ShowGuidePanle(transform.GetChild(3).GetChild(0).GetComponent<UISprite>(),OnWeaponBtnClick, false);
+            PlayerGuideControler.ShowGuidePanle(transform.GetChild(3).GetChild(0).GetComponent<UISprite>(),OnWeaponBtnClick, true);
         }
 
         if (PlayerGuideControler.CheckUIGuideStep() == eGuideStep.STEP_9)

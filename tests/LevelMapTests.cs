@@ -394,7 +394,7 @@ public class LevelMapTests
     }
 
     [Fact]
-    public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWings()
+    public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWingsThenPointsAtThem()
     {
         StartTests.StartGame();
         PlayerGuideControler.bossType = 0;
@@ -405,6 +405,11 @@ public class LevelMapTests
             Host.Player.Do(line, System.IO.TextWriter.Null);
 
         Assert.Equal(SheetManager.Drama.FindByIndex(1000).dial, Object.FindObjectOfType<UITalkingGuidePanel>().m_guideTalking.m_content.text);
+        const string guide = "UI_TopRoot(Clone)/GuidePanel(Clone)/Guide/";
+        Assert.NotNull(GameObject.Find(guide + "m_talkingPanel"));
+        // A tap beside the talk brings the hand to the wings button.
+        Do("tap GuidePanel(Clone)/Guide/m_bgBtn");
+        Assert.NotNull(GameObject.Find(guide + "m_hande"));
         Assert.Empty(EngineLoop.Errors);
     }
 
