@@ -382,7 +382,19 @@ public class LevelMapTests
     }
 
     [Fact]
-    public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWings()
+    public void J57_Level103PlayedAgainAfterItIsPassedLoadsNoGuideWing()
+    {
+        StartTests.EnterMainMenu();
+        for (int id = 101; id <= 103; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = { id * 10 + 1 } });
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 2", "tap startBtn", "wait 1", "tap m_yesButton", "wait 6" })
+            Do(line);
+
+        Assert.Equal(103, BattleManager.Instance.m_curLevelID);
+        Assert.Equal(0, GameGlobalInfo.g_iIsLow[0]);
+    }
+
+    [Fact]
+    public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWingsThenPointsAtThem()
     {
         StartTests.StartGame();
         PlayerGuideControler.bossType = 0;
@@ -393,6 +405,11 @@ public class LevelMapTests
             Host.Player.Do(line, System.IO.TextWriter.Null);
 
         Assert.Equal(SheetManager.Drama.FindByIndex(1000).dial, Object.FindObjectOfType<UITalkingGuidePanel>().m_guideTalking.m_content.text);
+        const string guide = "UI_TopRoot(Clone)/GuidePanel(Clone)/Guide/";
+        Assert.NotNull(GameObject.Find(guide + "m_talkingPanel"));
+        // A tap beside the talk brings the hand to the wings button.
+        Do("tap GuidePanel(Clone)/Guide/m_bgBtn");
+        Assert.NotNull(GameObject.Find(guide + "m_hande"));
         Assert.Empty(EngineLoop.Errors);
     }
 
