@@ -106,6 +106,7 @@ public class StoreTests
         PointOutScript.onStaticBuyClick();
 
         Assert.Equal(300, (int)DataPool.Player.RMB);
+        Assert.Empty(EngineLoop.Errors);
         Assert.Equal(1, retries);
         Assert.Null(DataPool.OnBuySucess);
         Assert.Null(DataPool.m_PointOutScript);
