@@ -91,6 +91,7 @@ public class UI_LevelFailPanel : UI_BasePanel {
         Time.timeScale = 1.0f;
         m_curCombatLevelID = combatLevelID;
         SheetManager.FoePointRow combatRow = SheetManager.FoePoint.FindByID(combatLevelID);
+        m_curCombatAvatarID = combatRow.flySmokeLocalY;
 
         bool canTryAvatar = CanTryAvatar(combatLevelID);
 
@@ -194,9 +195,6 @@ public class UI_LevelFailPanel : UI_BasePanel {
             }
             else
             {
-                // m_curCombatAvatarID is assigned only on this branch, yet OnFreeTryClick always
-                // reads it.
-                m_curCombatAvatarID = combatRow.flySmokeLocalY;
                 showItemPanel.SetTryAvatarItem(m_curCombatAvatarID);
             }
         }

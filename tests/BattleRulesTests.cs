@@ -192,6 +192,24 @@ public class BattleRulesTests
 	}
 
 	[Fact]
+	public void LostBossLevelFromTheMap_DuringTheWingGuide_ItsFreeTryFightsWithTheTrialHero()
+	{
+		StartTests.StartGame();
+		foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" }) Do(line);
+		for (int id = 101; id <= 102; id++)
+			DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = new List<int> { id * 10 + 1, id * 10 + 2, id * 10 + 3 } });
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 1",
+			"tap startBtn", "wait 1", "tap m_yesButton", "wait 8" }) Do(line);
+		HeroFalls();
+		foreach (string line in new[] { "wait 1", "tap m_noButton", "wait 2", "tap freeTryBtn", "wait 8" }) Do(line);
+
+		Assert.Equal(103, BattleManager.Instance.m_curLevelID);
+		Assert.Equal(new List<int> { 2 }, DataPool.Player.ChoicePlayAvatarIDs);
+		Assert.True(DataPool.Player.GetAvatar(2).isTryAvatar);
+		Assert.Empty(EngineLoop.Errors);
+	}
+
+	[Fact]
 	public void Revive_RestoresHp_AndCountsTheFreeRevive_UpToTheVipLimit()
 	{
 		BattleManager bm = StartLevel1();
