@@ -72,22 +72,22 @@ namespace Host
             return go;
         }
 
-        /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons; each buy or
+        /// <summary>The level-end offer: a model slot per hero under the heroes', wings' and weapons' roots; each buy or
         /// upgrade button sits in its own group, shown or hidden with it.</summary>
         static void Offer(ShowItemPanel offer)
         {
             foreach (UIButton button in new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn })
                 button.transform.parent = EngineLoop.Child(offer.gameObject, button.name + "Group").transform;
-            offer.avatars = Slots(offer, "Avatar");
-            offer.wings = Slots(offer, "Wing");
-            offer.weapons = Slots(offer, "Weapon");
+            offer.avatars = Slots(offer.avatarRoot, "Avatar");
+            offer.wings = Slots(offer.wingRoot, "Wing");
+            offer.weapons = Slots(offer.weaponRoot, "Weapon");
         }
 
-        static GameObject[] Slots(ShowItemPanel offer, string name)
+        static GameObject[] Slots(GameObject root, string name)
         {
             var slots = new GameObject[Heroes];
             for (int i = 0; i < Heroes; i++)
-                slots[i] = EngineLoop.Child(offer.gameObject, name + (i + 1));
+                slots[i] = EngineLoop.Child(root, name + (i + 1));
             return slots;
         }
     }

@@ -132,6 +132,10 @@ public class BattleRulesTests
 		ShowItemPanel offer = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel).panel;
 		UIButton shown = System.Array.Find(new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn }, b => b.gameObject.activeInHierarchy);
 		ShowItemPanel.ShowItemType offered = offer.ItemStruck.showType;
+		int models = 0;
+		foreach (GameObject[] slots in new[] { offer.avatars, offer.wings, offer.weapons })
+			models += System.Array.FindAll(slots, g => g.activeInHierarchy).Length;
+		Assert.Equal(1, models);
 
 		AndroidJavaObject.PayAnswer = "1";
 		Do("tap " + shown.name);
