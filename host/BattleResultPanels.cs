@@ -1,7 +1,7 @@
 // The battle's result screens (issue 6) as their prefabs hold them: the level-end offer with one
 // model slot per hero (heroes, wings and weapons are shown by hero id), the win screen's move-in
-// tween, three star slots and four reward icons, the fail screen's four stat sliders, the story
-// dialogue's widgets and its next-line tap.
+// tween, three star slots and four reward icons, the fail screen's four stat sliders, the death
+// dialog's revive count in its group, the story dialogue's widgets and its next-line tap.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -17,6 +17,16 @@ namespace Host
             Scenes.PanelLayouts["m_levelSuccessPanelPrefab"] = LevelSuccessPanel;
             Scenes.PanelLayouts["m_levelFailPanelPrefab"] = LevelFailPanel;
             Scenes.PanelLayouts["m_dramsSystemPanel"] = DramaSystemPanel;
+            Scenes.PanelLayouts["m_deadDialogPanelPrefab"] = DeadDialogPanel;
+        }
+
+        /// <summary>The death dialog: the revive count sits in its group, shown or hidden with it.</summary>
+        static GameObject DeadDialogPanel()
+        {
+            GameObject go = EngineLoop.Prefab("deadDialogPanel", typeof(UI_DeadDialogPanel));
+            var panel = go.GetComponent<UI_DeadDialogPanel>();
+            panel.m_vipReliveTime.transform.parent = panel.m_vipReliveTimeGo.transform;
+            return go;
         }
 
         static GameObject LevelSuccessPanel()

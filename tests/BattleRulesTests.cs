@@ -174,6 +174,7 @@ public class BattleRulesTests
 		Assert.True(bm._IsGamePause);
 		Assert.True(DeadDialog.gameObject.activeSelf);
 		Assert.Equal("Your hero has fallen. Revive to fight on?", DeadDialog.m_tishi.text);
+		Assert.False(DeadDialog.m_vipReliveTime.gameObject.activeInHierarchy);
 
 		Click(DeadDialog.m_noButton);
 		Assert.False(bm.Result);
