@@ -53,9 +53,10 @@ namespace Host
             GameObject go = EngineLoop.Prefab("LevelFailPanel", typeof(UI_LevelFailPanel));
             var panel = go.GetComponent<UI_LevelFailPanel>();
             Offer(panel.showItemPanel);
-            // The free-try button sits in its own group, shown or hidden with it.
+            // The free-try button sits in its own group, shown or hidden with it; its sprite is what the forced-trial guide points at.
             GameObject group = EngineLoop.Child(go, "FreeTryGroup");
             panel.freeTryBtn.transform.parent = group.transform;
+            panel.freeTryBtn.gameObject.AddComponent<UISprite>();
             panel.propertys = new PropertySlider[4];
             for (int i = 0; i < panel.propertys.Length; i++)
                 panel.propertys[i] = EngineLoop.Child(go, "Property" + i, typeof(PropertySlider)).GetComponent<PropertySlider>();

@@ -196,21 +196,41 @@ public class BattleRulesTests
 		Assert.Equal(SheetManager.FoePoint.FindByID(103).flySmokeLocalY, fail.showItemPanel.ItemStruck.id);
 	}
 
-	[Fact]
-	public void LostBossLevelFromTheMap_DuringTheWingGuide_ItsFreeTryFightsWithTheTrialHero()
+	// A new player who passed and unlocked the levels before this one enters it from the level map (its tap sets the
+	// level's guide), falls, gives up, and takes the fail screen's free try with the given tap.
+	static void LoseFromTheMapAndTryFree(int level, string tryTap)
 	{
 		StartTests.StartGame();
 		foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" }) Do(line);
-		for (int id = 101; id <= 102; id++)
+		for (int id = 101; id < level; id++)
+		{
 			DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id, m_starsID = new List<int> { id * 10 + 1, id * 10 + 2, id * 10 + 3 } });
-		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_3/BG", "wait 1",
+			DataPool.Player.EndlessLevelDatas.Add(new EndlessLevelData { m_id = id, m_unlocked = true });
+		}
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_" + (level - 100) + "/BG", "wait 1",
 			"tap startBtn", "wait 1", "tap m_yesButton", "wait 8" }) Do(line);
 		HeroFalls();
-		foreach (string line in new[] { "wait 1", "tap m_noButton", "wait 2", "tap freeTryBtn", "wait 8" }) Do(line);
+		foreach (string line in new[] { "wait 1", "tap m_noButton", "wait 2", "tap " + tryTap, "wait 8" }) Do(line);
+	}
+
+	[Fact]
+	public void LostBossLevelFromTheMap_DuringTheWingGuide_ItsFreeTryFightsWithTheTrialHero()
+	{
+		LoseFromTheMapAndTryFree(103, "freeTryBtn");
 
 		Assert.Equal(103, BattleManager.Instance.m_curLevelID);
 		Assert.Equal(new List<int> { 2 }, DataPool.Player.ChoicePlayAvatarIDs);
 		Assert.True(DataPool.Player.GetAvatar(2).isTryAvatar);
+		Assert.Empty(EngineLoop.Errors);
+	}
+
+	[Fact]
+	public void LostLevel104FromTheMap_TheGuideForcesItsFreeTry_WithItsTrialHero()
+	{
+		LoseFromTheMapAndTryFree(104, "GuideTrigger");
+
+		Assert.Equal(104, BattleManager.Instance.m_curLevelID);
+		Assert.Equal(new List<int> { SheetManager.FoePoint.FindByID(104).flySmokeLocalY }, DataPool.Player.ChoicePlayAvatarIDs);
 		Assert.Empty(EngineLoop.Errors);
 	}
 
