@@ -1,7 +1,7 @@
 // The battle's result screens (issue 6) as their prefabs hold them: the level-end offer with one
 // model slot per hero (heroes, wings and weapons are shown by hero id), the win screen's move-in
-// tween, three star slots and four reward icons, the fail screen's four stat sliders, the story
-// dialogue's widgets and its next-line tap.
+// tween, three star slots and four reward icons, the fail screen's four stat sliders, the death
+// dialog's revive count in its group, the story dialogue's widgets and its next-line tap.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -17,6 +17,16 @@ namespace Host
             Scenes.PanelLayouts["m_levelSuccessPanelPrefab"] = LevelSuccessPanel;
             Scenes.PanelLayouts["m_levelFailPanelPrefab"] = LevelFailPanel;
             Scenes.PanelLayouts["m_dramsSystemPanel"] = DramaSystemPanel;
+            Scenes.PanelLayouts["m_deadDialogPanelPrefab"] = DeadDialogPanel;
+        }
+
+        /// <summary>The death dialog: the revive count sits in its group, shown or hidden with it.</summary>
+        static GameObject DeadDialogPanel()
+        {
+            GameObject go = EngineLoop.Prefab("deadDialogPanel", typeof(UI_DeadDialogPanel));
+            var panel = go.GetComponent<UI_DeadDialogPanel>();
+            panel.m_vipReliveTime.transform.parent = panel.m_vipReliveTimeGo.transform;
+            return go;
         }
 
         static GameObject LevelSuccessPanel()
@@ -43,9 +53,10 @@ namespace Host
             GameObject go = EngineLoop.Prefab("LevelFailPanel", typeof(UI_LevelFailPanel));
             var panel = go.GetComponent<UI_LevelFailPanel>();
             Offer(panel.showItemPanel);
-            // The free-try button sits in its own group, shown or hidden with it.
+            // The free-try button sits in its own group, shown or hidden with it; its sprite is what the forced-trial guide points at.
             GameObject group = EngineLoop.Child(go, "FreeTryGroup");
             panel.freeTryBtn.transform.parent = group.transform;
+            panel.freeTryBtn.gameObject.AddComponent<UISprite>();
             panel.propertys = new PropertySlider[4];
             for (int i = 0; i < panel.propertys.Length; i++)
                 panel.propertys[i] = EngineLoop.Child(go, "Property" + i, typeof(PropertySlider)).GetComponent<PropertySlider>();
@@ -72,22 +83,22 @@ namespace Host
             return go;
         }
 
-        /// <summary>The level-end offer: a model slot per hero for heroes, wings and weapons; each buy or
+        /// <summary>The level-end offer: a model slot per hero under the heroes', wings' and weapons' roots; each buy or
         /// upgrade button sits in its own group, shown or hidden with it.</summary>
         static void Offer(ShowItemPanel offer)
         {
             foreach (UIButton button in new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn })
                 button.transform.parent = EngineLoop.Child(offer.gameObject, button.name + "Group").transform;
-            offer.avatars = Slots(offer, "Avatar");
-            offer.wings = Slots(offer, "Wing");
-            offer.weapons = Slots(offer, "Weapon");
+            offer.avatars = Slots(offer.avatarRoot, "Avatar");
+            offer.wings = Slots(offer.wingRoot, "Wing");
+            offer.weapons = Slots(offer.weaponRoot, "Weapon");
         }
 
-        static GameObject[] Slots(ShowItemPanel offer, string name)
+        static GameObject[] Slots(GameObject root, string name)
         {
             var slots = new GameObject[Heroes];
             for (int i = 0; i < Heroes; i++)
-                slots[i] = EngineLoop.Child(offer.gameObject, name + (i + 1));
+                slots[i] = EngineLoop.Child(root, name + (i + 1));
             return slots;
         }
     }
