@@ -35,7 +35,8 @@ namespace Host
             panel.items = new SimpleItemIcon[4];
             for (int i = 0; i < panel.items.Length; i++)
                 panel.items[i] = EngineLoop.Child(go, "Item" + i, typeof(SimpleItemIcon)).GetComponent<SimpleItemIcon>();
-            return go;
+            // Each star's link to its panel points at this panel, as the asset's link does.
+            return Scenes.LinkBack(go);
         }
 
         static GameObject LevelFailPanel()

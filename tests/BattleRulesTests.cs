@@ -132,6 +132,9 @@ public class BattleRulesTests
 		ShowItemPanel offer = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel).panel;
 		UIButton shown = System.Array.Find(new[] { offer.buyAvatarBtn, offer.buyWingBtn, offer.buyWeaponBtn, offer.oneKeyLevelupBtn, offer.oneKeyStrengthenBtn }, b => b.gameObject.activeInHierarchy);
 		ShowItemPanel.ShowItemType offered = offer.ItemStruck.showType;
+		// Each offer button's name, tapped as the player types it, reaches the win screen's offer alone; unpaid, it stays.
+		foreach (string name in new[] { "buyAvatarBtn", "buyWingBtn", "buyWeaponBtn", "oneKeyLevelupBtn", "oneKeyStrengthenBtn" }) Do("tap " + name);
+		Assert.Equal(offered, offer.ItemStruck.showType);
 
 		AndroidJavaObject.PayAnswer = "1";
 		Do("tap " + shown.name);
