@@ -74,7 +74,13 @@ namespace Host
             panel.View.Buy.gameObject.AddComponent<UISprite>();
             panel.View.Buy.gameObject.AddComponent<BoxCollider>();
             panel.View.Currency.text = "";
-            EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController));
+            // The wing pack's turntable: one slot per hero's wings and its turn, at rest where WingsGiftController.Reset puts it.
+            GameObject nodes = EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController), typeof(TweenRotation));
+            for (int i = 1; i <= 5; i++) EngineLoop.Child(nodes, "Wing" + i);
+            TweenRotation turn = nodes.GetComponent<TweenRotation>();
+            turn.from.y = 360;
+            turn.to.y = 288;
+            turn.enabled = false;
             return go;
         }
 

@@ -201,6 +201,19 @@ public class StoreTests
         Assert.Empty(EngineLoop.Errors);
     }
 
+    /// <summary>J50: the wing screen's shortcut opens the wing pack with its turntable of wings; its return goes back.</summary>
+    [Fact]
+    public void J50_TheWingGiftButtonOpensTheWingPackAndItsReturnGoesBack()
+    {
+        StartTests.EnterMainMenu();
+        foreach (string line in new[] { "tap WingsBtn", "wait 1", "tap m_wingGiftBtn", "wait 4" }) Do(line);
+        Assert.Equal(GIFTPAKEGE.WING, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
+
+        Do("tap GiftReturnBtn");
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     [Fact]
     public void J52_TheOnlineBoxShowsItsPacksAndGrantsItsGoldOnceTheClockRunsOut()
     {
