@@ -440,7 +440,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
             this.m_avatarModes[this.m_selectAvatarID].transform.GetChild(0).GetComponent<AvatarWings>().HideWings();
         }
 
-		if (UI_Manager.CurPanelType== UI_Manager.PanelType.LevelChoicePanel)
+		if (UI_Manager.GetStackTopPanelType == UI_Manager.PanelType.LevelChoicePanel)
 		{
 			for (int i = 0; i < this.m_goRecommendViewTPs.Count; i++)
 			{
@@ -467,11 +467,11 @@ public class UI_AvatarChoicePanel : UI_BasePanel
 			RefreshBottomPrice();
         }
 
-        if (trailTrans != null && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu && UI_Manager.CurPanelType != UI_Manager.PanelType.QuataNexStorePanel && UI_Manager.CurPanelType != UI_Manager.PanelType.HaoHuaLiBaoPanel)
+        if (trailTrans != null && SingletonBehaviour<DataPool>.Instance.m_currentNode != NodeType.RecommendMenu && UI_Manager.GetStackTopPanelType != UI_Manager.PanelType.QuataNexStorePanel && UI_Manager.GetStackTopPanelType != UI_Manager.PanelType.HaoHuaLiBaoPanel)
         {
 			// The random locked-avatar pick runs only when level 101 is recorded, not all five are
 			// owned, and the panel is not returning from level choice.
-			if (UI_Manager.CurPanelType != UI_Manager.PanelType.LevelChoicePanel && 
+			if (UI_Manager.GetStackTopPanelType != UI_Manager.PanelType.LevelChoicePanel && 
                 DataPool.Player.GetLevelData(101) != null && DataPool.Player.AvatarList.Count < 5)
             {
                 RandomSelectLockAvatar();

@@ -319,6 +319,17 @@ public class HeroTests
 		Assert.Equal(UI_Manager.PanelType.LevelChoicePanel, UI_Manager.CurPanelType);
 	}
 
+	/// <summary>J46: back from the level map, the hero screen shows its start-fight button again, which opens the loadout again.</summary>
+	[Fact]
+	public void BackFromTheLevelMap_StartFightOpensTheLoadoutAgain()
+	{
+		OpenAvatarScreen();
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap ButtonReturn", "wait 2", "tap StartFightBtn", "wait 2" }) Do(line);
+
+		Assert.Equal(NodeType.RecommendMenu, DataPool.Instance.m_currentNode);
+		Assert.NotNull(GameObject.Find("RecommendStartFight"));
+	}
+
 	/// <summary>J47: picking heroes for a level. The level's detail panel (as the level map opens it) lists the heroes;
 	/// a hero's use button puts it in the free team slot, and the team is kept in the player's data.</summary>
 	[Fact]
