@@ -88,27 +88,27 @@ public class StoreTests
         Assert.Equal(gold + 1000, (int)DataPool.Player.Money);
     }
 
+    /// <summary>J49: hero 3 costs more diamonds than a new player holds; the hero screen's buy opens the top-up prompt,
+    /// unpaid until the phone answers paid, and then the retry buys the hero once.</summary>
     [Fact]
     public void J49_TheTopUpIsUnpaidUntilThePhoneAnswersPaidThenTheRetryRunsOnce()
     {
-        Start(0, 0);
-        int retries = 0;
-        PointOutScript.ShowHint(WealthData.Type.Diamond, -50);
+        StartTests.EnterMainMenu();
+        int diamonds = DataPool.Player.RMB, price = SheetManager.AvatarBasic.FindByID(3).BuyPrice;
+        foreach (string line in new[] { "tap AvatarIcon3", "wait 1", "tap BottomBtn", "tap buyBtn" }) Do(line);
 
-        PointOutScript.onStaticBuyClick();
-
-        Assert.Equal(0, (int)DataPool.Player.RMB);
+        Assert.Equal(diamonds, (int)DataPool.Player.RMB);
         Assert.False(DataPool.Instance.m_isRecharging);
         Assert.NotNull(DataPool.m_PointOutScript);
 
-        DataPool.OnBuySucess = () => retries++;
         AndroidJavaObject.PayAnswer = "1";
-        PointOutScript.onStaticBuyClick();
+        Do("tap buyBtn");
 
-        Assert.Equal(300, (int)DataPool.Player.RMB);
-        Assert.Equal(1, retries);
+        Assert.True(DataPool.Player.ContainAvatar(3));
+        Assert.Equal(diamonds + 300 - price, (int)DataPool.Player.RMB);
         Assert.Null(DataPool.OnBuySucess);
         Assert.Null(DataPool.m_PointOutScript);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
