@@ -201,16 +201,21 @@ public class StoreTests
         Assert.Empty(EngineLoop.Errors);
     }
 
-    /// <summary>J50: the wing screen's shortcut opens the wing pack with its turntable of wings; its return goes back.</summary>
+    /// <summary>J50: the wing screen's shortcut opens the wing pack with its turntable of wings; its return goes back,
+    /// and the pack, paid, gives each hero its wings.</summary>
     [Fact]
-    public void J50_TheWingGiftButtonOpensTheWingPackAndItsReturnGoesBack()
+    public void J50_TheWingGiftButtonOpensTheWingPackWhichGivesTheWingsWhenPaid()
     {
         StartTests.EnterMainMenu();
         foreach (string line in new[] { "tap WingsBtn", "wait 1", "tap m_wingGiftBtn", "wait 4" }) Do(line);
         Assert.Equal(GIFTPAKEGE.WING, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
-
         Do("tap GiftReturnBtn");
         Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+
+        Do("tap m_wingGiftBtn");
+        AndroidJavaObject.PayAnswer = "1";
+        Do("tap Buy");
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, DataPool.Player.m_wingsLevel);
         Assert.Empty(EngineLoop.Errors);
     }
 
