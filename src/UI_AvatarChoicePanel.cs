@@ -1740,6 +1740,7 @@ public class UI_AvatarChoicePanel : UI_BasePanel
     {
         this.m_mainMenuLeftTP.gameObject.SetActive(true);
         this.m_mainMenuRightTP.gameObject.SetActive(true);
+        this.m_startFightBtn.SetActive(true);
 
         TweenPosition tp = null;
 

@@ -85,6 +85,7 @@ public class HeroTests
 		Do("wait 1");
 
 		Assert.NotNull(GameObject.Find("ActorBtn"));
+		Assert.NotNull(GameObject.Find("StartFightBtn"));
 	}
 
 	/// <summary>J41: each level up to the top pays its AvatarUpgrade row; at the top the screen still finds its row.</summary>
