@@ -6,11 +6,6 @@ using Xunit;
 /// <summary>Issue 9: store, top-up prompt and billing, gift packs, online box, red packet and star boxes.</summary>
 public class StoreTests
 {
-    static void Call(object target, string method, params object[] args)
-    {
-        target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
-    }
-
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
@@ -52,20 +47,21 @@ public class StoreTests
         return manager;
     }
 
+    /// <summary>J43: a hero whose gold weapon is at the top is offered its wings in the loadout; they are real money,
+    /// unpaid until the test's own paid answer.</summary>
     [Fact]
     public void J43_ARealMoneyWingAnswersUnpaidThenTheTestsPaidAnswerGrantsIt()
     {
-        Start(0, 0);
-        RecommendViewScript offer = EngineLoop.Prefab("RecommendView", typeof(RecommendViewScript)).GetComponent<RecommendViewScript>();
-        Set(offer, "avatarNumber", 1);
-
-        Call(offer, "BuyWing");
-        Assert.Equal(0, DataPool.Player.m_wingsLevel[0]);
+        StartTests.EnterMainMenu();
+        DataPool.Player.m_moneyWeaponLevel[3] = DataPool.weaponMaxLevel;
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendCheckBtn" }) Do(line);
+        Assert.Equal(0, DataPool.Player.m_wingsLevel[3]);
         Assert.False(DataPool.Instance.m_isRecharging);
 
         AndroidJavaObject.PayAnswer = "1";
-        Call(offer, "BuyWing");
-        Assert.Equal(1, DataPool.Player.m_wingsLevel[0]);
+        Do("tap RecommendCheckBtn");
+        Assert.Equal(1, DataPool.Player.m_wingsLevel[3]);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     /// <summary>J48: the currency bar's +gold opens the store; its first gold tile (Store row 1) shows its price and goes
