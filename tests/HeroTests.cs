@@ -36,6 +36,15 @@ public class HeroTests
 		Do("wait 1");
 	}
 
+	/// <summary>The hero screen's bottom button levels hero 4 up once it has its gold look (before, it sells the gold skin).</summary>
+	static UI_AvatarChoicePanel OpenLevelUp()
+	{
+		var panel = OpenAvatarScreen();
+		DataPool.Player.mainMenuAvatarModeIDs[0] = 1009;
+		Open("ActorBtn");
+		return panel;
+	}
+
 	static SheetManager.AvatarUpgradeRow UpgradeRow(int avatarID)
 	{
 		return SheetManager.AvatarUpgrade.FindByAvatarID_Level(avatarID, DataPool.Player.GetAvatar(avatarID).Level);
@@ -92,8 +101,7 @@ public class HeroTests
 	[Fact]
 	public void LevelUp_PaysTheTableCostOfEachLevelUpToTheTop()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		SetWallet(100000, 10000);
 		int gold = 100000, diamonds = 10000, max = AvatarData.GetMaxLevel();
 
@@ -101,7 +109,7 @@ public class HeroTests
 		{
 			SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
 			if (row.UpgradeCostType == (int)WealthData.Type.Gold) gold -= row.UpgradeCost; else diamonds -= row.UpgradeCost;
-			panel.m_playerLevelUpView.ClickToLevelUp();
+			Do("tap BottomBtn");
 			Do("wait 1");
 			Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
 		}
@@ -116,12 +124,11 @@ public class HeroTests
 	[Fact]
 	public void LevelUp_WithTooLittleMoney_OpensTheTopUpPromptAndKeepsEverything()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		SetWallet(0, 0);
 		int level = DataPool.Player.GetAvatar(4).Level;
 
-		panel.m_playerLevelUpView.ClickToLevelUp();
+		Do("tap BottomBtn");
 		Do("wait 1");
 
 		Assert.Equal(level, (int)DataPool.Player.GetAvatar(4).Level);
@@ -133,12 +140,11 @@ public class HeroTests
 	[Fact]
 	public void LevelUp_AtTheMaxLevel_TakesNothing()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		DataPool.Player.GetAvatar(4).Level = AvatarData.GetMaxLevel();
 		SetWallet(100000, 10000);
 
-		panel.m_playerLevelUpView.ClickToLevelUp();
+		Do("tap BottomBtn");
 
 		Assert.Equal(AvatarData.GetMaxLevel(), (int)DataPool.Player.GetAvatar(4).Level);
 		Assert.Equal(100000, (int)DataPool.Player.Money);
@@ -338,12 +344,9 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		DataPool.Player.AddNewAvatar(2);
-		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(101);
-		Do("wait 1");
+		// The level map's first level opens its detail; hero 2 is the second photo (the avatar order 4, 2, 3, 1, 5).
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_1/BG", "wait 1", "tap Avatar1/useBtn" }) Do(line);
 		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
-		AvatarViewComponent hero = detail.avatarPhotos.Find(p => p.curID == 2);
-
-		EventDelegate.Execute(hero.useBtn.onClick);
 
 		Assert.Equal(new[] { 4, 2 }, new[] { detail.usedAvatars[0].avatarID, detail.usedAvatars[1].avatarID });
 		Assert.Equal(new System.Collections.Generic.List<int> { 4, 2 }, DataPool.Player.m_usedAvatar);
