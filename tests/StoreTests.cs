@@ -110,20 +110,22 @@ public class StoreTests
     [Fact]
     public void J50_AFixedPackAnswersUnpaidThenIsGrantedOnceWhenPaid()
     {
-        UI_Manager manager = Start(0, 0);
-        manager.m_weaponGiftPanelPrefab = EngineLoop.Prefab("WeaponGiftPanel", typeof(UI_GiftWeaponPanel));
-        UI_Manager.ChangePanel(UI_Manager.PanelType.WeaponGiftPanel);
+        // The weapon pack's public call for level 104 (nothing in the game calls it yet) shows it on the main menu.
+        StartTests.EnterMainMenu();
+        int gold = DataPool.Player.Money;
+        Assert.True(AutoPopupGifts.PopupWeaponGift(104));
         UI_GiftWeaponPanel pack = UI_Manager.GetPanel<UI_GiftWeaponPanel>(UI_Manager.PanelType.WeaponGiftPanel);
 
         Click(pack.m_button);
         Assert.False(DataPool.Instance.m_isRecharging);
-        Assert.Equal(0, (int)DataPool.Player.Money);
+        Assert.Equal(gold, (int)DataPool.Player.Money);
 
         AndroidJavaObject.PayAnswer = "1";
         Click(pack.m_button);
         Click(pack.m_button);
-        Assert.Equal(3000, (int)DataPool.Player.Money);
+        Assert.Equal(gold + 3000, (int)DataPool.Player.Money);
         Assert.Contains(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
