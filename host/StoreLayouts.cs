@@ -16,7 +16,9 @@ namespace Host
             Scenes.GlobalObjectParts.Add(go =>
             {
                 UI_Manager ui = go.GetComponent<UI_Manager>();
-                ui.PointOutPrefab = PointOut();
+                ui.PointOutPrefab = Popup("PointOut", typeof(PointOutScript));
+                UnityEngine.Object.DestroyImmediate(ui.m_ADimeGiftPanlePerfab);
+                ui.m_ADimeGiftPanlePerfab = Popup("ADimeGiftPanel", typeof(ADimeGiftPanel));
                 ui.m_congratulationToGetSource = Congratulations();
             });
         }
@@ -84,16 +86,16 @@ namespace Host
             return go;
         }
 
-        /// <summary>The top-up prompt: one tween shows and hides it.</summary>
-        static GameObject PointOut()
+        /// <summary>A popup that its tween group shows and hides with one tween (the top-up prompt, the one-dime pack).</summary>
+        static GameObject Popup(string name, System.Type script)
         {
-            GameObject go = EngineLoop.Prefab("PointOut", typeof(PointOutScript), typeof(UI_TweenGroup), typeof(TweenScale));
+            GameObject go = EngineLoop.Prefab(name, script, typeof(UI_TweenGroup), typeof(TweenScale));
             TweenScale tween = go.GetComponent<TweenScale>();
             tween.duration = 0.2f;
             tween.enabled = false;
             UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
             Scenes.SetField(group, "m_tweeners", new UITweener[] { tween });
-            Scenes.SetField(go.GetComponent<PointOutScript>(), "m_tweenGroup", group);
+            Scenes.SetField(go.GetComponent(script), "m_tweenGroup", group);
             return go;
         }
 

@@ -128,6 +128,24 @@ public class StoreTests
         Assert.Empty(EngineLoop.Errors);
     }
 
+    /// <summary>J50: the one-dime pack (its public call; nothing in the game calls it yet) closes after its buy button,
+    /// unpaid with nothing given, paid with its gold.</summary>
+    [Fact]
+    public void J50_TheOneDimePackClosesAfterItsBuyAndGivesItsGoldOnlyWhenPaid()
+    {
+        StartTests.EnterMainMenu();
+        int gold = DataPool.Player.Money;
+        Click(ADimeGiftPanel.Show().buyButton);
+        Do("wait 1");
+        Assert.Equal(gold, (int)DataPool.Player.Money);
+        Assert.Null(Object.FindObjectOfType<ADimeGiftPanel>());
+
+        AndroidJavaObject.PayAnswer = "1";
+        Click(ADimeGiftPanel.Show().buyButton);
+        Assert.Equal(gold + 2000, (int)DataPool.Player.Money);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     [Fact]
     public void J51_VipIsBoughtThroughBillingAndLosesADayPerCalendarDay()
     {
