@@ -99,11 +99,12 @@ namespace Host
             return go;
         }
 
-        /// <summary>The reward popup: its icons are made from an item icon prefab.</summary>
+        /// <summary>The reward popup: its icons are made from an item icon prefab. Tap: CongratulationsCloseBtn.</summary>
         static GameObject Congratulations()
         {
             GameObject go = EngineLoop.Prefab("CongratulationsToGet", typeof(UI_CongratulationsToGet));
             go.GetComponent<UI_CongratulationsToGet>().m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
+            HeroLayouts.Button(EngineLoop.Child(go, "CongratulationsCloseBtn", typeof(UIButton)), go, "OnClose");
             return go;
         }
     }

@@ -125,6 +125,9 @@ public class StoreTests
         Click(pack.m_button);
         Assert.Equal(gold + 3000, (int)DataPool.Player.Money);
         Assert.Contains(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
+        // The reward popup shows what came and closes by its button.
+        Do("tap CongratulationsCloseBtn");
+        Assert.Null(GameObject.Find("CongratulationsToGet(Clone)"));
         Assert.Empty(EngineLoop.Errors);
     }
 
