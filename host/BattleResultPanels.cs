@@ -102,4 +102,16 @@ namespace Host
 
         void OnClick() { target.SendMessage(method); }
     }
+
+    /// <summary>A toggle of a hand-built prefab: its change calls the named method of the panel, as the
+    /// editor's toggle event does.</summary>
+    public class PanelToggle : MonoBehaviour
+    {
+        public GameObject target;
+        public string method;
+
+        public void Set(GameObject panel, string name) { target = panel; method = name; }
+
+        void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, () => target.SendMessage(method)); }
+    }
 }

@@ -213,6 +213,8 @@ namespace Host
                 GameObject cell = EngineLoop.Child(grid, "SkillCell" + i, typeof(SkillCellView), typeof(SkillCellViewModel));
                 var cellView = cell.GetComponent<SkillCellView>();
                 Replace(cell.GetComponent<SkillCellViewModel>(), "View", cellView);
+                // Choosing a cell previews its skill on the model (the toggle's change reaches SkillViewModel.OnSelectChanged).
+                cellView.SkillToggle.gameObject.AddComponent<PanelToggle>().Set(go, "OnSelectChanged");
                 cellView.SkillUnlock.name = "SkillUnlock" + i;
                 cellView.SkillUpgrade.name = "SkillUpgrade" + i;
                 foreach (GameObject effect in new[] { cellView.UpgradeEffect, cellView.UnlockEffect }) effect.AddComponent<ParticleSystem>();

@@ -255,6 +255,21 @@ public class HeroTests
 		Assert.Equal("2/" + DataPool.weaponMaxLevel, panel.m_weaponPanel.m_levelLabel.text);
 	}
 
+	/// <summary>J40/J45: choosing a skill cell previews that skill on the hero's model (hero 4's third skill fires "skill3").</summary>
+	[Fact]
+	public void ChoosingASkillCell_PreviewsItOnTheModel()
+	{
+		var panel = OpenAvatarScreen();
+		Open("SkillBtn");
+
+		Do("tap SkillCell2/SkillToggle");
+
+		Animator model = panel.m_avatarModes[4].transform.GetChild(0).GetComponent<Animator>();
+		var triggers = typeof(Animator).GetField("m_triggers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.Contains("skill3", (System.Collections.Generic.HashSet<string>)triggers.GetValue(model));
+		Assert.Empty(EngineLoop.Errors);
+	}
+
 	[Fact]
 	public void SkillUnlock_PaysItsPriceAndIsSaved()
 	{
