@@ -45,7 +45,8 @@ namespace Host
             panel.items = new SimpleItemIcon[4];
             for (int i = 0; i < panel.items.Length; i++)
                 panel.items[i] = EngineLoop.Child(go, "Item" + i, typeof(SimpleItemIcon)).GetComponent<SimpleItemIcon>();
-            return go;
+            // Each star's link to its panel points at this panel, as the asset's link does.
+            return Scenes.LinkBack(go);
         }
 
         static GameObject LevelFailPanel()
@@ -111,5 +112,17 @@ namespace Host
         public string method;
 
         void OnClick() { target.SendMessage(method); }
+    }
+
+    /// <summary>A toggle of a hand-built prefab: its change calls the named method of the panel, as the
+    /// editor's toggle event does.</summary>
+    public class PanelToggle : MonoBehaviour
+    {
+        public GameObject target;
+        public string method;
+
+        public void Set(GameObject panel, string name) { target = panel; method = name; }
+
+        void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, () => target.SendMessage(method)); }
     }
 }

@@ -16,7 +16,9 @@ namespace Host
             Scenes.GlobalObjectParts.Add(go =>
             {
                 UI_Manager ui = go.GetComponent<UI_Manager>();
-                ui.PointOutPrefab = PointOut();
+                ui.PointOutPrefab = Popup("PointOut", typeof(PointOutScript));
+                UnityEngine.Object.DestroyImmediate(ui.m_ADimeGiftPanlePerfab);
+                ui.m_ADimeGiftPanlePerfab = Popup("ADimeGiftPanel", typeof(ADimeGiftPanel));
                 ui.m_congratulationToGetSource = Congratulations();
             });
         }
@@ -74,28 +76,35 @@ namespace Host
             panel.View.Buy.gameObject.AddComponent<UISprite>();
             panel.View.Buy.gameObject.AddComponent<BoxCollider>();
             panel.View.Currency.text = "";
-            EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController));
+            // The wing pack's turntable: one slot per hero's wings and its turn, at rest where WingsGiftController.Reset puts it.
+            GameObject nodes = EngineLoop.Child(panel.View.WingPakege, "AvatarNodes", typeof(WingsGiftController), typeof(TweenRotation));
+            for (int i = 1; i <= 5; i++) EngineLoop.Child(nodes, "Wing" + i);
+            TweenRotation turn = nodes.GetComponent<TweenRotation>();
+            turn.from.y = 360;
+            turn.to.y = 288;
+            turn.enabled = false;
             return go;
         }
 
-        /// <summary>The top-up prompt: one tween shows and hides it.</summary>
-        static GameObject PointOut()
+        /// <summary>A popup that its tween group shows and hides with one tween (the top-up prompt, the one-dime pack).</summary>
+        static GameObject Popup(string name, System.Type script)
         {
-            GameObject go = EngineLoop.Prefab("PointOut", typeof(PointOutScript), typeof(UI_TweenGroup), typeof(TweenScale));
+            GameObject go = EngineLoop.Prefab(name, script, typeof(UI_TweenGroup), typeof(TweenScale));
             TweenScale tween = go.GetComponent<TweenScale>();
             tween.duration = 0.2f;
             tween.enabled = false;
             UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
             Scenes.SetField(group, "m_tweeners", new UITweener[] { tween });
-            Scenes.SetField(go.GetComponent<PointOutScript>(), "m_tweenGroup", group);
+            Scenes.SetField(go.GetComponent(script), "m_tweenGroup", group);
             return go;
         }
 
-        /// <summary>The reward popup: its icons are made from an item icon prefab.</summary>
+        /// <summary>The reward popup: its icons are made from an item icon prefab. Tap: CongratulationsCloseBtn.</summary>
         static GameObject Congratulations()
         {
             GameObject go = EngineLoop.Prefab("CongratulationsToGet", typeof(UI_CongratulationsToGet));
             go.GetComponent<UI_CongratulationsToGet>().m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
+            HeroLayouts.Button(EngineLoop.Child(go, "CongratulationsCloseBtn", typeof(UIButton)), go, "OnClose");
             return go;
         }
     }

@@ -136,6 +136,9 @@ public class BattleRulesTests
 		foreach (GameObject[] slots in new[] { offer.avatars, offer.wings, offer.weapons })
 			models += System.Array.FindAll(slots, g => g.activeInHierarchy).Length;
 		Assert.Equal(1, models);
+		// Each offer button's name, tapped as the player types it, reaches the win screen's offer alone; unpaid, it stays.
+		foreach (string name in new[] { "buyAvatarBtn", "buyWingBtn", "buyWeaponBtn", "oneKeyLevelupBtn", "oneKeyStrengthenBtn" }) Do("tap " + name);
+		Assert.Equal(offered, offer.ItemStruck.showType);
 
 		AndroidJavaObject.PayAnswer = "1";
 		Do("tap " + shown.name);

@@ -36,6 +36,15 @@ public class HeroTests
 		Do("wait 1");
 	}
 
+	/// <summary>The hero screen's bottom button levels hero 4 up once it has its gold look (before, it sells the gold skin).</summary>
+	static UI_AvatarChoicePanel OpenLevelUp()
+	{
+		var panel = OpenAvatarScreen();
+		DataPool.Player.mainMenuAvatarModeIDs[0] = 1009;
+		Open("ActorBtn");
+		return panel;
+	}
+
 	static SheetManager.AvatarUpgradeRow UpgradeRow(int avatarID)
 	{
 		return SheetManager.AvatarUpgrade.FindByAvatarID_Level(avatarID, DataPool.Player.GetAvatar(avatarID).Level);
@@ -85,14 +94,14 @@ public class HeroTests
 		Do("wait 1");
 
 		Assert.NotNull(GameObject.Find("ActorBtn"));
+		Assert.NotNull(GameObject.Find("StartFightBtn"));
 	}
 
 	/// <summary>J41: each level up to the top pays its AvatarUpgrade row; at the top the screen still finds its row.</summary>
 	[Fact]
 	public void LevelUp_PaysTheTableCostOfEachLevelUpToTheTop()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		SetWallet(100000, 10000);
 		int gold = 100000, diamonds = 10000, max = AvatarData.GetMaxLevel();
 
@@ -100,7 +109,7 @@ public class HeroTests
 		{
 			SheetManager.AvatarUpgradeRow row = UpgradeRow(4);
 			if (row.UpgradeCostType == (int)WealthData.Type.Gold) gold -= row.UpgradeCost; else diamonds -= row.UpgradeCost;
-			panel.m_playerLevelUpView.ClickToLevelUp();
+			Do("tap BottomBtn");
 			Do("wait 1");
 			Assert.Equal(level + 1, (int)DataPool.Player.GetAvatar(4).Level);
 		}
@@ -115,12 +124,11 @@ public class HeroTests
 	[Fact]
 	public void LevelUp_WithTooLittleMoney_OpensTheTopUpPromptAndKeepsEverything()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		SetWallet(0, 0);
 		int level = DataPool.Player.GetAvatar(4).Level;
 
-		panel.m_playerLevelUpView.ClickToLevelUp();
+		Do("tap BottomBtn");
 		Do("wait 1");
 
 		Assert.Equal(level, (int)DataPool.Player.GetAvatar(4).Level);
@@ -132,12 +140,11 @@ public class HeroTests
 	[Fact]
 	public void LevelUp_AtTheMaxLevel_TakesNothing()
 	{
-		var panel = OpenAvatarScreen();
-		Open("ActorBtn");
+		var panel = OpenLevelUp();
 		DataPool.Player.GetAvatar(4).Level = AvatarData.GetMaxLevel();
 		SetWallet(100000, 10000);
 
-		panel.m_playerLevelUpView.ClickToLevelUp();
+		Do("tap BottomBtn");
 
 		Assert.Equal(AvatarData.GetMaxLevel(), (int)DataPool.Player.GetAvatar(4).Level);
 		Assert.Equal(100000, (int)DataPool.Player.Money);
@@ -248,6 +255,21 @@ public class HeroTests
 		Assert.Equal("2/" + DataPool.weaponMaxLevel, panel.m_weaponPanel.m_levelLabel.text);
 	}
 
+	/// <summary>J40/J45: choosing a skill cell previews that skill on the hero's model (hero 4's third skill fires "skill3").</summary>
+	[Fact]
+	public void ChoosingASkillCell_PreviewsItOnTheModel()
+	{
+		var panel = OpenAvatarScreen();
+		Open("SkillBtn");
+
+		Do("tap SkillCell2/SkillToggle");
+
+		Animator model = panel.m_avatarModes[4].transform.GetChild(0).GetComponent<Animator>();
+		var triggers = typeof(Animator).GetField("m_triggers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.Contains("skill3", (System.Collections.Generic.HashSet<string>)triggers.GetValue(model));
+		Assert.Empty(EngineLoop.Errors);
+	}
+
 	[Fact]
 	public void SkillUnlock_PaysItsPriceAndIsSaved()
 	{
@@ -319,6 +341,17 @@ public class HeroTests
 		Assert.Equal(UI_Manager.PanelType.LevelChoicePanel, UI_Manager.CurPanelType);
 	}
 
+	/// <summary>J46: back from the level map, the hero screen shows its start-fight button again, which opens the loadout again.</summary>
+	[Fact]
+	public void BackFromTheLevelMap_StartFightOpensTheLoadoutAgain()
+	{
+		OpenAvatarScreen();
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap ButtonReturn", "wait 2", "tap StartFightBtn", "wait 2" }) Do(line);
+
+		Assert.Equal(NodeType.RecommendMenu, DataPool.Instance.m_currentNode);
+		Assert.NotNull(GameObject.Find("RecommendStartFight"));
+	}
+
 	/// <summary>J47: picking heroes for a level. The level's detail panel (as the level map opens it) lists the heroes;
 	/// a hero's use button puts it in the free team slot, and the team is kept in the player's data.</summary>
 	[Fact]
@@ -326,12 +359,9 @@ public class HeroTests
 	{
 		OpenAvatarScreen();
 		DataPool.Player.AddNewAvatar(2);
-		UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).OpenSelectDetailLevel(101);
-		Do("wait 1");
+		// The level map's first level opens its detail; hero 2 is the second photo (the avatar order 4, 2, 3, 1, 5).
+		foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_1/BG", "wait 1", "tap Avatar1/useBtn" }) Do(line);
 		UI_LevelDetailPanel detail = UI_Manager.GetPanel<UI_LevelDetailPanel>(UI_Manager.PanelType.LevelDetailPanel);
-		AvatarViewComponent hero = detail.avatarPhotos.Find(p => p.curID == 2);
-
-		EventDelegate.Execute(hero.useBtn.onClick);
 
 		Assert.Equal(new[] { 4, 2 }, new[] { detail.usedAvatars[0].avatarID, detail.usedAvatars[1].avatarID });
 		Assert.Equal(new System.Collections.Generic.List<int> { 4, 2 }, DataPool.Player.m_usedAvatar);

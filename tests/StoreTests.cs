@@ -6,11 +6,6 @@ using Xunit;
 /// <summary>Issue 9: store, top-up prompt and billing, gift packs, online box, red packet and star boxes.</summary>
 public class StoreTests
 {
-    static void Call(object target, string method, params object[] args)
-    {
-        target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
-    }
-
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
@@ -52,20 +47,21 @@ public class StoreTests
         return manager;
     }
 
+    /// <summary>J43: a hero whose gold weapon is at the top is offered its wings in the loadout; they are real money,
+    /// unpaid until the test's own paid answer.</summary>
     [Fact]
     public void J43_ARealMoneyWingAnswersUnpaidThenTheTestsPaidAnswerGrantsIt()
     {
-        Start(0, 0);
-        RecommendViewScript offer = EngineLoop.Prefab("RecommendView", typeof(RecommendViewScript)).GetComponent<RecommendViewScript>();
-        Set(offer, "avatarNumber", 1);
-
-        Call(offer, "BuyWing");
-        Assert.Equal(0, DataPool.Player.m_wingsLevel[0]);
+        StartTests.EnterMainMenu();
+        DataPool.Player.m_moneyWeaponLevel[3] = DataPool.weaponMaxLevel;
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendCheckBtn" }) Do(line);
+        Assert.Equal(0, DataPool.Player.m_wingsLevel[3]);
         Assert.False(DataPool.Instance.m_isRecharging);
 
         AndroidJavaObject.PayAnswer = "1";
-        Call(offer, "BuyWing");
-        Assert.Equal(1, DataPool.Player.m_wingsLevel[0]);
+        Do("tap RecommendCheckBtn");
+        Assert.Equal(1, DataPool.Player.m_wingsLevel[3]);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     /// <summary>J48: the currency bar's +gold opens the store; its first gold tile (Store row 1) shows its price and goes
@@ -88,47 +84,69 @@ public class StoreTests
         Assert.Equal(gold + 1000, (int)DataPool.Player.Money);
     }
 
+    /// <summary>J49: hero 3 costs more diamonds than a new player holds; the hero screen's buy opens the top-up prompt,
+    /// unpaid until the phone answers paid, and then the retry buys the hero once.</summary>
     [Fact]
     public void J49_TheTopUpIsUnpaidUntilThePhoneAnswersPaidThenTheRetryRunsOnce()
     {
-        Start(0, 0);
-        int retries = 0;
-        PointOutScript.ShowHint(WealthData.Type.Diamond, -50);
+        StartTests.EnterMainMenu();
+        int diamonds = DataPool.Player.RMB, price = SheetManager.AvatarBasic.FindByID(3).BuyPrice;
+        foreach (string line in new[] { "tap AvatarIcon3", "wait 1", "tap BottomBtn", "tap buyBtn" }) Do(line);
 
-        PointOutScript.onStaticBuyClick();
-
-        Assert.Equal(0, (int)DataPool.Player.RMB);
+        Assert.Equal(diamonds, (int)DataPool.Player.RMB);
         Assert.False(DataPool.Instance.m_isRecharging);
         Assert.NotNull(DataPool.m_PointOutScript);
 
-        DataPool.OnBuySucess = () => retries++;
         AndroidJavaObject.PayAnswer = "1";
-        PointOutScript.onStaticBuyClick();
+        Do("tap buyBtn");
 
-        Assert.Equal(300, (int)DataPool.Player.RMB);
-        Assert.Empty(EngineLoop.Errors);
-        Assert.Equal(1, retries);
+        Assert.True(DataPool.Player.ContainAvatar(3));
+        Assert.Equal(diamonds + 300 - price, (int)DataPool.Player.RMB);
         Assert.Null(DataPool.OnBuySucess);
         Assert.Null(DataPool.m_PointOutScript);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
     public void J50_AFixedPackAnswersUnpaidThenIsGrantedOnceWhenPaid()
     {
-        UI_Manager manager = Start(0, 0);
-        manager.m_weaponGiftPanelPrefab = EngineLoop.Prefab("WeaponGiftPanel", typeof(UI_GiftWeaponPanel));
-        UI_Manager.ChangePanel(UI_Manager.PanelType.WeaponGiftPanel);
+        // The weapon pack's public call for level 104 (nothing in the game calls it yet) shows it on the main menu.
+        StartTests.EnterMainMenu();
+        int gold = DataPool.Player.Money;
+        Assert.True(AutoPopupGifts.PopupWeaponGift(104));
         UI_GiftWeaponPanel pack = UI_Manager.GetPanel<UI_GiftWeaponPanel>(UI_Manager.PanelType.WeaponGiftPanel);
 
         Click(pack.m_button);
         Assert.False(DataPool.Instance.m_isRecharging);
-        Assert.Equal(0, (int)DataPool.Player.Money);
+        Assert.Equal(gold, (int)DataPool.Player.Money);
 
         AndroidJavaObject.PayAnswer = "1";
         Click(pack.m_button);
         Click(pack.m_button);
-        Assert.Equal(3000, (int)DataPool.Player.Money);
+        Assert.Equal(gold + 3000, (int)DataPool.Player.Money);
         Assert.Contains(UI_GiftWeaponPanel.m_id, DataPool.Player.ThlbColled);
+        // The reward popup shows what came and closes by its button.
+        Do("tap CongratulationsCloseBtn");
+        Assert.Null(GameObject.Find("CongratulationsToGet(Clone)"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    /// <summary>J50: the one-dime pack (its public call; nothing in the game calls it yet) closes after its buy button,
+    /// unpaid with nothing given, paid with its gold.</summary>
+    [Fact]
+    public void J50_TheOneDimePackClosesAfterItsBuyAndGivesItsGoldOnlyWhenPaid()
+    {
+        StartTests.EnterMainMenu();
+        int gold = DataPool.Player.Money;
+        Click(ADimeGiftPanel.Show().buyButton);
+        Do("wait 1");
+        Assert.Equal(gold, (int)DataPool.Player.Money);
+        Assert.Null(Object.FindObjectOfType<ADimeGiftPanel>());
+
+        AndroidJavaObject.PayAnswer = "1";
+        Click(ADimeGiftPanel.Show().buyButton);
+        Assert.Equal(gold + 2000, (int)DataPool.Player.Money);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
@@ -142,6 +160,7 @@ public class StoreTests
         DataPool.Instance.RechargeBegin(9, 1, 30);
         Assert.Equal(30, DataPool.Player.VIPRemainingDay);
         Assert.Equal(300, (int)DataPool.Player.RMB);
+        Assert.Empty(EngineLoop.Errors);
 
         // Two calendar days later the game opens again.
         DataPool.Player.GlobalLastRefreshTime = DataPool.Instance.GetNowTime() - 2 * 86400;
@@ -199,6 +218,24 @@ public class StoreTests
         Do("tap Buy");
         AndroidJavaObject.PayAnswer = "0";
         Assert.Equal(diamonds + 1000, (int)DataPool.Player.RMB);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    /// <summary>J50: the wing screen's shortcut opens the wing pack with its turntable of wings; its return goes back,
+    /// and the pack, paid, gives each hero its wings.</summary>
+    [Fact]
+    public void J50_TheWingGiftButtonOpensTheWingPackWhichGivesTheWingsWhenPaid()
+    {
+        StartTests.EnterMainMenu();
+        foreach (string line in new[] { "tap WingsBtn", "wait 1", "tap m_wingGiftBtn", "wait 4" }) Do(line);
+        Assert.Equal(GIFTPAKEGE.WING, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
+        Do("tap GiftReturnBtn");
+        Assert.Equal(UI_Manager.PanelType.ChoiceAvatarPanel, UI_Manager.CurPanelType);
+
+        Do("tap m_wingGiftBtn");
+        AndroidJavaObject.PayAnswer = "1";
+        Do("tap Buy");
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, DataPool.Player.m_wingsLevel);
         Assert.Empty(EngineLoop.Errors);
     }
 
