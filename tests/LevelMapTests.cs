@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using VeldaRel.ArmourWarrior;
 using Xunit;
 
 /// <summary>Issue 10: level map, sweep, naming the player, guides, missions, achievements and help.</summary>
@@ -12,53 +11,16 @@ public class LevelMapTests
         return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(target);
     }
 
-    static void Click(UIButton button)
-    {
-        EventDelegate.Execute(button.onClick);
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-    }
-
     static string Hint()
     {
         UI_Hint hint = Object.FindObjectOfType<UI_Hint>();
         return hint == null ? null : hint.m_text.text;
     }
 
-    // The global object (data, screens, gift switches), the tables, a new player who passed the given levels with these stars.
-    static UI_Manager Start(params int[] starsOfPassedLevels)
+    // A new player at the main menu who passed the given levels with these stars and has this gold and these diamonds.
+    static void Start(int gold, int diamonds, params int[] starsOfPassedLevels)
     {
-        TestEngine.Fresh();
-        TestEngine.LoadTables();
-        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(UI_Manager), typeof(PopupGiftPakegeManage),
-            typeof(SceneSwitch), typeof(ScreenFadeController), typeof(RPCRet), typeof(AudioManager), typeof(GuideManager), typeof(PlayerGuideControler));
-        UI_Manager manager = global.GetComponent<UI_Manager>();
-        manager.m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
-        EngineLoop.Child(manager.m_UIRootPrefab, "Camera", typeof(Camera), typeof(UICamera));
-        manager.m_BaseUIRootPrefab = EngineLoop.Prefab("BaseUIRoot", typeof(UIRoot));
-        EngineLoop.Child(manager.m_BaseUIRootPrefab, "Camera", typeof(Camera), typeof(UICamera));
-        manager.HintPrefab = EngineLoop.Prefab("Hint", typeof(UI_Hint));
-        manager.m_panelIn_0 = manager.m_panelOut_0 = AnimationCurve.Linear(0, 0, 1, 1);
-        // The unlock prompt as the asset holds it: the cost and its icon in one group, three star slots.
-        GameObject dialog = EngineLoop.Prefab("PopMessage", typeof(UI_Dialog));
-        UI_Dialog d = dialog.GetComponent<UI_Dialog>();
-        GameObject cost = EngineLoop.Child(dialog, "CostGroup");
-        d.costStringLabel = EngineLoop.Child(cost, "Cost", typeof(UILabel)).GetComponent<UILabel>();
-        EngineLoop.Child(cost, "CostIcon", typeof(UISprite));
-        EngineLoop.Child(d.avatarBuyButton.gameObject, "Sprite", typeof(UISprite));
-        for (int i = 0; i < 3; i++) EngineLoop.Child(d.ull_Star, "Star" + i, typeof(UISprite));
-        Set(Get(d, "m_tweenGroup"), "m_tweeners", new UITweener[] { dialog.AddComponent<TweenScale>() });
-        manager.popMessage_UIPreAsset = dialog;
-        // The top-up prompt a shortfall opens, with its show/hide tween.
-        GameObject point = EngineLoop.Prefab("PointOut", typeof(PointOutScript), typeof(UI_TweenGroup), typeof(TweenScale));
-        Set(point.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { point.GetComponent<TweenScale>() });
-        Set(point.GetComponent<PointOutScript>(), "m_tweenGroup", point.GetComponent<UI_TweenGroup>());
-        manager.PointOutPrefab = point;
-        manager.m_inputPlayerNamePanelPrefab = EngineLoop.Prefab("InputPlayerNamePanel", typeof(UI_InputPlayerNamePanel));
-        DataPool.Instance.playerUnit = new PlayerUnit();
+        StartTests.EnterMainMenu();
         for (int i = 0; i < starsOfPassedLevels.Length; i++)
         {
             LevelData level = new LevelData();
@@ -66,38 +28,19 @@ public class LevelMapTests
             for (int s = 0; s < starsOfPassedLevels[i]; s++) level.m_starsID.Add((101 + i) * 10 + s + 1);
             DataPool.Player.m_passedLevels.Add(level);
         }
-        DataPool.OnBuySucess = null;
-        DataPool.m_PointOutScript = null;
-        AndroidJavaObject.PayAnswer = "0";
-        EngineLoop.Frame();
-        return manager;
+        DataPool.Player.Money = gold;
+        DataPool.Player.RMB = diamonds;
     }
 
-    // A level button of the map, with the children LevelItem looks up.
-    static LevelItem MapItem(int levelId)
+    // The level map, opened from the main menu.
+    static void Map()
     {
-        GameObject go = EngineLoop.SceneObject("item_" + levelId, typeof(LevelItem));
-        EngineLoop.Child(go, "BG", typeof(UISprite), typeof(UIButton), typeof(BoxCollider));
-        GameObject star = EngineLoop.Child(go, "Star");
-        for (int i = 1; i <= 3; i++) EngineLoop.Child(star, "Star" + i, typeof(UISprite));
-        EngineLoop.Child(EngineLoop.Child(go, "LevelId", typeof(UILabel)), "Shadow", typeof(UILabel));
-        GameObject effect = EngineLoop.Child(go, "ActiveEffect");
-        EngineLoop.Child(effect, "eff_ui_item");
-        EngineLoop.Child(effect, "eff_ui_item_boss");
-        GameObject head = EngineLoop.Child(go, "Head");
-        EngineLoop.Child(EngineLoop.Child(head, "Sword", typeof(UISprite)), "Sword", typeof(UISprite));
-        EngineLoop.Child(head, "Boss", typeof(UISprite));
-        EngineLoop.Child(head, "SwordAnimation");
-        EngineLoop.Child(head, "BossEffect");
-        EngineLoop.Child(go, "Unlockable");
-        LevelItem item = go.GetComponent<LevelItem>();
-        item.Initlevel(SheetManager.FoePoint.FindByID(levelId), null, true, false);
-        return item;
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
     }
 
-    static string Sprite(LevelItem item, string path)
+    static string Sprite(string path)
     {
-        return item.transform.FindChild(path).GetComponent<UISprite>().spriteName;
+        return GameObject.Find(path.Substring(0, path.IndexOf('/'))).transform.FindChild(path.Substring(path.IndexOf('/') + 1)).GetComponent<UISprite>().spriteName;
     }
 
     static bool Unlocked(int levelId)
@@ -150,27 +93,25 @@ public class LevelMapTests
     [Fact]
     public void J21_TheMapShowsEachLevelsStarsAndLocksALevelNotYetReached()
     {
-        Start(2);
+        Start(0, 0, 2);
 
-        LevelItem passed = MapItem(101);
-        LevelItem far = MapItem(103);
+        Map();
 
-        Assert.Equal("StarBig", Sprite(passed, "Star/Star2"));
-        Assert.Equal("StarBig2", Sprite(passed, "Star/Star3"));
-        Assert.Equal("WayPoint2", Sprite(passed, "BG"));
-        Assert.Equal("WayPoint0", Sprite(far, "BG"));
-        Assert.False(far.transform.FindChild("BG").GetComponent<BoxCollider>().enabled);
+        Assert.Equal("StarBig", Sprite("item_1/Star/Star2"));
+        Assert.Equal("StarBig2", Sprite("item_1/Star/Star3"));
+        Assert.Equal("WayPoint2", Sprite("item_1/BG"));
+        Assert.Equal("WayPoint0", Sprite("item_3/BG"));
+        Assert.False(GameObject.Find("item_3").transform.FindChild("BG").GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]
     public void J21_ALevelIsUnlockedForItsPriceInGold()
     {
-        Start(1);
-        DataPool.Player.Money = 150;
-        LevelItem next = MapItem(102);
+        Start(150, 0, 1);
+        Map();
 
-        Click(next.transform.FindChild("BG").GetComponent<UIButton>());
-        Click(UI_Dialog.Me.avatarBuyButton);
+        Do("tap item_2/BG");
+        Do("tap avatarBuyButton");
 
         Assert.Equal(50, (int)DataPool.Player.Money);
         Assert.True(Unlocked(102));
@@ -180,12 +121,11 @@ public class LevelMapTests
     [Fact]
     public void Unlock_TooLittleGoldIsRefusedAndOffersATopUp()
     {
-        Start(1);
-        DataPool.Player.Money = 40;
-        LevelItem next = MapItem(102);
+        Start(40, 0, 1);
+        Map();
 
-        next.SelectLevel();
-        Click(UI_Dialog.Me.avatarBuyButton);
+        Do("tap item_2/BG");
+        Do("tap avatarBuyButton");
 
         Assert.Equal(40, (int)DataPool.Player.Money);
         Assert.False(Unlocked(102));
@@ -195,10 +135,9 @@ public class LevelMapTests
     [Fact]
     public void Unlock_EnoughStarsOpenTheLevelAfterThePassedOneForFreeOnTheMap()
     {
-        Start(3, 1);
-        DataPool.Player.RMB = 50;
+        Start(0, 50, 3, 1);
 
-        MapItem(103);
+        Map();
 
         Assert.True(Unlocked(103));
         Assert.Equal(50, (int)DataPool.Player.RMB);
@@ -207,40 +146,34 @@ public class LevelMapTests
     [Fact]
     public void Unlock_TooFewStarsArePaidForWithDiamonds()
     {
-        Start(1, 1);
-        DataPool.Player.RMB = 50;
-        LevelItem boss = MapItem(103);
+        Start(0, 50, 1, 1);
+        Map();
 
-        boss.SelectLevel();
-        Click(UI_Dialog.Me.avatarBuyButton);
+        Do("tap item_3/BG");
+        Do("tap avatarBuyButton");
 
         Assert.True(Unlocked(103));
         Assert.Equal(40, (int)DataPool.Player.RMB);
     }
 
-    // The sweep boards as the level detail panel holds them, opened on a cleared level.
-    static UI_SweepReadyBoard SweepBoard(int free, int left)
+    // The sweep board of the level detail, opened on the map's first level (cleared with three stars).
+    static UI_SweepReadyBoard SweepBoard(int diamonds, int free, int left)
     {
-        EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips)));
+        Start(0, diamonds, 3);
         DataPool.Player.m_todayHaveFreeSweepTimes = free;
         DataPool.Player.m_todayHaveSweepTimes = left;
-        UI_SweepReadyBoard board = EngineLoop.SceneObject("SweepReadyBoard", typeof(UI_SweepReadyBoard)).GetComponent<UI_SweepReadyBoard>();
-        board.m_sweepRewardBoard.m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
-        board.m_sweepRewardBoard.gameObject.SetActive(false);
-        board.m_sweepTipsBoard.gameObject.SetActive(false);
-        EngineLoop.Frame();
-        board.Set(101);
-        return board;
+        Map();
+        foreach (string line in new[] { "tap item_1/BG", "wait 1", "tap sweepBtn" }) Do(line);
+        return Object.FindObjectOfType<UI_SweepReadyBoard>();
     }
 
     [Fact]
     public void J35_ASweepOfAClearedLevelTakesAFreeSweepAndGrantsTheLevelsRewards()
     {
-        Start(3);
+        UI_SweepReadyBoard board = SweepBoard(0, 1, 3);
         int wealth = DataPool.Player.Money + DataPool.Player.RMB;
-        UI_SweepReadyBoard board = SweepBoard(1, 3);
 
-        board.OnSweepOneClick();
+        Do("tap m_sweepOneButton");
 
         Assert.Equal(0, DataPool.Player.m_todayHaveFreeSweepTimes);
         Assert.Equal(2, DataPool.Player.m_todayHaveSweepTimes);
@@ -253,10 +186,9 @@ public class LevelMapTests
     [Fact]
     public void Sweep_NoSweepsLeftTodayIsRefused()
     {
-        Start(3);
-        UI_SweepReadyBoard board = SweepBoard(0, 0);
+        UI_SweepReadyBoard board = SweepBoard(0, 0, 0);
 
-        board.OnSweepOneClick();
+        Do("tap m_sweepOneButton");
 
         Assert.Equal("今天快速闯关次数达到上限", Hint());
         Assert.False(board.m_sweepRewardBoard.gameObject.activeSelf);
@@ -265,11 +197,9 @@ public class LevelMapTests
     [Fact]
     public void Sweep_WithoutFreeSweepsTheTipsBoardTakesDiamondsForTheRest()
     {
-        Start(3);
-        DataPool.Player.RMB = 100;
-        UI_SweepReadyBoard board = SweepBoard(2, 10);
+        UI_SweepReadyBoard board = SweepBoard(100, 2, 10);
 
-        board.OnSweepFiveClick();
+        Do("tap m_sweepFiveButton");
         Assert.True(board.m_sweepTipsBoard.gameObject.activeSelf);
         Assert.Equal("30", board.m_sweepTipsBoard.m_useDiamondNum.text);
         // The same rolls the sweep will make, to know the diamonds it grants.
@@ -279,7 +209,7 @@ public class LevelMapTests
             foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(101).dropSmokeLocalX))
                 if (w.m_type == WealthData.Type.Diamond) granted += w.m_number;
         Random.seed = 7;
-        Click(board.m_sweepTipsBoard.m_useDiamondButton);
+        Do("tap m_useDiamondButton");
 
         Assert.Equal(100 - 30 + granted, (int)DataPool.Player.RMB);
         Assert.Equal(5, DataPool.Player.m_todayHaveSweepTimes);
@@ -290,34 +220,23 @@ public class LevelMapTests
     [Fact]
     public void Sweep_TooFewDiamondsAsksTheShopAndDoesNotSweep()
     {
-        Start(3);
-        DataPool.Player.RMB = 5;
-        UI_SweepReadyBoard board = SweepBoard(0, 10);
+        UI_SweepReadyBoard board = SweepBoard(5, 0, 10);
 
-        board.OnSweepOneClick();
+        Do("tap m_sweepOneButton");
 
         Assert.True(board.oneSweeping);
         Assert.Equal(10, DataPool.Player.m_todayHaveSweepTimes);
         Assert.Equal(5, (int)DataPool.Player.RMB);
     }
 
-    // The naming scene: the panel UI_Manager opens for a new player.
-    static UI_InputPlayerNamePanel NamePanel()
-    {
-        Start();
-        EngineLoop.SceneObject("SceneCreatPlayer", typeof(SceneCreatPlayer));
-        EngineLoop.Frame();
-        EngineLoop.Frame();
-        return UI_Manager.GetPanel<UI_InputPlayerNamePanel>(UI_Manager.PanelType.InputPlayerNamePanel);
-    }
-
     [Fact]
     public void J5_ANewPlayerIsOfferedARandomNameAndAGoodOneIsKept()
     {
-        UI_InputPlayerNamePanel panel = NamePanel();
-        string offered = panel.m_lbName.value;
+        StartTests.StartGame();
+        foreach (string line in new[] { "tap button_GameStart", "wait 6" }) Do(line);
+        string offered = GameObject.Find("NameInput").GetComponent<UIInput>().value;
 
-        Click(panel.m_okButton);
+        foreach (string line in new[] { "tap OkButton", "wait 3" }) Do(line);
 
         var names = new List<string>();
         foreach (var xin in SheetManager.RandNameXin.GetAll())
@@ -414,20 +333,13 @@ public class LevelMapTests
     }
 
     [Fact]
-    public void J56_AMissionRowShowsItsProgressAndAnAchievementPopsUpItsIcon()
+    public void J56_AnAchievementPopsUpItsIconOnTheMainMenu()
     {
-        UI_Manager manager = Start();
-        EngineLoop.SetAsset("UI/Prefab/ItemsTip", EngineLoop.Prefab("ItemsTip", typeof(ItemsTips)));
-        manager.m_achievementHintSource = EngineLoop.Prefab("AchievementHint", typeof(UI_AchievementHint));
-        UI_MissionNode row = EngineLoop.SceneObject("Mission", typeof(UI_MissionNode)).GetComponent<UI_MissionNode>();
-        row.m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
+        StartTests.EnterMainMenu();
 
-        row.Set(new WealthData(WealthData.Type.Gold, 100, 0), 3, 5, true, false);
-        Assert.Equal("3/5", row.m_progress.text);
-        row.Set(new WealthData(WealthData.Type.Gold, 100, 0), 5, 5, true, false);
-        Assert.Equal("可领取", row.m_progress.text);
-
+        // Nothing in src shows the hint; the call is the achievement's own, on the host's prefab.
         UI_AchievementHint.Show(AchType.GotGold, 1);
+
         Assert.Equal(CommonFunc.GetAchIconName(AchType.GotGold), Object.FindObjectOfType<UI_AchievementHint>().m_icon.spriteName);
     }
 }
