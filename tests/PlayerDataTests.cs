@@ -7,30 +7,10 @@ using Xunit;
 /// </summary>
 public class PlayerDataTests
 {
-	/// <summary>The global object's part of SceneWelcome.Awake: tables, the enter-game request, the repeating save.</summary>
-	static DataPool StartGame()
-	{
-		TestEngine.LoadTables();
-		EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCCall));
-		SingletonBehaviour<RPCCall>.Instance.rpcEnterGame();
-		SingletonBehaviour<DataPool>.Instance.StartSaveData();
-		SingletonBehaviour<DataPool>.Instance.isPlayerUnitInit = true;
-		return DataPool.Instance;
-	}
-
-	/// <summary>The next run of the game: the same save folder, nothing else kept.</summary>
-	static void Restart()
-	{
-		string saveFolder = Application.persistentDataPath;
-		TestEngine.Fresh();
-		Application.persistentDataPath = saveFolder;
-	}
-
 	[Fact]
 	public void ProgressSavedInOneRunIsReadBackInTheNext()
 	{
-		TestEngine.Fresh();
-		StartGame();
+		StartTests.StartGame();
 		int gold = DataPool.Player.Money;
 		int diamonds = DataPool.Player.RMB;
 		DataPool.Player.AddMoney(500, AnalyzeType.Unknow);
@@ -39,8 +19,8 @@ public class PlayerDataTests
 		DataPool.Player.AddNewAvatar(2);
 		EngineLoop.Run(7f);
 
-		Restart();
-		StartGame();
+		// The next run of the game: the same save folder, nothing else kept.
+		StartTests.StartGame(Application.persistentDataPath);
 		Assert.Equal(gold + 500, (int)DataPool.Player.Money);
 		Assert.Equal(diamonds + 30, (int)DataPool.Player.RMB);
 		Assert.True(DataPool.Player.ContainAvatar(2));
@@ -51,23 +31,21 @@ public class PlayerDataTests
 	[Fact]
 	public void TheSaveOnQuitKeepsWhatTheRepeatingSaveHasNotYetWritten()
 	{
-		TestEngine.Fresh();
-		StartGame();
+		StartTests.StartGame();
 		int gold = DataPool.Player.Money;
 		EngineLoop.Run(0.5f);
 		DataPool.Player.AddMoney(123, AnalyzeType.Unknow);
 		EngineLoop.Quit();
 
-		Restart();
-		StartGame();
+		// The next run of the game: the same save folder, nothing else kept.
+		StartTests.StartGame(Application.persistentDataPath);
 		Assert.Equal(gold + 123, (int)DataPool.Player.Money);
 	}
 
 	[Fact]
 	public void SpendingMoreGoldThanThePlayerHasIsRefused()
 	{
-		TestEngine.Fresh();
-		StartGame();
+		StartTests.StartGame();
 		int gold = DataPool.Player.Money;
 
 		bool spent = DataPool.Player.AddWealth(new WealthData(WealthData.Type.Gold, -(gold + 1), 0), AnalyzeType.BuyItem);
@@ -81,8 +59,8 @@ public class PlayerDataTests
 	[Fact]
 	public void StaminaGrowsBackAfterTheSetSeconds()
 	{
-		TestEngine.Fresh();
-		DataPool pool = StartGame();
+		StartTests.StartGame();
+		DataPool pool = DataPool.Instance;
 		DataPool.Player.AddPower(-5, AnalyzeType.Unknow);
 		int power = DataPool.Player.Power;
 		Assert.Equal(pool.PowerMax - 5, power);
@@ -99,8 +77,8 @@ public class PlayerDataTests
 	[Fact]
 	public void StaminaStopsGrowingAtItsMaximum()
 	{
-		TestEngine.Fresh();
-		DataPool pool = StartGame();
+		StartTests.StartGame();
+		DataPool pool = DataPool.Instance;
 		DataPool.Player.AddPower(-1, AnalyzeType.Unknow);
 		DataPool.Player.LastAutoAddPowerTime = pool.GetNowTime() - 10 * pool.PowerAutoAddEspSecond;
 		EngineLoop.Run(3f);
@@ -110,8 +88,7 @@ public class PlayerDataTests
 	[Fact]
 	public void AHeroGainsALevelWhenItsExperiencePassesTheLevelTable()
 	{
-		TestEngine.Fresh();
-		StartGame();
+		StartTests.StartGame();
 		DataPool.Player.AddNewAvatar(4);
 		AvatarData hero = DataPool.Player.GetAvatar(4);
 		int need = SheetManager.AvatarLevelExp.FindByLevel(1).Exp;
@@ -129,8 +106,7 @@ public class PlayerDataTests
 	[Fact]
 	public void ExperienceStopsAtTheLastLevelOfTheTable()
 	{
-		TestEngine.Fresh();
-		StartGame();
+		StartTests.StartGame();
 		DataPool.Player.AddNewAvatar(4);
 		AvatarData hero = DataPool.Player.GetAvatar(4);
 

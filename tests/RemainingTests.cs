@@ -31,6 +31,8 @@ public class RemainingTests
         return d;
     }
 
+    static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }
+
     static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Frame(0.25f); }
 
     [Fact]
@@ -116,32 +118,26 @@ public class RemainingTests
     [Fact]
     public void TweenGroup_SetAllDelayHoldsEveryTweenBackAlike()
     {
-        TestEngine.Fresh();
-        GameObject go = EngineLoop.SceneObject("Group", typeof(UI_TweenGroup));
-        TweenPosition a = EngineLoop.Child(go, "A", typeof(TweenPosition)).GetComponent<TweenPosition>();
-        TweenPosition b = EngineLoop.Child(go, "B", typeof(TweenPosition)).GetComponent<TweenPosition>();
-        a.to = b.to = new Vector3(10f, 0f, 0f);
-        UI_TweenGroup group = go.GetComponent<UI_TweenGroup>();
-        typeof(UI_TweenGroup).GetField("m_tweeners", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(group, new UITweener[] { a, b });
+        // The flying currency icon's public call (nothing in src calls it) on the host's global object.
+        StartTests.StartGame();
+        UI_Manager.CreateFloatingWealthIcon("Gold", 0.5f, Vector3.zero, new Vector3(10f, 0f, 0f));
+        GameObject icon = GameObject.Find("FloatingWealth(Clone)");
 
-        group.SetAllDelay(0.5f);
-        group.ResetToBeginning();
-        group.PlayForward();
-        Frames(2);
-        Assert.Equal(0f, a.transform.localPosition.x);
-        Frames(2);
-        Assert.Equal(5f, a.transform.localPosition.x, 3);
-        Assert.Equal(5f, b.transform.localPosition.x, 3);
+        Do("wait 0.4");
+        Assert.Equal(0f, icon.transform.localPosition.x);
+        Do("wait 0.6");
+        Assert.Equal(5f, icon.transform.localPosition.x, 0);
+        Assert.Equal(icon.GetComponent<TweenPosition>().tweenFactor, icon.GetComponent<TweenScale>().tweenFactor, 3);
+        Do("wait 1");
+        Assert.Null(GameObject.Find("FloatingWealth(Clone)"));
     }
 
     [Fact]
     public void EffectManager_ShowsTheTableEffectUnderTheParentForItsDuration()
     {
-        TestEngine.Fresh();
-        TestEngine.LoadTables();
-        // Effect 1 of EffectProp names Effects/hit; its prefab carries a particle system of 5 s.
-        EngineLoop.SetAsset("Prefab/Effect/Effects/hit", EngineLoop.Prefab("hit", typeof(ParticleSystem)));
-        EffectManager manager = EngineLoop.SceneObject("Effects", typeof(EffectManager)).GetComponent<EffectManager>();
+        // Effect 1 of EffectProp names Effects/hit; its art carries a particle system of 5 s. Nothing in src shows it yet.
+        StartTests.StartGame();
+        EffectManager manager = EffectManager.Instance;
         Transform parent = new GameObject("Hero").transform;
 
         manager.StartCoroutine(manager.ShowEffect(1, parent));
@@ -149,7 +145,7 @@ public class RemainingTests
         EngineLoop.Frame();
         Assert.Equal(2, parent.childCount);
         Assert.Equal(Vector3.zero, parent.GetChild(0).localPosition);
-        EngineLoop.Run(5.1f);
+        Do("wait 5.1");
         Assert.Equal(0, parent.childCount);
         Assert.Empty(EngineLoop.Errors);
     }
@@ -157,10 +153,7 @@ public class RemainingTests
     [Fact]
     public void TypeEntityID_NumbersGoOnFromThePlayersSavedLastID()
     {
-        TestEngine.Fresh();
-        TestEngine.LoadTables();
-        EngineLoop.SceneObject("GlobalObject", typeof(DataPool));
-        DataPool.Instance.playerUnit = new PlayerUnit();
+        StartTests.StartGame();
         DataPool.Instance.playerUnit.TypeEntityIDLastID = "41";
         // A new start of the program: the counter is read again from the player.
         typeof(TypeEntityID).GetField("LastID", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
@@ -173,7 +166,7 @@ public class RemainingTests
     [Fact]
     public void J62_QueuedPrefabsLoadFromTheirBundlesOneByOne()
     {
-        TestEngine.Fresh();
+        StartTests.StartGame();
         RuntimePlatform platform = Application.platform;
         Directory.CreateDirectory(Application.streamingAssetsPath);
         string bundle = Path.Combine(Application.streamingAssetsPath, "UI_ShopPanel.assetbundle");
@@ -181,13 +174,13 @@ public class RemainingTests
         try
         {
             Application.platform = RuntimePlatform.LinuxPlayer;
-            ResourceManager manager = EngineLoop.SceneObject("GlobalObject", typeof(ResourceManager)).GetComponent<ResourceManager>();
+            ResourceManager manager = GameObject.Find("GlobalObject").GetComponent<ResourceManager>();
             int called = 0;
             manager.LoadPrefab("UI_ShopPanel", () => called++);
             manager.LoadPrefab("UI_ShopPanel", () => called++);
             Assert.Equal(1, manager.loadingPrefabQueueCount);
 
-            EngineLoop.Run(0.2f);
+            Do("wait 0.2");
 
             Assert.Equal(0, manager.loadingPrefabQueueCount);
             Assert.Equal(1, called);
@@ -204,19 +197,19 @@ public class RemainingTests
     [Fact]
     public void J62_TheDownloadQueueFetchesEachBundleOnce()
     {
-        TestEngine.Fresh();
+        StartTests.StartGame();
         Directory.CreateDirectory(Application.streamingAssetsPath);
         string bundle = Path.Combine(Application.streamingAssetsPath, "Battle01.assetbundle");
         File.WriteAllText(bundle, "");
         try
         {
-            ResourceManager manager = EngineLoop.SceneObject("GlobalObject", typeof(ResourceManager)).GetComponent<ResourceManager>();
+            ResourceManager manager = GameObject.Find("GlobalObject").GetComponent<ResourceManager>();
             manager.DownloadAssetBundle("Battle01");
             manager.DownloadAssetBundle("Battle01");
             Assert.Equal(1, manager.downloadQueueCount);
             Assert.True(manager.CheckHaveAssetBundle("Battle01"));
 
-            EngineLoop.Run(0.2f);
+            Do("wait 0.2");
 
             Assert.Equal(0, manager.downloadQueueCount);
             Assert.Empty(EngineLoop.Errors);

@@ -16,31 +16,10 @@ public class ServicesTests
         typeof(SheetManager).GetProperty(name).GetValue(null);
     }
 
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-    }
-
-    static string Shipped(string name)
-    {
-        return File.ReadAllText(Path.Combine(Application.resourcesPath, "UI/sheetdata/" + name + ".txt"));
-    }
-
-    // The global object as SceneWelcome makes it, with the services these jobs use and a new player.
-    static GameObject GlobalObject()
-    {
-        TestEngine.LoadTables();
-        GameObject go = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCRet), typeof(ServerDataManager), typeof(DataPersistence), typeof(AudioManager), typeof(AndroidBackButtonClick));
-        DataPool.Instance.playerUnit = new PlayerUnit();
-        return go;
-    }
-
     [Fact]
     public void J6_PlayByTableIdPlaysMusicAndMutedEffects()
     {
-        TestEngine.Fresh();
-        LoadTable("Audios", Shipped("Audios"));
-        EngineLoop.SceneObject("GlobalObject", typeof(AudioManager));
+        StartTests.StartGame();
         // The click's clip as the art holds it: one second long (a blank clip of length 0 would hide its source at once).
         AudioClip click = new AudioClip();
         typeof(AudioClip).GetField("m_length", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(click, 1f);
@@ -52,7 +31,7 @@ public class ServicesTests
 
         AudioSource[] sources = Object.FindObjectsOfType<AudioSource>();
         AudioSource music = sources.Single(s => s.loop);
-        AudioSource effect = sources.Single(s => !s.loop);
+        AudioSource effect = sources.Single(s => s.clip == click);
         Assert.True(AudioManager.CheckMusicOnPlaying(300));
         Assert.False(music.mute);
         Assert.Equal(0.6f, music.volume, 3);
@@ -77,30 +56,14 @@ public class ServicesTests
     [Fact]
     public void J9_TheBackKeyClosesTheTopDialogThroughItsNoCallback()
     {
-        TestEngine.Fresh();
-        GameObject global = GlobalObject();
-        UI_Manager manager = global.AddComponent<UI_Manager>();
-        manager.m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
-        // The dialog prefab as the asset holds it: its tween group shows and hides it with one tween.
-        GameObject pop = EngineLoop.Prefab("PopMessage", typeof(UI_Dialog), typeof(UI_TweenGroup), typeof(TweenScale));
-        Set(pop.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { pop.GetComponent<TweenScale>() });
-        Set(pop.GetComponent<UI_Dialog>(), "m_tweenGroup", pop.GetComponent<UI_TweenGroup>());
-        manager.popMessage_UIPreAsset = pop;
-        // The program's statics as at launch: back key on, no top-up prompt or buy tip up.
-        AndroidBackButtonClick.activeF = false;
-        AndroidBackButtonClick.lastTime = 0;
-        PointOutScript.m_bCanShowGiftBag = false;
-        BuyAvatarTipScript.ISSHOWTIP = false;
-        EngineLoop.Frame();
-
-        bool no = false;
-        UI_Dialog dialog = UI_Dialog.Show("Quit?", UI_Dialog.ButtonType.YesNo);
-        dialog.NoCallback = () => no = true;
-        Input.Press("Escape");
-        EngineLoop.Frame();
-
-        Assert.True(no);
+        // The level's start with a team not full asks first; the back key answers no, so the start asks again.
+        StartTests.EnterMainMenu();
+        foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3", "tap item_1/BG", "wait 1", "tap startBtn", "wait 1", "key Escape" })
+            Host.Player.Do(line, TextWriter.Null);
         Assert.Null(UI_Dialog.Me);
+
+        Host.Player.Do("tap startBtn", TextWriter.Null);
+        Assert.NotNull(UI_Dialog.Me);
     }
 
     [Fact]
@@ -162,14 +125,12 @@ public class ServicesTests
     [Fact]
     public void J63_ServerConfigAndCloudSaveEndOnTheirErrorPathOffline()
     {
-        TestEngine.Fresh();
-        GameObject global = GlobalObject();
-        EngineLoop.Frame();
+        StartTests.StartGame();
 
         ServerDataManager.I.LoadData();
-        DataPersistence persistence = global.GetComponent<DataPersistence>();
+        DataPersistence persistence = GameObject.Find("GlobalObject").GetComponent<DataPersistence>();
         persistence.StartCoroutine(persistence.SaveToServer("UP_" + persistence.GetPlayerAccount(), "{}"));
-        EngineLoop.Run(0.5f);
+        Host.Player.Do("wait 0.5", TextWriter.Null);
 
         Assert.True(ServerDataManager.I.IsReadDone);
         Assert.False(persistence.lastIsOk);

@@ -5,10 +5,12 @@ using Xunit;
 /// <summary>The start (issue 5b): each job run from scene 0 as host/ starts it, through the player's lines.</summary>
 public class StartTests
 {
-    /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet).</summary>
-    internal static void StartGame()
+    /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet);
+    /// a save folder given is the last run's.</summary>
+    internal static void StartGame(string saveFolder = null)
     {
         TestEngine.Fresh();
+        if (saveFolder != null) Application.persistentDataPath = saveFolder;
         // The statics a fresh process starts with.
         SceneWelcome.once = false;
         AndroidBackButtonClick.lastTime = 0;

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using VeldaRel.ArmourWarrior;
 using Xunit;
@@ -6,45 +5,9 @@ using Xunit;
 /// <summary>Issue 9: store, top-up prompt and billing, gift packs, online box, red packet and star boxes.</summary>
 public class StoreTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-    }
-
     static void Click(UIButton button)
     {
         EventDelegate.Execute(button.onClick);
-    }
-
-    // The global object with the screens these jobs open, the Java interface object the phone answers, a new player.
-    static UI_Manager Start(int diamonds, int gold)
-    {
-        TestEngine.Fresh();
-        TestEngine.LoadTables();
-        GameObject global = EngineLoop.SceneObject("GlobalObject", typeof(DataPool), typeof(RPCRet), typeof(AudioManager), typeof(PlayerGuideControler), typeof(UI_Manager), typeof(PopupGiftPakegeManage));
-        EngineLoop.SceneObject("JavaInterface", typeof(JavaInterfaceData));
-        UI_Manager manager = global.GetComponent<UI_Manager>();
-        manager.m_UIRootPrefab = EngineLoop.Prefab("UIRoot", typeof(UIRoot));
-        manager.m_BaseUIRootPrefab = EngineLoop.Prefab("BaseUIRoot", typeof(UIRoot));
-        manager.HintPrefab = EngineLoop.Prefab("Hint", typeof(UI_Hint));
-        manager.m_bottomWealthPanelPrefab = EngineLoop.Prefab("BottomWealth", typeof(UI_BottomWealthPanel));
-        manager.levelUpPrefab = EngineLoop.Prefab("LevelUp", typeof(LevelUpEffShow));
-        EngineLoop.Child(manager.levelUpPrefab, "Effect");
-        // The prompt as the asset holds it: its tween group shows and hides it with one tween.
-        GameObject point = EngineLoop.Prefab("PointOut", typeof(PointOutScript), typeof(UI_TweenGroup), typeof(TweenScale));
-        Set(point.GetComponent<UI_TweenGroup>(), "m_tweeners", new UITweener[] { point.GetComponent<TweenScale>() });
-        Set(point.GetComponent<PointOutScript>(), "m_tweenGroup", point.GetComponent<UI_TweenGroup>());
-        manager.PointOutPrefab = point;
-        manager.m_congratulationToGetSource = EngineLoop.Prefab("CongratulationsToGet", typeof(UI_CongratulationsToGet));
-        manager.m_congratulationToGetSource.GetComponent<UI_CongratulationsToGet>().m_itemIconPrefab = EngineLoop.Prefab("ItemIcon", typeof(UI_ItemIcon));
-        DataPool.Instance.playerUnit = new PlayerUnit();
-        DataPool.Player.RMB = diamonds;
-        DataPool.Player.Money = gold;
-        DataPool.m_PointOutScript = null;
-        DataPool.OnBuySucess = null;
-        AndroidJavaObject.PayAnswer = "0";
-        EngineLoop.Frame();
-        return manager;
     }
 
     /// <summary>J43: a hero whose gold weapon is at the top is offered its wings in the loadout; they are real money,
@@ -152,14 +115,16 @@ public class StoreTests
     [Fact]
     public void J51_VipIsBoughtThroughBillingAndLosesADayPerCalendarDay()
     {
-        Start(0, 0);
+        // VIP's public call (nothing in src or the host opens a VIP screen) on the host's own global object.
+        StartTests.StartGame();
+        int diamonds = DataPool.Player.RMB;
         DataPool.Instance.RechargeBegin(9, 1, 30);
         Assert.Equal(0, DataPool.Player.VIPRemainingDay);
 
         AndroidJavaObject.PayAnswer = "1";
         DataPool.Instance.RechargeBegin(9, 1, 30);
         Assert.Equal(30, DataPool.Player.VIPRemainingDay);
-        Assert.Equal(300, (int)DataPool.Player.RMB);
+        Assert.Equal(diamonds + 300, (int)DataPool.Player.RMB);
         Assert.Empty(EngineLoop.Errors);
 
         // Two calendar days later the game opens again.
