@@ -8,14 +8,6 @@ using Xunit;
 /// <summary>Issue 5a: sound, localised text, back key, the phone-side calls, analytics, server config and cloud save.</summary>
 public class ServicesTests
 {
-    // Loads one table from this text, replacing what its accessor held before (the tables parse on first access).
-    static void LoadTable(string name, string text)
-    {
-        typeof(SheetManager).GetField("m_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        try { SheetManager.initDataWWW(name + ".dat", text); } catch (System.ArgumentException) { SheetManager.ReadSheetData(name + ".dat"); SheetManager.initDataWWW(name + ".dat", text); }
-        typeof(SheetManager).GetProperty(name).GetValue(null);
-    }
-
     [Fact]
     public void J6_PlayByTableIdPlaysMusicAndMutedEffects()
     {
@@ -42,10 +34,9 @@ public class ServicesTests
     [Fact]
     public void J7_GetCNShowsTheTextOfAKeyAndTheKeyWhenMissing()
     {
-        TestEngine.Fresh();
-        LoadTable("CHNToEng", "2$Gold$Gold coins$Start$Play$");
+        StartTests.StartGame();
 
-        Assert.Equal("Gold coins", CommonFunc.getCN("Gold"));
+        Assert.Equal("Diamonds", CommonFunc.getCN("Diamond"));
         Assert.Equal("NoSuchKey", CommonFunc.getCN("NoSuchKey"));
 
         CInternational.Load("", "EN");
