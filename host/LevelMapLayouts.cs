@@ -49,8 +49,9 @@ namespace Host
             // The talking panel that steps 8 and 11 open (Guide.OnEnable), hidden until a step shows it.
             Scenes.Link(guide, "m_talkingPanel", Node(go, "m_talkingPanel", typeof(UITalkingGuidePanel)));
             guide.m_talkingPanel.SetActive(false);
-            // A tap beside the talk brings back the hand (Guide.OnClickBgBtn).
+            // A tap beside the talk brings back the hand (Guide.OnClickBgBtn); it shows and hides with the talking panel.
             HeroLayouts.Button(guide.m_bgBtn, go, "OnClickBgBtn");
+            guide.m_bgBtn.SetActive(false);
             return go;
         }
 

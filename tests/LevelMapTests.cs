@@ -272,6 +272,7 @@ public class LevelMapTests
         StartTests.EnterMainMenu();
         Guide shown = GuideManager.Instance.guide;
         Assert.Equal(SheetManager.Guide.FindByGroupStep(0)[0].ScreenText, shown.m_talk.m_content.text);
+        Assert.False(shown.m_bgBtn.activeSelf);
 
         Do("tap ScreenTrigger");
 
