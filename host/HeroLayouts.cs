@@ -106,6 +106,8 @@ namespace Host
             panel.m_bottomBtn.name = "BottomBtn";
             Button(panel.m_bottomBtn, go, "AvatarBottomBtnCallBack");
             Button(panel.m_bottomRecommendBtn, go, "OnBottomRecommendBtnClick");
+            // The recommend view's own bottom button: hidden until that view shows it (RefreshBottomRecommendBtn).
+            panel.m_bottomRecommendBtn.SetActive(false);
             CostNode(panel.m_costNode);
             CostNode(panel.m_bottomRecommendCostNode);
             Button(EngineLoop.Child(panel.m_previewButtons, "PreviewBtn", typeof(UIButton)), go, "OnPreviewBtnClick");

@@ -83,6 +83,17 @@ public class HeroTests
 		Assert.False(menu.cry.activeSelf);
 	}
 
+	/// <summary>J46: the recommend view's bottom button is not on the hero screen on arrival (a tap on it would find no loadout).</summary>
+	[Fact]
+	public void MainMenu_OnArrival_OffersNoRecommendViewButton()
+	{
+		OpenAvatarScreen();
+
+		Do("tap m_bottomRecommendBtn");
+
+		Assert.Empty(EngineLoop.Errors);
+	}
+
 	[Fact]
 	public void LevelUpView_BackReturnsToTheHeroScreen()
 	{
