@@ -196,6 +196,8 @@ public class AnimatorEventMgr
 				float frame0 = m_EventState[who].m_CurrentFrameSec;
 				int	  frame1 = (int)m_EventState[who].m_CurrentFrameSec;
 				float frame2 = newTimer0; 							 				
+				// A time that stood still (an animator frozen by a hit-stop) passes no event again.
+				if( frame2 == frame0 ) continue;
 						
 				float frame4 = frame0 - frame1;
 				float frame5 = frame2 - frame1;
@@ -293,6 +295,8 @@ public class AnimatorEventMgr
 				float frame0 = m_EventState[who].m_CurrentFrameSec;
 				int	  frame1 = (int)m_EventState[who].m_CurrentFrameSec;
 				float frame2 = newTimer1; 							
+				// A time that stood still (an animator frozen by a hit-stop) passes no event again.
+				if( frame2 == frame0 ) continue;
 				
 				float frame4 = frame0 - frame1;
 				float frame5 = frame2 - frame1;

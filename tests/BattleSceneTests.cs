@@ -237,6 +237,17 @@ public class BattleSceneTests
 	}
 
 	[Fact]
+	public void SkillThenAttacks_KillTheFirstGroup_AndTheNextComes()
+	{
+		// The skill's hit-stop freezes the hero on its event's time; the event must not fire again each frame.
+		EnterBattle();
+		Do("tap SkillButton0");
+		for (int i = 0; i < 20; i++) { Do("tap AttackButton"); Do("wait 0.4"); }
+
+		Assert.Equal(6, Enemies().Count);
+	}
+
+	[Fact]
 	public void DamageNumber_IsDrawnAfterTheHit_AndGoneSecondsLater()
 	{
 		EnterBattle();
