@@ -266,18 +266,18 @@ public class HeroTests
 		Assert.Equal("2/" + DataPool.weaponMaxLevel, panel.m_weaponPanel.m_levelLabel.text);
 	}
 
-	/// <summary>J40/J45: choosing a skill cell previews that skill on the hero's model (hero 4's third skill fires "skill3").</summary>
+	/// <summary>J40/J45: choosing a skill cell previews that skill on the hero's model (hero 4's fourth skill fires "skill4").</summary>
 	[Fact]
 	public void ChoosingASkillCell_PreviewsItOnTheModel()
 	{
 		var panel = OpenAvatarScreen();
 		Open("SkillBtn");
 
-		Do("tap SkillCell2/SkillToggle");
+		Do("tap SkillCell3/SkillToggle");
 
 		Animator model = panel.m_avatarModes[4].transform.GetChild(0).GetComponent<Animator>();
 		var triggers = typeof(Animator).GetField("m_triggers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		Assert.Contains("skill3", (System.Collections.Generic.HashSet<string>)triggers.GetValue(model));
+		Assert.Contains("skill4", (System.Collections.Generic.HashSet<string>)triggers.GetValue(model));
 		Assert.Empty(EngineLoop.Errors);
 	}
 
@@ -297,6 +297,29 @@ public class HeroTests
 		Assert.True(skill.IsUnlock);
 		int left = row.buySkillType == (int)WealthData.Type.Gold ? DataPool.Player.Money : DataPool.Player.RMB;
 		Assert.Equal(7, left);
+	}
+
+	/// <summary>J45: hero 4's fourth skill (cell 3) is bought on the skill screen; in battle, with its slots before it open, skill button 3 uses it.</summary>
+	[Fact]
+	public void FourthSkill_UnlocksOnTheSkillScreen_AndItsBattleButtonSpendsItsMp()
+	{
+		OpenAvatarScreen();
+		// A new player has the first skill; the second and third are opened here, the fourth is bought with its diamonds.
+		foreach (SkillData s in DataPool.Player.avatarSkills) s.IsUnlock |= s.skillID == 14 || s.skillID == 15;
+		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByAvatarID(4)[3];
+		SetWallet(0, row.buySkillNumber);
+		Open("SkillBtn");
+		Do("tap SkillUnlock3");
+		Assert.True(DataPool.Player.IsSkillUnlock(row.SpellID) && DataPool.Player.RMB == 0);
+
+		BattleManager.Instance.EnterDramaBattle(new System.Collections.Generic.List<int> { 4 }, 101);
+		foreach (string line in new[] { "wait 4", "key W", "axis Vertical 1", "wait 0.5", "axis Vertical 0", "wait 0.2", "tap Button_ZhiYinOK", "wait 0.5" }) Do(line);
+		CPlayerPropValues hero = PlayerPropertyUpdate.Instance.m_props.m_basicProp;
+		int mp = hero.CurMP;
+		Do("tap SkillButton3");
+		Do("wait 1");
+		Assert.Equal(mp - SheetManager.SkillMPCost.FindBySkillID_AvatarLevel(row.SpellID, hero.Level).MPCost, hero.CurMP);
+		Assert.Empty(EngineLoop.Errors);
 	}
 
 	/// <summary>J45: the skill is upgraded to the top level (SkillMaxLevel), each level paying its SkillUpgrade row.</summary>
