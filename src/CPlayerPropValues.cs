@@ -23,6 +23,6 @@ public class CPlayerPropValues
 	public float BonusDamage;
 	// The damage the hero took this frame (the battle scene zeroes it each frame).
 	public float m_fDamage;
-	// Ids of the hero's unlocked skills, set up by InitAvatarBasProp; skill button n uses the n-th.
+	// Ids of the hero's skills, set up by InitAvatarBasProp; skill button n uses the n-th.
 	public List<int> m_Props = new List<int>();
 }

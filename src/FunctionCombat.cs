@@ -71,14 +71,11 @@ public static class FunctionCombat
 		ppv.FinalMaxHP = Mathf.Max(1, Mathf.CeilToInt(maxHP));
 		ppv.FinalMaxMP = Mathf.Max(0, (int)GetGlobalRate("PlayerMaxMP"));
 
-		// The hero's unlocked skills, in the table's order: skill button n uses the n-th.
+		// The hero's skills, in the table's order: skill button n uses the n-th (UseSkillOnce refuses a locked one).
 		ppv.m_Props.Clear();
 		foreach (SheetManager.SkillPropRow skillRow in SheetManager.SkillProp.FindByAvatarID(ppv.ID))
 		{
-			if (DataPool.Instance.playerUnit.IsSkillUnlock(skillRow.SpellID))
-			{
-				ppv.m_Props.Add(skillRow.SpellID);
-			}
+			ppv.m_Props.Add(skillRow.SpellID);
 		}
 	}
 

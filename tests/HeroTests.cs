@@ -304,8 +304,7 @@ public class HeroTests
 	public void FourthSkill_UnlocksOnTheSkillScreen_AndItsBattleButtonSpendsItsMp()
 	{
 		OpenAvatarScreen();
-		// A new player has the first skill; the second and third are opened here, the fourth is bought with its diamonds.
-		foreach (SkillData s in DataPool.Player.avatarSkills) s.IsUnlock |= s.skillID == 14 || s.skillID == 15;
+		// A new player has the first skill; the fourth is bought with its diamonds, its button is the fourth.
 		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByAvatarID(4)[3];
 		SetWallet(0, row.buySkillNumber);
 		Open("SkillBtn");
