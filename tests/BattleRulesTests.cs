@@ -17,11 +17,7 @@ public class BattleRulesTests
 	// the level screen's Start enters it, up to the battle scene; the hero at full HP.
 	static BattleManager Enter(System.Action<List<int>> enter)
 	{
-		TestEngine.Fresh();
-		SceneWelcome.once = false;
-		Host.Scenes.Install();
-		Host.Scenes.Start();
-		Do("wait 2");
+		StartTests.StartGame();
 		Do("tap button_GameStart");
 		Do("wait 6");
 		enter(new List<int> { 4 });

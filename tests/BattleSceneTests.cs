@@ -13,13 +13,9 @@ public class BattleSceneTests
 
 	static void StartBattle(int level = 101, params int[] moreHeroes)
 	{
-		TestEngine.Fresh();
-		Random.seed = 7;
 		GameGlobalInfo.mnFirst = 0;
-		SceneWelcome.once = false;
-		Host.Scenes.Install();
-		Host.Scenes.Start();
-		Do("wait 2");
+		StartTests.StartGame();
+		Random.seed = 7;
 		Do("tap button_GameStart");
 		Do("wait 6");
 		var team = new List<int> { 4 };

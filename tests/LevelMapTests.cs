@@ -317,7 +317,6 @@ public class LevelMapTests
     public void J57_AfterTwoLevelsTheMainMenuGuideTalksOfTheWingsThenPointsAtThem()
     {
         StartTests.StartGame();
-        PlayerGuideControler.bossType = 0;
         foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 6" })
             Host.Player.Do(line, System.IO.TextWriter.Null);
         for (int id = 101; id <= 102; id++) DataPool.Player.m_passedLevels.Add(new LevelData { m_id = id });

@@ -139,7 +139,6 @@ public class StoreTests
     static void EnterLevelMap(System.Action beforeTheMap)
     {
         StartTests.EnterMainMenu();
-        AndroidJavaObject.PayAnswer = "0";
         beforeTheMap();
         foreach (string line in new[] { "tap StartFightBtn", "wait 2", "tap RecommendStartFight", "wait 3" }) Do(line);
     }
@@ -168,7 +167,6 @@ public class StoreTests
     public void J50_TheRoleGiftButtonOpensThePackWhichIsGrantedOnlyWhenPaid()
     {
         StartTests.EnterMainMenu();
-        AndroidJavaObject.PayAnswer = "0";
         int diamonds = DataPool.Player.RMB;
 
         Do("tap m_roleGiftBtn");
