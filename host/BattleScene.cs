@@ -81,22 +81,17 @@ namespace Host
             for (int i = 0; i < 4; i++)
             {
                 int skill = i;
-                HudButton(panel, "SkillButton" + i, () => buttons.OnSkillClick(skill));
+                Scenes.Button(panel, "SkillButton" + i, () => buttons.OnSkillClick(skill));
             }
             for (int i = 0; i < 3; i++)
             {
                 int hero = i;
-                HudButton(panel, "HeroHead" + i, () => hud.OnHeroClick(hero));
+                Scenes.Button(panel, "HeroHead" + i, () => hud.OnHeroClick(hero));
             }
-            HudButton(panel, "HPItemButton", hud.OnHPItemClick);
-            HudButton(panel, "MPItemButton", hud.OnMPItemClick);
+            Scenes.Button(panel, "HPItemButton", hud.OnHPItemClick);
+            Scenes.Button(panel, "MPItemButton", hud.OnMPItemClick);
         }
 
-        /// <summary>A HUD button whose click calls its handler, as the scene's button event.</summary>
-        static void HudButton(GameObject panel, string name, EventDelegate.Callback click)
-        {
-            EventDelegate.Add(EngineLoop.Child(panel, name, typeof(UIButton), typeof(UISprite)).GetComponent<UIButton>().onClick, click);
-        }
 
         /// <summary>The first battle's tip (StartInit hides it; the HUD shows it at the first guide step); its button closes it.</summary>
         static void FirstBattleTip()
