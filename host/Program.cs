@@ -54,6 +54,7 @@ namespace Host
                     string[] pv = arg.Split(new[] { ' ' }, 3);
                     GameObject target = GameObject.Find(pv[0]);
                     if (target == null || pv.Length < 2) { output.WriteLine("no active object named " + pv[0]); return; }
+                    if (pv[1] == "handleResult" || pv[1] == "RechargeDone") { output.WriteLine("a payment is answered by the billing stand-in alone"); return; }
                     target.SendMessage(pv[1], pv.Length > 2 ? pv[2] : "");
                     EngineLoop.Frame();
                     break;

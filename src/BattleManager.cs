@@ -808,7 +808,7 @@ public class BattleManager : Singleton<BattleManager> {
             _IsGamePause = true;
 			SheetManager.ItemRow iRow = SheetManager.Item.FindByID(1);
 			
-            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsHPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyHPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
+            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsHPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyHPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo, true);
             dlgc.YesLabel = CommonFunc.getCN("Buy");
             dlgc.YesCallback = () =>
             {
@@ -887,7 +887,7 @@ public class BattleManager : Singleton<BattleManager> {
             _IsGamePause = true;
 			SheetManager.ItemRow iRow = SheetManager.Item.FindByID(2);
 			
-            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsMPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyMPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo);
+            UI_DialogComplex dlgc = UI_DialogComplex.Show(CommonFunc.getCN("BuyTipsMPItem"), iRow.Desc, iRow.Name, string.Format("{0}:x{1}", iRow.Name, 5), CommonFunc.getCN("NeedTake"), UI_DialogComplex.CurrencyType.Diamond, GetBuyMPItemTake().ToString(), UI_DialogComplex.ButtonType.YesNo, true);
             dlgc.YesLabel = CommonFunc.getCN("Buy");
             dlgc.YesCallback = () =>
             {

@@ -48,26 +48,4 @@ public class JavaInterfaceData : MonoBehaviour
             }
         }
     }
-    /// <summary>
-    /// 服务器发奖励 "类型_id_数量"; the phone side may send it to this object as to the global one.
-    /// </summary>
-    public void giveReward(string rewards)
-    {
-        DataPool.Instance.giveReward(rewards);
-    }
-
-    public void reduceItems(string rewards)
-    {
-        DataPool.Instance.reduceItems(rewards);
-    }
-
-    public void noUserReward()
-    {
-        DataPool.Instance.noUserReward();
-    }
-
-    public void noInternet()
-    {
-        DataPool.Instance.noInternet();
-    }
 }

@@ -175,7 +175,7 @@ public class PlayerLevelUpView : MonoBehaviour {
         gameMoneyText.text = string.Empty;
 
 
-        EventDelegate.Add(backBtn.onClick, delegate() { Hide(true); });
+        EventDelegate.Add(backBtn.onClick, delegate() { avatarChoicePanel.OnBackBtnClick(); });
 
         ShowName();
 

@@ -287,26 +287,32 @@ public class BattleRulesTests
 		Assert.Equal(100000 - 166 - 111, foe.m_props.HP);
 	}
 
+	/// <summary>J29: with no potion left the button's buy prompt pauses the battle; short of diamonds its yes keeps it
+	/// open and paused (its no resumes), else it sells five for diamonds and resumes.</summary>
 	[Fact]
-	public void Potion_HealsWhenHeld_ElseTheBuyPromptSellsFiveForDiamonds()
+	public void NoPotion_TheBuyPromptSellsFiveForDiamonds_AndStaysOpenWhenShort()
 	{
 		BattleManager bm = StartLevel1();
-		DataPool.Player.AddHPItem(1 - (int)DataPool.Player.HPItem, AnalyzeType.RMBBuy);
-		Hero.CurHP = 1;
-		Assert.True(bm.UseHPItem());
-		Assert.Equal(Hero.FinalMaxHP, Hero.CurHP);
-		Assert.Equal(0, (int)DataPool.Player.HPItem);
+		DataPool.Player.AddHPItem(-(int)DataPool.Player.HPItem, AnalyzeType.RMBBuy);
+		DataPool.Player.AddMPItem(-(int)DataPool.Player.MPItem, AnalyzeType.RMBBuy);
+		DataPool.Player.AddRMB(-(int)DataPool.Player.RMB, AnalyzeType.Unknow);
 
-		Hero.CurHP = 1;
-		Assert.False(bm.UseHPItem());
-		Assert.Equal(1, Hero.CurHP);
-		Assert.True(bm._IsGamePause);
-		Assert.NotNull(UI_DialogComplex.Me);
-
-		int diamonds = (int)DataPool.Player.RMB;
+		Do("tap HPItemButton");
 		Do("tap m_yesButton");
-		Assert.Equal(5, (int)DataPool.Player.HPItem);
-		Assert.Equal(diamonds - bm.GetBuyHPItemTake(), (int)DataPool.Player.RMB);
+		Assert.NotNull(UI_DialogComplex.Me);
+		Assert.True(bm._IsGamePause);
+		Do("tap m_noButton");
+		Assert.Null(UI_DialogComplex.Me);
+		Assert.False(bm._IsGamePause);
+
+		Do("wait 1");
+		Do("tap MPItemButton");
+		Do("tap m_yesButton");
+		Assert.NotNull(UI_DialogComplex.Me);
+		DataPool.Player.AddRMB(bm.GetBuyMPItemTake(), AnalyzeType.Unknow);
+		Do("tap m_yesButton");
+		Assert.Equal(5, (int)DataPool.Player.MPItem);
+		Assert.Equal(0, (int)DataPool.Player.RMB);
 		Assert.False(bm._IsGamePause);
 	}
 

@@ -94,18 +94,22 @@ public class HeroTests
 		Assert.Empty(EngineLoop.Errors);
 	}
 
+	/// <summary>J41: the view's back button leaves it as the back key does: the gold look it previews is taken off.</summary>
 	[Fact]
-	public void LevelUpView_BackReturnsToTheHeroScreen()
+	public void LevelUpView_BackReturnsToTheHeroScreen_WithoutTheGoldLookPreview()
 	{
 		OpenAvatarScreen();
 		Open("ActorBtn");
 		Assert.Null(GameObject.Find("ActorBtn"));
+		Assert.NotNull(GameObject.Find("Avatar1009(Clone)"));
 
 		Do("tap LevelUpBackBtn");
 		Do("wait 1");
 
 		Assert.NotNull(GameObject.Find("ActorBtn"));
 		Assert.NotNull(GameObject.Find("StartFightBtn"));
+		Assert.Null(GameObject.Find("Avatar1009(Clone)"));
+		Assert.NotNull(GameObject.Find("Avatar1004(Clone)"));
 	}
 
 	/// <summary>J41: each level up to the top pays its AvatarUpgrade row; at the top the screen still finds its row.</summary>

@@ -95,21 +95,35 @@ public class ServicesTests
         StartTests.StartGame();
         int gold = DataPool.Player.Money;
 
-        Host.Player.Do("phone JavaInterface giveReward 1_1_500", TextWriter.Null);
+        Host.Player.Do("phone GlobalObject giveReward 1_1_500", TextWriter.Null);
         Host.Player.Do("phone GlobalObject reduceItems 10000_200", TextWriter.Null);
 
         Assert.Equal(gold + 300, (int)DataPool.Player.Money);
     }
 
     [Fact]
+    public void J43_ThePhoneLineCannotAnswerAPaymentAsPaid()
+    {
+        StartTests.StartGame();
+        int diamonds = DataPool.Player.RMB;
+        var output = new StringWriter();
+
+        Host.Player.Do("phone GlobalObject RechargeDone 1,11", output);
+        Host.Player.Do("phone JavaInterface handleResult 1", output);
+
+        Assert.Equal(diamonds, (int)DataPool.Player.RMB);
+        Assert.Contains("billing stand-in alone", output.ToString());
+    }
+
+    [Fact]
     public void J13_NoInternetAndNoRewardFromThePhoneShowTheirHints()
     {
         StartTests.StartGame();
-        GameObject java = GameObject.Find("JavaInterface");
+        GameObject global = GameObject.Find("GlobalObject");
 
-        java.SendMessage("noInternet");
+        global.SendMessage("noInternet");
         Assert.Equal("没有网络", GameObject.Find("m_text").GetComponent<UILabel>().text);
-        java.SendMessage("noUserReward");
+        global.SendMessage("noUserReward");
         Assert.Equal("当前未开启活动", GameObject.Find("m_text").GetComponent<UILabel>().text);
     }
 
