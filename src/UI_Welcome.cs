@@ -275,6 +275,7 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         {
             DataPool.Instance.playerUnit.AddNewAvatar(4);
         }
+        DataPool.Instance.playerUnit.EnterGameDone();
         // A new player (still holding the default name "p_...") names the hero first; the naming scene then loads the city.
         SceneSwitch.Instance.ChangeScene(new PreloadSceneData((int)(DataPool.Player.PlayerName.StartsWith("p_") ? GameScene.CREATE_PLAYER : GameScene.MAIN_CITY), null, false), true);
 

@@ -28,6 +28,28 @@ public class PlayerDataTests
 		Assert.Empty(EngineLoop.Errors);
 	}
 
+	/// <summary>J3: entering the game checks the save once more (PlayerUnit.EnterGameDone): a hero saved with fewer
+	/// skills than SkillProp names gets the table's list; a player past the shipped guide groups (CheckSkip moves a
+	/// player of group 1 who owns hero 2 on to group 2) enters, and group 2's row ends the guide.</summary>
+	[Fact]
+	public void EnteringTheGame_RebuildsASavedHerosSkillsFromTheTable()
+	{
+		StartTests.StartGame();
+		DataPool.Player.AddNewAvatar(4);
+		DataPool.Player.GetAvatar(4).SkillDatas.AddRange(new[] { new SkillData(13), new SkillData(14), new SkillData(15) });
+		DataPool.Player.m_passedLevels.Add(new LevelData { m_id = 101 });
+		DataPool.Player.GuideGroupStep = 2;
+		EngineLoop.Quit();
+
+		StartTests.StartGame(Application.persistentDataPath);
+		Host.Player.Do("tap button_GameStart", System.IO.TextWriter.Null);
+		Host.Player.Do("wait 6", System.IO.TextWriter.Null);
+
+		Assert.Equal(SheetManager.SkillProp.FindByAvatarID(4).Count, DataPool.Player.GetAvatar(4).SkillDatas.Count);
+		Assert.False(GuideManager.isGuideOn);
+		Assert.Empty(EngineLoop.Errors);
+	}
+
 	[Fact]
 	public void TheSaveOnQuitKeepsWhatTheRepeatingSaveHasNotYetWritten()
 	{
