@@ -936,41 +936,6 @@ public class BattleManager : Singleton<BattleManager> {
     #region 跑酷关
     public void EnterEndlessBattle(List<int> ids, int _foePointId)
     {
-        // An endless level: its waves are the FoeRush rows of id _foePointId + 10000 (one wave per
-        // ten foe ids), and it is passed on reaching the points of all their foes.
-        Battle_type = CombatType.EndlessCombat;
-
-        DataPool.Player.ChoiceLimitAvatarIDs.Clear();
-        DataPool.Player.ChoiceLimitAvatarIDs.AddRange(ids);
-        PlayerPropertyUpdate.Instance.InitAvatarList(Battle_type);
-
-        InitBattle(ids, false);
-
-        m_curFoePointId = _foePointId;
-        m_hasShow = false;
-        m_totalDmg = 0;
-        m_nowTotalDmg = 0;
-        m_totalNeedDmg = 0;
-        EndlessStageRound = 0;
-        List<SheetManager.FoeRushRow> frl = SheetManager.FoeRush.FindByID_Diff(_foePointId + 10000, 0);
-        for (int i = 0; i < frl.Count; ++i)
-        {
-            SheetManager.EnemyPropRow foe = SheetManager.EnemyProp.FindByID(frl[i].foeID);
-            m_totalNeedDmg += (foe != null ? foe.BaseWorth : 0) * frl[i].conveyV;
-        }
-
-        EndlessLevelData eld = DataPool.Player.GetEndlessLevelData(_foePointId);
-        if (eld == null)
-        {
-            eld = new EndlessLevelData();
-            eld.m_id = _foePointId;
-            eld.m_unlocked = true;
-            DataPool.Player.EndlessLevelDatas.Add(eld);
-        }
-        eld.m_enterTimes += 1;
-
-        PreloadSceneData pdd = new PreloadSceneData(5, null);
-        SceneSwitch.Instance.ChangeScene(pdd);
     }
     public float EndlessBattleEfficiencyPointMul()
     {

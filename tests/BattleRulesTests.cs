@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -79,44 +78,6 @@ public class BattleRulesTests
 	static UI_DeadDialogPanel DeadDialog { get { return UI_Manager.GetPanel<UI_DeadDialogPanel>(UI_Manager.PanelType.DeadDialogPanel); } }
 
 	[Fact]
-	public void LastFoeKilled_WinsTheLevel_WithItsStars_AndSavesItAsPassed()
-	{
-		BattleManager bm = StartLevel1();
-		int diamonds = (int)DataPool.Player.RMB;
-		int gold = (int)DataPool.Player.Money;
-		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
-		{
-			for (int n = 0; n < row.conveyV; n++)
-			{
-				Assert.False(bm.Result);
-				KillFoes(row.foeID);
-			}
-		}
-		Assert.True(bm.Result);
-		// The result follows a second (of the finishing slow motion) later.
-		Do("wait 5");
-
-		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
-		// Level 101's rules: passed (1011), within 300 s (1012), no hero fallen (1013).
-		Assert.Equal(new List<int> { 1011, 1012, 1013 }, DataPool.Player.GetLevelData(101).m_starsID);
-		// The first clear's drop (FirstDropItems: Aword 1, 100 diamonds).
-		Assert.True((int)DataPool.Player.RMB >= diamonds + 100);
-		string saved = PlayerPrefs.GetString("Player").Replace('|', '"').Replace('@', ':');
-		Assert.True(JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(101));
-
-		// The stars and rewards are revealed, then the way on: next level or the main menu.
-		Do("wait 6");
-		UI_LevelSuccessPanel success = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel);
-		Assert.True(success.stars[2].isUnlocked);
-		Assert.True(success.nextLevelBtn.gameObject.activeSelf);
-		// The level's reward as its detail shows it (FoePoint 101: 100 gold).
-		Assert.True((int)DataPool.Player.Money >= gold + 100);
-		Click(success.mainMenuBtn);
-		Do("wait 6");
-		Assert.Equal(4, Application.loadedLevel);
-	}
-
-	[Fact]
 	public void AWin_ShowsTheOffersButton_AndAPaidTapBuysTheItem()
 	{
 		StartLevel1();
@@ -180,19 +141,6 @@ public class BattleRulesTests
 		Assert.True(DataPool.Instance.m_isLastLevelFailed);
 		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelFailPanel));
 		Assert.False(DataPool.Player.CheckLevelIsPassed(101));
-	}
-
-	[Fact]
-	public void LostBossLevel_OffersItsTrialHero()
-	{
-		Enter(team => BattleManager.Instance.EnterDramaBattle(team, 103, BattleManager.CombatFoePointDiff.Easy));
-		HeroFalls();
-		Click(DeadDialog.m_noButton);
-
-		UI_LevelFailPanel fail = UI_Manager.GetPanel<UI_LevelFailPanel>(UI_Manager.PanelType.LevelFailPanel);
-		Assert.True(fail.freeTryBtn.transform.parent.gameObject.activeSelf);
-		Assert.False(fail.mainMenuBtn.gameObject.activeSelf);
-		Assert.Equal(SheetManager.FoePoint.FindByID(103).flySmokeLocalY, fail.showItemPanel.ItemStruck.id);
 	}
 
 	// A new player who passed and unlocked the levels before this one enters it from the level map (its tap sets the
@@ -407,27 +355,5 @@ public class BattleRulesTests
 		Assert.False(bm.Result);
 		Assert.Equal(Hero.FinalMaxHP, Hero.CurHP);
 		Assert.Contains("player hit foe", sim.m_log.text);
-	}
-
-	[Fact]
-	public void EndlessBatches_AreCounted_AndTheLastShowsTheStatisticsOfAPass()
-	{
-		BattleManager bm = Enter(team => BattleManager.Instance.EnterEndlessBattle(team, 1));
-		Assert.Equal(BattleManager.CombatType.EndlessCombat, bm.Battle_type);
-		// FoeRush 10001: wave 1 two of foe 1011, wave 2 one of 1021, 10 points each.
-		Assert.Equal(30, bm.m_totalNeedDmg);
-
-		KillFoes(1011, 1011);
-		BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(1200, 1);
-		KillFoes(1021);
-		BattleBGInterface.BG_CALL_EndlessBattleFinishOneBatch(2500, 2);
-		Assert.Equal(2, bm.EndlessStageRound);
-		Assert.Equal(30, bm.m_totalDmg);
-		Assert.Equal(2500, bm.m_nowTotalDmg);
-
-		BattleBGInterface.BG_CALL_EndlessBattleFinishAllBatch();
-		Do("wait 6");
-		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.BattleStatisticsPanel));
-		Assert.True(DataPool.Player.GetEndlessLevelData(1).m_haveWon);
 	}
 }

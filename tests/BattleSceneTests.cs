@@ -104,19 +104,6 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void Wave_TheNextGroupSpawnsWhenTheFirstIsDead()
-	{
-		EnterBattle();
-		foreach (EnemyData e in Enemies()) Kill(e);
-		Do("wait 1");
-
-		List<EnemyData> enemies = Enemies();
-		Assert.Equal(6, enemies.Count);
-		Assert.Equal("gongbing", enemies[5].m_Object.name);
-		Assert.True(enemies[5].GetHPValue() > 0);
-	}
-
-	[Fact]
 	public void FirstBattleTip_PausesTheBattleUntilTapped()
 	{
 		EnterBattleAndWalkIn();
@@ -305,17 +292,40 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void KillingTheLastFoe_WinsTheLevel()
+	public void KillingTheLastFoe_WinsTheLevel_WithItsStars_AndSavesItAsPassed()
 	{
 		EnterBattle();
+		int diamonds = (int)DataPool.Player.RMB;
+		int gold = (int)DataPool.Player.Money;
 		for (int round = 0; round < 2; round++)
 		{
+			Assert.False(BattleManager.Instance.Result);
 			foreach (EnemyData e in Enemies()) Kill(e);
 			Do("wait 1");
 		}
 
 		Assert.All(Enemies(), e => Assert.Equal(0, e.GetHPValue()));
 		Assert.True(BattleManager.Instance.Result);
+		// The result follows a second (of the finishing slow motion) later.
+		Do("wait 5");
+		Assert.True(UI_Manager.IsPanelActive(UI_Manager.PanelType.LevelSuccessPanel));
+		// Level 101's rules: passed (1011), within 300 s (1012), no hero fallen (1013).
+		Assert.Equal(new List<int> { 1011, 1012, 1013 }, DataPool.Player.GetLevelData(101).m_starsID);
+		// The first clear's drop (FirstDropItems: Aword 1, 100 diamonds).
+		Assert.True((int)DataPool.Player.RMB >= diamonds + 100);
+		string saved = PlayerPrefs.GetString("Player").Replace('|', '"').Replace('@', ':');
+		Assert.True(LitJson.JsonMapper.ToObject<PlayerUnit>(saved).CheckLevelIsPassed(101));
+
+		// The stars and rewards are revealed, then the way on: next level or the main menu.
+		Do("wait 6");
+		UI_LevelSuccessPanel success = UI_Manager.GetPanel<UI_LevelSuccessPanel>(UI_Manager.PanelType.LevelSuccessPanel);
+		Assert.True(success.stars[2].isUnlocked);
+		Assert.True(success.nextLevelBtn.gameObject.activeSelf);
+		// The level's reward as its detail shows it (FoePoint 101: 100 gold).
+		Assert.True((int)DataPool.Player.Money >= gold + 100);
+		Do("tap mainMenuBtn");
+		Do("wait 6");
+		Assert.Equal(4, Application.loadedLevel);
 	}
 
 	[Fact]

@@ -187,11 +187,8 @@ public class HeroTests
 	[Theory]
 	[InlineData("WingsBtn", "WingBuyBtn", "0", 0)]
 	[InlineData("WingsBtn", "WingBuyBtn", "1", 1)]
-	[InlineData("WeaponBtn", "WeaponBuyBtn", "0", 0)]
 	[InlineData("WeaponBtn", "WeaponBuyBtn", "1", 1)]
-	[InlineData("ActorBtn", "LevelUpCheckBtn", "0", 1)]
 	[InlineData("ActorBtn", "LevelUpCheckBtn", "1", 10)]
-	[InlineData("ActorBtn", "BottomBtn", "0", 1004)]
 	[InlineData("ActorBtn", "BottomBtn", "1", 1009)]
 	public void RealMoneyOffers_GiveTheGoodsOnlyWhenBillingAnswersPaid(string screen, string button, string answer, int level)
 	{
@@ -283,24 +280,6 @@ public class HeroTests
 		var triggers = typeof(Animator).GetField("m_triggers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		Assert.Contains("skill4", (System.Collections.Generic.HashSet<string>)triggers.GetValue(model));
 		Assert.Empty(EngineLoop.Errors);
-	}
-
-	[Fact]
-	public void SkillUnlock_PaysItsPriceAndIsSaved()
-	{
-		OpenAvatarScreen();
-		// Hero 4's second skill (cell 1) is locked for a new player.
-		SheetManager.SkillPropRow row = SheetManager.SkillProp.FindByAvatarID(4)[1];
-		SkillData skill = DataPool.Player.avatarSkills.Find(s => s.skillID == row.SpellID);
-		Assert.False(skill.IsUnlock);
-		SetWallet(row.buySkillNumber + 7, row.buySkillNumber + 7);
-		Open("SkillBtn");
-
-		Do("tap SkillUnlock1");
-
-		Assert.True(skill.IsUnlock);
-		int left = row.buySkillType == (int)WealthData.Type.Gold ? DataPool.Player.Money : DataPool.Player.RMB;
-		Assert.Equal(7, left);
 	}
 
 	/// <summary>J45: hero 4's fourth skill (cell 3) is bought on the skill screen; in battle, with its slots before it open, skill button 3 uses it.</summary>

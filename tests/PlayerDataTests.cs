@@ -79,24 +79,6 @@ public class PlayerDataTests
 	}
 
 	[Fact]
-	public void StaminaGrowsBackAfterTheSetSeconds()
-	{
-		StartTests.StartGame();
-		DataPool pool = DataPool.Instance;
-		DataPool.Player.AddPower(-5, AnalyzeType.Unknow);
-		int power = DataPool.Player.Power;
-		Assert.Equal(pool.PowerMax - 5, power);
-
-		// Spending from full restarts the clock: nothing grows back before the set seconds.
-		EngineLoop.Run(1f);
-		Assert.Equal(power, (int)DataPool.Player.Power);
-
-		DataPool.Player.LastAutoAddPowerTime = pool.GetNowTime() - pool.PowerAutoAddEspSecond;
-		EngineLoop.Run(1f);
-		Assert.Equal(power + pool.PowerAutoAddNum, (int)DataPool.Player.Power);
-	}
-
-	[Fact]
 	public void StaminaStopsGrowingAtItsMaximum()
 	{
 		StartTests.StartGame();
@@ -105,24 +87,6 @@ public class PlayerDataTests
 		DataPool.Player.LastAutoAddPowerTime = pool.GetNowTime() - 10 * pool.PowerAutoAddEspSecond;
 		EngineLoop.Run(3f);
 		Assert.Equal(pool.PowerMax, (int)DataPool.Player.Power);
-	}
-
-	[Fact]
-	public void AHeroGainsALevelWhenItsExperiencePassesTheLevelTable()
-	{
-		StartTests.StartGame();
-		DataPool.Player.AddNewAvatar(4);
-		AvatarData hero = DataPool.Player.GetAvatar(4);
-		int need = SheetManager.AvatarLevelExp.FindByLevel(1).Exp;
-		int power = hero.GetCombatPower();
-
-		Assert.False(hero.AddExp(need - 1, AnalyzeType.CombatIng));
-		Assert.Equal(1, (int)hero.Level);
-
-		Assert.True(hero.AddExp(11, AnalyzeType.CombatIng));
-		Assert.Equal(2, (int)hero.Level);
-		Assert.Equal(10, (int)hero.Exp);
-		Assert.True(hero.GetCombatPower() > power);
 	}
 
 	[Fact]

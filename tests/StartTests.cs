@@ -6,8 +6,8 @@ using Xunit;
 public class StartTests
 {
     /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet);
-    /// a save folder given is the last run's.</summary>
-    internal static void StartGame(string saveFolder = null)
+    /// a save folder given is the last run's; with giftPacksPop the gift table's packs pop up on the way.</summary>
+    internal static void StartGame(string saveFolder = null, bool giftPacksPop = false)
     {
         TestEngine.Fresh();
         if (saveFolder != null) Application.persistentDataPath = saveFolder;
@@ -20,6 +20,7 @@ public class StartTests
         Host.Scenes.Install();
         Host.Scenes.Start();
         Do("wait 2");
+        if (giftPacksPop) return;
         // No gift pack pops up by chance on the way (the popup table's odds are the test's input).
         var gifts = VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance;
         gifts.PopupDatas.Clear();

@@ -146,11 +146,8 @@ public class StoreTests
     [Fact]
     public void J50_ArrivingAtTheMainMenuPopsItsGiftPackOnceASession()
     {
-        TestEngine.Fresh();
-        SceneWelcome.once = false;
-        Host.Scenes.Install();
-        Host.Scenes.Start();
-        foreach (string line in new[] { "wait 2", "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 3" }) Do(line);
+        StartTests.StartGame(null, true);
+        foreach (string line in new[] { "tap button_GameStart", "wait 6", "tap RandButton", "tap OkButton", "wait 3" }) Do(line);
 
         Assert.Equal(GIFTPAKEGE.ROLE, Object.FindObjectOfType<VeldaRel.ArmourWarrior.UI.GiftPakegeView>().CurrentGiftPakege);
         Do("tap GiftReturnBtn");
