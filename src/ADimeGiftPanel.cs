@@ -10,7 +10,7 @@ public class ADimeGiftPanel : MonoBehaviour
     private bool m_isDestroy = false;
     private static ADimeGiftPanel m_single;
 
-    static int s_type;
+    static int s_type = 6;
     [SerializeField]
     private UI_TweenGroup m_tweenGroup;
 
@@ -43,8 +43,8 @@ public class ADimeGiftPanel : MonoBehaviour
     public UnityEngine.Events.UnityAction m_returnCallback;
     void Awake()
     {
-        // s_type is set in Awake, so a Show call before any panel has woken checks IsGiftEmpty
-        // with the default 0.
+        // s_type is also set in Awake; its initial value covers a Show call before any panel
+        // has woken.
         s_type = 6;
         EventDelegate.Add(buyButton.onClick, delegate()
         {
