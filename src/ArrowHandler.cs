@@ -33,12 +33,9 @@ public class ArrowHandler : MonoBehaviour
     {
         lastPoint = last;
         firstPoint = first;
-        // Slope of the line from first to last point; equal x values divide by zero and give an
-        // infinite slope, which Atan turns into plus or minus 90 degrees.
-        angle = (last.localPosition.y - firstPoint.localPosition.y) / (last.localPosition.x - firstPoint.localPosition.x);
-        // Atan only returns -90..90 degrees, so a last point to the left of the first still places
-        // arrows toward the right.
-        angle = Mathf.Atan(angle);
+        // Direction of the line from first to last point; Atan2 keeps the quadrant, so arrows are
+        // placed toward the last point on either side.
+        angle = Mathf.Atan2(last.localPosition.y - firstPoint.localPosition.y, last.localPosition.x - firstPoint.localPosition.x);
         InitArrow();
     }
 
