@@ -36,6 +36,11 @@ public class CostHPLabel : MonoBehaviour {
         // Moves by moveSpeed every frame, so the rise speed depends on frame rate.
         distenceY += CostHPFloat.Instance.moveSpeed;
         //捕获目标位置
+        if (target == null)
+        {
+            ResetHPLabel();
+            return;
+        }
         Vector3 postion = Camera.main.WorldToScreenPoint(target.position);
         postion = uiCamera.ScreenToWorldPoint(postion);
         //移动ui位置
