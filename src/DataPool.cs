@@ -703,6 +703,7 @@ public class DataPool : SingletonBehaviour<DataPool>
 			if (SingletonBehaviour<DataPool>.Instance.m_currentNode == NodeType.ActorMenu)
 			{
 				UI_AvatarChoicePanel avatarChoicePanel = UI_Manager.GetPanel<UI_AvatarChoicePanel>(UI_Manager.PanelType.ChoiceAvatarPanel);
+				Player.BuyMoneyWeapon(chargeID);
 				avatarChoicePanel.CreatGoldAvatarMode();
 				avatarChoicePanel.RefreshAvatarBottomBtn();
 				avatarChoicePanel.RefreshBottomPrice();
@@ -1143,14 +1144,16 @@ public class DataPool : SingletonBehaviour<DataPool>
 
 			if (www.error != null)
 			{
-				StartCoroutine(ConnectCenter(userID));
+				yield return StartCoroutine(ConnectCenter(userID));
+				yield break;
 			}
 			else
 			{
 				JsonData result = JsonMapper.ToObject(www.text);
 				if (result["errorId"].ToString().Equals("1"))
 				{
-					StartCoroutine(ConnectCenter(userID));
+					yield return StartCoroutine(ConnectCenter(userID));
+					yield break;
 				}
 				else
 				{
@@ -1160,7 +1163,8 @@ public class DataPool : SingletonBehaviour<DataPool>
 					DebugConsole.Log(urlDataGet);
 					if (Player.LogicURL == null || Player.LogicURL == string.Empty)
 					{
-						StartCoroutine(ConnectCenter(userID));
+						yield return StartCoroutine(ConnectCenter(userID));
+						yield break;
 					}
 					else
 					{

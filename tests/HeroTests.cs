@@ -206,6 +206,8 @@ public class HeroTests
 			: screen == "WeaponBtn" ? DataPool.Player.GetMoneyWeaponLevel(4)
 			: button == "BottomBtn" ? DataPool.Player.mainMenuAvatarModeIDs[0] : (int)DataPool.Player.GetAvatar(4).Level;
 		Assert.Equal(level, now);
+		// The gold skin is the gold weapon's look: the paid answer gives the weapon too.
+		if (button == "BottomBtn") Assert.Equal(1, DataPool.Player.GetMoneyWeaponLevel(4));
 		Assert.Equal(1000, (int)DataPool.Player.Money);
 		Assert.Equal(100, (int)DataPool.Player.RMB);
 	}
