@@ -158,9 +158,11 @@ public class FatasticScrollAnimation : MonoBehaviour
         {
             // Only forward steps run; if index falls below currentIndex the loop body never runs,
             // yet currentIndex still updates.
-            for (int i = 0; i < index - currentIndex; i++)
+            int steps = index - currentIndex;
+            for (int i = 0; i < steps; i++)
             {
                 RefreshLocation(index > currentIndex);
+                currentIndex++;
             }
             currentIndex = index;
         }
