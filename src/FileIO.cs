@@ -39,7 +39,9 @@ public class FileIO
 
 		// Reads three Int32 header values; a short file logs the EndOfStreamException, and finally
 		// always closes the stream.
-		FileStream fs = new FileStream(_path, FileMode.Open, FileAccess.Read);
+		WWW www = new WWW(_path);
+		while (!www.isDone) { }
+		Stream fs = new MemoryStream(www.bytes);
 
 		BinaryReader reader = new BinaryReader(fs); 
 		

@@ -33,6 +33,7 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public string error { get { return m_file != null ? null : "Cannot connect to destination host (offline): " + m_url; } }
         public string text { get { return m_file != null ? System.IO.File.ReadAllText(m_file) : ""; } }
+        public byte[] bytes { get { return m_file != null ? System.IO.File.ReadAllBytes(m_file) : new byte[0]; } }
         public AssetBundle assetBundle { get { if (m_file != null && m_bundle == null) m_bundle = new AssetBundle { name = System.IO.Path.GetFileNameWithoutExtension(m_file) }; return m_bundle; } }
         public void Dispose() { }
     }
