@@ -52,7 +52,7 @@ public class GiftFloatingReword : MonoBehaviour
     {
         // Uses real time, so it ticks even when timeScale is paused; each tick removes one second
         // whatever the real gap.
-        if (Time.realtimeSinceStartup >= stamp + 1f)
+        if (floatingId >= 0 && Time.realtimeSinceStartup >= stamp + 1f)
         {
             time--;
             stamp = Time.realtimeSinceStartup;
