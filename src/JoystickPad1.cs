@@ -38,6 +38,10 @@ public class JoystickPad1 : MonoBehaviour
 	
 	Vector2 m_Pos;
 	
+	Rect m_KnobInset;
+	Rect m_BackInset;
+	bool m_bInsetCached = false;
+	
 	void Start()
 	{
 		// Cache this component at startup instead of looking up every frame	
@@ -63,7 +67,13 @@ public class JoystickPad1 : MonoBehaviour
 			}
 		}
 		
-		m_GUIRect = m_GUICircle.pixelInset;
+		if(!m_bInsetCached)
+		{
+			m_KnobInset = m_GUICircle.pixelInset;
+			m_BackInset = m_GUICircleBackgroud.pixelInset;
+			m_bInsetCached = true;
+		}
+		m_GUIRect = m_KnobInset;
 		Vector3 lv_Pos = transform.position;
 		lv_Pos.x = 0.0f;
 		lv_Pos.y = 0.0f;
@@ -86,7 +96,7 @@ public class JoystickPad1 : MonoBehaviour
 		lv_Pos.x = 0.0f;
 		lv_Pos.y = 0.0f;
 		m_GUICircleBackgroud.transform.position = lv_Pos;
-		Rect lv_Rect =  m_GUICircleBackgroud.pixelInset;
+		Rect lv_Rect =  m_BackInset;
 		lv_Rect.width *= scale;
 		lv_Rect.height *= scale;
 		
@@ -122,7 +132,8 @@ public class JoystickPad1 : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Calling Start again re-scales the stored rect from the current pixelInset.
+	/// Calling Start again scales the insets cached by the first Start, so repeated calls do not
+	/// compound the scale.
 	/// </summary>
 	public void SetPos(float Ax, float Ay)
 	{
@@ -311,8 +322,8 @@ public class JoystickPad1 : MonoBehaviour
 			position = Vector2.zero;
 		else if(mag > 1)
 			position = position/mag;
-		else if(normalize)		
-			position = position/mag * Mathf.InverseLerp(mag,deadZone,1);
+		else if(normalize && mag > 0)		
+			position = position/mag * Mathf.InverseLerp(deadZone,1,mag);
 		if(!touchPad)
 		{	
 			Rect r = m_GUICircle.pixelInset;
