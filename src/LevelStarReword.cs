@@ -71,6 +71,7 @@ public class LevelStarReword : MonoBehaviour
                 // with each other.
                 int type = int.Parse(counts[i]);
                 int count = int.Parse(types[i]);
+                items[i].gameObject.SetActive(true);
                 items[i].Init(itemid,count,type);
             }
         }
