@@ -112,8 +112,9 @@ public class MyGUIGL : MonoBehaviour
 
 	public MyGUIStringNode AddText(string AText, Vector3 ATextOrgin, float AFontWidth, float AFontHeight, float ATime, float AScaleMultiple, float AR = 1, float AG = 1, float AB = 1, float AA = 1, float AMoveX = 0, float AMoveY = 0, float AMoveZ = 0)
 	{
-        // Unlike the other overloads this one does not check for an exhausted pool.
+        // Like the other overloads this one returns null when the pool is exhausted.
         MyGUIStringNode lv_String = m_MyGUIStringNodePool.GetInstance();
+        if (lv_String == null) return lv_String;
 		lv_String.m_String = AText;
 		lv_String.m_iStrLen = AText.Length;
 		lv_String.m_Orgin = ATextOrgin;
@@ -391,6 +392,10 @@ public class MyGUIGL : MonoBehaviour
 			GL.Color(lv_LightPineGreen);
 			for(lv_i_index=0; lv_i_index<lv_i_StrLength; lv_i_index++)
 			{
+				if ((int)lv_String[lv_i_index] >= m_MYCharArray.Length)
+				{
+					continue;
+				}
 				lv_MyGUIImageNode = m_MYCharArray[(int)lv_String[lv_i_index]];
 				
 				if(lv_MyGUIImageNode == null)
