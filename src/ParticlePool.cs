@@ -150,7 +150,8 @@ public class ParticlePool
 	{
 		if (ps != null) {
 			used.Remove (ps);
-			pt.Add (ps);
+			if (!pt.Contains (ps))
+				pt.Add (ps);
 
 			ps.Stop ();
 			ps.active = false;
@@ -182,7 +183,7 @@ public class ParticlePool
 			ParticleSystem p = (ParticleSystem)ps [idx];
 			ps.RemoveAt (idx);
 			
-			MonoBehaviour.Destroy (p);
+			MonoBehaviour.Destroy (p.gameObject);
 		}
 
 	}
