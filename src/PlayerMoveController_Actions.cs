@@ -923,7 +923,7 @@ public class PlayerMoveController_Actions : MonoBehaviour {
         {
             // Sounds play in any state outside a settled Ground state. In Ground they play only
             // while the player is moving.
-            if (iCurrentState.nameHash != Ground || iNextState.nameHash != Ground)
+            if (iCurrentState.nameHash != Ground || (iNextState.nameHash != 0 && iNextState.nameHash != Ground))
             {
                 m_NowPlaySound = m_SoundEffectPoolMgr.Play(pEvent.m_iSoundID, this.transform.position);
             }
