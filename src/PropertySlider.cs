@@ -124,6 +124,10 @@ public class PropertySlider : MonoBehaviour
 			{
 				targetSpeed = ((float)currentTargetValue - currentSliderValue)/(speed * 2);
 			}
+			if (targetSpeed == 0 && laterTargetValue > laterSliderValue)
+			{
+				targetSpeed = (laterTargetValue - laterSliderValue)/speed;
+			}
 			valueChanged = true;
 		}
 
