@@ -41,7 +41,7 @@ using System.Security.Cryptography;
             // share a sequence.
             Random rd = new Random(GetRandomSeed());
             //获取随机数下标
-            int hitValue = rd.Next(1, totalWeidthCount);
+            int hitValue = rd.Next(1, totalWeidthCount + 1);
             //在权重列表中的下标
             int whereIndex = GetWeightWhere(entityList, hitValue);
             // Always one entry, whatever RandomCount asks for.
