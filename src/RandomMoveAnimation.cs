@@ -141,9 +141,9 @@ public class RandomMoveAnimation : MonoBehaviour {
 	}
 	void RulerDirection(Rect rect,Vector3 vector3){
 		
-		// Right and top limits compare against width and height, not x+width and y+height, so this
-		// only matches the rect's edges when x and y are 0.
-		if(directinoX == 1 && vector3.x > rect.width ){
+		// Right and top limits compare against xMax and yMax (x+width and y+height), so they
+		// match the rect's edges wherever it sits.
+		if(directinoX == 1 && vector3.x > rect.xMax ){
 			directinoX =-1;
 			RandomSpeed();
 
@@ -154,7 +154,7 @@ public class RandomMoveAnimation : MonoBehaviour {
 			
 		}
 		
-		if(directinoY == 1 && vector3.y > rect.height  ){
+		if(directinoY == 1 && vector3.y > rect.yMax  ){
 			directinoY = -1;
 			RandomSpeed();
 			

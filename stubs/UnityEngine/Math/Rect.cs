@@ -14,6 +14,7 @@ namespace UnityEngine
         }
 
         public float xMax { get { return x + width; } }
+        public float yMax { get { return y + height; } }
 
         public bool Contains(Vector2 point)
         {
