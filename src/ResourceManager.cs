@@ -222,8 +222,9 @@ public class ResourceManager : SingletonBehaviour<ResourceManager>
 		while (m_downloadQueue.Count > 0)
 		{
 			//请求资源
-			AssetBundle bundle = WWW.LoadFromCacheOrDownload(bundleUri + m_downloadQueue[0] + ".assetbundle", 1).assetBundle;
-			yield return bundle;
+			WWW downloadReq = WWW.LoadFromCacheOrDownload(bundleUri + m_downloadQueue[0] + ".assetbundle", 1);
+			yield return downloadReq;
+			AssetBundle bundle = downloadReq.assetBundle;
 			// The name is removed only after the bundle is handled, so the queue count covers the
 			// item in progress.
 			m_downloadQueue.RemoveAt(0);
@@ -249,20 +250,26 @@ public class ResourceManager : SingletonBehaviour<ResourceManager>
 		{
 			//加载预设
 			string uri = string.Empty;
-			// On Android the URI is a fixed folder and does not include the prefab name.
+			// On Android the bundles are read from a fixed folder.
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				uri = "file///mnt/sdcard/assetbundles/";
+				uri = string.Format("file:///mnt/sdcard/assetbundles/{0}{1}", m_loadingPrefabQueue[0].m_prefabName, ".assetbundle");
 			}
 			else
 			{
 				uri = string.Format("{0}{1}{2}", bundleUri, m_loadingPrefabQueue[0].m_prefabName , ".assetbundle");
 			}
+			PrefabCache cache = m_loadingPrefabQueue[0];
 			WWW loadReq = WWW.LoadFromCacheOrDownload(uri, 1);
 			yield return loadReq;
 			//解包预设
-			GameObject prefab = loadReq.assetBundle.Load(m_loadingPrefabQueue[0].m_prefabName, typeof(GameObject)) as GameObject;
+			GameObject prefab = loadReq.assetBundle.Load(cache.m_prefabName, typeof(GameObject)) as GameObject;
 			yield return prefab;
+			if (m_loadingPrefabQueue.Count == 0 || !m_loadingPrefabQueue[0].Equals(cache))
+			{
+				loadReq.assetBundle.Unload(false);
+				continue;
+			}
 			// 将解出的预设放入池中 并广播加载完毕的事件
 			m_prefabs.Add(m_loadingPrefabQueue[0].m_prefabName, prefab);
 			if(m_loadingPrefabQueue[0].m_loadPrefabCallback != null)
