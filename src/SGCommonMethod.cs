@@ -58,7 +58,7 @@ public class SGCommonMethod
 	{
 		try
 		{
-			return float.Parse(str);
+			return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch (Exception)
 		{
@@ -70,7 +70,7 @@ public class SGCommonMethod
 	{
 		try
 		{
-			return double.Parse(str);
+			return double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch (Exception)
 		{
@@ -183,7 +183,7 @@ public class SGCommonMethod
 		System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(num);
 		try
 		{
-			System.Runtime.InteropServices.Marshal.StructureToPtr(p_Struct, intPtr, fDeleteOld: true);
+			System.Runtime.InteropServices.Marshal.StructureToPtr(p_Struct, intPtr, fDeleteOld: false);
 			byte[] array = new byte[num];
 			System.Runtime.InteropServices.Marshal.Copy(intPtr, array, 0, num);
 			return array;
@@ -258,7 +258,13 @@ public class SGCommonMethod
 		byte[] array2 = StructToBytes(pData);
 		int num = nSize - pArray.GetDataSize();
 		Array.Copy(array2, array, num);
-		Array.Copy(pArray.ItemArray, 0, array, num, pArray.GetDataSize());
+		int offset = num;
+		for (int i = 0; i < pArray.ItemArray.Length; i++)
+		{
+			byte[] item = StructToBytes(pArray.ItemArray[i]);
+			Array.Copy(item, 0, array, offset, item.Length);
+			offset += item.Length;
+		}
 		return array;
 	}
 }
