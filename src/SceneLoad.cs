@@ -54,9 +54,8 @@ public class SceneLoad : SingletonBehaviour<SceneLoad>
 
 	void PreloadFinished()
 	{
-		// Clearing loadSuccess lets Update redraw the panel, but endShowTime has already passed,
-		// so ActiveLoad runs again on each frame.
-		loadSuccess = false;
+		// loadSuccess stays set so Update does not call ActiveLoad again once the preload is done.
+		loadSuccess = true;
 		AndroidBackButtonClick.activeF = false;
 		SingletonBehaviour<SceneSwitch>.Instance.e_preloadFinishedEvent -= PreloadFinished;
 	}
