@@ -47,7 +47,7 @@ public class ScrollViewHandler : MonoBehaviour {
 		scrollView. UpdatePosition();
 	}
 	void LateUpdate () {
-		if(isMove && distance >0){
+		if(isMove){
 
 			float temp = speed * Time.deltaTime;
 		
