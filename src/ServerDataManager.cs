@@ -44,12 +44,20 @@ public class ServerDataManager : MonoBehaviour
         //等待服务器返回数据
         yield return getData;
 
-        // Server text is parsed first and only then cached, so a parse exception skips both the
-        // cache write and IsReadDone.
+        // Server text is parsed first and only then cached, so a parse exception skips the
+        // cache write and falls back to the built-in string.
         if (string.IsNullOrEmpty(getData.error))
         {
-            AnalysisJson(getData.text);
-            SetLocalData(getData.text);
+            try
+            {
+                AnalysisJson(getData.text);
+                SetLocalData(getData.text);
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log("服务器参数获取失败, 使用本地参数 Error msg: " + e.Message);
+                LoadDataFromLocal();
+            }
         }
         else
         {
