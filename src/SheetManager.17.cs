@@ -112,7 +112,7 @@ public partial class SheetManager
 				Container [i].ContinueCombatTime = ReadFloat (reader);
 				Container [i].DefaultCombatTime = ReadFloat (reader);
 				string LevelID_subkey;
-				LevelID_subkey = Container [i].ID.ToString () + "_1";
+				LevelID_subkey = Container [i].LevelID.ToString () + "_1";
 				// A repeated key stops the whole load at once. Rows after it stay null in
 				// Container and are missing from the index, while rows before it can still be
 				// found.
