@@ -97,7 +97,7 @@ public partial class SheetManager  {
     }
     /// <summary>
     /// Holds tutorial steps, with a unique index on Step and a list index that returns every row
-    /// sharing a TutorialType.
+    /// sharing a Group.
     /// </summary>
     public class _Tutorial
     {
@@ -111,7 +111,7 @@ public partial class SheetManager  {
         }
         /// <summary>
         /// Both indexes are built in the same pass. A duplicate Step ends the pass before this
-        /// row's TutorialType entry is added.
+        /// row's Group entry is added.
         /// </summary>
         public void ReadData()
         {
@@ -160,9 +160,9 @@ public partial class SheetManager  {
                 }
                 uniqueIdxDict["Step_1"].Add(chkStep, i);
 
-                // The "Group_2" index is filled from TutorialType, not from the Group field.
-                // FindByGroup(n) therefore returns the rows whose TutorialType equals n.
-                string chkGroup = dataArr[i].TutorialType.ToString()+"_2";
+                // The "Group_2" index is filled from the Group field.
+                // FindByGroup(n) therefore returns the rows whose Group equals n.
+                string chkGroup = dataArr[i].Group.ToString()+"_2";
                 if (!listIdxDict["Group_2"].ContainsKey(chkGroup))
                 {
                     listIdxDict["Group_2"].Add(chkGroup, new List<int>());
