@@ -136,9 +136,9 @@ public partial class SheetManager{
 				}
 				_ID_1[ "ID_1" ].Add (ID_1, index);			
 		
-				// The PrevLevel key is built from weaponBaseLocalX, so a value of 2 is stored as
+				// The PrevLevel key is built from changeLevel, so a value of 2 is stored as
 				// "2_1". Values must be unique across rows.
-				var prevLevel_1 = row.weaponBaseLocalX.ToString () + "_1";
+				var prevLevel_1 = row.changeLevel.ToString () + "_1";
 				if( _ID_1[ "PrevLevel_1" ].ContainsKey(prevLevel_1) ) {
 					GlobalDebug.LogError("repeat idx PrevLevel_1:" + prevLevel_1);
 					// A repeated key here also stops loading; earlier rows keep their ID entries,
@@ -169,7 +169,7 @@ public partial class SheetManager{
 		}
 	
 		/// <summary>
-		/// Matches the argument against the keys built from weaponBaseLocalX during loading;
+		/// Matches the argument against the keys built from changeLevel during loading;
 		/// returns null if none match.
 		/// </summary>
 		public FoePointRow FindByPrevLevel(int _changeLevel)
