@@ -1,5 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public partial class SheetManager
@@ -1287,15 +1288,15 @@ public partial class SheetManager
 	}
 
 	/// <summary>
-	/// float.TryParse uses the current culture here, so "1.5" may fail to parse and become 0 where
-	/// the culture's decimal separator is a comma.
+	/// float.TryParse uses the invariant culture here, so "1.5" parses the same whatever the
+	/// device's decimal separator is.
 	/// </summary>
 	static float ReadFloat (StringReader strReader)
 	{
 		string valString = ReadString (strReader);
 		float ret = 0.0f;
 		if (valString.Length > 0) {
-			float.TryParse (valString, out ret);
+			float.TryParse (valString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
 		}
 		return ret;
 	}
