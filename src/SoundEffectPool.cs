@@ -158,10 +158,13 @@ public class SoundEffectPool
     {
         if (obj != null)
         {
-            // Remove does nothing if obj was not in usedList, so handing it back twice would add
-            // it to unusedList twice.
+            // Remove does nothing if obj was not in usedList; obj is added to unusedList only
+            // when it is not already there.
             usedList.Remove(obj);
-            unusedList.Add(obj);
+            if (!unusedList.Contains(obj))
+            {
+                unusedList.Add(obj);
+            }
             obj.Stop();
             obj.gameObject.SetActive(false);
         }
@@ -181,9 +184,9 @@ public class SoundEffectPool
 
     public void Release()
     {
-        // Only as many objects as were unused are destroyed, taken from the end of soundList;
-        // sources that are still in use are left out of the count.
-        int num = unusedList.Count;
+        // Every object in soundList is destroyed, taken from the end of soundList;
+        // sources that are still in use are included in the count.
+        int num = soundList.Count;
         unusedList.Clear();
         usedList.Clear();
         for (int i = 0; i < num; ++i)
@@ -191,8 +194,8 @@ public class SoundEffectPool
             int index = soundList.Count - 1;
             AudioSource tempObj = soundList[index] as AudioSource;
             soundList.RemoveAt(index);
-            // Destroying the AudioSource component leaves its cloned GameObject in the scene.
-            Object.Destroy(tempObj);
+            // Destroying the cloned GameObject removes it from the scene along with its AudioSource.
+            Object.Destroy(tempObj.gameObject);
         }
     }
 }
