@@ -92,11 +92,14 @@ public class UIWujiangHandle : MonoBehaviour {
             // enabled using whatever starlevel holds at that moment.
             Debug.Log(starlevel + " starts");
             //显示星星
+            foreach (UISprite sprite in starts.GetComponentsInChildren<UISprite>())
+            {
+                sprite.enabled = false;
+            }
             for (int Star= 0; Star < starlevel; Star++)
             {
-                // Stars are only ever enabled, never disabled, so a lower-rated hero opened after
-                // a higher one keeps the extra stars. starlevel must not exceed the number of
-                // UISprite children.
+                // All stars are disabled above, then the first starlevel are enabled here.
+                // starlevel must not exceed the number of UISprite children.
                 starts.GetComponentsInChildren<UISprite>()[Star].enabled = true;
             }
         }
