@@ -149,7 +149,7 @@ public class UI_AvatarDragging : MonoBehaviour
 				StopRotation();
 			}
 
-			this.transform.rotation	= Quaternion.AngleAxis(_currentAngle, Vector3.up);
+			this.transform.rotation	= Quaternion.AngleAxis(-_currentAngle, Vector3.up);
 		}
 		else if (!ForceControl && _countToResume != 0f && Time.time > _countToResume)
 		{
