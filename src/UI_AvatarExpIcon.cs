@@ -40,6 +40,7 @@ public class UI_AvatarExpIcon : MonoBehaviour
 		}
 		else
 		{
+			_reachTopLevelFlag		= false;
 			m_expAdd.gameObject.SetActive(true);
 			// An addition of zero shows an empty label rather than "福利+0".
 			m_expAdd.text			= (0 != expAddition) ? string.Format("福利+{0}", expAddition) : string.Empty;
