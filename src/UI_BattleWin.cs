@@ -174,8 +174,8 @@ public class UI_BattleWin : MonoBehaviour
                                 data[i] = new WealthData(data[i].m_type, data[i].m_number - firstTimeDrop[j].m_number, data[i].m_id);
                             }
                             break;
-                        // Items, eggs and equipment match by id as well as type; only the first
-                        // drop of the same type is compared, since the inner loop breaks after it.
+                        // Items, eggs and equipment match by id as well as type; a drop of the
+                        // same type with another id is skipped and the inner loop moves on.
                         case WealthData.Type.Item:
                         case WealthData.Type.BirdEgg:
                         case WealthData.Type.Equipment:
@@ -190,6 +190,10 @@ public class UI_BattleWin : MonoBehaviour
                                 {
                                     data[i] = new WealthData(data[i].m_type, data[i].m_number - firstTimeDrop[j].m_number, data[i].m_id);
                                 }
+                            }
+                            else
+                            {
+                                continue;
                             }
                             break;
                     }
