@@ -19,9 +19,12 @@ public class UI_CombatPowerRoller : MonoBehaviour
 
 	public static void Popup(int newPower)
 	{
-		// This block is empty, so the instance must already be set before Popup is called.
+		// Look up the instance in the scene the first time Popup is called.
 		if (null == s_instance)
 		{
+			s_instance = FindObjectOfType<UI_CombatPowerRoller>();
+			if (null == s_instance)
+				return;
 		}
 
 		// Only the base number is updated; the addition number and effect are left unchanged.
