@@ -9,6 +9,7 @@ public class UI_ProgressAdd : MonoBehaviour {
     private Transform forTm = null;
     private float mSpeed = 0;
     private float mDurTime = 1;
+    private bool  mbProgressSet = false;
 
 	void Awake () {
         mProgress = gameObject.GetComponent<UISlider>();
@@ -18,11 +19,13 @@ public class UI_ProgressAdd : MonoBehaviour {
         if (mProgress == null) {
             mProgress = gameObject.GetComponent<UISlider>();
         }
-        // Start resets the bar to 0, which overwrites any value set between Awake and Start.
-        mProgress.value = 0;
+        // Start resets the bar to 0 unless a value was already set between Awake and Start.
+        if (mbProgressSet == false) {
+            mProgress.value = 0;
+        }
         forTm = transform.FindChild("fore");
         if (forTm != null) {
-            forTm.gameObject.SetActive(false);
+            forTm.gameObject.SetActive(mProgress.value > 0.02f);
         }
 	}
 	
@@ -65,6 +68,7 @@ public class UI_ProgressAdd : MonoBehaviour {
         if (mProgress == null) {
             return;
         }
+        mbProgressSet = true;
         if (bValueChange == false) {
             mProgress.value = iValue;
             if (mProgress.value <= 0.02f) {
