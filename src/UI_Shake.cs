@@ -31,8 +31,9 @@ public class UI_Shake : MonoBehaviour {
     [ContextMenu("Play")]
 	public void Play()
 	{
+		if (!playShaking)
+			oldV = transform.position;
         playShaking = true;
-		oldV = transform.position;
         // The intensity drops linearly to zero over m_time of real time. Example: intensity 10
         // over 0.5 s falls 20 per second.
         decreaseValue = m_intensity / m_time;
