@@ -105,9 +105,9 @@ public class UI_Welcome : SingletonBehaviour<UI_Welcome>
         {
             button_ShowMoreGame.gameObject.SetActive(false);
         }
-        // OnMuteClick flips the saved effect state rather than setting it, so this mutes only when
-        // effects were open; if they were already off it turns them back on.
-        if (!musicStatus)
+        // OnMuteClick flips the saved effect state rather than setting it, so it is called only when
+        // effects are open; if they are already off they stay off.
+        if (!musicStatus && DataPool.Instance.cachedData.isEffectOpen)
         {
             OnMuteClick();
         }
