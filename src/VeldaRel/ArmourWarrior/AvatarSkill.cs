@@ -13,8 +13,8 @@ namespace VeldaRel.ArmourWarrior
         private GameObject m_editSkillEffect = null; // 当前播放的技能特效
 
         /// <summary>
-        /// Effects are cached by effect name and reused; each is created at most once per
-        /// component.
+        /// Effects are cached by effect name and reused; each is created again only when its
+        /// cached object has been destroyed.
         /// </summary>
         private Dictionary<string, GameObject> m_skillsMap = new Dictionary<string, GameObject>(); // 技能特效
 
@@ -52,7 +52,7 @@ namespace VeldaRel.ArmourWarrior
 
 					// Only effects that loaded are cached; a failed load is tried again on the
 					// next call.
-					m_skillsMap.Add(r.m_effectName, cur_effect);
+					m_skillsMap[r.m_effectName] = cur_effect;
 				}
             }
 
