@@ -373,7 +373,7 @@ namespace VeldaRel.ArmourWarrior
 
             if (!GiftInit)
             {
-                if(!OpenBackControl)
+                if(OpenBackControl)
                 {
                     // With no network, no request is made and only local values apply.
                     if(Application.internetReachability != NetworkReachability.NotReachable)
