@@ -56,8 +56,9 @@ public class SkillViewModel : MonoBehaviour
 			// Assumes the sheet lists no more skills than there are cells.
 			SkillCellViewModel skillCell = m_cellSkillIconSet[i].GetComponent<SkillCellViewModel>();
 			skillCell.Init(SingletonBehaviour<DataPool>.Instance.playerUnit.avatarSkills.Find(skill=>skill.skillID == skillList[i].SpellID));
-			// This adds a handler each time Init is called, and nothing removes it before the next
+			// This adds a handler each time Init is called, after removing the one from the previous
 			// Init.
+			skillCell.SkillUnlockEvent -= OnSkillUnlock;
 			skillCell.SkillUnlockEvent += OnSkillUnlock;
 
 
