@@ -86,7 +86,7 @@ public class JoystickButtons : MonoBehaviour
 		if(touchPad)
 		{
 			// If there is a texture on the circle, use its pixel inset rect as the touch zone
-			if(m_GUICircle.texture) touchZone = m_GUIRect;
+			if(m_GUICircle && m_GUICircle.texture) touchZone = m_GUIRect;
 		}
 		else
 		{
