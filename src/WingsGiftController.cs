@@ -106,7 +106,8 @@ public class WingsGiftController : MonoBehaviour
 
     private void Change()
     {
-        SkinnedMeshRenderer[] preWings = wings[_currentIndex];
+        int preIndex = _currentIndex == 0 ? 4 : _currentIndex - 1;
+        SkinnedMeshRenderer[] preWings = wings[preIndex];
         for (int j = 0; j < preWings.Length; j++)
         {
             if (preWings[j] != null)
@@ -116,8 +117,8 @@ public class WingsGiftController : MonoBehaviour
             }
         }
 
-        // The next index wraps after 4, so exactly five wings are expected.
-        int index = _currentIndex == 4 ? 0 : _currentIndex + 1;
+        // The previous index wraps below 0 to 4, so exactly five wings are expected.
+        int index = _currentIndex;
         SkinnedMeshRenderer[] currentWings = wings[index];
         for (int j = 0; j < currentWings.Length; j++)
         {
@@ -167,7 +168,7 @@ public class WingsGiftController : MonoBehaviour
 
         _tweenRotation.ResetToBeginning();
         // Change reads _currentIndex, already advanced above, so after the 3.5 s delay it dims the
-        // new wing and lights the one after it.
+        // previous wing and lights the new one.
         ExeLightShadow();
     }
 
