@@ -141,7 +141,7 @@ namespace Xft
 					appliedSpeed = vRdm.normalized;
 					
 					// is in cone? current speed vs cone normal
-					if (Vector3.Dot (forceWillAdd, appliedSpeed) < coneCos) {
+					if (Vector3.Dot (forceWillAdd.normalized, appliedSpeed) < coneCos) {
 						return;
 					}
 					
