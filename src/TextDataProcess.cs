@@ -35,7 +35,7 @@ public class TextDataProcess
 
 	public float GetFloat (out float f)
 	{
-		float.TryParse (m_strdata [m_ndex], out f);
+		float.TryParse (m_strdata [m_ndex], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out f);
 		m_ndex++;
 		return f;
 	}
