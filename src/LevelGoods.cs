@@ -107,7 +107,7 @@ public class LevelGoods : MonoBehaviour
             case AnimationType.Rotation:
                 if (strs.Length == 1)
                 {
-                    float speed = float.Parse(strs[0]);
+                    float speed = float.Parse(strs[0], System.Globalization.CultureInfo.InvariantCulture);
                     // A rotation duration of zero means no spin, so no tween is added.
                     if (speed == 0)
                         break;
