@@ -311,7 +311,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 			// the chance, so a chance of 1 always grants. For example, chances "0.5,1" grant the
 			// first entry about half the time and the second every time.
 			float num = UnityEngine.Random.Range(0f, 1f);
-			if (num <= float.Parse(array4[i]))
+			if (num <= float.Parse(array4[i], System.Globalization.CultureInfo.InvariantCulture))
 			{
 				this.AddToRewardList(int.Parse(array2[i]), int.Parse(array3[i]), int.Parse(array[i]));
 			}
