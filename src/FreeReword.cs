@@ -136,6 +136,7 @@ public class FreeReword : MonoBehaviour
                     int itemid = int.Parse(itemids[i]);
                     int type = int.Parse(counts[i]);//type与count顺序有问题
                     int count = int.Parse(types[i]);
+                    items[i].gameObject.SetActive(true);
                     items[i].Init(itemid, count, type);
                 }
             }
