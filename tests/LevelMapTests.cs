@@ -105,6 +105,19 @@ public class LevelMapTests
     }
 
     [Fact]
+    public void J21_BackFromAWonLevelTheMapLightsTheWayAndOpensTheNextLevel()
+    {
+        Start(0, 0, 1);
+        DataPool.Player.m_lastActiveLevel = 101;
+        UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).ShowNextLevel();
+
+        Map();
+
+        Assert.Equal("WayPoint2", Sprite("item_2/BG"));
+        Assert.Equal(102, DataPool.Player.m_lastActiveLevel);
+    }
+
+    [Fact]
     public void J21_ALevelIsUnlockedForItsPriceInGold()
     {
         Start(150, 0, 1);
