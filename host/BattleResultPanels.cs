@@ -1,4 +1,4 @@
-// The battle's result screens (issue 6) as their prefabs hold them: the level-end offer with one
+// The battle's result screens as their prefabs hold them: the level-end offer with one
 // model slot per hero (heroes, wings and weapons are shown by hero id), the win screen's move-in
 // tween, three star slots and four reward icons, the fail screen's four stat sliders, the death
 // dialog's revive count in its group, the story dialogue's widgets and its next-line tap.

@@ -1,4 +1,4 @@
-// The hero screens (issue 8), as the editor's prefab files hold them: the main menu's avatar screen with its five
+// The hero screens, as the editor's prefab files hold them: the main menu's avatar screen with its five
 // model slots, hero icons, bottom button and price node, the right-hand menu and the sub-screens it clones (level-up,
 // skills, wings, gold weapon, recommended loadout); the hero models, as the art's prefabs, answer Resources.Load.
 using System;

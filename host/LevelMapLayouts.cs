@@ -1,4 +1,4 @@
-// Issue 10's screens as their prefabs hold them: the level map, the level detail with its sweep boards, the naming
+// The map screens as their prefabs hold them: the level map, the level detail with its sweep boards, the naming
 // scene and the guides on the global object.
 using System;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,4 @@
-// The store, gift-pack and top-up screens (issue 9), as the editor's prefab files hold them: the store's two tabs
+// The store, gift-pack and top-up screens, as the editor's prefab files hold them: the store's two tabs
 // with their views and pack tiles, the gift screen's packs, the top-up prompt's tween and the reward popup's icon.
 using System.Runtime.CompilerServices;
 using UnityEngine;

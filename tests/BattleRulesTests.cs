@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The battle rules (issue 6), through BattleManager as a battle drives them.</summary>
+/// <summary>The battle rules, through BattleManager as a battle drives them.</summary>
 public class BattleRulesTests
 {
 	static void Do(string line) { Host.Player.Do(line, TextWriter.Null); }

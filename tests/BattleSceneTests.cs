@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The 3D battle (issue 7): scene 5 as host/ builds it, entered from the main menu through
+/// The 3D battle: scene 5 as host/ builds it, entered from the main menu through
 /// BattleManager.EnterDramaBattle (level 101 with hero 4), run by the frame loop and the player's lines.
 /// </summary>
 public class BattleSceneTests

@@ -4,7 +4,7 @@ using VeldaRel.ArmourWarrior.UI;
 using Xunit;
 
 /// <summary>
-/// Heroes (issue 8, J40-J47): the avatar screen as the main menu opens it; levelling and buying heroes,
+/// Heroes (J40-J47): the avatar screen as the main menu opens it; levelling and buying heroes,
 /// skills, wings and the gold weapon; real-money offers answered by the billing stand-in.
 /// </summary>
 public class HeroTests

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: level map, sweep, naming the player, guides, missions, achievements and help.</summary>
+/// <summary>Level map, sweep, naming the player, guides, missions, achievements and help.</summary>
 public class LevelMapTests
 {
     static object Get(object target, string field)

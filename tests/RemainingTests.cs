@@ -4,7 +4,7 @@ using UnityEngine;
 using Xft;
 using Xunit;
 
-/// <summary>Issue 11: the classes brought in last: Xft's affectors (J60), the asset-bundle loader (J62), the tween helpers.</summary>
+/// <summary>The remaining classes: Xft's affectors (J60), the asset-bundle loader (J62), the tween helpers.</summary>
 public class RemainingTests
 {
     // The effect DelayTween restarts: counts its restarts.

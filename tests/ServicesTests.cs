@@ -5,7 +5,7 @@ using UnityEngine;
 using VeldaRel.ArmourWarrior.UI;
 using Xunit;
 
-/// <summary>Issue 5a: sound, localised text, back key, the phone-side calls, analytics, server config and cloud save.</summary>
+/// <summary>Sound, localised text, back key, the phone-side calls, analytics, server config and cloud save.</summary>
 public class ServicesTests
 {
     [Fact]

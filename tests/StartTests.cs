@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start (issue 5b): each job run from scene 0 as host/ starts it, through the player's lines.</summary>
+/// <summary>The start: each job run from scene 0 as host/ starts it, through the player's lines.</summary>
 public class StartTests
 {
     /// <summary>Opens the game as host/ does and lets the welcome screen come up (the global object lives, no screen open yet);

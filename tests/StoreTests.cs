@@ -2,7 +2,7 @@ using UnityEngine;
 using VeldaRel.ArmourWarrior;
 using Xunit;
 
-/// <summary>Issue 9: store, top-up prompt and billing, gift packs, online box, red packet and star boxes.</summary>
+/// <summary>Store, top-up prompt and billing, gift packs, online box, red packet and star boxes.</summary>
 public class StoreTests
 {
     static void Click(UIButton button)
