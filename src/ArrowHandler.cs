@@ -20,11 +20,11 @@ public class ArrowHandler : MonoBehaviour
 
     public UnityEngine.Events.UnityAction eventShowDone;
 
-    public void Init(Transform first, Transform last, bool needLight, bool isLast)
+    public void Init(Transform first, Transform last, bool needLight, bool showAtOnce)
     {
         CreatArrows(first, last);
         if (needLight)
-            ShowLight(isLast);
+            ShowLight(showAtOnce);
         else
             ShowDark();
     }

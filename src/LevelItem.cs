@@ -473,7 +473,7 @@ public class LevelItem : MonoBehaviour
         UI_Manager.GetPanel<SelectLevelManager>(UI_Manager.PanelType.LevelChoicePanel).Show();
     }
 
-    private void InitArrow(Transform lastPos, bool isNeedAnimation)
+    private void InitArrow(Transform lastPos, bool showAtOnce)
     {
         // The last item has no next point, so it draws no arrows.
         if (lastPos == null)
@@ -481,13 +481,13 @@ public class LevelItem : MonoBehaviour
 
         spriteArrow = SelectLevelManager.CheckCompment<ArrowHandler>(transform.FindChild("Arrows").gameObject);
 
-        // The done callback is set only when animation is needed; then the arrows light one by one
-        // and eventOpenDone fires at the end.
-        if (!isNeedAnimation)
+        // The done callback is set only when the arrows light one by one; eventOpenDone then fires
+        // at the end.
+        if (!showAtOnce)
             spriteArrow.eventShowDone = ArrowAnimationDone;
 
         // Arrows light only once this level has stars.
-        spriteArrow.Init(transform, lastPos, (starCount > 0), isNeedAnimation);
+        spriteArrow.Init(transform, lastPos, (starCount > 0), showAtOnce);
     }
 
     private void ArrowAnimationDone()
