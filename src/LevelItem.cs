@@ -178,7 +178,7 @@ public class LevelItem : MonoBehaviour
 
     /// <summary>
     /// Returns -1 when the switch value is 0 or no rule matches; otherwise 1 to 4 picks the unlock
-    /// prompt kind. Rows with unlock rule 1 (conveyA) and both costs set give 4 in place of 3.
+    /// prompt kind. Rows with unlock rule 1 (unlockRule) and both costs set give 4 in place of 3.
     /// </summary>
     private int GetClearType()
     {
@@ -186,32 +186,32 @@ public class LevelItem : MonoBehaviour
         if (VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 0)
         {
             SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
-            if (foePointRow.conveyA == 0)
+            if (foePointRow.unlockRule == 0)
             {
-                if (foePointRow.conveyV != -1 && foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
+                if (foePointRow.needStar != -1 && foePointRow.unlockCostType != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
                 {
                     result = 3;
                 }
-                else if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
+                else if (foePointRow.needStar != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
                 {
                     result = 2;
                 }
-                else if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
+                else if (foePointRow.unlockCostType != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
                 {
                     result = 1;
                 }
             }
-            else if (foePointRow.conveyA == 1)
+            else if (foePointRow.unlockRule == 1)
             {
-                if (foePointRow.conveyV != -1 && foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
+                if (foePointRow.needStar != -1 && foePointRow.unlockCostType != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock == 3)
                 {
                     result = 4;
                 }
-                else if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
+                else if (foePointRow.needStar != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
                 {
                     result = 2;
                 }
-                else if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
+                else if (foePointRow.unlockCostType != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
                 {
                     result = 1;
                 }
@@ -237,7 +237,7 @@ public class LevelItem : MonoBehaviour
             }
             else
             {
-                var unlockPrompt = UI_Dialog.UnlockLevelPrompt(clearType, foePointRow.conveyV, DataPool.Player.GetHonorNum(), foePointRow.weaponW, foePointRow.weaponH);
+                var unlockPrompt = UI_Dialog.UnlockLevelPrompt(clearType, foePointRow.needStar, DataPool.Player.GetHonorNum(), foePointRow.unlockCostType, foePointRow.unlockCost);
                 // The unlock runs only when the dialog's callback fires and the condition check
                 // passes; that check may spend currency.
                 unlockPrompt.AvatarBuyCallBack = () =>
@@ -304,12 +304,12 @@ public class LevelItem : MonoBehaviour
     private void OnUnlockLevelSuccessed()
     {
         SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
-        if (foePointRow.weaponW == 0)
+        if (foePointRow.unlockCostType == 0)
         {
-            if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
+            if (DataPool.Player.SimAddMoney(-foePointRow.unlockCost))
             {
-                DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
-                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                DataPool.Player.AddMoney(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                 UnlockLevel(false);
                 HideUnlockable();
                 ChangeAnimation(true);
@@ -319,15 +319,15 @@ public class LevelItem : MonoBehaviour
                 // Stores this method as the callback to retry the purchase once currency is topped
                 // up.
                 DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
+                PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.unlockCost, 0);
             }
         }
-        else if (foePointRow.weaponW == 1)
+        else if (foePointRow.unlockCostType == 1)
         {
-            if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
+            if (DataPool.Player.SimAddRMB(-foePointRow.unlockCost))
             {
-                DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
-                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                DataPool.Player.AddRMB(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                 UnlockLevel(false);
                 HideUnlockable();
                 ChangeAnimation(true);
@@ -335,7 +335,7 @@ public class LevelItem : MonoBehaviour
             else
             {
                 DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
+                PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.unlockCost, 0);
             }
         }
     }
@@ -354,10 +354,10 @@ public class LevelItem : MonoBehaviour
             return false;
 
         // Star-gated levels whose star need is already met skip the marker.
-        if (foePointRow.conveyA == 0 && foePointRow.weaponW == -1 && foePointRow.conveyV != -1 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())//第N关开放后可选择
+        if (foePointRow.unlockRule == 0 && foePointRow.unlockCostType == -1 && foePointRow.needStar != -1 && foePointRow.needStar <= DataPool.Player.GetHonorNum())//第N关开放后可选择
             return false;
 
-        if (foePointRow.conveyA == 1 && foePointRow.conveyV != -1 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())//通关第N关后可选择
+        if (foePointRow.unlockRule == 1 && foePointRow.needStar != -1 && foePointRow.needStar <= DataPool.Player.GetHonorNum())//通关第N关后可选择
             return false;
 
         return true;
@@ -375,87 +375,87 @@ public class LevelItem : MonoBehaviour
             return false;
 
         SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByPrevLevel(levelId - 1);
-        if (foePointRow.conveyA == 0)//第N关开放后可选择
+        if (foePointRow.unlockRule == 0)//第N关开放后可选择
         {
-            if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
+            if (foePointRow.needStar != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2)
             {
                 // When stars are not enough, payment is never tried.
-                if (foePointRow.conveyV > DataPool.Player.GetHonorNum())
+                if (foePointRow.needStar > DataPool.Player.GetHonorNum())
                 {
                     UI_Hint.Show("评价星星数量不够", UI_Hint.IconType.None);
                     return false;
                 }
             }
 
-            if (foePointRow.weaponW != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
+            if (foePointRow.unlockCostType != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)
             {
-                if (foePointRow.weaponW == 0)//pay with money
+                if (foePointRow.unlockCostType == 0)//pay with money
                 {
-                    if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
+                    if (DataPool.Player.SimAddMoney(-foePointRow.unlockCost))
                     {
-                        DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
-                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                        DataPool.Player.AddMoney(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                         return true;
                     }
                     else
                     {
                         DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                        PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
+                        PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.unlockCost, 0);
                         return false;
                     }
                 }
-                else if (foePointRow.weaponW == 1)//pay with rmb
+                else if (foePointRow.unlockCostType == 1)//pay with rmb
                 {
-                    if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
+                    if (DataPool.Player.SimAddRMB(-foePointRow.unlockCost))
                     {
-                        DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
-                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                        DataPool.Player.AddRMB(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                        StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                         return true;
                     }
                     else
                     {
                         DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                        PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
+                        PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.unlockCost, 0);
                         return false;
                     }
                 }
             }
         }
-        else if (foePointRow.conveyA == 1)//通关第N关后可选择
+        else if (foePointRow.unlockRule == 1)//通关第N关后可选择
         {
             // Enough stars unlock the level with no charge.
-            if (foePointRow.conveyV != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2 && foePointRow.conveyV <= DataPool.Player.GetHonorNum())
+            if (foePointRow.needStar != -1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 2 && foePointRow.needStar <= DataPool.Player.GetHonorNum())
             {
                 return true;
             }
 
-            if (foePointRow.weaponW == 0 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with money
+            if (foePointRow.unlockCostType == 0 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with money
             {
-                if (DataPool.Player.SimAddMoney(-foePointRow.weaponH))
+                if (DataPool.Player.SimAddMoney(-foePointRow.unlockCost))
                 {
-                    DataPool.Player.AddMoney(-foePointRow.weaponH, AnalyzeType.Unknow);
-                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                    DataPool.Player.AddMoney(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                     return true;
                 }
                 else
                 {
                     DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                    PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.weaponH, 0);
+                    PointOutScript.ShowHint(WealthData.Type.Gold, -foePointRow.unlockCost, 0);
                     return false;
                 }
             }
-            else if (foePointRow.weaponW == 1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with rmb
+            else if (foePointRow.unlockCostType == 1 && VeldaRel.ArmourWarrior.SingletonEx<VeldaRel.ArmourWarrior.PopupGiftPakegeManage>.Instance.LevelUnLock != 1)//pay with rmb
             {
-                if (DataPool.Player.SimAddRMB(-foePointRow.weaponH))
+                if (DataPool.Player.SimAddRMB(-foePointRow.unlockCost))
                 {
-                    DataPool.Player.AddRMB(-foePointRow.weaponH, AnalyzeType.Unknow);
-                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.weaponH, 8, 7 + "_" + levelId);
+                    DataPool.Player.AddRMB(-foePointRow.unlockCost, AnalyzeType.Unknow);
+                    StatisticsManager.use(levelId, -9999, DataPool.Player.GetMaxPassedFoePointID(1), 2, foePointRow.unlockCost, 8, 7 + "_" + levelId);
                     return true;
                 }
                 else
                 {
                     DataPool.OnBuySucess = OnUnlockLevelSuccessed;
-                    PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.weaponH, 0);
+                    PointOutScript.ShowHint(WealthData.Type.Diamond, -foePointRow.unlockCost, 0);
                     return false;
                 }
             }
@@ -502,7 +502,7 @@ public class LevelItem : MonoBehaviour
     private void InitBG(bool isLast = false)
     {
         // Type 2 marks a boss level.
-        isBoss = foePointRow.bombLocalX == 2;
+        isBoss = foePointRow.levelType == 2;
 
         // Level 101 has no previous level, so it always counts as reachable.
         bool isClear = true;

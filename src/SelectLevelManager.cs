@@ -77,7 +77,7 @@ public class SelectLevelManager : UI_BasePanel
         UI_Manager.GetPanel<UI_BottomWealthPanel>(UI_Manager.PanelType.BottomWealthPanel).Show();
         // Assumes the last sheet row holds the highest ID and chapter. An empty sheet throws here.
         m_maxChapter = temp[temp.Length - 1].ID;
-        m_edage = temp[temp.Length - 1].foeWeight;
+        m_edage = temp[temp.Length - 1].chapterID;
         // ID of the most recently passed level, or 0 when none is passed.
         this.m_passID = DataPool.Player.m_passedLevels.Count > 0 ? DataPool.Player.m_passedLevels[DataPool.Player.m_passedLevels.Count - 1].m_id : 0;
         InitWidget();
@@ -173,8 +173,8 @@ public class SelectLevelManager : UI_BasePanel
 
     private void SetItemPosition(GameObject temp, SheetManager.FoePointRow foePointRow)
     {
-        int SID = foePointRow.foeWeight;
-        Vector3 pos = new Vector3(foePointRow.foeLocalX + (SID - 1) * WIDTH, foePointRow.weaponLocalY, 0);
+        int SID = foePointRow.chapterID;
+        Vector3 pos = new Vector3(foePointRow.mapX + (SID - 1) * WIDTH, foePointRow.mapY, 0);
         temp.transform.localPosition = pos;
     }
 
@@ -270,8 +270,8 @@ public class SelectLevelManager : UI_BasePanel
         // At the final level there is no next level to focus, so the passed one is used.
         int currLevelID = (passID == m_maxChapter) ? passID : passID + 1;
         SheetManager.FoePointRow foePointRow = SheetManager.FoePoint.FindByID(currLevelID);
-        int SID = foePointRow.foeWeight;
-        float temp = foePointRow.foeLocalX + (SID - 1) * WIDTH;
+        int SID = foePointRow.chapterID;
+        float temp = foePointRow.mapX + (SID - 1) * WIDTH;
         // The offset is clamped to between 0 and its chapter's page start. For example, chapter 2
         // with PositionX 300 gives 1580, which snaps to 1280.
         if (temp < 0)

@@ -11,19 +11,19 @@ public partial class SheetManager{
 		public string foeName;
 		public string foeCompose;
 		public string changeClassName;
-		public int changeLevel;
-		public int foeWeight;
-		public int foeLocalX;
+		public int prevLevel;
+		public int chapterID;
+		public int mapX;
 		public string weaponClassName;
 		public string weaponType;
-		public int weaponLocalY;
+		public int mapY;
 		public int weaponBaseLocalX;
-		public int conveyA;
-		public int conveyV;
-		public int weaponW;
-		public int weaponH;
-		public int bombLocalX;
-		public int dropSmokeLocalX;
+		public int unlockRule;
+		public int needStar;
+		public int unlockCostType;
+		public int unlockCost;
+		public int levelType;
+		public int dropID;
 		public int flySmokeLocalY;
 		public int boomLocalX;
 		public int boomLocalY;
@@ -100,19 +100,19 @@ public partial class SheetManager{
 				row.foeName = ReadString(sr);
 				row.foeCompose = ReadString(sr);
 				row.changeClassName = ReadString(sr);
-				row.changeLevel = ReadInt(sr);
-				row.foeWeight = ReadInt(sr);
-				row.foeLocalX = ReadInt(sr);
+				row.prevLevel = ReadInt(sr);
+				row.chapterID = ReadInt(sr);
+				row.mapX = ReadInt(sr);
 				row.weaponClassName = ReadString(sr);
 				row.weaponType = ReadString(sr);
-				row.weaponLocalY = ReadInt(sr);
+				row.mapY = ReadInt(sr);
 				row.weaponBaseLocalX = ReadInt(sr);
-				row.conveyA = ReadInt(sr);
-				row.conveyV = ReadInt(sr);
-				row.weaponW = ReadInt(sr);
-				row.weaponH = ReadInt(sr);
-				row.bombLocalX = ReadInt(sr);
-				row.dropSmokeLocalX = ReadInt(sr);
+				row.unlockRule = ReadInt(sr);
+				row.needStar = ReadInt(sr);
+				row.unlockCostType = ReadInt(sr);
+				row.unlockCost = ReadInt(sr);
+				row.levelType = ReadInt(sr);
+				row.dropID = ReadInt(sr);
 				row.flySmokeLocalY = ReadInt(sr);
 				row.boomLocalX = ReadInt(sr);
 				row.boomLocalY = ReadInt(sr);
@@ -136,9 +136,9 @@ public partial class SheetManager{
 				}
 				_ID_1[ "ID_1" ].Add (ID_1, index);			
 		
-				// The PrevLevel key is built from changeLevel, so a value of 2 is stored as
+				// The PrevLevel key is built from prevLevel, so a value of 2 is stored as
 				// "2_1". Values must be unique across rows.
-				var prevLevel_1 = row.changeLevel.ToString () + "_1";
+				var prevLevel_1 = row.prevLevel.ToString () + "_1";
 				if( _ID_1[ "PrevLevel_1" ].ContainsKey(prevLevel_1) ) {
 					GlobalDebug.LogError("repeat idx PrevLevel_1:" + prevLevel_1);
 					// A repeated key here also stops loading; earlier rows keep their ID entries,
@@ -169,12 +169,12 @@ public partial class SheetManager{
 		}
 	
 		/// <summary>
-		/// Matches the argument against the keys built from changeLevel during loading;
+		/// Matches the argument against the keys built from prevLevel during loading;
 		/// returns null if none match.
 		/// </summary>
-		public FoePointRow FindByPrevLevel(int _changeLevel)
+		public FoePointRow FindByPrevLevel(int _prevLevel)
 		{
-			var _prevLevel_1_ = _changeLevel.ToString () + "_1";
+			var _prevLevel_1_ = _prevLevel.ToString () + "_1";
 			
 			if(!_ID_1[ "PrevLevel_1" ].ContainsKey (_prevLevel_1_)) {
 				return null;

@@ -288,7 +288,7 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 		// The four comma-separated columns are parallel by index: chanceItemType gives the type,
 		// chanceItem the id and chanceNumber the amount. The loop follows the chance column, so a shorter column
 		// throws out of range, and a non-numeric entry makes Parse throw.
-		SheetManager.AwordRow row2 = SheetManager.Aword.FindByID(row.dropSmokeLocalX);
+		SheetManager.AwordRow row2 = SheetManager.Aword.FindByID(row.dropID);
 		string[] array = row2.chanceItemType.Split(new char[]
 		{
 			','

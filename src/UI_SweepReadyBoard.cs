@@ -162,7 +162,7 @@ public class UI_SweepReadyBoard : MonoBehaviour
 		DataPool.Player.m_todayHaveFreeSweepTimes -= Mathf.Min(times, DataPool.Player.m_todayHaveFreeSweepTimes);
 		DataPool.Player.m_todayHaveSweepTimes -= times;
 		List<WealthData> rewards = new List<WealthData>();
-		int dropID = SheetManager.FoePoint.FindByID(m_levelID).dropSmokeLocalX;
+		int dropID = SheetManager.FoePoint.FindByID(m_levelID).dropID;
 		for (int i = 0; i < times; i++)
 		{
 			List<WealthData> drop = CommonFunc.RandomDrop(dropID);

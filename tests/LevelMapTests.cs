@@ -219,7 +219,7 @@ public class LevelMapTests
         int granted = 0;
         Random.seed = 7;
         for (int i = 0; i < 5; i++)
-            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(101).dropSmokeLocalX))
+            foreach (WealthData w in CommonFunc.RandomDrop(SheetManager.FoePoint.FindByID(101).dropID))
                 if (w.m_type == WealthData.Type.Diamond) granted += w.m_number;
         Random.seed = 7;
         Do("tap m_useDiamondButton");
