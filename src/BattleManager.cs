@@ -604,7 +604,7 @@ public class BattleManager : Singleton<BattleManager> {
         // times, so each kill removes one copy.
         for (int i = 0; i < frl.Count; ++i)
         {
-            for (int j = 0; j < frl[i].conveyV; ++j)
+            for (int j = 0; j < frl[i].foeCount; ++j)
             {
                 m_initLstLvlFoeIDs.Add(frl[i].foeID);
                 m_lastLevelFoeIDs.Add(frl[i].foeID);

@@ -211,7 +211,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
             List<SheetManager.FoeRushRow> rushRows = SheetManager.FoeRush.FindByID_Diff(BattleManager.Instance.m_curLevelID, (int)BattleManager.Instance.m_curFoePointDiff);      
             for (int i = 0; i < rushRows.Count; i++)
             {
-                for (int j = 0; j < rushRows[i].conveyV; j++)
+                for (int j = 0; j < rushRows[i].foeCount; j++)
                 {
                     rushList.Add(rushRows[i].foeID);
                 }
@@ -256,7 +256,7 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         for (int i = 0; i < RushRows.Count; i++)
         {
             int foeId = RushRows[i].foeID;
-            int rushAmount = RushRows[i].conveyV;
+            int rushAmount = RushRows[i].foeCount;
 
             if (BattleManager.Instance.Battle_type == BattleManager.CombatType.EndlessCombat)
             {

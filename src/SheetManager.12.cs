@@ -8,10 +8,10 @@ public partial class SheetManager{
 	public class FoeRushRow
 	{
 			
-		public int conveyV;
+		public int foeCount;
 		public int foeID;
 		public int ID;
-		public int IntervalTime;
+		public int Diff;
 		public FoeRushRow()
 		{
 

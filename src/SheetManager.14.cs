@@ -45,13 +45,13 @@ public partial class SheetManager {
                 _array[i] = new FoeRushRow();
                 
                 _array[i].ID = SheetManager.ReadInt(sr);
-                _array[i].IntervalTime = SheetManager.ReadInt(sr);
+                _array[i].Diff = SheetManager.ReadInt(sr);
                 _array[i].foeID = SheetManager.ReadInt(sr);
-                _array[i].conveyV = SheetManager.ReadInt(sr);
+                _array[i].foeCount = SheetManager.ReadInt(sr);
                 
-                // Key is "ID_Diff_2": level ID 7 (ID) and difficulty 3 (IntervalTime) give "7_3_2".
+                // Key is "ID_Diff_2": level ID 7 (ID) and difficulty 3 (Diff) give "7_3_2".
                 // Duplicates are allowed and collect into one list.
-                string ID_Diff_2_Index_idx = _array[i].ID.ToString() + "_" + _array[i].IntervalTime.ToString() + "_2";
+                string ID_Diff_2_Index_idx = _array[i].ID.ToString() + "_" + _array[i].Diff.ToString() + "_2";
                 if (!ID_Diff_2_Index.ContainsKey(ID_Diff_2_Index_idx)) {
                     ID_Diff_2_Index.Add(ID_Diff_2_Index_idx, new List<int>());
                 }

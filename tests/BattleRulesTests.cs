@@ -82,7 +82,7 @@ public class BattleRulesTests
 	{
 		StartLevel1();
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
-			for (int n = 0; n < row.conveyV; n++)
+			for (int n = 0; n < row.foeCount; n++)
 				KillFoes(row.foeID);
 		Random.seed = 7;
 		Do("wait 11");
@@ -118,7 +118,7 @@ public class BattleRulesTests
 		bm.ChangeBattleAvatar(1);
 		Hero.CurHP = Hero.FinalMaxHP;
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(101, 1))
-			for (int n = 0; n < row.conveyV; n++)
+			for (int n = 0; n < row.foeCount; n++)
 				KillFoes(row.foeID);
 		Do("wait 5");
 		Assert.Equal(new List<int> { 1011, 1012 }, DataPool.Player.GetLevelData(101).m_starsID);
@@ -309,7 +309,7 @@ public class BattleRulesTests
 	{
 		BattleManager bm = Enter(team => BattleManager.Instance.EnterDramaBattle(team, 102, BattleManager.CombatFoePointDiff.Easy));
 		foreach (SheetManager.FoeRushRow row in SheetManager.FoeRush.FindByID_Diff(102, 1))
-			for (int n = 0; n < row.conveyV; n++)
+			for (int n = 0; n < row.foeCount; n++)
 				KillFoes(row.foeID);
 		Do("wait 6");
 
