@@ -24,14 +24,8 @@ using System.Security.Cryptography;
                 return entityList;
             }
             
-            int totalWeidth = 0;
             int totalWeidthCount = 0;
 
-            for (int i = 0; i < entityList.Count; i++)
-            {
-                // Computed but never read afterwards.
-                totalWeidth = totalWeidth + entityList[i].Weight1 + 1;
-            }
             for (int i = 0; i < entityList.Count;  i++)
             {
                 totalWeidthCount = totalWeidthCount + entityList[i].Weight1;
