@@ -68,9 +68,8 @@ public class AvatarWings : MonoBehaviour
         // transform setting
         _wings.transform.SetParent(m_parent);
 
-        // True resets the local transform to identity, and false copies the prefab's own
-        // transform, which is the reverse of what the parameter name suggests.
-        if (_usePrefabTransformSetting)
+        // True copies the prefab's own transform, and false resets the local transform to identity.
+        if (!_usePrefabTransformSetting)
         {
             _wings.transform.localPosition = Vector3.zero;
             _wings.transform.localScale = Vector3.one;
