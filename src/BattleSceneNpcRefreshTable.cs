@@ -490,19 +490,19 @@ public class BattleSceneNPCRefreshTable
         CBattleSceneNPCRefreshData data = m_BattleSceneData[i];
         if (data.monsterRefreshTypeID == 1)
         {
-            for (int k = 0; k < m_TrapList.Count; ++k)
+            for (int k = 0; k < m_trapList.Count; ++k)
             {
-                if (m_TrapList[k].state == TrapState.On)
+                if (m_trapList[k].state == TrapState.On)
                 {
-                    if (m_TrapList[k].isOpen == false)
+                    if (m_trapList[k].isOpen == false)
                     {
-                        // param[0] holds the trap row index. A trap starts only one group, because
-                        // it is marked activated when it fires.
-                        if (m_TrapList[k].lineId == data.param[0])
+                        // param[0] holds the trap row index. GetTrapList rebuilds the list each
+                        // update, so the activated mark holds for this update only.
+                        if (m_trapList[k].lineId == data.param[0])
                         {
-                            TrapData trap = m_TrapList[k];
+                            TrapData trap = m_trapList[k];
                             trap.isOpen = true;
-                            m_TrapList[k] = trap;
+                            m_trapList[k] = trap;
                             return CreatNpcGroup(data, i);
                         }
                     }
@@ -689,7 +689,7 @@ public class BattleSceneNPCRefreshTable
                     currentCount++;
                     NpcData_Out newData = CreatNpcData(refreshData, k);
                     newGroup.Add(newData);
-                    if (count >= newGroup.m_count)
+                    if (count <= newGroup.m_count)
                     {
                         break;
                     }
