@@ -932,10 +932,9 @@ public class EnemyMgr : MonoBehaviour {
                 Vector3 _dis = enemy.m_Transform.position - centerpos;
                 float _sqrMag = _dis.sqrMagnitude;
                 enemy.m_disFromCenter = _sqrMag;
-                // Inactive enemies are skipped, so one deactivated by distance or death is never
-                // re-added here and stays out of processing. The activate branch below can only
-                // affect enemies that are already active.
-                if (!enemy.m_Object.active)
+                // Inactive dead enemies are skipped; a living one hidden by distance is shown again
+                // once it is back in range.
+                if (!enemy.m_Object.active && enemy.GetHPValue() <= 0)
                 {
                     continue;
                 }

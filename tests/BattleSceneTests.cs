@@ -257,13 +257,16 @@ public class BattleSceneTests
 	}
 
 	[Fact]
-	public void EnemyNearTheHero_ChasesAndAttacksHim()
+	public void EnemyNearTheHero_ChasesAndAttacksHim_AlsoBackFromOutOfSight()
 	{
 		EnterBattle();
 		int hp = HeroHP;
 		EnemyData enemy = Enemies()[0];
 		Face(enemy);
 		Transform hero = GameGlobalInfo.character_topos;
+		enemy.m_Transform.position = hero.position + hero.forward * 600f;
+		Do("wait 1");
+		Assert.False(enemy.m_Object.activeSelf);
 		enemy.m_Transform.position = hero.position + hero.forward * 6f;
 
 		Do("wait 5");
