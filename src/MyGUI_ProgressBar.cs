@@ -343,7 +343,6 @@ public class MyGUI_ProgressBar : MonoBehaviour
 					continue;
 				}
 			}
-			pCurProgbar.bar_index = (int)(fViewLen / pCurProgbar.bar_length_in_single);
 			
 			// A value exactly one segment long would give index 1 with remainder 0, so it is
 			// nudged down to stay a full first segment.
@@ -351,6 +350,7 @@ public class MyGUI_ProgressBar : MonoBehaviour
 			{
 				fViewLen = pCurProgbar.bar_length_in_single - 0.01f;
 			}
+			pCurProgbar.bar_index = (int)(fViewLen / pCurProgbar.bar_length_in_single);
 			pCurProgbar.length_offset = fViewLen % pCurProgbar.bar_length_in_single;
 			float length_per;
 			
