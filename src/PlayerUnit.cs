@@ -1156,16 +1156,16 @@ public class PlayerUnit : PlayerUnitBase
         {
             Version1To2();
         }
-        if (DataVersion == 2)
+        if (DataVersion <= 2)
         {
             Version2To3();
         }
-        if (DataVersion == 3)
+        if (DataVersion <= 3)
         {
             Version3To4();
         }
 
-        if (DataVersion == 4)
+        if (DataVersion <= 4)
         {
             Version4To5();
         }

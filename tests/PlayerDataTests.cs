@@ -17,6 +17,9 @@ public class PlayerDataTests
 		DataPool.Player.AddRMB(30, AnalyzeType.Unknow);
 		DataPool.Player.AddNewAvatar(4);
 		DataPool.Player.AddNewAvatar(2);
+		// Saved as an older version with the guide under way: each upgrade step after it runs on it.
+		DataPool.Player.DataVersion = 2;
+		DataPool.Player.GuideGroupStep = 5;
 		EngineLoop.Run(7f);
 
 		// The next run of the game: the same save folder, nothing else kept.
@@ -25,6 +28,7 @@ public class PlayerDataTests
 		Assert.Equal(diamonds + 30, (int)DataPool.Player.RMB);
 		Assert.True(DataPool.Player.ContainAvatar(2));
 		Assert.Equal(4, DataPool.Player.MajorAvatarID);
+		Assert.Equal(10, DataPool.Player.GuideGroupStep);
 		Assert.Empty(EngineLoop.Errors);
 	}
 
