@@ -25,8 +25,8 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
     }
 
     /// <summary>
-    /// Stays static so the static check helpers can reach it. Start replaces it with an all-off
-    /// default, which may overwrite a packet set earlier by InitDarkPacket.
+    /// Stays static so the static check helpers can reach it. Start sets an all-off default only
+    /// when InitDarkPacket has set none.
     /// </summary>
     static DarkPacket m_darkPacket;
     List<GiftType> popupQueue;
@@ -49,7 +49,10 @@ public class AutoPopupGifts : SingletonBehaviour<AutoPopupGifts>
 
     void Start()
     {
-        m_darkPacket = new DarkPacket();
+        if (m_darkPacket == null)
+        {
+            m_darkPacket = new DarkPacket();
+        }
     }
 
     public static void InitDarkPacket(DarkPacket _darkpacket)

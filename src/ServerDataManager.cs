@@ -75,7 +75,6 @@ public class ServerDataManager : MonoBehaviour
         JsonData jd = JsonMapper.ToObject(jsonData);
         JsonData jdData;
 
-        // Filled here but never stored or returned by this method.
         DarkPacket dp = new DarkPacket();
 
         //---------------------------解析数据-----------------------------
@@ -119,6 +118,7 @@ public class ServerDataManager : MonoBehaviour
         }
         //======大礼包的标志位
         dp.monthCardPopup = (bool)jd["firstMonthCard"];
+        AutoPopupGifts.InitDarkPacket(dp);
     }
 
     void SetLocalData(string json)

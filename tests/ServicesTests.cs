@@ -138,6 +138,8 @@ public class ServicesTests
         Host.Player.Do("wait 0.5", TextWriter.Null);
 
         Assert.True(ServerDataManager.I.IsReadDone);
+        // Offline the built-in gift settings are read and handed to the gift popups.
+        Assert.True(AutoPopupGifts.TempCheckTeHuiTextShow());
         Assert.False(persistence.lastIsOk);
         Assert.Contains("offline", persistence.lastError);
     }
