@@ -85,9 +85,9 @@ public partial class SheetManager {
                     return;
                 }
                 Index_1_Index.Add(Index_1_Index_idx, i);
-                // The grouping key uses src_data in the third slot, e.g. barrier 5, difficulty 2,
-                // src_data 1 gives "5_2_1_2".
-                string BarrierId_BarrierDiff_ChapterProgressFlag_2_Index_idx = mySheet[i].barrier_id.ToString() + "_" + mySheet[i].difficult.ToString() + "_" + mySheet[i].src_data.ToString() + "_2";
+                // The grouping key is barrier, difficulty and chapter progress flag, e.g. barrier 5,
+                // difficulty 2, flag 1 gives "5_2_1_2".
+                string BarrierId_BarrierDiff_ChapterProgressFlag_2_Index_idx = mySheet[i].barrier_id.ToString() + "_" + mySheet[i].difficult.ToString() + "_" + mySheet[i].chapter_progress_flag.ToString() + "_2";
                 if (!BarrierId_BarrierDiff_ChapterProgressFlag_2_Index.ContainsKey(BarrierId_BarrierDiff_ChapterProgressFlag_2_Index_idx)) {
                     BarrierId_BarrierDiff_ChapterProgressFlag_2_Index.Add(BarrierId_BarrierDiff_ChapterProgressFlag_2_Index_idx, new List<int>());
                 }
@@ -107,8 +107,7 @@ public partial class SheetManager {
         }
         
         /// <summary>
-        /// The chapter_progress_flag argument is matched against the src_data value used when
-        /// indexing. Returns an empty list, not null, on no match.
+        /// Returns an empty list, not null, on no match.
         /// </summary>
         public List<DramaRow> FindByBarrierId_BarrierDiff_ChapterProgressFlag(int Id, int difficult, int chapter_progress_flag) {
             string BarrierId_BarrierDiff_ChapterProgressFlag_2_Index_idx = Id.ToString() + "_" + difficult.ToString() + "_" + chapter_progress_flag.ToString() + "_2";
