@@ -181,8 +181,8 @@ public class UI_LevelSuccessPanel : UI_BasePanel
 	private IEnumerator DelayAndPlay()
 	{
 		yield return new WaitForSeconds(this.PanelFinishDelay);
-		this.SetStars();
 		this.ShowReward();
+		this.SetStars();
 		this.SaveReward();
 	}
 
