@@ -97,8 +97,9 @@ public class AudoDeleRedPacketHander
     {
         if (deleCount == 0)
             return 0;
-        // Integer division happens first; e.g. 150 gold over 200 packets gives 0 gold per packet.
-        int gold = deleCount * (DataPool.Player.m_currentRedPacketGold / totalCount);
+        // The share is taken of the whole pool; e.g. 2 of 200 packets with 150 gold gives 1. An
+        // empty pool has no share.
+        int gold = totalCount == 0 ? 0 : deleCount * DataPool.Player.m_currentRedPacketGold / totalCount;
         return gold - Random.Range(0, 20);
     }
 

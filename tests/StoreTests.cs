@@ -91,6 +91,10 @@ public class StoreTests
         // The reward popup shows what came and closes by its button.
         Do("tap CongratulationsCloseBtn");
         Assert.Null(GameObject.Find("CongratulationsToGet(Clone)"));
+        // The next pack bought shows the popup again with its effect.
+        Assert.True(AutoPopupGifts.PopupDefendGift());
+        Click(UI_Manager.GetPanel<UI_GiftDefendePanel>(UI_Manager.PanelType.DefendGiftPanel).getButton);
+        Assert.True(GameObject.Find("CongratulationsToGet(Clone)").GetComponent<UI_CongratulationsToGet>().m_mainEffect.activeSelf);
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -239,6 +243,24 @@ public class StoreTests
         Assert.InRange((int)DataPool.Player.Money - gold, 20, 99);
         Assert.Equal(packets - 1, DataPool.Player.m_currentRedPacket);
         Assert.Equal(1, DataPool.Player.m_lastOnlineRewordFloatingId);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void J53_ARedPacketPoolThatRunsDryWhileShownFillsAgain()
+    {
+        EnterLevelMap(() =>
+        {
+            DataPool.Player.m_lastOnlineRewordFloatingId = 1;
+            DataPool.Player.m_currentRedPacket = 1;
+            DataPool.Player.m_currentRedPacketTime = System.DateTime.Now.AddSeconds(-25).Ticks.ToString();
+        });
+
+        // The last packet goes on the panel's first tick, and the next tick fills the pool again.
+        Do("tap GiftRewordBox");
+        Do("wait 3");
+
+        Assert.True(DataPool.Player.m_currentRedPacket > 1);
         Assert.Empty(EngineLoop.Errors);
     }
 
