@@ -163,12 +163,16 @@ public class BattleSim : SingletonBehaviour<BattleSim>
     }
 
     /// <summary>
-    /// Keeps attacking with the same foe and ShifterHneck true until the player's HP reaches 0. A
-    /// null foe or HP that never drops keeps the loop going.
+    /// Keeps attacking with the same foe and ShifterHneck true until the player's HP reaches 0;
+    /// with no living foe it does nothing. HP that never drops keeps the loop going.
     /// </summary>
     void ZiShaClick()
     {
         SimBattleObj foeShow = SingletonBehaviour<BattleSim>.Instance.GetRandFoeShow();
+        if (foeShow == null)
+        {
+            return;
+        }
         while (true)
         {
             foeShow.prop.CallIn.m_Type = CDataIn_Update.CallType.Atack;
@@ -320,6 +324,10 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
+            if (foeShow == null)
+            {
+                return;
+            }
             foeShow.UseSkillIdx(1);
             foeShow.prop.CallOnce();
             foeShow.UpdateX(foeShow.prop.CallOut);
@@ -343,6 +351,10 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
+            if (foeShow == null)
+            {
+                return;
+            }
             foeShow.UseSkillIdx(2);
             foeShow.prop.CallOnce();
             foeShow.UpdateX(foeShow.prop.CallOut);
@@ -367,6 +379,10 @@ public class BattleSim : SingletonBehaviour<BattleSim>
         if (data.IsUnlock)
         {
             SimBattleObj foeShow = GetRandFoeShow();
+            if (foeShow == null)
+            {
+                return;
+            }
             foeShow.UseSkillIdx(3);
             foeShow.prop.CallOnce();
             foeShow.UpdateX(foeShow.prop.CallOut);
