@@ -592,8 +592,10 @@ public static class CommonFunc
         _groupList.Add(_site_0);
         _groupList.Add(_site_1);
         _groupList.Add(_site_2);
+        // No column names an item's fit site, so every entry goes to the first site in its order.
         for (int i = 0; i < _group.Count; i++)
         {
+            _site_0.Add(_group[i]);
         }
         _group.Clear();
         for (int i = 0; i < _groupList.Count; i++)
@@ -1302,8 +1304,7 @@ public static class CommonFunc
         // unknown currency type returns false with nothing charged.
         int _id = _skillID;
         SheetManager.SkillPropRow _info = SheetManager.SkillProp.FindByID(_id);
-        // When no values are given the four slot ids stay 0, but the statistics and try-battle
-        // calls below still read _values.
+        // When no values are given the four slot ids stay 0 and only the skill is unlocked.
         int[] _targetSkillIds = new int[4];
         if (_values != null)
         {
@@ -1316,15 +1317,15 @@ public static class CommonFunc
             if (DataPool.Player.SimAddMoney(-_info.buySkillNumber))
             {
                 DataPool.Player.AddMoney(-_info.buySkillNumber, AnalyzeType.Unknow);
-                StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 2, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
 
                 // The skill must already be in the avatar skill list; unlocking only sets its
                 // flag.
                 SkillData _targetSkill = DataPool.Player.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
                 _targetSkill.IsUnlock = true;
-                BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                 if (_values != null)
                 {
+                    StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 2, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
+                    BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                     // Adds the slot index of every unlocked skill of the avatar, including ones
                     // unlocked earlier, so the prop list can receive repeated indices.
                     for (int _index = 0; _index < _targetSkillIds.Length; ++_index)
@@ -1359,13 +1360,13 @@ public static class CommonFunc
             if (DataPool.Player.SimAddRMB(-_info.buySkillNumber))
             {
                 DataPool.Player.AddRMB(-_info.buySkillNumber, AnalyzeType.Unknow);
-                StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 1, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
 
                 SkillData _targetSkill = DataPool.Player.avatarSkills.Find((SkillData s) => { return s.skillID == _id; });
                 _targetSkill.IsUnlock = true;
-                BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                 if (_values != null)
                 {
+                    StatisticsManager.use(_values.ID, _proptype, DataPool.Player.GetMaxPassedFoePointID(1), 1, _info.buySkillNumber, _abs, 3 + "_" + _id.ToString());
+                    BattleManager.Instance.SetTryBattleUnLockSkill(_values.ID, _targetSkill.skillID);
                     for (int _index = 0; _index < _targetSkillIds.Length; ++_index)
                     {
                         if (DataPool.Player.IsSkillUnlock(_targetSkillIds[_index]))
