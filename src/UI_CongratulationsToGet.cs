@@ -82,12 +82,14 @@ public class UI_CongratulationsToGet : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the popup with one icon per reward; icons are made from m_itemIconPrefab under the
-    /// grid when more are needed, and entries beyond the list count keep their previous state.
+    /// Shows the popup and its main effect with one icon per reward; icons are made from
+    /// m_itemIconPrefab under the grid when more are needed, and entries beyond the list count
+    /// are hidden.
     /// </summary>
     public static void Popup(List<WealthData> itemAndNumbers)
     {
         CreateInstance.gameObject.SetActive(true);
+        CreateInstance.m_mainEffect.SetActive(true);
         if (null == CreateInstance.items)
         {
             CreateInstance.items = new List<UI_ItemIcon>();
@@ -109,6 +111,10 @@ public class UI_CongratulationsToGet : MonoBehaviour
 			CreateInstance.items[i].CountText	= itemAndNumbers[i].m_number.ToString();
             CreateInstance.items[i].UseItemTips(itemAndNumbers[i].m_type, itemAndNumbers[i].m_id);
             CreateInstance.items[i].gameObject.SetActive(true);
+        }
+        for (int i = itemAndNumbers.Count; i < CreateInstance.items.Count; i++)
+        {
+            CreateInstance.items[i].gameObject.SetActive(false);
         }
     }
 }
