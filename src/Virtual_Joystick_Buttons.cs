@@ -31,6 +31,8 @@ public class JoystickButtons : MonoBehaviour
 	
 	GUITexture m_GUICircleBackgroud;
 	
+	Rect[] m_ButtonInsets;
+	
 	public GUITexture[] m_GUICButtonArray;
 	private int m_iButtonNum;
 	
@@ -62,6 +64,11 @@ public class JoystickButtons : MonoBehaviour
 		float scale = scale_w;
 		if(scale <scale_h)scale = scale_h;
 		
+		if(m_ButtonInsets == null)
+		{
+			m_ButtonInsets = new Rect[m_iButtonNum];
+			for(int i=0; i<m_iButtonNum; i++) m_ButtonInsets[i] = m_GUICButtonArray[i].pixelInset;
+		}
 		for(int i=0; i<m_iButtonNum; i++)
 		{
 			Vector3 lv_Pos = m_GUICButtonArray[i].transform.position;
@@ -70,7 +77,7 @@ public class JoystickButtons : MonoBehaviour
 			m_GUICButtonArray[i].transform.position = lv_Pos;
 		
 			
-			Rect rect = m_GUICButtonArray[i].pixelInset;
+			Rect rect = m_ButtonInsets[i];
 			rect.width *= scale;
 			rect.height *= scale;
 			rect.x *= scale_w;
@@ -109,7 +116,8 @@ public class JoystickButtons : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Re-running Awake scales pixelInset again, so each call compounds the scale.
+	/// Re-running Awake scales the insets cached by the first Awake, so repeated calls do not
+	/// compound the scale.
 	/// </summary>
 	public void SetPos(float Ax, float Ay)
 	{
