@@ -684,6 +684,7 @@ public class BattleManager : Singleton<BattleManager> {
         }
 
         m_reviveNum = 0;
+        m_hasShow = false;
         m_isHasShowMidDram = false;
         _DoSimCombat1000 = false;
         _showDramaType = -1;
