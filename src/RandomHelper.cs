@@ -34,13 +34,19 @@ using System.Security.Cryptography;
             // Seeded from a cryptographic random source so instances created close together don't
             // share a sequence.
             Random rd = new Random(GetRandomSeed());
-            //获取随机数下标
-            int hitValue = rd.Next(1, totalWeidthCount + 1);
-            //在权重列表中的下标
-            int whereIndex = GetWeightWhere(entityList, hitValue);
-            // Always one entry, whatever RandomCount asks for.
+            // Draws RandomCount entries by weight; a drawn entry leaves the pool, so none repeats.
             List<Ran_AdvertEntity> list= new List<Ran_AdvertEntity>();
-            list.Add(entityList[whereIndex]);
+            List<Ran_AdvertEntity> rest = new List<Ran_AdvertEntity>(entityList);
+            while (list.Count < RandomCount)
+            {
+                //获取随机数下标
+                int hitValue = rd.Next(1, totalWeidthCount + 1);
+                //在权重列表中的下标
+                int whereIndex = GetWeightWhere(rest, hitValue);
+                totalWeidthCount = totalWeidthCount - rest[whereIndex].Weight1;
+                list.Add(rest[whereIndex]);
+                rest.RemoveAt(whereIndex);
+            }
             return list;
         }
 
