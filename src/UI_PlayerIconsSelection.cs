@@ -11,9 +11,9 @@ public class UI_PlayerIconsSelection : MonoBehaviour
 	public UnityEngine.Events.UnityAction m_onChangeButtonClick;
 
 	/// <summary>
-	/// Stays -1 until Show finds a matching sprite or an icon is clicked.
+	/// The first icon until Show finds a matching sprite or an icon is clicked.
 	/// </summary>
-	int mCurIcon = -1;
+	int mCurIcon = 0;
 
 	// Use this for initialization
 	void Awake ()
