@@ -1893,28 +1893,28 @@ public class PlayerUnit : PlayerUnitBase
         {
 
             SheetManager.WeaponConfigRow dtamone = SheetManager.WeaponConfig.FindByroleId_level_weaponType(MajorAvatarID, DataPool.Player.m_moneyWeaponLevel[MajorAvatarID-1],2);
-            ateValuetoAdd += ateValuetoAdd + dtamone.Power;
-            ateAoetoAdd += ateAoetoAdd + dtamone.HP;
-            ateSpetoAdd += ateSpetoAdd + dtamone.CriticalRate;
-            ateNatoAdd += ateNatoAdd + dtamone.Defence;
+            ateValuetoAdd = ateValuetoAdd + dtamone.Power;
+            ateAoetoAdd = ateAoetoAdd + dtamone.HP;
+            ateSpetoAdd = ateSpetoAdd + dtamone.CriticalRate;
+            ateNatoAdd = ateNatoAdd + dtamone.Defence;
         }
         if (DataPool.Player.m_nomalWeaponLevel[MajorAvatarID - 1] != 0)//玩家普通烟花附加
         {
 
             SheetManager.WeaponConfigRow datacommon = SheetManager.WeaponConfig.FindByroleId_level_weaponType(MajorAvatarID, DataPool.Player.m_nomalWeaponLevel[MajorAvatarID-1] , 1);
-            ateValuetoAdd += ateValuetoAdd + datacommon.Power;
-            ateAoetoAdd += ateAoetoAdd + datacommon.HP;
-            ateSpetoAdd += ateSpetoAdd + datacommon.CriticalRate;
-            ateNatoAdd += ateNatoAdd + datacommon.Defence;
+            ateValuetoAdd = ateValuetoAdd + datacommon.Power;
+            ateAoetoAdd = ateAoetoAdd + datacommon.HP;
+            ateSpetoAdd = ateSpetoAdd + datacommon.CriticalRate;
+            ateNatoAdd = ateNatoAdd + datacommon.Defence;
         }
         if (DataPool.Player.m_wingsLevel[MajorAvatarID - 1] != 0)//玩家翅膀
         {
             SheetManager.WingsRow datawing = SheetManager.Wings.FindByAvatarID_Level(MajorAvatarID, DataPool.Player.m_wingsLevel[MajorAvatarID-1]);
 
-            ateValuetoAdd += (int) (ateValuetoAdd + datawing.fBunsDamage);
-            ateAoetoAdd += (int)(ateAoetoAdd + datawing.fEHP);
-            ateSpetoAdd += (int)(ateSpetoAdd + datawing.fHitRate);
-            ateNatoAdd += (int)(ateNatoAdd + datawing.fDodgeRate);
+            ateValuetoAdd = (int) (ateValuetoAdd + datawing.fBunsDamage);
+            ateAoetoAdd = (int)(ateAoetoAdd + datawing.fEHP);
+            ateSpetoAdd = (int)(ateSpetoAdd + datawing.fHitRate);
+            ateNatoAdd = (int)(ateNatoAdd + datawing.fDodgeRate);
         }
         #endregion
 
