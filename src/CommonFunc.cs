@@ -551,6 +551,11 @@ public static class CommonFunc
             {
                 _hpgem = _list[i];
             }
+            else
+            {
+                // Every other gem goes to the group of its star, the item's quality (0 to 4).
+                _groupList[_gem.Quality].Add(_list[i]);
+            }
         }
         // The result starts with the first subtype, then the third, then the second, each only if
         // one was found.
@@ -567,7 +572,7 @@ public static class CommonFunc
         {
             _list.Add(_mpgem);
         }
-        // Groups are appended from the last to the first.
+        // Groups are appended from the last to the first, so higher stars come first.
         for (int i = _groupList.Count - 1; i >= 0; i--)
         {
             List<GemItemData> _targetSprite = _groupList[i];
